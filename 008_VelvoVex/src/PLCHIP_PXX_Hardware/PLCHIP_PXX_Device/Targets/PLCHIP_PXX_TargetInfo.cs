@@ -1,0 +1,25 @@
+using System;
+using System.Windows.Forms;
+using Telvotec.Controls;
+using Telvotec.Ladder.XML.HardwareConfig.Device;
+using Telvotec.Communications.TargetCommunications;
+using Telvotec.Communications.TelvotecBootloader;
+using Telvotec.Communications.TelvotecEZLadder;
+using Telvotec.EZLadder.Forms;
+using VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms;
+
+namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Targets
+{
+    /// <summary>
+    /// Holds the DCPN, Target ID and minimum target version of a target.
+    /// </summary>
+    internal class PLCHIP_PXX_TargetInfo
+    {
+        public string DCPN;
+        public UInt32 TargetId;
+        /// <summary>
+        /// Minimum target version; a System.Version compares by major, minor, build, then revision.
+        /// </summary>
+        public Version MinTgtVer;
+    }
+}

@@ -1,0 +1,71 @@
+using System.ComponentModel.Composition.Hosting;
+using System.ComponentModel.Composition.Primitives;
+using System.Reflection;
+using System.Collections.Generic;
+using System.IO;
+using System;
+namespace Telvotec.EZLadder.Framework
+{
+    /// <summary>
+    /// Process-wide MEF container built from the main assembly plus every DLL beside it whose name
+    /// contains "Target".
+    /// </summary>
+    public static class CompositionContainer
+    {
+        private static System.ComponentModel.Composition.Hosting.CompositionContainer _container;
+
+        /// <summary>
+        /// Create the MEF composition container.
+        /// </summary>
+        public static void Init()
+        {
+            // create the MEF catalogs.
+            if (_container == null)
+            {
+                var root = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+                var files = System.IO.Directory.GetFiles(root, "*Target*.dll");
+                // Init only builds the container when none exists; Dll.Init runs on every call.
+                var catalog = new AggregateCatalog(new AssemblyCatalog(Path.Combine(root, "Telvotec.EZLadder.dll")));
+                foreach (var file in files)
+                {
+                    catalog.Catalogs.Add(new AssemblyCatalog(file));
+                }
+                _container = new System.ComponentModel.Composition.Hosting.CompositionContainer(catalog);
+            }
+            // setup for loading the plugins
+            Dll.Init();
+        }
+
+        /// <summary>
+        /// Dispose of the MEF composition container.
+        /// </summary>
+        public static void Dispose()
+        {
+            if (_container != null)
+            {
+                _container.Dispose();
+                _container = null;
+            }
+        }
+
+        /// <summary>
+        /// Gets the specified exported type from the MEF composition container.
+        /// </summary>
+        /// <typeparam name="T">Export type</typeparam>
+        /// <returns>Objects that implement the Export type.</returns>
+        public static IEnumerable<T> GetExportedValues<T>()
+        {
+            try
+            {
+                // Errors are shown to the user and null is returned, so callers must handle null.
+                // Calling this before Init ends up here too.
+                return _container.GetExportedValues<T>();
+            }
+            catch (Exception ex)
+            {
+                Telvotec.Controls.ErrorMessageWindow.ShowDialog(ex);
+                return null;
+            }
+        }
+    }
+}

@@ -1,0 +1,161 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using static Telvotec.Elf.Dwarf;
+
+namespace Telvotec.EZLadder.Framework.WatchList
+{
+    /// <summary>
+    /// A member or array element shown under a watched variable. Setters raise PropertyChanged only
+    /// when the value differs.
+    /// </summary>
+    internal class WatchListMemberVariable : IWatchListVariable, INotifyPropertyChanged
+    {
+        private string name;
+        private string typeName;
+        private string arrayTypeName;
+        private List<int[]> arraySubranges;
+        private object value;
+        private ObservableCollection<WatchListMemberVariable> memberVariables;
+
+        public string Name
+        {
+            get
+            {
+                return name;
+            }
+            set
+            {
+                if (name != value)
+                {
+                    name = value;
+                    OnPropertyChanged("Name");
+                }
+            }
+        }
+
+        public string TypeName
+        {
+            get
+            {
+                return typeName;
+            }
+            set
+            {
+                if (typeName != value)
+                {
+                    typeName = value;
+                    OnPropertyChanged("TypeName");
+                }
+            }
+        }
+
+        public string ArrayTypeName
+        {
+            get
+            {
+                return arrayTypeName;
+            }
+            set
+            {
+                if (arrayTypeName != value)
+                {
+                    arrayTypeName = value;
+                    OnPropertyChanged("ArrayTypeName");
+                }
+            }
+        }
+
+        public List<int[]> ArraySubranges
+        {
+            get
+            {
+                return arraySubranges;
+            }
+            set
+            {
+                if (arraySubranges != value)
+                {
+                    arraySubranges = value;
+                    OnPropertyChanged("ArraySubranges");
+                }
+            }
+        }
+
+        public object Value
+        {
+            get
+            {
+                return value;
+            }
+            set
+            {
+                // Values are boxed and compared by reference, so assigning an equal number in a
+                // new box still raises Value.
+                if (this.value != value)
+                {
+                    this.value = value;
+                    OnPropertyChanged("Value");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Offset within the parent: the DWARF member location for struct members, or index times
+        /// element size for array elements.
+        /// </summary>
+        public uint Address_Offset { get; set; }
+        public int Size { get; set; }
+        /// <summary>
+        /// Parent is the variable or member that owns this entry; only the constructor sets it.
+        /// </summary>
+        public IWatchListVariable Parent { get; protected set; }
+
+        public bool IsVarDef {get;set;}
+        public bool IsArray { get; set; }
+        public bool IsStruct { get; set; }
+        public bool IsString { get; set; }
+        public bool IsStFunctionBlock { get; set; }
+        public bool IsEnumeration { get; set; }
+        public bool IsTreeViewItemExpanded { get; set; }
+        public IVarDef VarDef { get; set; }
+        public DebugInfoEntry DiEntry { get; set; }
+        public VariableTypeInfo TypeInfo { get; set; }
+
+        public ObservableCollection<WatchListMemberVariable> MemberVariables
+        {
+            get
+            {
+                return memberVariables;
+            }
+
+            set
+            {
+                if (memberVariables != value)
+                {
+                    memberVariables = value;
+                    OnPropertyChanged("MemberVariables");
+                }
+            }
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public WatchListMemberVariable(IWatchListVariable parent)
+        {
+            Parent = parent;
+        }
+
+        public WatchListMemberVariable(IWatchListVariable parent, string name) : this(parent)
+        {
+            // Assigns the field directly so construction raises no PropertyChanged.
+            this.name = name;
+        }
+
+        private void OnPropertyChanged(string info)
+        {
+            if (PropertyChanged != null)
+                PropertyChanged(this, new PropertyChangedEventArgs(info));
+        }
+    }
+}
