@@ -95,12 +95,16 @@ namespace DradaNo.OptiCAN
 		/// <summary>Register number used in register commmand.</summary>
 		public enum enumRegisters : int
 		{
+			/// <summary>Type test: the answer to a write of Test, holding the written value plus one.</summary>
+			TestResponse = 188,
 			/// <summary>Number of CAN receive errors.</summary>
 			CanRxErrors = 189,
 			/// <summary>Number of CAN transmit errors.</summary>
 			CanTxErrors = 190,
 			/// <summary>CAN node status.</summary>
 			NodeStatus = 191,
+			/// <summary>Type test: the tester writes its counter here and the node answers with TestResponse.</summary>
+			Test = 192,
 			BroadcastTrigger11 = 241,
 			BroadcastTrigger10 = 242,
 			BroadcastTrigger9 = 243,
@@ -262,7 +266,7 @@ namespace DradaNo.OptiCAN
 						(Command_29BitSpecific);
 				// 11 bit ID content has to be pacaked from its parts.
 				else
-					return (uint)((Priority << 10) |
+					return (uint)(((Priority & 0x1) << 10) |
 					(SerialPort_11Bit == true ? 0x01 << 9 : 0)) |
 					(uint)(SourceDestinationAddress_11Bit << 1) |
 					((byte)Direction_11Bit);

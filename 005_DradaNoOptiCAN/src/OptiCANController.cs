@@ -66,7 +66,7 @@ namespace DradaNo.OptiCAN
         public bool Open()
         {
             // The bit rate is fixed at 1 Mbit/s.
-            return canController.Open( CanBitRate.CanBitRate_1M );
+            return canController.Open( CanBitRate.BitRate_1M );
         }
 
         public bool Close()

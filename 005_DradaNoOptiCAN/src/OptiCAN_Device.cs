@@ -57,12 +57,16 @@ namespace DradaNo.OptiCAN {
       // setup BroadcastTrigger11 separately
       optiCanRegisters[241] = new OptiCAN_Register(OptiCANMessage.enumRegisters.BroadcastTrigger11,
         OptiCAN_Register.enumFlags.ReadWrite, 0x40000000);
+      optiCanRegisters[192] = new OptiCAN_Register(OptiCANMessage.enumRegisters.Test,
+        OptiCAN_Register.enumFlags.ReadWrite, 0);
       optiCanRegisters[191] = new OptiCAN_Register(OptiCANMessage.enumRegisters.NodeStatus,
         OptiCAN_Register.enumFlags.ReadOnly, 0);
       optiCanRegisters[190] = new OptiCAN_Register(OptiCANMessage.enumRegisters.CanTxErrors,
         OptiCAN_Register.enumFlags.ReadOnly, 0);
       optiCanRegisters[189] = new OptiCAN_Register(OptiCANMessage.enumRegisters.CanRxErrors,
         OptiCAN_Register.enumFlags.ReadWrite, 0);
+      optiCanRegisters[188] = new OptiCAN_Register(OptiCANMessage.enumRegisters.TestResponse,
+        OptiCAN_Register.enumFlags.ReadOnly, 0);
     }
 
     public bool Monitor {

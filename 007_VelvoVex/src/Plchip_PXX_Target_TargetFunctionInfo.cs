@@ -1,12 +1,53 @@
+using System.Windows.Forms;
+using Telvotec.EZLadder.Framework;
+using Telvotec.EZLadder.Framework.Targets;
+using VelvoVex.PLCHIP_PXX_Hardware;
+using VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device;
+using VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Targets;
+
 namespace VelvoVex
 {
     /// <summary>
-    /// Adds no behaviour; it only forwards the pointer to the base constructor.
+    /// The function information of a PLCHIP target: it sets up the chip configuration from the
+    /// target's XML and opens the target properties.
     /// </summary>
-    public unsafe class Plchip_PXX_Target_TargetFunctionInfo : Plchip_PXX_TargetFunctionInfo
+    public class Plchip_PXX_Target_TargetFunctionInfo : Telvotec.LDDLL.TargetFunctionInfo
     {
-        public Plchip_PXX_Target_TargetFunctionInfo(CTargetFunctionInfo* pTargetFunctionInfo) : base(pTargetFunctionInfo)
+        _PlchipConfig plchipConfig;
+
+        public Plchip_PXX_Target_TargetFunctionInfo(LDData ldData, Target target) : base(ldData, target)
         {
+            if (_Plchips.plchips == null)
+            {
+                _Plchips.plchips = new Plchips();
+            }
+            PLCHIP_PXX_Target plchipTarget = (PLCHIP_PXX_Target)target;
+            DeviceSetting targetSetting = DeviceSettings.GetProperties("Target");
+            string partNumber = targetSetting != null && targetSetting.ContainsKey("PartNumber") ? targetSetting["PartNumber"] : null;
+            plchipTarget.InitDefaultTargetSettings(plchipTarget.Load(), this, ref plchipConfig, plchipTarget.Dcpn, partNumber);
+        }
+
+        public _PlchipConfig PlchipConfig
+        {
+            get { return plchipConfig; }
+        }
+
+        /// <summary>
+        /// Shows the TargetPropertiesForm; on close the queued variables go to the project.
+        /// </summary>
+        public override bool DisplayTargetProperties()
+        {
+            using (TargetPropertiesForm form = new TargetPropertiesForm())
+            {
+                form.Init(this, plchipConfig);
+                bool accepted = form.ShowDialog() == DialogResult.OK;
+                plchipConfig = form.PlchipConfig;
+                if (plchipConfig != null)
+                {
+                    plchipConfig.TargetPropertiesClosed(this, accepted);
+                }
+                return accepted;
+            }
         }
     }
 }

@@ -13,6 +13,7 @@ namespace VelvoVex
     using LD = Telvotec.EZLadder.Framework;
     using TrgtFuncInfo = Telvotec.EZLadder.Framework.Targets.ITargetFunctionInfo;
     using GenTrgtCode = Telvotec.EZLadder.Framework.IGenerateTargetCode;
+    using VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Targets;
 
     /// <summary>
     /// The export lets MEF discover this class as an LD.IDll.
@@ -65,15 +66,15 @@ namespace VelvoVex
                     // returned.
                     Telvotec.Controls.ErrorMessageBox.ShowDialog(StringLookup.ahy(-1742121081), ex);
                 }
-                foreach (string name in AssemblyResources.aho(assembly))
+                foreach (string name in assembly.GetManifestResourceNames())
                 {
                     // A resource is read only when its name matches both the prefix and the
                     // suffix.
                     if (name.StartsWith(StringLookup.ahy(-1742121046)) && name.EndsWith(StringLookup.ahy(-1742121118)))
                     {
-                        ManifestTarget target = ManifestTarget.acl(schemas, name);
+                        PLCHIP_PXX_Target target = PLCHIP_PXX_Target.Load(schemas, name);
                         // The cast to object forces a reference comparison, so any == overload on
-                        // ManifestTarget is bypassed.
+                        // PLCHIP_PXX_Target is bypassed.
                         if ((object)target != null)
                         {
                             targets.Add(target);

@@ -10,7 +10,7 @@ using GregoryAdam.Base.Graph;
 
 using ST_1131.Nodes;
 using ST_1131.Generator;
-using ST_1131.SymbolTable;
+using static ST_1131.SymbolTable;
 
 internal sealed partial class DependencyChecker
 {
@@ -69,7 +69,7 @@ internal sealed partial class DependencyChecker
             m_gripes = new DiagnosticList();
         }
 
-        m_gripes.Add(new CompileDiagnostic(m_sourceNode.GetName(), (int)error, node.Location, formatted));
+        m_gripes.Add(new CompileDiagnostic(m_sourceNode.Name, (int)error, node.Location, formatted));
     }
 
     public bool Analyze(ST_1131AstNode node)
@@ -82,7 +82,7 @@ internal sealed partial class DependencyChecker
         {
             m_sorter = new TopologicalSort<string>();
         }
-        m_sorter.Edge(m_sourceNode.GetName());
+        m_sorter.Edge(m_sourceNode.Name);
 
         SymbolProgOrgUnit save = GetSymbolUnit();
         SetSymbolUnit(null);
@@ -100,7 +100,7 @@ internal sealed partial class DependencyChecker
             SetSymbolUnit(ST_1131.Generator.Generator.generator.symbolTable.FindProgramUnit((ProgramDeclarationNode)m_sourceNode));
         }
 
-        m_sourceNode.Validate(this, null);
+        m_sourceNode.CheckSymbols(this, null);
 
         SetSymbolUnit(save);
 
@@ -112,11 +112,11 @@ internal sealed partial class DependencyChecker
         Symbol symbol = ST_1131.Generator.Generator.generator.symbolTable.FindSymbol(name);
         if (symbol == null)
         {
-            m_sorter.Edge(m_sourceNode.GetName(), name);
+            m_sorter.Edge(m_sourceNode.Name, name);
         }
         else
         {
-            m_sorter.Edge(m_sourceNode.GetName(), symbol.Name);
+            m_sorter.Edge(m_sourceNode.Name, symbol.Name);
         }
     }
 
@@ -133,7 +133,7 @@ internal sealed partial class DependencyChecker
         }
         else if (m_sourceNode is FunctionDeclarationNode)
         {
-            if (String.Equals(((FunctionDeclarationNode)m_sourceNode).GetName(), name, StringComparison.OrdinalIgnoreCase))
+            if (String.Equals(((FunctionDeclarationNode)m_sourceNode).Name, name, StringComparison.OrdinalIgnoreCase))
             {
                 return (FunctionDeclarationNode)m_sourceNode;
             }

@@ -719,8 +719,8 @@ internal sealed class StandardFunctionTerminal : Terminal
         else if ((this.m_scope == FunctionScope.None || this.m_scope == FunctionScope.Standard)
                  && (functionNames.Contains(spelling)
                      || ST_1131.Generator.Generator.generator != null
-                        && (ST_1131.Generator.Generator.generator.symbolTargetFunctions.HasFunction(spelling)
-                            || ST_1131.Generator.Generator.generator.symbolStandardFunctions.HasFunction(spelling))))
+                        && (ST_1131.Generator.Generator.generator.symbolTargetFunctions.IsFunctionName(spelling)
+                            || ST_1131.Generator.Generator.generator.symbolStandardFunctions.IsFunctionName(spelling))))
         {
             this.m_scope = FunctionScope.Standard;
         }

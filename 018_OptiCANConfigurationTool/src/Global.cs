@@ -75,16 +75,16 @@ namespace OptiCAN.ConfigurationTool
                   // Every failure returns false.
                   switch(Program.serialPort.GetLastError)
                   {
-                    case EZLadderPacket.enumPKT_ERR.UNSUPPORTED_TARGET:
+                    case EZLadderPacket.enumPKT_ERR.PKT_ERR_INVALID_TYPE:
                       MessageBox.Show( new WindowWrapper( Process.GetCurrentProcess().MainWindowHandle ), "OptiCAN is not implemented on this target");
                       break;
-                    case EZLadderPacket.enumPKT_ERR.NAK_RECEIVED:
+                    case EZLadderPacket.enumPKT_ERR.PKT_ERR_NACK:
                       MessageBox.Show( new WindowWrapper( Process.GetCurrentProcess().MainWindowHandle ), "NAK Received from target.");
                       break;
-                    case EZLadderPacket.enumPKT_ERR.RCV_ACK_TIMEOUT:
+                    case EZLadderPacket.enumPKT_ERR.PKT_ERR_RX_TIMEOUT:
                       MessageBox.Show( new WindowWrapper( Process.GetCurrentProcess().MainWindowHandle ), "Timeout. Did not recieve data from target.");
                       break;
-                    case EZLadderPacket.enumPKT_ERR.RCV_ERROR:
+                    case EZLadderPacket.enumPKT_ERR.PKT_ERR_RX_PKT_ERR:
                       MessageBox.Show( new WindowWrapper( Process.GetCurrentProcess().MainWindowHandle ), "Receive Error.");
                       break;
                     default:

@@ -8,8 +8,6 @@ using System.Windows.Forms;
 using Telvotec.Serial;
 using DradaNo.OptiCAN;
 using XPTable.Models;
-using XPTable.Events;
-using XPTable.Renderers;
 
 
 namespace OptiCAN.ConfigurationTool
@@ -59,7 +57,7 @@ namespace OptiCAN.ConfigurationTool
             checkStatusTimer.Tick += this.checkStatusTimer_Tick;
             connected = false;
             toolStripStatusLabel1.Image = imageList1.Images[0];
-            toolStripComboBoxPort.Items.AddRange(SerialPort.GetPortNames());
+            toolStripComboBoxPort.Items.AddRange(System.IO.Ports.SerialPort.GetPortNames());
             nodes = new OptiCANNode[0];
             lastMessage = Program.lastMessage;
             pktRx = Program.pktRx;
@@ -125,7 +123,7 @@ namespace OptiCAN.ConfigurationTool
                 if (node.nodeAddress != 0xff)
                 {
                     item.Text = node.nodeAddress.ToString();
-                    OptiCANMessage msg = new OptiCANMessage(OptiCANMessage.enumCommands_29Bit.eRODV, node.nodeAddress, (byte)OptiCANMessage.enumRegisters.eNodeStatus);
+                    OptiCANMessage msg = new OptiCANMessage(OptiCANMessage.enumCommands_29Bit.ReadRegister, node.nodeAddress, (byte)OptiCANMessage.enumRegisters.NodeStatus);
                     msg.SerialPort_29Bit = true;
                     // A failed send calls Connect while connected is true, so it takes the
                     // disconnect path.
@@ -136,7 +134,7 @@ namespace OptiCAN.ConfigurationTool
                         return;
                     }
                     pktRx.WaitOne(100, true);
-                    if ((lastMessage.Command == 0x0000) && (lastMessage.RegisterNumber == (byte)OptiCANMessage.enumRegisters.eNodeStatus) && (lastMessage.Node == node.nodeAddress))
+                    if ((lastMessage.Command == 0x0000) && (lastMessage.RegisterNumber == (byte)OptiCANMessage.enumRegisters.NodeStatus) && (lastMessage.Node == node.nodeAddress))
                     {
                         // The low 16 bits are shown as the status name; all 32 bits are stored on
                         // the node.
@@ -219,7 +217,7 @@ namespace OptiCAN.ConfigurationTool
                     MessageBox.Show(new WindowWrapper(this.Handle), "Error, could not open serial port.");
                     return;
                 }
-                msg = new OptiCANMessage(OptiCANMessage.enumNetworkCommand_Commands.eSTOP, 0);
+                msg = new OptiCANMessage(OptiCANMessage.enumNetworkCommand_Commands.StopNetwork, 0);
                 msg.SerialPort_29Bit = true;
                 if (!Global.SendMessage(msg))
                 {
@@ -228,7 +226,7 @@ namespace OptiCAN.ConfigurationTool
                 // Emptied before the request-ID broadcast so that the receive handler appends only
                 // this round's answers.
                 nodes = new OptiCANNode[0];
-                msg = new OptiCANMessage(OptiCANMessage.enumNetworkCommand_Commands.eREQUEST_ID, 0);
+                msg = new OptiCANMessage(OptiCANMessage.enumNetworkCommand_Commands.Announce, 0);
                 msg.SerialPort_29Bit = true;
                 if (!Global.SendMessage(msg))
                 {
@@ -287,17 +285,18 @@ namespace OptiCAN.ConfigurationTool
                         }
                     }
                 }
+                checkStatusTimer.Start();
             }
             else
             {
                 if (MessageBox.Show(new WindowWrapper(this.Handle), "The network is stopped.\n\nDo you wish to restart the network?", "Start Network?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
-                    msg = new OptiCANMessage(OptiCANMessage.enumNetworkCommand_Commands.eSTART, 0);
+                    msg = new OptiCANMessage(OptiCANMessage.enumNetworkCommand_Commands.StartNetwork, 0);
                     msg.SerialPort_29Bit = true;
                     Global.SendMessage(msg);
                 }
                 System.Threading.Thread.Sleep(250);
-                msg = new OptiCANMessage(OptiCANMessage.enumNetworkCommand_Commands.eREQUEST_ID, 0xff);
+                msg = new OptiCANMessage(OptiCANMessage.enumNetworkCommand_Commands.Announce, 0xff);
                 msg.SerialPort_29Bit = true;
                 // Sent whether or not the user chose to restart the network.
                 Global.SendMessage(msg);
@@ -402,7 +401,7 @@ namespace OptiCAN.ConfigurationTool
         private bool GetNodeInfo(OptiCANNode node)
         {
             lastMessage.Clear();
-            OptiCANMessage msg = new OptiCANMessage(OptiCANMessage.enumCommands_29Bit.eCONNECT, 0x00, 0x00);
+            OptiCANMessage msg = new OptiCANMessage(OptiCANMessage.enumCommands_29Bit.GetNodeType, 0x00, 0x00);
             msg.SerialPort_29Bit = true;
             msg.Data = new byte[4];
             BitConverter.GetBytes(node.serialNumber).CopyTo(msg.Data, 0);
@@ -506,7 +505,7 @@ namespace OptiCAN.ConfigurationTool
             if (listViewNodes.SelectedItems.Count == 1)
             {
                 OptiCANNode node = (OptiCANNode)listViewNodes.SelectedItems[0].Tag;
-                OptiCANMessage msg = new OptiCANMessage(OptiCANMessage.enumNetworkCommand_Commands.eRESET_DUT, (byte)node.nodeAddress);
+                OptiCANMessage msg = new OptiCANMessage(OptiCANMessage.enumNetworkCommand_Commands.ResetNode, (byte)node.nodeAddress);
                 msg.SerialPort_29Bit = true;
                 Global.SendMessage(msg);
             }
@@ -514,14 +513,14 @@ namespace OptiCAN.ConfigurationTool
 
         private void buttonStartNetwork_Click(object sender, EventArgs e)
         {
-            OptiCANMessage msg = new OptiCANMessage(OptiCANMessage.enumNetworkCommand_Commands.eSTART, 0x00);
+            OptiCANMessage msg = new OptiCANMessage(OptiCANMessage.enumNetworkCommand_Commands.StartNetwork, 0x00);
             msg.SerialPort_29Bit = true;
             Global.SendMessage(msg);
         }
 
         private void buttonStopNetwork_Click(object sender, EventArgs e)
         {
-            OptiCANMessage msg = new OptiCANMessage(OptiCANMessage.enumNetworkCommand_Commands.eSTOP, 0x00);
+            OptiCANMessage msg = new OptiCANMessage(OptiCANMessage.enumNetworkCommand_Commands.StopNetwork, 0x00);
             msg.SerialPort_29Bit = true;
             Global.SendMessage(msg);
         }
@@ -531,7 +530,7 @@ namespace OptiCAN.ConfigurationTool
             // Polling is paused during the reset, and the UI blocks for one second. The timer is
             // enabled afterwards regardless of its earlier state.
             checkStatusTimer.Enabled = false;
-            OptiCANMessage msg = new OptiCANMessage(OptiCANMessage.enumNetworkCommand_Commands.eRESET_DUT, 0x00);
+            OptiCANMessage msg = new OptiCANMessage(OptiCANMessage.enumNetworkCommand_Commands.ResetNode, 0x00);
             msg.SerialPort_29Bit = true;
             Global.SendMessage(msg);
             System.Threading.Thread.Sleep(1000);

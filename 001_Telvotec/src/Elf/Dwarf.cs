@@ -523,7 +523,7 @@ namespace Telvotec.Elf
             if (fullName)
                 cUnit = debugInfoCompilationUnitList.Values.Where(c => c.Name == name).FirstOrDefault();
             else
-                cUnit = debugInfoCompilationUnitList.Values.Where(c => Path.GetFileName(c.Name) == name).FirstOrDefault();
+                cUnit = debugInfoCompilationUnitList.Values.Where(c => System.IO.Path.GetFileName(c.Name) == name).FirstOrDefault();
 
             if (cUnit != null)
             {
@@ -1350,18 +1350,23 @@ namespace Telvotec.Elf
 
                 if (data != null && (location = data[0] as byte[]) != null)
                 {
-                    // The first byte of the location expression is the opcode. Only DW_OP_addr and
-                    // DW_OP_plus_uconst are decoded. Any other opcode gives false with value 0.
+                    // The first byte of the location expression is the opcode. Only DW_OP_addr (a
+                    // little-endian target address) and DW_OP_plus_uconst (an unsigned LEB128) are
+                    // decoded. Any other opcode gives false with value 0.
                     switch ((DW_OP)location[0])
                     {
-                        case DW_OP.DW_OP_plus_uconst:
                         case DW_OP.DW_OP_addr:
+                            value = 0;
+                            for (int i = location.Length - 1; i > 0; i--)
+                                value = (value << 8) | location[i];
+                            break;
+                        case DW_OP.DW_OP_plus_uconst:
                             int shiftVal = 0;
                             value = 0;
                             for (int i = 1; i < location.Length; i++)
                             {
                                 value |= (uint)((location[i] & 0x7f) << shiftVal);
-                                if ((location[1] & 0x80) == 0)
+                                if ((location[i] & 0x80) == 0)
                                     break;
                                 shiftVal += 7;
                             }

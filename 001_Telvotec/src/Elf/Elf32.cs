@@ -708,8 +708,7 @@ namespace Telvotec.Elf
 
             GCHandle hBuffer = GCHandle.Alloc(buffer, GCHandleType.Pinned);
             object obj;
-            // The pinned address goes through ToInt32, so this overload expects a 32-bit process.
-            obj = Marshal.PtrToStructure(new System.IntPtr(hBuffer.AddrOfPinnedObject().ToInt32() + offset), type);
+            obj = Marshal.PtrToStructure(new System.IntPtr(hBuffer.AddrOfPinnedObject().ToInt64() + offset), type);
             hBuffer.Free();
             return obj;
         }

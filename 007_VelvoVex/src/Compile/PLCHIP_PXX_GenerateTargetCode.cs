@@ -1,16 +1,25 @@
 using System;
 using System.Runtime.InteropServices;
 using LDVerify.Compile;
+using Telvotec.EZLadder.Framework;
+using VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device;
 
 namespace VelvoVex.Compile
 {
-    internal class PLCHIP_PXX_GenerateTargetCode : GenerateCCode
+    internal class PLCHIP_P1X_GenerateTargetCode : GenerateCCode
     {
-        public override unsafe int GetDeviceIndex(string name)
+        /// <summary>
+        /// The selected devices grouped by class type; device indexes are looked up in it.
+        /// </summary>
+        internal DeviceTypeList deviceTypeList;
+
+        public PLCHIP_P1X_GenerateTargetCode(LDData ldData) : base(ldData)
         {
-            // Reads an int 88 bytes into pGenerateCCode and hands it to Module1.cvd, which does
-            // the name lookup.
-            return Module1.cvd(*(int*)((IntPtr)pGenerateCCode + 88)).GetDeviceIndex(name);
+        }
+
+        public override int GetDeviceIndex(string name)
+        {
+            return deviceTypeList.GetDeviceIndex(name);
         }
 
         protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)

@@ -200,7 +200,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware
                         }
                         else
                         {
-                            ErrorMessageWindow.ShowDialog(string.Format("Device not found: {0}", DeviceNames[i]));
+                            ErrorMessageBox.ShowDialog(string.Format("Device not found: {0}", DeviceNames[i]));
                             rtn = false;
                         }
                     }

@@ -135,7 +135,7 @@ namespace ST_1131
             // only through the token text.
             unaryOperation.Rule = ToTerm(Tokens.MINUS, Tokens.NOT) | ToTerm(Tokens.NOT, Tokens.NOT);
 
-            var identifier = new StIdentifierTerminal();
+            var identifier = new IdentifierNameTerminal(null, false);
 
             var digit = new NonTerminal(Tokens.DIGIT);
             var hexDigit = new NonTerminal(Tokens.HEXDIGIT);
@@ -155,8 +155,8 @@ namespace ST_1131
                 NumberOptions.IntOnly | NumberOptions.AllowSign | NumberOptions.AllowUnderscore, typeof(LiteralNode));
             var booleanContant = new NonTerminal(Tokens.BOOLEANCONSTANT, typeof(LiteralNode));
             var characterString = new NonTerminal(Tokens.CHARACTERSTRING);
-            var singleByteString = new StStringLiteral(Tokens.INITVALUE, typeof(ConstantNode));
-            var doubleByteString = new StStringLiteral(Tokens.WSINITVALUE, typeof(ConstantNode));
+            var singleByteString = new DollarEscapedStringLiteral(Tokens.INITVALUE, typeof(ConstantNode));
+            var doubleByteString = new DollarEscapedStringLiteral(Tokens.WSINITVALUE, typeof(ConstantNode));
             var timeLiteral = new NonTerminal(Tokens.TIMELITERAL);
             var durationConstant = new NonTerminal(Tokens.DURATIONCONSTANT);
             var durationInterval = new TimeIntervalTerminal();
@@ -180,7 +180,7 @@ namespace ST_1131
             // IsConstant marks the whole literal group as a constant for AST consumers, no matter
             // which alternative matched.
             numericLiteral.Flags = TermFlags.IsConstant;
-            literal.Rule = new StNumberLiteral(Tokens.LITERAL, NumberOptions.AllowSign | NumberOptions.AllowUnderscore);
+            literal.Rule = new TypedNumberLiteral(Tokens.LITERAL, NumberOptions.AllowSign | NumberOptions.AllowUnderscore);
             booleanContant.Rule = ToTerm(Tokens.TRUE);
             booleanContant.Rule = booleanContant.Rule | ToTerm(Tokens.FALSE);
             characterString.Rule = singleByteString | doubleByteString;
@@ -762,7 +762,7 @@ namespace ST_1131
                 {
                     // Symbols that have a Variable are excluded, so only prefix-named symbols with
                     // no backing variable become constants.
-                    if (symbol.Name.StartsWith(Tokens.BASECONSTANT) && symbol.Variable == null)
+                    if (symbol.Name.StartsWith(Tokens.BASECONSTANT) && !(symbol is SymbolTable.SymbolVariable))
 
                     { constantFunctionsDefinedAtBuildTime.Add(symbol.Name, symbol.Name); }
                 }

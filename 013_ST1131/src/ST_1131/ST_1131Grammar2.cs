@@ -911,7 +911,7 @@ namespace ST_1131
             /// Empties the shared name tables so one parse does not see names declared in another.
             /// It does nothing when EnableReset is false.
             /// </summary>
-            public override void Reset()
+            public void Reset()
             {
                 if (EnableReset)
                 {

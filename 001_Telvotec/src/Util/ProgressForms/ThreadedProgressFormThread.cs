@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Threading;
+using Win32;
 
 namespace Telvotec.Util.ProgressForms
 {

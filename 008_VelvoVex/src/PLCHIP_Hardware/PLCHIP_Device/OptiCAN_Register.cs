@@ -55,7 +55,7 @@ namespace VelvoVex.PLCHIP_Hardware.PLCHIP_Device
             iSplit++;
 
             // An analog input variable may only be bound to an OUT register.
-            if (varType == enumVariableTypes.VAR_ANALOG_INPUT)
+            if (varType == (enumVariableTypes.Analog | enumVariableTypes.Input))
             {
                 if (fIn)
                     return false;

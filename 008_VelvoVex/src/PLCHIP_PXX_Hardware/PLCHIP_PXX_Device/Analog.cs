@@ -566,11 +566,11 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
                         // ignored. Inputs are typed INT and outputs REAL.
                         if (string.Compare(Direction, "In", true) == 0)
                         {
-                            TCE1_AINs.Add(targetFunctionInfo, Channel, VariableName, plchipConfig, enumVariableTypes.INT);
+                            TCE1_AINs.Add(targetFunctionInfo, Channel, VariableName, plchipConfig, enumVariableTypes.Input);
                         }
                         else if (string.Compare(Direction, "Out", true) == 0)
                         {
-                            TCE1_AOUTs.Add(targetFunctionInfo, Channel, VariableName, plchipConfig, enumVariableTypes.REAL);
+                            TCE1_AOUTs.Add(targetFunctionInfo, Channel, VariableName, plchipConfig, enumVariableTypes.Output);
                         }
                     }
                 }

@@ -67,14 +67,14 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
                                 // port already taken for that use stops the add.
                                 if (!Uart.CanAddSelectedDeviceWithFlowControl(plchipConfig, optItem.Value))
                                 {
-                                    ErrorMessageWindow.ShowDialog(string.Format("ERROR: Cannot add {0}. {1} is already in use.", plchipDevice.Name, optItem.Value));
+                                    ErrorMessageBox.ShowDialog(string.Format("ERROR: Cannot add {0}. {1} is already in use.", plchipDevice.Name, optItem.Value));
                                     return retV;
                                 }
 
                                 deviceSetting[EZ_SETTINGS_NODE_NAME.Interfaces.ToString()] = optItem.Value;
                                 if (!plchipConfig.IsDeviceSelected(optItem.Value))
                                 {
-                                    plchipConfig.AddSelectedDevice(targetFunctionInfo, optItem.Value, enumVariableTypes.enumDevice);
+                                    plchipConfig.AddSelectedDevice(targetFunctionInfo, optItem.Value, enumVariableTypes.Default);
                                 }
                                 plchipConfig.inUseDevices.Add(plchipConfig.selectedPlchipDevices[optItem.Value]);
                                 // Flow control is forced on and the UART is marked read-only with
@@ -94,13 +94,13 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
                                 // The power pin is reserved as a coil; a false return means the
                                 // pin is already taken, and nothing is written to the settings in
                                 // that case.
-                                if (plchipConfig.AddSelectedDevice(optItem.Value, enumVariableTypes.enumCoil,false))
+                                if (plchipConfig.AddSelectedDevice(optItem.Value, enumVariableTypes.Output,false))
                                 {
                                     deviceSetting.Add("CellPowerGpioPin", optItem.Value);
                                 }
                                 else
                                 {
-                                    ErrorMessageWindow.ShowDialog(string.Format("ERROR: Cannot add {0}. {1} is already in use.", plchipDevice.Name, optItem.Value));
+                                    ErrorMessageBox.ShowDialog(string.Format("ERROR: Cannot add {0}. {1} is already in use.", plchipDevice.Name, optItem.Value));
                                     return retV;
                                 }
                             }
@@ -337,7 +337,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
                                 deviceSetting[EZ_SETTINGS_NODE_NAME.Interfaces.ToString()] = optItem.Value;
                                 if (!plchipConfig.IsDeviceSelected(optItem.Value))
                                 {
-                                    plchipConfig.AddSelectedDevice(targetFunctionInfo, optItem.Value, enumVariableTypes.enumDevice);
+                                    plchipConfig.AddSelectedDevice(targetFunctionInfo, optItem.Value, enumVariableTypes.Default);
                                 }
                                 plchipConfig.inUseDevices.Add(plchipConfig.selectedPlchipDevices[optItem.Value]);
                                 Uart.SetPropertyUseFlowControl(targetFunctionInfo, plchipConfig, deviceSetting[EZ_SETTINGS_NODE_NAME.Interfaces.ToString()], true);
@@ -346,13 +346,13 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
                         }
                         else if (optItem.Name == "CellPower")
                         {
-                            if (plchipConfig.AddSelectedDevice(optItem.Value, enumVariableTypes.enumCoil, false))
+                            if (plchipConfig.AddSelectedDevice(optItem.Value, enumVariableTypes.Output, false))
                             {
                                 deviceSetting["CellPowerGpioPin"] = optItem.Value;
                             }
                             else
                             {
-                                ErrorMessageWindow.ShowDialog(string.Format("ERROR: Cannot add {0}. {1} is already in use.", plchipDevice.Name, optItem.Value));
+                                ErrorMessageBox.ShowDialog(string.Format("ERROR: Cannot add {0}. {1} is already in use.", plchipDevice.Name, optItem.Value));
                                 return false;
                             }
                         }

@@ -112,7 +112,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
                                         // add it
                                         if (!plchipConfig.IsDeviceSelected("WiFi"))
                                         {
-                                            plchipConfig.AddSelectedDevice(targetFunctionInfo, "WiFi", enumVariableTypes.vtFunction);
+                                            plchipConfig.AddSelectedDevice(targetFunctionInfo, "WiFi", enumVariableTypes.Default);
                                         }
                                         // no now get the device pins (on the PLCHIP's)
 
@@ -127,7 +127,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
                                                 deviceSetting["Interfaces"] = kp2.Value;
                                                 if (!plchipConfig.IsDeviceSelected(kp2.Value))
                                                 {
-                                                    plchipConfig.AddSelectedDevice(targetFunctionInfo, kp2.Value, enumVariableTypes.vtFunction);
+                                                    plchipConfig.AddSelectedDevice(targetFunctionInfo, kp2.Value, enumVariableTypes.Default);
                                                 }
                                                 // The indexer assumes the SPI name is now in
                                                 // selectedPlchipDevices, either from before or from
@@ -141,7 +141,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
                                                 // The interrupt pin is reserved as an input, and its
                                                 // name is kept in WifiINTPin so RemoveDevice can
                                                 // release it.
-                                                plchipConfig.AddSelectedDevice(kp2.Value, enumVariableTypes.vtInput, false);
+                                                plchipConfig.AddSelectedDevice(kp2.Value, enumVariableTypes.Input, false);
                                             }
                                             else if (kp2.Key == "WifiCs")
                                             {
@@ -149,7 +149,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
                                                 // The chip-select pin is reserved as an input, and
                                                 // its name is kept in WifiChipSelectPin so
                                                 // RemoveDevice can release it.
-                                                plchipConfig.AddSelectedDevice(kp2.Value, enumVariableTypes.vtInput, false);
+                                                plchipConfig.AddSelectedDevice(kp2.Value, enumVariableTypes.Input, false);
                                             }
                                         }
 
@@ -441,7 +441,7 @@ $@"WIFI::WIFI::Init({wifiCs},{wifiIntReset},{cs});");
                                         // add it
                                         if (!plchipConfig.IsDeviceSelected("WiFi"))
                                         {
-                                            plchipConfig.AddSelectedDevice(targetFunctionInfo, "WiFi", enumVariableTypes.vtFunction);
+                                            plchipConfig.AddSelectedDevice(targetFunctionInfo, "WiFi", enumVariableTypes.Default);
                                         }
                                         // no now get the device pins (on the PLCHIP's)
 
@@ -452,7 +452,7 @@ $@"WIFI::WIFI::Init({wifiCs},{wifiIntReset},{cs});");
                                                 deviceSetting["Interfaces"] = kp2.Value;
                                                 if (!plchipConfig.IsDeviceSelected(kp2.Value))
                                                 {
-                                                    plchipConfig.AddSelectedDevice(targetFunctionInfo, kp2.Value, enumVariableTypes.vtFunction);
+                                                    plchipConfig.AddSelectedDevice(targetFunctionInfo, kp2.Value, enumVariableTypes.Default);
                                                 }
                                                 // The indexer assumes the SPI name is in
                                                 // selectedPlchipDevices after the add above, or it
@@ -462,12 +462,12 @@ $@"WIFI::WIFI::Init({wifiCs},{wifiIntReset},{cs});");
                                             else if (kp2.Key == "WifiInt")
                                             {
                                                 deviceSetting["WifiINTPin"] = kp2.Value;
-                                                plchipConfig.AddSelectedDevice(kp2.Value, enumVariableTypes.vtInput, false);
+                                                plchipConfig.AddSelectedDevice(kp2.Value, enumVariableTypes.Input, false);
                                             }
                                             else if (kp2.Key == "WifiCs")
                                             {
                                                 deviceSetting["WifiChipSelectPin"] = kp2.Value;
-                                                plchipConfig.AddSelectedDevice(kp2.Value, enumVariableTypes.vtInput, false);
+                                                plchipConfig.AddSelectedDevice(kp2.Value, enumVariableTypes.Input, false);
                                             }
                                         }
                                     }

@@ -76,7 +76,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
                                 // deviceSetting and the configuration untouched.
                                 if (!plchipConfig.CanRemoveSelectedDevice(optNV.optVal))
                                 {
-                                    ErrorMessageWindow.ShowDialog(string.Format("ERROR: Cannot add {0}. {1} is already in use.", plchipDevice.Name, optNV.optVal));
+                                    ErrorMessageBox.ShowDialog(string.Format("ERROR: Cannot add {0}. {1} is already in use.", plchipDevice.Name, optNV.optVal));
                                     return false;
                                 }
 
@@ -85,7 +85,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
                                 // the next line, which would otherwise fail to find it.
                                 if (!plchipConfig.IsDeviceSelected(optNV.optVal))
                                 {
-                                    plchipConfig.AddSelectedDevice(targetFunctionInfo, optNV.optVal, enumVariableTypes.UNUSED);
+                                    plchipConfig.AddSelectedDevice(targetFunctionInfo, optNV.optVal, enumVariableTypes.Default);
                                 }
                                 // Marks the port as in use and locks its properties under the GPS
                                 // name, so the user cannot edit or reuse it while GPS owns it;
@@ -240,7 +240,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
                             deviceSetting["Interface"] = optNV.optVal;
                             if (!plchipConfig.IsDeviceSelected(optNV.optVal))
                             {
-                                plchipConfig.AddSelectedDevice(targetFunctionInfo, optNV.optVal, enumVariableTypes.UNUSED);
+                                plchipConfig.AddSelectedDevice(targetFunctionInfo, optNV.optVal, enumVariableTypes.Default);
                             }
                             plchipConfig.inUseDevices.Add(plchipConfig.selectedPlchipDevices[optNV.optVal]);
                             Uart.SetPropertyReadOnly(targetFunctionInfo, deviceSetting["Interface"], plchipDevice.Name, true);

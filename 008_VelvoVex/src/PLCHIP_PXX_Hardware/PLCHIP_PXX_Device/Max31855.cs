@@ -109,7 +109,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
                 // The chip-select number is also claimed as a GPIO, so "cs" must be the GPIO pin
                 // number. Example: "TC_0_12=Temp1" reserves "GPIO12" and maps the real variable
                 // Temp1 to "TC_0_12".
-                plchipConfig.AddSelectedDevice("GPIO" + row.cs,enumVariableTypes.BoolVariable,true );
+                plchipConfig.AddSelectedDevice("GPIO" + row.cs,enumVariableTypes.Output,true );
                 varName = string.Format("TC_{0}_{1}", row.spi, row.cs);
                 
                     plchipConfig.AddPlchipVariableAddList (new PlchipConfigVariables()
@@ -117,7 +117,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
                         VariableName= row.Value,
                         ioNum = varName,
                         VariableAttribute=enumVariableAttributes.Allocate,
-                        VariableType=enumVariableTypes.RealVariable
+                        VariableType=(enumVariableTypes.Analog | enumVariableTypes.Input)
                     });                                                                            
 
                     // Stores the option under its full name. Keys in the device setting are the

@@ -190,7 +190,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
                 for (int i = 0; i < registers.Count; i++)
                 {
                     OptiCAN_Register register = registers.Values[i];
-                    if (register.fIn && register.varDef.VarType == enumVariableTypes.VT_BIT)
+                    if (register.fIn && register.varDef.VarAttrib == enumVariableAttributes.Boolean)
                         broadcastRegFlags = 0;  // CH_DATA_TYPE_BOOL
                     else
                         broadcastRegFlags = 0x01;  // CH_DATA_TYPE_FLOAT
@@ -211,18 +211,17 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
                     {
                         switch (register.varDef.VarAttrib)
                         {
-                            case enumVariableAttributes.VA_WORD:
-                            case enumVariableAttributes.VA_DWORD:
+                            case enumVariableAttributes.Integer:
                                 // If parsing fails, the value is left as set by TryParseUInt32 and
                                 // the outcome is not checked.
                                 Parse.TryParseUInt32(register.varDef.sDefaultValue, out defaultValue);
                                 break;
-                            case enumVariableAttributes.VA_TIMER:
+                            case enumVariableAttributes.Timer:
                                 TimerVarDef timerVarDef = register.varDef.pAttribSpecific as TimerVarDef;
                                 if (timerVarDef != null && timerVarDef.TotalMilliSeconds != 0)
                                     defaultValue = (uint)(timerVarDef.TotalMilliSeconds / generateTargetCode.TargetFunctionInfo.TimeBase);
                                 break;
-                            case enumVariableAttributes.VA_FLOAT:
+                            case enumVariableAttributes.Real:
                                 float floatValue;
                                 if (float.TryParse(register.varDef.sDefaultValue, out floatValue))
                                     defaultValue = BitConverter.ToUInt32(BitConverter.GetBytes(floatValue), 0);

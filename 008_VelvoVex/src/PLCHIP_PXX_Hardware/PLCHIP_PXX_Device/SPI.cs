@@ -120,7 +120,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
                             // duplicates.
                             if (!plchipConfig.IsDeviceSelected(chipSelectName))
                             {
-                                plchipConfig.AddSelectedDevice(chipSelectName, enumVariableTypes.DigPin, true);
+                                plchipConfig.AddSelectedDevice(chipSelectName, enumVariableTypes.Output, true);
                             }
                         }
                         return true;

@@ -183,7 +183,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
                     }
                     else
                     {
-                        ErrorMessageWindow.ShowDialog("ERROR: {0} can't be removed it is in use.", treeViewDevices.SelectedNode.Text);
+                        ErrorMessageBox.ShowDialog(string.Format("ERROR: {0} can't be removed it is in use.", treeViewDevices.SelectedNode.Text));
                     }
                 }
             }

@@ -77,8 +77,8 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
                 if (deviceSetting["ReadOnlyProperties"].Equals(true.ToString(), StringComparison.OrdinalIgnoreCase))
                 {
                     if(deviceSetting.ContainsKey("ReadOnlyPropertiesOwner"))
-                        ErrorMessageWindow.ShowDialog(string.Format("Device in use by {0}. Can not change settings.", deviceSetting["ReadOnlyPropertiesOwner"]));
-                     else ErrorMessageWindow.ShowDialog(string.Format("Device in use. Can not change settings."));
+                        ErrorMessageBox.ShowDialog(string.Format("Device in use by {0}. Can not change settings.", deviceSetting["ReadOnlyPropertiesOwner"]));
+                     else ErrorMessageBox.ShowDialog(string.Format("Device in use. Can not change settings."));
                    return true;
                 }
             }
@@ -223,7 +223,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
                     if (value.Equals(true.ToString(), StringComparison.OrdinalIgnoreCase))
                     {
                         if(!plchipConfig.IsDeviceSelected(plchipDevice.Name +"_FlowControl"))
-                           plchipConfig.AddSelectedDevice(targetFunctionInfo, plchipDevice.Name+ "_FlowControl", enumVariableTypes.Bool);
+                           plchipConfig.AddSelectedDevice(targetFunctionInfo, plchipDevice.Name+ "_FlowControl", enumVariableTypes.Output);
                     }
                 }
                 return true;
@@ -293,7 +293,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
                 if (value)
                 {
                     if (!plchipConfig.IsDeviceSelected(device + "_FlowControl"))
-                        plchipConfig.AddSelectedDevice(targetFunctionInfo, device + "_FlowControl", enumVariableTypes.Bool);
+                        plchipConfig.AddSelectedDevice(targetFunctionInfo, device + "_FlowControl", enumVariableTypes.Output);
                     else return false;
                 }
                 else

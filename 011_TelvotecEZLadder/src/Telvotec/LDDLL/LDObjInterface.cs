@@ -8,8 +8,25 @@ using System.Windows.Forms;
 
 namespace Telvotec.LDDLL
 {
+    /// <summary>
+    /// A DLL that knows which ladder objects use a target device.
+    /// </summary>
+    public interface ILdObjInterface
+    {
+        int IsDeviceUsed(ITargetFunctionInfo targetFunctionInfo, uint ldObjType, string deviceName, out Point ptGrid);
+    }
+
     public static class LdObjInterface
     {
+        /// <summary>
+        /// IsDeviceUsed results.
+        /// </summary>
+        public enum IsDeviceUsedState : int
+        {
+            NotUsed = 0,
+            Used = 1,
+        }
+
         static List<ILdObjInterface> ldObjInterface = new List<ILdObjInterface>();
 
         public static void Load(string fileName)

@@ -12,6 +12,8 @@ using Telvotec.EZLadder.Framework;
 
 namespace Telvotec.LDDLL
 {
+    using LDData = Telvotec.EZLadder.Framework.LDData;
+
     public class ProjectSettings : ICloneCopy<ProjectSettings>
     {
         public string m_sCommunicationsPort;

@@ -60,6 +60,11 @@ namespace ST_1131.Generator
          /// Gets external variable from target
          /// </summary>
          string GetExternVarType(string varName);
+
+         /// <summary>
+         /// Fills the ST function editor's variable list with the target's variables.
+         /// </summary>
+         void StFunctionEditor_PopulateVariableList(System.Collections.IList varList);
       }
 
 		protected Generator()
@@ -168,16 +173,16 @@ namespace ST_1131.Generator
                   {
                      // With exactly one section the key is the plain name, so a later type or POU
                      // with the same name is rejected as a duplicate.
-                     listParseNodes.Add(libraryNode.GlobalVariableDeclarations[0].ToStringName, libraryNode.GlobalVariableDeclarations[0]);
+                     listParseNodes.Add(libraryNode.GlobalVariableDeclarations[0].Name, libraryNode.GlobalVariableDeclarations[0]);
                   }
                   else
                   {
                      for (int i = 0; i < libraryNode.GlobalVariableDeclarations.Count; i++)
                      {
-                        // Several global declaration sections would share one ToStringName, so
+                        // Several global declaration sections would share one Name, so
                         // each key gets its index appended, e.g. two sections named G become G_0
                         // and G_1. A single section keeps its bare name.
-                        listParseNodes.Add(string.Format("{0}_{1}", libraryNode.GlobalVariableDeclarations[i].ToStringName, i), libraryNode.GlobalVariableDeclarations[i]);
+                        listParseNodes.Add(string.Format("{0}_{1}", libraryNode.GlobalVariableDeclarations[i].Name, i), libraryNode.GlobalVariableDeclarations[i]);
                      }
                   }
 					}
@@ -186,34 +191,34 @@ namespace ST_1131.Generator
                {
                   // A name already in the list, from this source or an earlier Parse call, makes
                   // the whole parse fail. Nodes added before the duplicate stay in the list.
-                  if (listParseNodes.ContainsKey(parseNode.ToStringName))
+                  if (listParseNodes.ContainsKey(parseNode.Name))
                      return false;
 
-                  listParseNodes.Add(parseNode.ToStringName, parseNode);
+                  listParseNodes.Add(parseNode.Name, parseNode);
                }
 
                foreach (var parseNode in libraryNode.FunctionNodes)
                {
-                  if (listParseNodes.ContainsKey(parseNode.ToStringName))
+                  if (listParseNodes.ContainsKey(parseNode.Name))
                      return false;
 
-                  listParseNodes.Add(parseNode.ToStringName, parseNode);
+                  listParseNodes.Add(parseNode.Name, parseNode);
                }
 
                foreach (var parseNode in libraryNode.FunctionBlockNodes)
                {
-                  if (listParseNodes.ContainsKey(parseNode.ToStringName))
+                  if (listParseNodes.ContainsKey(parseNode.Name))
                      return false;
 
-                  listParseNodes.Add(parseNode.ToStringName, parseNode);
+                  listParseNodes.Add(parseNode.Name, parseNode);
                }
 
                foreach (var parseNode in libraryNode.ProgramNodes)
                {
-                  if (listParseNodes.ContainsKey(parseNode.ToStringName))
+                  if (listParseNodes.ContainsKey(parseNode.Name))
                      return false;
 
-                  listParseNodes.Add(parseNode.ToStringName, parseNode);
+                  listParseNodes.Add(parseNode.Name, parseNode);
                }
 				}
 				else
@@ -231,10 +236,10 @@ namespace ST_1131.Generator
 							if (stNode == null)
 								return false;
 
-							if (listParseNodes.ContainsKey(stNode.ToStringName))
+							if (listParseNodes.ContainsKey(stNode.Name))
 								return false;
 
-							listParseNodes.Add(stNode.ToStringName, stNode);
+							listParseNodes.Add(stNode.Name, stNode);
 						}
 					}
 					else
@@ -242,10 +247,10 @@ namespace ST_1131.Generator
 						if (stNode == null)
 							return false;
 
-						if (listParseNodes.ContainsKey(stNode.ToStringName))
+						if (listParseNodes.ContainsKey(stNode.Name))
 							return false;
 
-						listParseNodes.Add(stNode.ToStringName, stNode);
+						listParseNodes.Add(stNode.Name, stNode);
 					}
 				}
 			}
@@ -350,7 +355,7 @@ namespace ST_1131.Generator
 
                   // The sorted names come from the dependency checker. A name with no parsed node
                   // stops generation with a message and no code is generated.
-                  var parseNode = listParseNodes.Values.Where(n => n.ToStringName == pou).FirstOrDefault();
+                  var parseNode = listParseNodes.Values.Where(n => n.Name == pou).FirstOrDefault();
                   if (parseNode == null)
                      return string.Format("The pou '{0}' not found in the parse tree", pou);
 

@@ -254,7 +254,7 @@ namespace ST_1131.Generator
         /// The factory gives each generation pass a C code visitor that writes into the supplied
         /// builder.
         /// </summary>
-        internal override ST_1131.Visitor.CodeGeneration __n5711851baac6f0874018693f(StringBuilder sb)
+        internal override ST_1131.Visitor.CodeGeneration GetCodeGeneration(StringBuilder sb)
         {
             return new CodeGenerationC(sb);
         }
@@ -264,6 +264,11 @@ namespace ST_1131.Generator
         public override bool Compile(StringBuilder sb)
         {
             return false;
+        }
+
+        public override bool Compile(StringBuilder sb, params string[] refAsms)
+        {
+            return Compile(sb);
         }
 
         /// <summary>

@@ -43,7 +43,7 @@ namespace ST_1131.Nodes
 		{
 			StringBuilder output = new StringBuilder();
 
-			this.AcceptVisitor_Derived(visitor, output);
+			this.VisitWithOutput(visitor, output);
 
 			visitor.Append(output.ToString());
 		}
@@ -52,7 +52,7 @@ namespace ST_1131.Nodes
 		/// Writes a brace-enclosed, comma-separated list into the shared builder so nested
 		/// initializers end up inside their parent's braces, for example {1, {2, 3}}.
 		/// </summary>
-		internal override void AcceptVisitor_Derived(Visitor.CodeGeneration visitor, StringBuilder output)
+		internal override void VisitWithOutput(Visitor.CodeGeneration visitor, StringBuilder output)
 		{
 			visitor.Append(output, "{", false);
 
@@ -64,25 +64,25 @@ namespace ST_1131.Nodes
 				}
 
 				// ConstantNode and nested initializers are tried before the general ST_1131AstNode
-				// case so each is written through its own AcceptVisitor_Derived.
+				// case so each is written through its own VisitWithOutput.
 				ConstantNode constant = ChildNodes[index] as ConstantNode;
 				if (constant != null)
 				{
-					constant.AcceptVisitor_Derived(visitor, output);
+					constant.VisitWithOutput(visitor, output);
 					continue;
 				}
 
 				ArrayInitializationNode arrayInitializationNode = ChildNodes[index] as ArrayInitializationNode;
 				if (arrayInitializationNode != null)
 				{
-					arrayInitializationNode.AcceptVisitor_Derived(visitor, output);
+					arrayInitializationNode.VisitWithOutput(visitor, output);
 					continue;
 				}
 
 				ST_1131AstNode node = ChildNodes[index] as ST_1131AstNode;
 				if (node != null)
 				{
-					node.AcceptVisitor_Derived(visitor, output);
+					node.VisitWithOutput(visitor, output);
 					continue;
 				}
 

@@ -40,7 +40,7 @@ namespace ST_1131.Nodes
 		/// checks the expression against the target's type name, or against null when the target
 		/// does not resolve.
 		/// </summary>
-		internal override void AcceptTypeCheckingVisitor(DependencyChecker visitor,
+		internal override void CheckSymbols(DependencyChecker visitor,
 														 string typeName)
 		{
 			string childTypeName = null;
@@ -63,7 +63,7 @@ namespace ST_1131.Nodes
 			}
 
 			// Allow our child nodes to recursively check for type mismatches.
-			base.AcceptTypeCheckingVisitor(visitor, childTypeName);
+			base.CheckSymbols(visitor, childTypeName);
 		}
 
 		internal override void AcceptVisitor(Visitor.CodeGeneration visitor)

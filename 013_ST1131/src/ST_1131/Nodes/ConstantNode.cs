@@ -93,7 +93,7 @@ namespace ST_1131.Nodes
 		{
 			StringBuilder output = new StringBuilder();
 
-			this.AcceptVisitor_Derived(visitor, output);
+			this.VisitWithOutput(visitor, output);
 
 			visitor.Append(output.ToString());
 		}
@@ -103,7 +103,7 @@ namespace ST_1131.Nodes
 		/// in double quotes, widestringLiteral values take an L prefix, and anything else uses
 		/// ToString(), so a null value here throws.
 		/// </summary>
-		internal override void AcceptVisitor_Derived(Visitor.CodeGeneration visitor, StringBuilder output)
+		internal override void VisitWithOutput(Visitor.CodeGeneration visitor, StringBuilder output)
 		{
 			if (value != null && ((value.GetType() == typeof(bool))))
 			{

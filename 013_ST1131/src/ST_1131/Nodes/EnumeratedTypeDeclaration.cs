@@ -1,7 +1,7 @@
 using Irony.Ast;
 using Irony.Interpreter.Ast;
 using Irony.Parsing;
-using ST_1131.SymbolTable;
+using static ST_1131.SymbolTable;
 using ST_1131.Generator;
 using ST_1131.Visitor;
 using System;

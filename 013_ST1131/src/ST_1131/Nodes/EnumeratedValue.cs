@@ -1,7 +1,7 @@
 using Irony.Ast;
 using Irony.Interpreter.Ast;
 using Irony.Parsing;
-using ST_1131.SymbolTable;
+using static ST_1131.SymbolTable;
 using ST_1131.Generator;
 using System;
 using System.Linq;
@@ -46,9 +46,9 @@ namespace ST_1131.Nodes
 		/// An unscoped value must belong to exactly one enumeration. That enumeration then becomes
 		/// the scope, so code generation can write Scope_Value.
 		/// </summary>
-		internal override void AcceptTypeCheckingVisitor(DependencyChecker visitor, string typeName)
+		internal override void CheckSymbols(DependencyChecker visitor, string typeName)
 		{
-			base.AcceptTypeCheckingVisitor(visitor, typeName);
+			base.CheckSymbols(visitor, typeName);
 
 			const String ErrMsg1 = "{0} Has not been defined.";
 			const String ErrMsg2 = "Value '{1}' has not been defined as an Enum in '{0}'.";

@@ -37,7 +37,7 @@ namespace ST_1131.Nodes
         public FunctionBlockDeclarationNode() { }
 
         //Public Properties
-        override internal string functionNameN { get { return this.FunctionName; } }
+        override internal string Name { get { return this.FunctionName; } }
         public IoVarDeclarationsListNode IoVarDecls { get { return ioVarDeclarationsList; } }
         public string FunctionName { get { return functionNameNode == null ? null : functionNameNode.AsString; } }
 

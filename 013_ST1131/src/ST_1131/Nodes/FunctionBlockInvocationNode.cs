@@ -43,7 +43,7 @@ namespace ST_1131.Nodes
             }
         }
 
-        internal override void AcceptVisitor(DependencyChecker visitor, string typeSymbol)
+        internal override void CheckSymbols(DependencyChecker visitor, string typeSymbol)
         {
             // The fields are reset on every dependency pass. The code pass depends on this pass
             // having run first.
@@ -92,7 +92,7 @@ namespace ST_1131.Nodes
                             ST_1131AstNode node = x86params.Count > i1 ? x86params[i1] as ST_1131AstNode : null;
                             if (node != null)
                             {
-                                node.AcceptVisitor(visitor, t1);
+                                node.CheckSymbols(visitor, t1);
                                 i1++;
                             }
                             else
@@ -107,7 +107,7 @@ namespace ST_1131.Nodes
             }
             else
             {
-                base.AcceptVisitor(visitor, typeSymbol);
+                base.CheckSymbols(visitor, typeSymbol);
             }
         }
 

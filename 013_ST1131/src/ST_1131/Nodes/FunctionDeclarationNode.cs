@@ -27,7 +27,7 @@ namespace ST_1131.Nodes {
             }
         }
 
-        internal override string NodeName {
+        internal override string Name {
             get {
                 return FunctionName;
             }

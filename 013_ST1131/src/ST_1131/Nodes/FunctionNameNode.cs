@@ -93,7 +93,7 @@ namespace ST_1131.Nodes {
                                 // In C# every VAR_IN_OUT parameter is passed with "ref", looked up
                                 // by argument position, so argument n must match declared variable
                                 // n.
-                                if (porg.SymbolVariables[n].variablevarType == "VAR_IN_OUT") {
+                                if (porg.SymbolVariables[n].ioDeclType == "VAR_IN_OUT") {
                                     icodecs.Append("ref ");
                                 }
                             }
@@ -106,7 +106,7 @@ namespace ST_1131.Nodes {
             }
         }
 
-        internal override void SemanticPass1Check(DependencyChecker tret, string level) {
+        internal override void CheckSymbols(DependencyChecker tret, string level) {
             if (Generator.Generator.generator != null) {
                 SymbolTable.SymbolFunction fsym;
                 // The symbol is looked up again here because it may not have been declared yet
@@ -131,7 +131,7 @@ namespace ST_1131.Nodes {
                     }
                 }
             }
-            base.SemanticPass1Check(tret, level);
+            base.CheckSymbols(tret, level);
         }
     }
 }

@@ -11,7 +11,7 @@ namespace ST_1131.Nodes {
         public GlobalVariableDeclarations() {
         }
 
-        internal override string NodeName {
+        internal override string Name {
             get {
                 return string.Empty;
             }
@@ -53,8 +53,8 @@ namespace ST_1131.Nodes {
             }
         }
 
-        internal override void SemanticPass1Check(DependencyChecker t, string level) {
-            base.SemanticPass1Check(t, level);
+        internal override void CheckSymbols(DependencyChecker t, string level) {
+            base.CheckSymbols(t, level);
         }
 
         internal override void AcceptVisitor(ST_1131.Visitor.CodeGeneration codegen) {

@@ -175,7 +175,7 @@ namespace ST_1131.Nodes
                     {
                         // CurrentProgOrgUnit is set before each unit is visited, so the visitor's
                         // symbol lookups resolve against that unit.
-                        visitorCs.CurrentProgOrgUnit = ST_1131.Generator.Generator.generator.symbolTable.GetOrganizationUnit(functionNode);
+                        visitorCs.CurrentProgOrgUnit = ST_1131.Generator.Generator.generator.symbolTable.FindFunctionUnit(functionNode);
                         functionNode.AcceptVisitor(visitor);
                         visitorCs.AppendLine(string.Empty);
                     }
@@ -191,7 +191,7 @@ namespace ST_1131.Nodes
                     visitorCs.AddTab();
                     foreach (FunctionBlockDeclarationNode functionBlockNode in this.functionBlockNodes)
                     {
-                        visitorCs.CurrentProgOrgUnit = ST_1131.Generator.Generator.generator.symbolTable.GetOrganizationUnit(functionBlockNode);
+                        visitorCs.CurrentProgOrgUnit = ST_1131.Generator.Generator.generator.symbolTable.FindFunctionBlockUnit(functionBlockNode);
                         functionBlockNode.AcceptVisitor(visitor);
                         visitorCs.AppendLine(string.Empty);
                     }
@@ -204,7 +204,7 @@ namespace ST_1131.Nodes
                 {
                     foreach (ProgramDeclarationNode progNode in this.programNodes)
                     {
-                        visitorCs.CurrentProgOrgUnit = ST_1131.Generator.Generator.generator.symbolTable.GetOrganizationUnit(progNode);
+                        visitorCs.CurrentProgOrgUnit = ST_1131.Generator.Generator.generator.symbolTable.FindProgramUnit(progNode);
                         progNode.AcceptVisitor(visitor);
                     }
                 }
@@ -218,7 +218,7 @@ namespace ST_1131.Nodes
                     {                       
                         foreach (FunctionDeclarationNode functionNode in this.functionNodes)
                         {
-                            visitorC.CurrentProgOrgUnit = ST_1131.Generator.Generator.generator.symbolTable.GetOrganizationUnit(functionNode);
+                            visitorC.CurrentProgOrgUnit = ST_1131.Generator.Generator.generator.symbolTable.FindFunctionUnit(functionNode);
                             functionNode.AcceptVisitor(visitor);
                             visitorC.AppendLine(string.Empty);
                         }
@@ -229,7 +229,7 @@ namespace ST_1131.Nodes
                     
                         foreach (FunctionBlockDeclarationNode functionBlockNode in this.functionBlockNodes)
                         {
-                            visitorC.CurrentProgOrgUnit = ST_1131.Generator.Generator.generator.symbolTable.GetOrganizationUnit(functionBlockNode);
+                            visitorC.CurrentProgOrgUnit = ST_1131.Generator.Generator.generator.symbolTable.FindFunctionBlockUnit(functionBlockNode);
                             functionBlockNode.AcceptVisitor(visitor);
                             visitorC.AppendLine(string.Empty);
                         }
@@ -239,7 +239,7 @@ namespace ST_1131.Nodes
                     {
                         foreach (ProgramDeclarationNode progNode in this.programNodes)
                         {
-                            visitorC.CurrentProgOrgUnit = ST_1131.Generator.Generator.generator.symbolTable.GetOrganizationUnit(progNode);
+                            visitorC.CurrentProgOrgUnit = ST_1131.Generator.Generator.generator.symbolTable.FindProgramUnit(progNode);
                             progNode.AcceptVisitor(visitor);
                         }
                     }

@@ -22,6 +22,10 @@ namespace ST_1131.Nodes
         {
         }
 
+        public string ProgramName {
+            get { return identNode == null ? null : identNode.AsString; }
+        }
+
         public IoVarDeclarationsListNode IoVarDecls {
             get { return ioVarDeclarationsNode;  }
         }

@@ -15,9 +15,36 @@ namespace ST_1131.Nodes
     /// </summary>
     public abstract class ST_1131AstNode : AstNode
     {
+        // The elementary type names of IEC 61131-3 that the code generators translate.
+        public const string ST_1131TypeBool = "BOOL";
+        public const string ST_1131TypeChar = "CHAR";
+        public const string ST_1131TypeSint = "SINT";
+        public const string ST_1131TypeInt = "INT";
+        public const string ST_1131TypeDint = "DINT";
+        public const string ST_1131TypeLint = "LINT";
+        public const string ST_1131TypeByte = "BYTE";
+        public const string ST_1131TypeUsint = "USINT";
+        public const string ST_1131TypeWord = "WORD";
+        public const string ST_1131TypeUint = "UINT";
+        public const string ST_1131TypeDword = "DWORD";
+        public const string ST_1131TypeUdint = "UDINT";
+        public const string ST_1131TypeLword = "LWORD";
+        public const string ST_1131TypeUlint = "ULINT";
+        public const string ST_1131TypeReal = "REAL";
+        public const string ST_1131TypeLreal = "LREAL";
+        public const string ST_1131TypeTime = "TIME";
+
         protected ST_1131AstNode()
             : base()
         {
+        }
+
+        /// <summary>
+        /// The name a declaration is known by (POU, type or global block); AsString by default.
+        /// </summary>
+        internal virtual string Name
+        {
+            get { return AsString; }
         }
 
         internal virtual void CheckSymbols( DependencyChecker checker, string parentType)

@@ -20,7 +20,7 @@ namespace ST_1131.Nodes
 		{
 		}
 
-		internal override string DeclaredName
+		internal override string Name
 		{
 			get { return name; }
 		}

@@ -41,7 +41,7 @@ namespace ST_1131.Nodes
 			}
 		}
 
-		internal override void CheckSemantics (DependencyChecker analyser, string tag)
+		internal override void CheckSymbols (DependencyChecker analyser, string tag)
 		{
 			if (target == null && AsString == "RETURN") {
 				// Reports RETURN inside a FUNCTION; only the exact FunctionDeclarationNode type is
@@ -50,7 +50,7 @@ namespace ST_1131.Nodes
 					analyser.AddMessage(this, DependencyChecker.MessageKind.UndefinedStatementInFunction, "RETURN statements must be in a FUNCTION_BLOCK to be used.");
 				}
 			}
-			base.CheckSemantics(analyser, tag);
+			base.CheckSymbols(analyser, tag);
 		}
 			
 		//========================================================================

@@ -63,7 +63,7 @@ namespace ST_1131.Nodes
 		{
 		}
 
-		internal override string DeclaredName
+		internal override string Name
 		{
 			get { return this.name; }
 		}
@@ -316,7 +316,7 @@ namespace ST_1131.Nodes
 		{
 			Generator.Generator.generator.symbolTypeDeclaration.FindSymbol(name);
 
-			generator.Append(String.Format("typedef {0} {1}", arrayType, DeclaredName), true);
+			generator.Append(String.Format("typedef {0} {1}", arrayType, Name), true);
 			// The size is written as an expression, e.g. bounds 2..5 give "[5-2+1]", four
 			// elements; without exactly one subrange no size is written.
 			if (subranges.Count == 1) {
@@ -324,7 +324,7 @@ namespace ST_1131.Nodes
 				generator.Append(subranges[0][1].ToString() + "-" + subranges[0][0].ToString());
 				generator.Append("+1]");
 			}
-			generator.Append(String.Format(";{0}", DeclaredName, Environment.NewLine));
+			generator.Append(String.Format(";{0}", Name, Environment.NewLine));
 		}
 
 		void Write_StringDeclarations (CodeGenerationC generator)
@@ -404,7 +404,7 @@ namespace ST_1131.Nodes
 		}
 
 		//========================================================================
-		internal override void CheckSemantics (DependencyChecker analyser, string tag)
+		internal override void CheckSymbols (DependencyChecker analyser, string tag)
 		{
 			// Flags are reset each check; isStandardFunction is not reset and may keep an earlier
 			// result.
@@ -434,8 +434,8 @@ namespace ST_1131.Nodes
 				analyser.AddMessage (this, DependencyChecker.MessageKind.NotDeclared, "Symbol '{0}' is not defined", this.type);
 			}
 
-			base.CheckSemantics (analyser, tag);
-		} // End CheckSemantics
+			base.CheckSymbols (analyser, tag);
+		} // End CheckSymbols
 
 		//========================================================================
 		internal override void AcceptVisitor (CodeGeneration visitor)

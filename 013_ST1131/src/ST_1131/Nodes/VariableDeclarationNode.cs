@@ -7,7 +7,7 @@ using Irony.Ast;
 using Irony.Interpreter.Ast;
 using Irony.Parsing;
 using ST_1131.Visitor;
-using ST_1131.SymbolTable;
+using static ST_1131.SymbolTable;
 using ST_1131.Generator;
 
 
@@ -151,7 +151,7 @@ namespace ST_1131.Nodes
                 else if (parentNode.Term.Name == "VarDeclarationList")
                 {
                     // Reaching this branch marks the declaration as a reference to a global or
-                    // extern variable. CheckDependencies then compares its type against that
+                    // extern variable. CheckSymbols then compares its type against that
                     // symbol.
                     this.isExternReference = true;
                     varDeclNode = treeNode;
@@ -480,9 +480,9 @@ namespace ST_1131.Nodes
             return;
         }
 
-        internal override void CheckDependencies(DependencyChecker checker, string scope)
+        internal override void CheckSymbols(DependencyChecker checker, string scope)
         {
-            base.CheckDependencies(checker, scope);
+            base.CheckSymbols(checker, scope);
 
             // constant assignments only for IoVarDeclarations or global GlobalVariableDeclarations
             if ((Parent.Term.Name == "GlobalVariableDeclarations" && ((GlobalVariableDeclarations)Parent).isSimpleDeclaration) ||
@@ -1212,7 +1212,7 @@ namespace ST_1131.Nodes
 
                             // Array initializers assign the descriptor's data member.
                             c.Append(initCode, string.Format("{0}.data = ", varNames.Keys[i]), false);
-                            arrayInitValues.GenerateInitializer(codeGeneration, initCode);
+                            arrayInitValues.VisitWithOutput(codeGeneration, initCode);
                         }
 
                         return;
@@ -1236,7 +1236,7 @@ namespace ST_1131.Nodes
                                     // Strings are pointers in C, so the value is written through
                                     // the pointer.
                                     c.Append(initCode, string.Format( "*{0} = ", varNames.Keys[i]), false);
-                                    stringInit.GenerateInitializer(codeGeneration, initCode);
+                                    stringInit.VisitWithOutput(codeGeneration, initCode);
                                     c.Append(initCode,  ";", false);
 
                                 }
@@ -1260,7 +1260,7 @@ namespace ST_1131.Nodes
                                 }
 
                                 initCode.AppendFormat("{0} = ", varName);
-                                constantNode.GenerateInitializer(codeGeneration, initCode);
+                                constantNode.VisitWithOutput(codeGeneration, initCode);
                                 initCode.Append(";");
                             }
                         }
@@ -1315,7 +1315,7 @@ namespace ST_1131.Nodes
                                 for (int i = 0; i < varNames.Count; i++)
                                 {
                                     c.Append(initCode, string.Format("*{0} = ", varNames.Keys[i]), false);
-                                    stringInit.GenerateInitializer(codeGeneration, initCode);
+                                    stringInit.VisitWithOutput(codeGeneration, initCode);
                                     c.Append(initCode, "" + Environment.NewLine, false);
                                 }
                             }

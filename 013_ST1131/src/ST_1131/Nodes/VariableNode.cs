@@ -177,7 +177,7 @@ namespace ST_1131.Nodes
                 AsString = ("::");
         }
 
-        internal override void __n1aede7c8bf5ef8921ee6dd1b(DependencyChecker script, string typeName)
+        internal override void CheckSymbols(DependencyChecker script, string typeName)
         {
             SymbolTable.SymbolEnumerationDeclaration sed;
 

@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using ST_1131.Nodes;
 using Irony.Ast;
-using SymbolTable;
+using static ST_1131.SymbolTable;
 using Irony.Interpreter.Ast;
 using Irony.Parsing;
 
@@ -213,9 +213,9 @@ namespace ST_1131.Visitor
             if (errors == null)
                 errors = new DiagnosticList();
 
-            // The line number comes from the root node under generation, while the location comes
+            // The source name comes from the root node under generation, while the location comes
             // from the node passed in.
-            errors.Add(new CompileDiagnostic(this.node.FormattedLineNumber(), (int)errNum, node.Location, outputMsg));
+            errors.Add(new CompileDiagnostic(this.node.Name, (int)errNum, node.Location, outputMsg));
         }
 
         /// <summary>

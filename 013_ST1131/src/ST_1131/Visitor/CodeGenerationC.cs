@@ -4,7 +4,7 @@ using System.Text;
 using ST_1131.Nodes;
 using Irony.Interpreter.Ast;
 using ST_1131.Generator;
-using SymbolTable;
+using static ST_1131.SymbolTable;
 
 
 namespace ST_1131.Visitor

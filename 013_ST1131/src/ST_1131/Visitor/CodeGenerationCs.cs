@@ -4,7 +4,7 @@ using Irony.Interpreter.Ast;
 using ST_1131.Generator;
 using ST_1131.Nodes;
 using System.Text;
-using SymbolTable;
+using static ST_1131.SymbolTable;
 
 namespace ST_1131.Visitor
 {

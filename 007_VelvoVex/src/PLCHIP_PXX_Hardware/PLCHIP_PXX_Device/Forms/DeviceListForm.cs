@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Telvotec.Collections.Sort;
 
@@ -11,6 +12,14 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
 			InitializeComponent();
 			listViewDevices.ListViewItemSorter = new ComparerAlphaNumeric();
 		}
+		/// <summary>
+		/// The names of the devices picked in the list.
+		/// </summary>
+		internal string[] SelectedItems
+		{
+			get { return listViewDevices.SelectedItems.Cast<ListViewItem>().Select(item => item.Text).ToArray(); }
+		}
+
 		/// <summary>
 		/// Items are appended, so calling this twice lists each device twice.
 		/// </summary>

@@ -4,6 +4,8 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Telvotec.LDDLL;
+using Telvotec.EZLadder.Framework.LDObjs;
+using Telvotec.EZLadder.Framework.Targets;
 
 namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms 
 {
@@ -77,7 +79,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
 		private void buttonAdd_Click(object sender, EventArgs e)
 		{
 			DeviceListForm deviceListForm = new DeviceListForm();
-			deviceListForm.Init( "Select Timer / Counter Channel", plchipConfig.plchip.supportedPlchipDevices.Values.Where( 
+			deviceListForm.Init( "Select Timer / Counter Channel", plchipConfig.plchip.SupportedPlchipDevices.Values.Where( 
 			plcDev =>
 				{
 					// Only timer/counter channel devices not already selected are offered, so the
@@ -87,7 +89,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
 				}));
 			if( deviceListForm.ShowDialog() == DialogResult.OK)
 			{ 
-				channels.Add( targetFunctionInfo, deviceListForm.SelectedItems, plchipConfig, enumVariableType.enumVariableTypeTimerCounter);
+				channels.Add( targetFunctionInfo, deviceListForm.SelectedItems, plchipConfig, enumVariableTypes.Default);
 			
 				// Each newly added channel gets its own properties dialog, one after another,
 				// before the list is refreshed.
@@ -121,7 +123,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
 				// A channel used in the ladder is reported with its position and kept; only unused
 				// channels are deleted. The list view itself is not changed inside the loop, so
 				// the selection stays stable until the refresh below.
-				if( LdObjInterface.IsDeviceUsed(targetFunctionInfo, 131094u, name, ref p) == 1)
+				if( LdObjInterface.IsDeviceUsed(targetFunctionInfo, 131094u, name, out p) == 1)
 				{
 					MessageBox.Show(string.Format("ERROR {2} is used at: ({0}, {1})", p.X, p.Y, name));
 				}

@@ -136,7 +136,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
                         
                         // Inputs are tested before outputs, so a device that matches both is
                         // listed only as an input.
-                        if (isInput || (gpioInputs.ContainsKey(plchipDevice.Name) && !ignoreDevice) || (varDef != null && (varDef.VarType == enumVariableTypes.INPUT_VARIABLE)))
+                        if (isInput || (gpioInputs.ContainsKey(plchipDevice.Name) && !ignoreDevice) || (varDef != null && (varDef.VarType == enumVariableTypes.Input)))
                         {
                             // With a base target the form is read-only. It shows only pins that
                             // the base target's GPIO map lists, under the base target's names.
@@ -157,7 +157,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
                             }
                             continue;
                         }
-                        else if (isOutput || (gpioOutputs.ContainsKey(plchipDevice.Name) && !ignoreDevice) || (varDef != null && (varDef.VarType == enumVariableTypes.OUTPUT_VARIABLE)))
+                        else if (isOutput || (gpioOutputs.ContainsKey(plchipDevice.Name) && !ignoreDevice) || (varDef != null && (varDef.VarType == enumVariableTypes.Output)))
                         {
                             if (targetFunctionInfo.BaseTarget != null)
                             {
@@ -458,7 +458,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
             {
                 foreach (KeyValuePair<string, PlchipDevice> pair in addGpioInputs)
                 {
-                    if (plchipConfig.AddSelectedDevice(targetFunctionInfo, pair.Key, enumVariableTypes.INPUT_VARIABLE))
+                    if (plchipConfig.AddSelectedDevice(targetFunctionInfo, pair.Key, enumVariableTypes.Input))
                     {
                         // The guard prevents a duplicate-key add when the pin was already saved as
                         // an input.
@@ -479,7 +479,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
             {
                 foreach (KeyValuePair<string, PlchipDevice> pair in addGpioOutputs)
                 {
-                    if (plchipConfig.AddSelectedDevice(targetFunctionInfo, pair.Key, enumVariableTypes.OUTPUT_VARIABLE))
+                    if (plchipConfig.AddSelectedDevice(targetFunctionInfo, pair.Key, enumVariableTypes.Output))
                     {
                         if (!gpioOutputs.ContainsKey(pair.Key))
                         {

@@ -174,9 +174,9 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
             }
             if (deviceListForm.ShowDialog() == DialogResult.OK)
             {
-                // Selected devices are added to inputs with the otBit type. The list refreshes
+                // Selected devices are added to inputs with the Input type. The list refreshes
                 // only when the picker returns OK.
-                inputs.Add(targetFunctionInfo, deviceListForm.SelectedItems, plchipConfig, enumVariableTypes.otBit);
+                inputs.Add(targetFunctionInfo, deviceListForm.SelectedItems, plchipConfig, enumVariableTypes.Input);
                 DisplaySelectedItems();
             }
         }
@@ -216,9 +216,9 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
             }
             if (deviceListForm.ShowDialog() == DialogResult.OK)
             {
-                // Selected devices are added to outputs with the otWord type. The list refreshes
+                // Selected devices are added to outputs with the Output type. The list refreshes
                 // only on OK.
-                outputs.Add(targetFunctionInfo, deviceListForm.SelectedItems, plchipConfig, enumVariableTypes.otWord);
+                outputs.Add(targetFunctionInfo, deviceListForm.SelectedItems, plchipConfig, enumVariableTypes.Output);
                 DisplaySelectedItems();
             }
         }

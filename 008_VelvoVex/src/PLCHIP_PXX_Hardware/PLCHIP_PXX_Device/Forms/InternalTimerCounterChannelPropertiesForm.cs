@@ -260,7 +260,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
                     {
                         if (plchipConfig.RemoveGpioDevice(this.targetFunctionInfo, newDevice.plchipPins.Values.First().Pin1) == false)
                         {
-                            Telvotec.Controls.ErrorMessageWindow.ShowDialog("ERROR Adding device: {0}", newDevice.Name);
+                            Telvotec.Controls.ErrorMessageBox.ShowDialog(string.Format("ERROR Adding device: {0}", newDevice.Name));
                             return;
                         }
                     }

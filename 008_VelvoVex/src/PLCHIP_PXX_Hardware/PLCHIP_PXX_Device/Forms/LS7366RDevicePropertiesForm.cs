@@ -177,7 +177,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
             }
             // The chip-select output chosen in the combo box is registered every time, also when
             // it did not change.
-            plchipConfig.AddSelectedDevice(comboBoxCsOutput.Text, Telvotec.EZLadder.Framework.LDObjs.enumVariableTypes.rt_const, true);
+            plchipConfig.AddSelectedDevice(comboBoxCsOutput.Text, Telvotec.EZLadder.Framework.LDObjs.enumVariableTypes.Output, true);
 
             // Bits 0-1 hold the quadrature mode: 0 non-quadrature, 1 x1, 2 x2, 3 x4. When no
             // button is checked the field stays 0.

@@ -85,9 +85,9 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
 				varDef = Telvotec.LDDLL.LDData.VarDef_FindName(this.targetFunctionInfo, this.textBoxVarName.Text);
 				if (varDef != null)
 				{
-					// A name that already exists is accepted only if it is a local C0LAD variable
+					// A name that already exists is accepted only if it is a local analog input variable
 					// already bound to this port and select line. Anything else counts as a clash.
-					if ((varDef.VarType != enumVariableTypes.C0LAD)
+					if ((varDef.VarType != (enumVariableTypes.Analog | enumVariableTypes.Input))
 						|| (varDef.VarAttrib != enumVariableAttributes.LOCAL_VAR_ATTRIB)
 						|| (varDef.sIONum != string.Format("TC_{0}_{1}", this.comboBoxSpiPort.Text.Substring(3), this.comboBoxCsOutput.Text.Substring(4))))
 					{
@@ -106,7 +106,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
 				Device.DeleteSettings(this.deviceSetting, this.plchipDevice, this.propPrefix);
 			}
 
-			this.plchipConfig.AddSelectedDevice(this.comboBoxCsOutput.Text, enumVariableTypes.BIT, true);
+			this.plchipConfig.AddSelectedDevice(this.comboBoxCsOutput.Text, enumVariableTypes.Output, true);
 
 			strNewVarIONum = string.Format("TC_{0}_{1}", spi, cs);
 
@@ -138,7 +138,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
 							VariableName = this.textBoxVarName.Text,
 							ioNum = strNewVarIONum,
 							VariableAttribute = enumVariableAttributes.LOCAL_VAR_ATTRIB,
-							VariableType = enumVariableTypes.C0LAD
+							VariableType = (enumVariableTypes.Analog | enumVariableTypes.Input)
 						});
 				}
 			}

@@ -147,7 +147,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
 			{
 				// Make sure we can add it to the list
 
-				if(!plchipConfig.AddSelectedDevice(targetFunctionInfo,listViewDevices.SelectedItems[iOuter].Text,enumVariableTypes.VT_ANY))
+				if(!plchipConfig.AddSelectedDevice(targetFunctionInfo,listViewDevices.SelectedItems[iOuter].Text,enumVariableTypes.Default))
 				{
 					// A device that fails to add is reported and left out of devAdded, so its
 					// properties are never shown.

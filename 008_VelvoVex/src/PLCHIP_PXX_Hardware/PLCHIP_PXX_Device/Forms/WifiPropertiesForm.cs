@@ -109,7 +109,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
             // when a check returns early.
             if (!this.plchipConfig.IsDeviceSelected("WiFi") && checkBoxWifiEnabled.Checked)
             {
-                this.plchipConfig.AddSelectedDevice(this.targetFunctionInfo, "WiFi", enumVariableTypes.compiletimeConstant);
+                this.plchipConfig.AddSelectedDevice(this.targetFunctionInfo, "WiFi", enumVariableTypes.Default);
             }
             else if (this.plchipConfig.IsDeviceSelected("WiFi") && !checkBoxWifiEnabled.Checked)
             {
@@ -159,7 +159,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
                 this.deviceSetting["WifiChipSelectPin"] = this.comboBoxCSPin.Text;
                 this.plchipConfig.AddSelectedDevice(
                     this.deviceSetting["WifiChipSelectPin"],
-                    enumVariableTypes.boolean,
+                    enumVariableTypes.Input,
                     false);
 
                 if (this.deviceSetting.ContainsKey("WifiINTPin"))
@@ -173,7 +173,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
                 this.deviceSetting["WifiINTPin"] = this.comboBoxINTPin.Text;
                 this.plchipConfig.AddSelectedDevice(
                     this.deviceSetting["WifiINTPin"],
-                    enumVariableTypes.boolean,
+                    enumVariableTypes.Input,
                     false);
 
                 // The in-use list changes only when the port changed. The old entry is removed

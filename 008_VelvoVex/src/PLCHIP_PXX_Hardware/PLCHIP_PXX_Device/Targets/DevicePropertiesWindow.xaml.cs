@@ -74,7 +74,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Targets
             }
             else
             {
-                ErrorMessageWindow.ShowDialog("Error reading date/time");
+                ErrorMessageBox.ShowDialog("Error reading date/time");
             }
         }
 
@@ -105,7 +105,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Targets
             // Sends the PC's local time, not UTC.
             if (ezPacket.SetDateTime(DateTime.Now) != enumPacketError.NoError)
             {
-                ErrorMessageWindow.ShowDialog("Error reading date/time");
+                ErrorMessageBox.ShowDialog("Error reading date/time");
             }
         }
     }

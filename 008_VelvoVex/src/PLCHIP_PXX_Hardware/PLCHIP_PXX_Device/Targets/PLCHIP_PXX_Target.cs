@@ -105,6 +105,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Targets
 			}
 		}
 		public PLCHIP_PXX_TargetExpansion Expansion { get { return this.expansion; } }
+		internal string Dcpn { get { return this.targetInfo.DCPN; } }
 
 		/// <summary>
 		/// Dictionary of the target supported device settings.
@@ -455,7 +456,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Targets
 					// elements continue to load.
 					if(!plchipConfig.plchip.SupportedPlchipDevices.ContainsKey(devName))
 					{
-						ErrorMessageWindow.ShowDialog(string.Format("ERROR Device: {0}, is not supported by: {1}", devName, plchipConfig.plchip.Dcpn));
+						ErrorMessageBox.ShowDialog(string.Format("ERROR Device: {0}, is not supported by: {1}", devName, plchipConfig.plchip.Dcpn));
 					}
 					else
 					{
@@ -496,7 +497,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Targets
 						#region Load Attributes
 						if(!plchipConfig.plchip.SupportedPlchipDevices.ContainsKey(devName))
 						{
-							ErrorMessageWindow.ShowDialog(string.Format("ERROR Device: {0}, is not supported by: {1}", devName, plchipConfig.plchip.Dcpn));
+							ErrorMessageBox.ShowDialog(string.Format("ERROR Device: {0}, is not supported by: {1}", devName, plchipConfig.plchip.Dcpn));
 						}
 						else
 						{
@@ -794,7 +795,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Targets
 			// argument may still be null when this returns.
 			if(!_Plchips.plchips.ContainsKey(dcpn))
 			{
-				ErrorMessageWindow.ShowDialog(string.Format("ERROR Finding PLCHIP DCPN: {0}", dcpn));
+				ErrorMessageBox.ShowDialog(string.Format("ERROR Finding PLCHIP DCPN: {0}", dcpn));
 				return;
 			}
 			#endregion
@@ -993,7 +994,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Targets
 								{
 									if(!plchipConfig.AddSelectedDevice(targetFunctionInfo, plchipDevice, varType, g.Value, null))
 									{
-										ErrorMessageWindow.ShowDialog(string.Format("ERROR Adding {0} -> {1}", g.Key, g.Value.Name));
+										ErrorMessageBox.ShowDialog(string.Format("ERROR Adding {0} -> {1}", g.Key, g.Value.Name));
 									}
 									else
 									{
@@ -1004,7 +1005,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Targets
 							}
 							else if(dependantDevice)
 							{
-								ErrorMessageWindow.ShowDialog(string.Format("ERROR Adding {0} -> {1}", g.Key, g.Value.Name));
+								ErrorMessageBox.ShowDialog(string.Format("ERROR Adding {0} -> {1}", g.Key, g.Value.Name));
 							}
 							#endregion
 						}

@@ -131,7 +131,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Targets
 
                         if (DeviceTypeList.PlchipTargetLoadDeviceSettings(targetFunctionInfo, plchipConfig, selectedDev, devEl, TargetDevices.GetDictionary(selectedDev.Name)))
                         {
-                            plchipConfig.AddSelectedDevice(null, selectedDev, enumVariableTypes.VAR_UNDEFINED);
+                            plchipConfig.AddSelectedDevice(null, selectedDev, enumVariableTypes.None);
                         }
                     }
                 }
@@ -186,11 +186,11 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Targets
                 var props = targetFunctionInfo.DeviceSettings.GetProperties("GPIO");
                 if (GPIO.ContainsKey("Inputs"))
                 {
-                    PLCHIP_PXX_Target.InitDefaultTargetGPIO(targetFunctionInfo, plchipConfig, GPIO, props, "Inputs", enumVariableTypes.VAR_INPUT);
+                    PLCHIP_PXX_Target.InitDefaultTargetGPIO(targetFunctionInfo, plchipConfig, GPIO, props, "Inputs", enumVariableTypes.Input);
                 }
                 if (GPIO.ContainsKey("Outputs"))
                 {
-                    PLCHIP_PXX_Target.InitDefaultTargetGPIO(targetFunctionInfo, plchipConfig, GPIO, props, "Outputs", enumVariableTypes.VAR_OUTPUT);
+                    PLCHIP_PXX_Target.InitDefaultTargetGPIO(targetFunctionInfo, plchipConfig, GPIO, props, "Outputs", enumVariableTypes.Output);
                 }
             }
 
