@@ -17,6 +17,7 @@ namespace CanHostExample
         private Label labelState;
         private ICanController canController;
         private OptiCANController optiCanController;
+        private bool open;
         private byte nextNodeId = 1;
 
         public HostForm()
@@ -45,27 +46,33 @@ namespace CanHostExample
 
         private void buttonOpen_Click(object sender, EventArgs e)
         {
-            if (optiCanController != null)
+            // Closing keeps the controller, so frames written while it is closed reach it and
+            // come back as its transmit errors.
+            if (open)
             {
-                optiCanController.Dispose();
-                optiCanController = null;
-                canController = null;
-                labelState.Text = "Closed";
+                optiCanController.Close();
+                open = false;
+                labelState.Text = "Closed: " + canController.Name;
                 return;
             }
-            ICanController controller = Interfaces.GetCanController((string)comboBoxControllers.SelectedItem);
-            if (controller == null) return;
-            OptiCANController opti = new OptiCANController(controller);
-            if (opti.Open())
+            OpenController((string)comboBoxControllers.SelectedItem);
+        }
+
+        /// <summary>
+        /// Opens the controller with the given name through OptiCANController.
+        /// </summary>
+        public bool OpenController(string name)
+        {
+            ICanController controller = Interfaces.GetCanController(name);
+            if (controller == null) return false;
+            if (controller != canController)
             {
                 canController = controller;
-                optiCanController = opti;
-                labelState.Text = "Open: " + controller.Name;
+                optiCanController = new OptiCANController(controller);
             }
-            else
-            {
-                labelState.Text = "Open failed: " + controller.Name;
-            }
+            open = optiCanController.Open();
+            labelState.Text = (open ? "Open: " : "Open failed: ") + controller.Name;
+            return open;
         }
 
         private void InitializeComponent()
@@ -105,6 +112,11 @@ namespace CanHostExample
         private static void Main()
         {
             Application.EnableVisualStyles();
+            // As on Windows, an error in a window's handler is shown and the program goes on.
+            Application.ThreadException += delegate (object sender, System.Threading.ThreadExceptionEventArgs e)
+            {
+                MessageBox.Show(e.Exception.Message, "Error");
+            };
             Application.Run(new HostForm());
         }
     }

@@ -40,7 +40,7 @@ namespace Telvotec.Communications
         public enum enumSupportedPortTypes { Serial = 0x01, Ethernet = 0x02,
                                 USB=0X04};
         [Flags]	
-        public enum enumPacketTransmitOptions {NotExpectingReponse = 0x01};
+        public enum enumPacketTransmitOptions {Default = 0, NotExpectingReponse = 0x01};
         protected string portName;
         public string PortName { 
             get { return portName; } 
@@ -230,6 +230,33 @@ namespace Telvotec.Communications
                 return (new USB.UsbHidCommunications(portName));
 
             throw (new Exception("Invalid Port Name"));
+        }
+
+        /// <summary>
+        /// Creates the packet that receives the next reply: of the same class as the packet last
+        /// sent (else the packet class), with that packet's buffer size.
+        /// </summary>
+        protected IPacket CreateRxPacket()
+        {
+            object o = (object)lastTxPacket ?? packetClass;
+            Type type = o as Type ?? o.GetType();
+            int bufferSize = lastTxPacket != null ? lastTxPacket.PacketBufferLength : 300;
+            return (IPacket)Activator.CreateInstance(type, this, bufferSize);
+        }
+
+        /// <summary>
+        /// Ends the receive of iPacket: stops the timer and hands the packet, with the receive
+        /// error when there is one, to PacketReceived.
+        /// </summary>
+        protected void RxPacketComplete(enumPacketError error)
+        {
+            IPacket packet = iPacket;
+            iPacket = null;
+            rxTimer.Change(-1, -1);
+            fReceivingPkt = false;
+            if (error != enumPacketError.NoError)
+                packet.PacketError = error;
+            OnPacketReceived(this, packet);
         }
 
         /// <summary>

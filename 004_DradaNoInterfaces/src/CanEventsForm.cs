@@ -44,6 +44,7 @@ namespace DradaNo.Interfaces
             buttonClear.Location = new System.Drawing.Point(120, 8);
             buttonClear.Click += delegate { richTextBox1.Clear(); };
             richTextBox1 = new RichTextBox();
+            richTextBox1.Name = "richTextBox1";
             richTextBox1.Location = new System.Drawing.Point(12, 40);
             richTextBox1.Size = new System.Drawing.Size(460, 250);
             richTextBox1.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;

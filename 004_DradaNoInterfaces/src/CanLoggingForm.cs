@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml;
@@ -63,6 +64,9 @@ namespace DradaNo.Interfaces
         /// </summary>
         /// <param name="canController">Can Controller that transmitted a message</param>
         /// <param name="canMsg">Can Message that was transmitted</param>
+        // The controller raises receive events on its own thread and the host raises transmit
+        // events on its thread, so the writes to the one log are taken in turn.
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private void CanEvents_OnTransmitDataEvent(ICanController canController, ICanMessage canMsg)
         {
 
@@ -120,6 +124,7 @@ namespace DradaNo.Interfaces
         /// </summary>
         /// <param name="canController">Can Controller that received a message</param>
         /// <param name="canMsg">Can Message that was received</param>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private void CanEvents_OnReceiveDataEvent(ICanController canController, ICanMessage canMsg)
         {
 
@@ -260,6 +265,7 @@ namespace DradaNo.Interfaces
         /// </summary>
         /// <param name="sender">unused</param>
         /// <param name="e">unused</param>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private void buttonStopLogging_Click(object sender, EventArgs e)
         {
             //!<  Stop Logging events

@@ -69,13 +69,14 @@ namespace DradaNo.Interfaces
             }
         }
 
-        private TextBox AddField(string label, int y)
+        private TextBox AddField(string name, string label, int y)
         {
             Label l = new Label();
             l.Text = label;
             l.Location = new System.Drawing.Point(12, y + 3);
             l.AutoSize = true;
             TextBox t = new TextBox();
+            t.Name = name;
             t.Location = new System.Drawing.Point(90, y);
             t.Width = 200;
             Controls.Add(l);
@@ -85,16 +86,20 @@ namespace DradaNo.Interfaces
 
         private void InitializeComponent()
         {
-            textBoxId = AddField("Id:", 12);
+            textBoxId = AddField("textBoxId", "Id:", 12);
             checkBoxExtId = new CheckBox();
+            checkBoxExtId.Name = "checkBoxExtId";
             checkBoxExtId.Text = "Extended Id";
             checkBoxExtId.Location = new System.Drawing.Point(90, 38);
             checkBoxRtr = new CheckBox();
             checkBoxRtr.Text = "RTR";
             checkBoxRtr.Location = new System.Drawing.Point(200, 38);
-            textBoxData = AddField("Data:", 66);
-            textBoxPeriod = AddField("Period (ms):", 94);
+            Controls.Add(checkBoxExtId);
+            Controls.Add(checkBoxRtr);
+            textBoxData = AddField("textBoxData", "Data:", 66);
+            textBoxPeriod = AddField("textBoxPeriod", "Period (ms):", 94);
             Button buttonOk = new Button();
+            buttonOk.Name = "buttonOk";
             buttonOk.Text = "OK";
             buttonOk.Location = new System.Drawing.Point(134, 126);
             buttonOk.Click += new EventHandler(buttonOk_Click);
@@ -102,8 +107,6 @@ namespace DradaNo.Interfaces
             buttonCancel.Text = "Cancel";
             buttonCancel.DialogResult = DialogResult.Cancel;
             buttonCancel.Location = new System.Drawing.Point(215, 126);
-            Controls.Add(checkBoxExtId);
-            Controls.Add(checkBoxRtr);
             Controls.Add(buttonOk);
             Controls.Add(buttonCancel);
             AcceptButton = buttonOk;

@@ -50,6 +50,7 @@ namespace DradaNo.OptiCAN
         private void InitializeComponent()
         {
             labelUtilization = new Label();
+            labelUtilization.Name = "labelUtilization";
             labelUtilization.Location = new System.Drawing.Point(12, 12);
             labelUtilization.Size = new System.Drawing.Size(400, 18);
             progressBar = new ProgressBar();

@@ -68,6 +68,7 @@ namespace DradaNo.OptiCAN
         private void InitializeComponent()
         {
             listViewNodes = new ListView();
+            listViewNodes.Name = "listViewNodes";
             listViewNodes.View = View.Details;
             listViewNodes.FullRowSelect = true;
             listViewNodes.Columns.Add("Node", 50);

@@ -266,14 +266,14 @@ namespace DradaNo.OptiCAN
                     labelEndTestTime.Text = "Test Ended: " + DateTime.Now.ToShortDateString() + " " + DateTime.Now.ToLongTimeString();
                     
                     // This verdict matches the one in AbortTest, and the two rules must be kept in
-                    // step. A row passes only with no latched error and TxCount below RxCount plus
+                    // step. A row passes only with no latched error and TxCount at most RxCount plus
                     // the threshold.
                     for (int i = 0; i < listViewNodes.Items.Count; i++)
                     {
                         ListViewItem item = listViewNodes.Items[i];
                         TestParameters testParams = (TestParameters)item.Tag;
 
-                        if (testParams.error == false && testParams.TxCount < testParams.RxCount + (UInt32)this.numericUpDownErrorThreshold.Value)
+                        if (testParams.error == false && testParams.TxCount <= testParams.RxCount + (UInt32)this.numericUpDownErrorThreshold.Value)
                             item.SubItems[2].Text = "Passed";
                         else
                             item.SubItems[2].Text = "Failed";
@@ -299,7 +299,7 @@ namespace DradaNo.OptiCAN
                     ListViewItem item = listViewNodes.Items[i];
                     TestParameters testParams = (TestParameters)item.Tag;
 
-                    if (testParams.error == false && testParams.TxCount < testParams.RxCount + (UInt32)this.numericUpDownErrorThreshold.Value)
+                    if (testParams.error == false && testParams.TxCount <= testParams.RxCount + (UInt32)this.numericUpDownErrorThreshold.Value)
                         item.SubItems[2].Text = "Passed";
                     else
                         item.SubItems[2].Text = "Failed";

@@ -8,8 +8,16 @@ namespace OptiCAN
     {
         private IntPtr handle;
 
+        /// <summary>
+        /// Mono on Linux reports no main window handle for the process, and its message boxes need
+        /// an owner that is an open form, so the program's first open form stands in for it.
+        /// </summary>
         public WindowWrapper(IntPtr handle)
         {
+            if ((handle == IntPtr.Zero) && (Application.OpenForms.Count > 0))
+            {
+                handle = Application.OpenForms[0].Handle;
+            }
             this.handle = handle;
         }
 

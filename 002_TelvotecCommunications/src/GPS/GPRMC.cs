@@ -155,7 +155,7 @@ namespace Telvotec.Communications.GPS
                 double dval = 0;
                 // Latitude and longitude keep the raw receiver value, unlike Position, which holds
                 // the converted decimal degrees.
-                if (!String.IsNullOrEmpty(parts[5]) && Telvotec.Util.dblTryParse(parts[5], out dval))
+                if (!String.IsNullOrEmpty(parts[5]) && Util.dblTryParse(parts[5], out dval))
                 {
                     this._long = dval;
                 }
@@ -167,7 +167,7 @@ namespace Telvotec.Communications.GPS
                 }
 
                 // set latitude
-                if (!String.IsNullOrEmpty(parts[3]) && Telvotec.Util.dblTryParse(parts[3], out dval))
+                if (!String.IsNullOrEmpty(parts[3]) && Util.dblTryParse(parts[3], out dval))
                 {
                     this._lat = dval;
                 }
@@ -179,13 +179,13 @@ namespace Telvotec.Communications.GPS
                 }
 
                 // set the speed.
-                Telvotec.Util.dblTryParse(parts[7], out this._speed);
+                Util.dblTryParse(parts[7], out this._speed);
 
                 // set the course
-                Telvotec.Util.dblTryParse(parts[8], out this._course);
+                Util.dblTryParse(parts[8], out this._course);
                 // Field 10 is read without a length check, so a sentence with fewer than eleven
                 // fields ends the parse here and Ticks is not updated.
-                Telvotec.Util.dblTryParse(parts[10], out this._magneticVariation);
+                Util.dblTryParse(parts[10], out this._magneticVariation);
 
                 // The direction field is optional, so its absence does not abort the parse.
                 if (parts.Length >11 && !String.IsNullOrEmpty(parts[11]))

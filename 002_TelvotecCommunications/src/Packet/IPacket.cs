@@ -76,7 +76,7 @@ namespace Telvotec.Communications.Packet
        /// <param name="targetComms">TargetCommunications object.</param>
        /// <param name="bufferSize">Offers the ability to pre-allocate a larger buffer than is needed.</param>
        /// <param name="packetDirection">Granted, you should probably call both versions to set this.</param>
-       void Init(TargetCommunications targetComms, int bufferSize, Telvotec.Communications.Packet.PacketDirection packetDirection);
+       void Init(TargetCommunications targetComms, int bufferSize, Telvotec.Communications.Packet.Packet.PacketDirection packetDirection);
         /// <summary>
         /// Copies the contents of this packet into another array
         /// </summary>

@@ -132,7 +132,7 @@ namespace Telvotec.Communications.TelvotecBootloader
             string targetName;
             TargetCommunications.enumPacketError result;
             uint uResult;
-            if ((result = telvotecBootloaderPacket.GetTargetId(out uResult, TelvotecBootloaderEthernetUnitInfo.UnitFlags.BootloaderRunning)) == TargetCommunications.enumPacketError.Success)
+            if ((result = telvotecBootloaderPacket.GetTargetId(out uResult, TelvotecBootloaderEthernetUnitInfo.UnitFlags.BootloaderRunning)) == TargetCommunications.enumPacketError.NoError)
             {
                 TelvotecBootloaderPacket.enumTelvotecBootloaderTargetId targetId = (TelvotecBootloaderPacket.enumTelvotecBootloaderTargetId)uResult;
                 switch (targetId)
@@ -164,7 +164,7 @@ namespace Telvotec.Communications.TelvotecBootloader
                 return;
             }
 
-            if ((result = telvotecBootloaderPacket.GetTargetVersion(out bootloaderVersion, out kernelVersion, out targetName)) == TargetCommunications.enumPacketError.Success)
+            if ((result = telvotecBootloaderPacket.GetTargetVersion(out bootloaderVersion, out kernelVersion, out targetName)) == TargetCommunications.enumPacketError.NoError)
             {
                 // A null version is shown as an empty box.
                 textBoxCurrentBootloaderVersion.Text = (bootloaderVersion == null) ? "" : bootloaderVersion.ToString();
@@ -183,7 +183,7 @@ namespace Telvotec.Communications.TelvotecBootloader
             }
 
             uint serialNumber;
-            if ((result = telvotecBootloaderPacket.GetSerialNumber(out serialNumber)) == TargetCommunications.enumPacketError.Success)
+            if ((result = telvotecBootloaderPacket.GetSerialNumber(out serialNumber)) == TargetCommunications.enumPacketError.NoError)
             {
                 // The all-ones value is shown as "Not Set" rather than as a number.
                 if (serialNumber == 0xFFFFFFFF)
@@ -291,7 +291,7 @@ namespace Telvotec.Communications.TelvotecBootloader
                     System.Windows.Forms.MessageBox.Show(this, ex.Message);
                     return;
                 }
-                if ((result = telvotecBootloaderPacket.SetSerialNumber(serialNumber)) == TargetCommunications.enumPacketError.Success)
+                if ((result = telvotecBootloaderPacket.SetSerialNumber(serialNumber)) == TargetCommunications.enumPacketError.NoError)
                 {
                     buttonSetSerialNumber.Visible = false;
                     textBoxSerialNumber.ReadOnly = true;
@@ -371,7 +371,7 @@ namespace Telvotec.Communications.TelvotecBootloader
         private void buttonRestartTarget_Click(object sender, EventArgs e)
         {
             // On failure the dialog stays open and shows the packet's error description.
-            if (telvotecBootloaderPacket.RestartTarget() != TargetCommunications.enumPacketError.Success)
+            if (telvotecBootloaderPacket.RestartTarget() != TargetCommunications.enumPacketError.NoError)
             {
                 System.Windows.Forms.MessageBox.Show(string.Format("ERROR Restarting Target:\n{0}", telvotecBootloaderPacket.PacketErrorDescription));
             }
@@ -385,7 +385,7 @@ namespace Telvotec.Communications.TelvotecBootloader
         private void buttonEraseUserProgram_Click(object sender, EventArgs e)
         {
             TargetCommunications.enumPacketError result;
-            if ((result = telvotecBootloaderPacket.EraseUserProgram()) != TargetCommunications.enumPacketError.Success)
+            if ((result = telvotecBootloaderPacket.EraseUserProgram()) != TargetCommunications.enumPacketError.NoError)
             {
                 // A Nack with code -2 is reported as unsupported. Every other failure gets the
                 // generic erase error.
@@ -438,7 +438,7 @@ namespace Telvotec.Communications.TelvotecBootloader
                 {
                     if (System.Windows.Forms.MessageBox.Show(this, "Are your sure?", "ERASE KERNEL ?", System.Windows.Forms.MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Yes)
                     {
-                        if (telvotecBootloaderPacket.StartDownload() != TargetCommunications.enumPacketError.Success)
+                        if (telvotecBootloaderPacket.StartDownload() != TargetCommunications.enumPacketError.NoError)
                         {
                             System.Windows.Forms.MessageBox.Show(this, "ERROR Erasing Kernel.");
                         }

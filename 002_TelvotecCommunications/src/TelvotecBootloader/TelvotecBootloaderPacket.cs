@@ -118,6 +118,7 @@ namespace Telvotec.Communications.TelvotecBootloader
             Ethernet = 1,
             SdCard = 2,
             USB = 4,
+            none = 0,
         }
 
         public enum enumTelvotecBootloaderTargetOptions

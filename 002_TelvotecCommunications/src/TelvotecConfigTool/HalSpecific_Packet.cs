@@ -64,7 +64,7 @@ namespace Telvotec.Communications.TelvotecConfigTool
 
         public TargetCommunications.enumPacketError Send_GetCPU_INFO()
         {
-            return this.commonReqPacket.CreateTransmitPacket(enumPacketType.HalSpecific, TargetCommunications.enumPacketTransmitOptions.None, (byte)enumHalLpcxxxxPktType.CPU_INFO);
+            return this.commonReqPacket.CreateTransmitPacket(enumPacketType.HalSpecific, TargetCommunications.enumPacketTransmitOptions.Default, (byte)enumHalLpcxxxxPktType.CPU_INFO);
         }
 
         /// <summary>
@@ -102,7 +102,7 @@ namespace Telvotec.Communications.TelvotecConfigTool
         public TargetCommunications.enumPacketError Send_GetGPIO_PCB()
         {
 
-            return this.commonReqPacket.CreateTransmitPacket(enumPacketType.HalSpecific, TargetCommunications.enumPacketTransmitOptions.None, (byte)enumHalLpcxxxxPktType.GPIO, (byte)enumHalLpcxxxxPktType_GPIO.PCB);
+            return this.commonReqPacket.CreateTransmitPacket(enumPacketType.HalSpecific, TargetCommunications.enumPacketTransmitOptions.Default, (byte)enumHalLpcxxxxPktType.GPIO, (byte)enumHalLpcxxxxPktType_GPIO.PCB);
         }
 
         public bool Process_GetGPIO_PCB(IPacket packet, out uint[] data)
@@ -138,7 +138,7 @@ namespace Telvotec.Communications.TelvotecConfigTool
             TargetCommunications.enumPacketError error;
 
             // Sends the request and waits for the reply, which is stored in lastRxPacket.
-            if ((error = commonReqPacket.CreateTransmitPacket(HalSpecific_Packet.enumPacketType.HalSpecific, TargetCommunications.enumPacketTransmitOptions.None,
+            if ((error = commonReqPacket.CreateTransmitPacket(HalSpecific_Packet.enumPacketType.HalSpecific, TargetCommunications.enumPacketTransmitOptions.Default,
                 out commonReqPacket.lastRxPacket,
                 (byte)HalSpecific_Packet.enumHalLpcxxxxPktType.GPIO, (byte)HalSpecific_Packet.enumHalLpcxxxxPktType_GPIO.PCB)) == TargetCommunications.enumPacketError.NoError)
             {
@@ -158,7 +158,7 @@ namespace Telvotec.Communications.TelvotecConfigTool
 
         public TargetCommunications.enumPacketError Send_GetGPIO_PIN()
         {
-            return this.commonReqPacket.CreateTransmitPacket(enumPacketType.HalSpecific, TargetCommunications.enumPacketTransmitOptions.None, (byte)enumHalLpcxxxxPktType.GPIO, (byte)enumHalLpcxxxxPktType_GPIO.PIN);
+            return this.commonReqPacket.CreateTransmitPacket(enumPacketType.HalSpecific, TargetCommunications.enumPacketTransmitOptions.Default, (byte)enumHalLpcxxxxPktType.GPIO, (byte)enumHalLpcxxxxPktType_GPIO.PIN);
         }
 
         public bool Process_GetGPIO_PIN(IPacket packet, out uint[] data)
@@ -196,7 +196,7 @@ namespace Telvotec.Communications.TelvotecConfigTool
 
             TargetCommunications.enumPacketError error;
 
-            if ((error = commonReqPacket.CreateTransmitPacket(HalSpecific_Packet.enumPacketType.HalSpecific, TargetCommunications.enumPacketTransmitOptions.None,
+            if ((error = commonReqPacket.CreateTransmitPacket(HalSpecific_Packet.enumPacketType.HalSpecific, TargetCommunications.enumPacketTransmitOptions.Default,
                 out commonReqPacket.lastRxPacket,
                 (byte)HalSpecific_Packet.enumHalLpcxxxxPktType.GPIO, (byte)HalSpecific_Packet.enumHalLpcxxxxPktType_GPIO.PIN)) == TargetCommunications.enumPacketError.NoError)
             {
@@ -218,7 +218,7 @@ namespace Telvotec.Communications.TelvotecConfigTool
         /// </summary>
         public TargetCommunications.enumPacketError Send_SetGPIO_PIN(int port, int reg, uint val, uint mask)
         {
-            return this.commonReqPacket.CreateTransmitPacket(enumPacketType.HalSpecific, TargetCommunications.enumPacketTransmitOptions.None, (byte)enumHalLpcxxxxPktType.GPIO,
+            return this.commonReqPacket.CreateTransmitPacket(enumPacketType.HalSpecific, TargetCommunications.enumPacketTransmitOptions.Default, (byte)enumHalLpcxxxxPktType.GPIO,
                 (byte)enumHalLpcxxxxPktType_GPIO.PIN, (byte)port, (byte)reg, val, mask);
         }
 

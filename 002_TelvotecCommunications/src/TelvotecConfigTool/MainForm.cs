@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Telvotec.Controls;
 using Telvotec.Communications.TelvotecPacket;
+using Telvotec.Serial;
 
 namespace Telvotec.Communications.TelvotecConfigTool
 {

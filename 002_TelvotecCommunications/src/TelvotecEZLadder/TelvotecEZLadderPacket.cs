@@ -5,7 +5,7 @@ using Telvotec.Util;
 using Telvotec.Communications;
 using Telvotec.Communications.TelvotecPacket;
 
-using TargetCommunications;
+using static Telvotec.Communications.TargetCommunications;
 
 
 namespace Telvotec.Communications.TelvotecEZLadder
@@ -163,7 +163,7 @@ namespace Telvotec.Communications.TelvotecEZLadder
         public TargetCommunications.enumPacketError GetTargetId(uint val, ref byte[] data)
         {
             TargetCommunications.enumPacketError ret;
-            ret = CreateTransmitPacket(TelvotecCommonPacket.enumTelvotecCommonPacketType.GetTargetID, enumPacketTransmitOptions.None, out lastRxPacket,  val);
+            ret = CreateTransmitPacket(TelvotecCommonPacket.enumTelvotecCommonPacketType.GetTargetID, enumPacketTransmitOptions.Default, out lastRxPacket,  val);
             if (ret == TargetCommunications.enumPacketError.NoError && lastRxPacket != null)
             {
                 data = lastRxPacket.PacketData;
@@ -178,7 +178,7 @@ namespace Telvotec.Communications.TelvotecEZLadder
         public TargetCommunications.enumPacketError GetTargetId(uint val, byte[] data, ref uint retVal)
         {
             TargetCommunications.enumPacketError ret;
-            ret = CreateTransmitPacket(TelvotecCommonPacket.enumTelvotecCommonPacketType.GetTargetID, enumPacketTransmitOptions.None, out lastRxPacket, val, data);
+            ret = CreateTransmitPacket(TelvotecCommonPacket.enumTelvotecCommonPacketType.GetTargetID, enumPacketTransmitOptions.Default, out lastRxPacket, val, data);
             if (ret == TargetCommunications.enumPacketError.NoError && lastRxPacket != null)
             {
                 if (lastRxPacket.PacketDataLength == 4)
@@ -203,7 +203,7 @@ namespace Telvotec.Communications.TelvotecEZLadder
         {
             ldInfo = null;
             TargetCommunications.enumPacketError ret;
-            ret = CreateTransmitPacket(enumPacketType.GetLdInfo, enumPacketTransmitOptions.None, out lastRxPacket);
+            ret = CreateTransmitPacket(enumPacketType.GetLdInfo, enumPacketTransmitOptions.Default, out lastRxPacket);
             if (ret == TargetCommunications.enumPacketError.NoError && lastRxPacket != null)
             {
                 if (lastRxPacket.PacketDataLength == LdInfo.Size)
@@ -263,7 +263,7 @@ namespace Telvotec.Communications.TelvotecEZLadder
         {
             data = null;
             TargetCommunications.enumPacketError ret;
-            ret = CreateTransmitPacket(enumPacketType.GetLdInfo, enumPacketTransmitOptions.None, out lastRxPacket);
+            ret = CreateTransmitPacket(enumPacketType.GetLdInfo, enumPacketTransmitOptions.Default, out lastRxPacket);
             if (ret == TargetCommunications.enumPacketError.NoError && lastRxPacket != null)
             {
                 if (lastRxPacket.PacketDataLength == length)
@@ -285,7 +285,7 @@ namespace Telvotec.Communications.TelvotecEZLadder
         public TargetCommunications.enumPacketError GetLdInfo_FileName( ref string FileName, ref UInt16 len, ref UInt16 off)
         {
             TargetCommunications.enumPacketError ret;
-            ret = CreateTransmitPacket(enumPacketType.GetLdInfo, enumPacketTransmitOptions.None, out lastRxPacket, off);
+            ret = CreateTransmitPacket(enumPacketType.GetLdInfo, enumPacketTransmitOptions.Default, out lastRxPacket, off);
             if (ret == TargetCommunications.enumPacketError.NoError && lastRxPacket != null)
             {
                 len = BitConverter.ToUInt16(lastRxPacket.PacketData, 0);
@@ -313,7 +313,7 @@ namespace Telvotec.Communications.TelvotecEZLadder
         public TargetCommunications.enumPacketError GetIntegerValue(UInt32 id, ref Int32 value)
         {
             TargetCommunications.enumPacketError ret;
-            ret = CreateTransmitPacket((enumPacketType)id, enumPacketTransmitOptions.None, out lastRxPacket);
+            ret = CreateTransmitPacket((enumPacketType)id, enumPacketTransmitOptions.Default, out lastRxPacket);
             if (ret == TargetCommunications.enumPacketError.NoError && lastRxPacket != null)
             {
                 if (lastRxPacket.PacketDataLength >= 4)
@@ -332,7 +332,7 @@ namespace Telvotec.Communications.TelvotecEZLadder
         {
             cnt = 0;
             TargetCommunications.enumPacketError ret;
-            ret = CreateTransmitPacket((enumPacketType)id, enumPacketTransmitOptions.None, out lastRxPacket);
+            ret = CreateTransmitPacket((enumPacketType)id, enumPacketTransmitOptions.Default, out lastRxPacket);
             if (ret == TargetCommunications.enumPacketError.NoError && lastRxPacket != null)
             {
                 if (lastRxPacket.PacketDataLength >= 4)
@@ -355,7 +355,7 @@ namespace Telvotec.Communications.TelvotecEZLadder
         public TargetCommunications.enumPacketError SendCommand(uint id)
         {
             TargetCommunications.enumPacketError ret;
-            ret = CreateTransmitPacket((enumPacketType)id, enumPacketTransmitOptions.None, out lastRxPacket);
+            ret = CreateTransmitPacket((enumPacketType)id, enumPacketTransmitOptions.Default, out lastRxPacket);
             if (ret == TargetCommunications.enumPacketError.NoError && lastRxPacket != null)
             {
                 if (lastRxPacket.PacketDataLength == 0)
@@ -372,7 +372,7 @@ namespace Telvotec.Communications.TelvotecEZLadder
         public TargetCommunications.enumPacketError ReadVariable(UInt32 type, UInt32 offset, IntPtr value)
         {
             TargetCommunications.enumPacketError ret;
-            ret = CreateTransmitPacket((enumPacketType)type, enumPacketTransmitOptions.None, out lastRxPacket, offset);
+            ret = CreateTransmitPacket((enumPacketType)type, enumPacketTransmitOptions.Default, out lastRxPacket, offset);
             if (ret == TargetCommunications.enumPacketError.NoError && lastRxPacket != null)
             {
                 switch ((enumPacketType)type)
@@ -405,7 +405,7 @@ namespace Telvotec.Communications.TelvotecEZLadder
         public TargetCommunications.enumPacketError ReadVariable(UInt32 type, UInt32 offset, ref object value)
         {
             TargetCommunications.enumPacketError ret;
-            ret = CreateTransmitPacket((enumPacketType)type, enumPacketTransmitOptions.None, out lastRxPacket, offset);
+            ret = CreateTransmitPacket((enumPacketType)type, enumPacketTransmitOptions.Default, out lastRxPacket, offset);
             if (ret == TargetCommunications.enumPacketError.NoError && lastRxPacket != null)
             {
                 switch ((enumPacketType)type)
@@ -446,7 +446,7 @@ namespace Telvotec.Communications.TelvotecEZLadder
             TargetCommunications.enumPacketError ret;
             byte[] arr = new byte[len];
             System.Runtime.InteropServices.Marshal.Copy(value, arr, 0, len);
-            ret = CreateTransmitPacket((enumPacketType)type, enumPacketTransmitOptions.None, out lastRxPacket, offset, arr);
+            ret = CreateTransmitPacket((enumPacketType)type, enumPacketTransmitOptions.Default, out lastRxPacket, offset, arr);
 
             return ret;
         }
@@ -459,7 +459,7 @@ namespace Telvotec.Communications.TelvotecEZLadder
             {
                 int bytesRemaining = len - bytesRead;
                 int bytesToReadThisPacket = (bytesRemaining < 90) ? bytesRemaining : 90;
-                if ((ret = CreateTransmitPacket(enumPacketType.ReadInt, enumPacketTransmitOptions.None, out lastRxPacket, (UInt32)((ulong)address + (ulong)bytesRead), (UInt16)bytesToReadThisPacket, (byte)0)) == TargetCommunications.enumPacketError.NoError)
+                if ((ret = CreateTransmitPacket(enumPacketType.ReadInt, enumPacketTransmitOptions.Default, out lastRxPacket, (UInt32)((ulong)address + (ulong)bytesRead), (UInt16)bytesToReadThisPacket, (byte)0)) == TargetCommunications.enumPacketError.NoError)
                 {
                     Buffer.BlockCopy(lastRxPacket.PacketData, 0, data, bytesRead, bytesToReadThisPacket);
                     bytesRead += bytesToReadThisPacket;
@@ -477,7 +477,7 @@ namespace Telvotec.Communications.TelvotecEZLadder
         {
             if (dwnlType == 1)
             {
-                return CreateTransmitPacketWithTimeout(Telvotec.Communications.TelvotecBootloader.TelvotecBootloaderPacket.enumTelvotecBootloaderPacketType.DownloadHexRecord, enumPacketTransmitOptions.None, out lastRxPacket, 2000, record);
+                return CreateTransmitPacketWithTimeout(Telvotec.Communications.TelvotecBootloader.TelvotecBootloaderPacket.enumTelvotecBootloaderPacketType.DownloadHexRecord, enumPacketTransmitOptions.Default, out lastRxPacket, 2000, record);
             }
             if (dwnlType == 3)
             {

@@ -4,6 +4,7 @@ using System.Text;
 using Telvotec.Communications.TelvotecBootloader;
 using Telvotec.Communications.Packet;
 using Telvotec.Util;
+using Telvotec.Communications.Util;
 
 namespace Telvotec.Communications.TelvotecPacket
 {
@@ -280,7 +281,7 @@ namespace Telvotec.Communications.TelvotecPacket
 
             if (packet != null)
             {
-                if ((packet.PacketType == (byte)TelvotecCommonPacket.enumTelvotecCommonPacketType.GetTargetID_ACK) &&
+                if ((packet.PacketType == (byte)TelvotecCommonPacket.enumTelvotecCommonPacketType.GetTargetID) &&
                     (packet.PacketDataLength == 4))
                 {
                     id = BitConverter.ToUInt32(packet.PacketData, 0);
@@ -331,7 +332,7 @@ namespace Telvotec.Communications.TelvotecPacket
             {
                 if (this.lastRxPacket != null)
                 {
-                    if ((this.lastRxPacket.PacketType == (byte)TelvotecCommonPacket.enumTelvotecCommonPacketType.GetTargetID_ACK) &&
+                    if ((this.lastRxPacket.PacketType == (byte)TelvotecCommonPacket.enumTelvotecCommonPacketType.GetTargetID) &&
                         (this.lastRxPacket.PacketDataLength == 4))
                     {
                         id = BitConverter.ToUInt32(this.lastRxPacket.PacketData, 0);
@@ -378,7 +379,7 @@ namespace Telvotec.Communications.TelvotecPacket
             name = null;
             if (packet != null)
             {
-                if ((packet.PacketType == (byte)TelvotecCommonPacket.enumTelvotecCommonPacketType.GetTargetName_ACK) && (packet.PacketDataLength > 0))
+                if ((packet.PacketType == (byte)TelvotecCommonPacket.enumTelvotecCommonPacketType.GetTargetName) && (packet.PacketDataLength > 0))
                 {
                     name = Encoding.ASCII.GetString(packet.PacketData, 0, packet.PacketDataLength);
                     return true;
@@ -399,11 +400,11 @@ namespace Telvotec.Communications.TelvotecPacket
             {
                 // A GetTargetID_ACK reply is also accepted and its data decoded as the name. Any
                 // other reply type gives RxPacketErr.
-                if ((this.lastRxPacket.PacketType == (byte)TelvotecCommonPacket.enumTelvotecCommonPacketType.GetTargetName_ACK) && (this.lastRxPacket.PacketDataLength > 0))
+                if ((this.lastRxPacket.PacketType == (byte)TelvotecCommonPacket.enumTelvotecCommonPacketType.GetTargetName) && (this.lastRxPacket.PacketDataLength > 0))
                 {
                     name = Encoding.ASCII.GetString(this.lastRxPacket.PacketData, 0, this.lastRxPacket.PacketDataLength);
                 }
-                else if ((this.lastRxPacket.PacketType == (byte)TelvotecCommonPacket.enumTelvotecCommonPacketType.GetTargetID_ACK) && (this.lastRxPacket.PacketDataLength > 0))
+                else if ((this.lastRxPacket.PacketType == (byte)TelvotecCommonPacket.enumTelvotecCommonPacketType.GetTargetID) && (this.lastRxPacket.PacketDataLength > 0))
                 {
                     name = Encoding.ASCII.GetString(this.lastRxPacket.PacketData, 0, this.lastRxPacket.PacketDataLength);
                 }
@@ -440,7 +441,7 @@ namespace Telvotec.Communications.TelvotecPacket
             targetName = null;
             if (packet != null)
             {
-                if ((packet.PacketType == (byte)TelvotecCommonPacket.enumTelvotecCommonPacketType.GetTargetVersion_ACK) && (packet.PacketDataLength > 0))
+                if ((packet.PacketType == (byte)TelvotecCommonPacket.enumTelvotecCommonPacketType.GetTargetVersion) && (packet.PacketDataLength > 0))
                 {
                     byte[] packetData = packet.PacketData;
                     if (packetData.Length >= 4)
@@ -481,7 +482,7 @@ namespace Telvotec.Communications.TelvotecPacket
             TargetCommunications.enumPacketError e = this.CreateTransmitPacket(TelvotecCommonPacket.enumTelvotecCommonPacketType.GetTargetVersion, TargetCommunications.enumPacketTransmitOptions.Default, out this.lastRxPacket);
             if (e == TargetCommunications.enumPacketError.NoError)
             {
-                if ((this.lastRxPacket.PacketType == (byte)TelvotecCommonPacket.enumTelvotecCommonPacketType.GetTargetVersion_ACK) && (this.lastRxPacket.PacketDataLength > 0))
+                if ((this.lastRxPacket.PacketType == (byte)TelvotecCommonPacket.enumTelvotecCommonPacketType.GetTargetVersion) && (this.lastRxPacket.PacketDataLength > 0))
                 {
                     byte[] packetData = this.lastRxPacket.PacketData;
                     if (packetData.Length >= 4)
@@ -585,7 +586,7 @@ namespace Telvotec.Communications.TelvotecPacket
 
             if (packet != null)
             {
-                if ((packet.PacketType == (byte)TelvotecCommonPacket.enumTelvotecCommonPacketType.GetSerialNumber_ACK) &&
+                if ((packet.PacketType == (byte)TelvotecCommonPacket.enumTelvotecCommonPacketType.GetSerialNumber) &&
                     (packet.PacketDataLength == 4))
                 {
                     id = BitConverter.ToUInt32(packet.PacketData, 0);
@@ -605,7 +606,7 @@ namespace Telvotec.Communications.TelvotecPacket
             TargetCommunications.enumPacketError e = this.CreateTransmitPacket(TelvotecCommonPacket.enumTelvotecCommonPacketType.GetSerialNumber, TargetCommunications.enumPacketTransmitOptions.Default, out this.lastRxPacket);
             if (e == TargetCommunications.enumPacketError.NoError)
             {
-                if (this.lastRxPacket.PacketType == (byte)TelvotecCommonPacket.enumTelvotecCommonPacketType.GetSerialNumber_ACK)
+                if (this.lastRxPacket.PacketType == (byte)TelvotecCommonPacket.enumTelvotecCommonPacketType.GetSerialNumber)
                 {
                     serialNumber = BitConverter.ToUInt32(this.lastRxPacket.PacketData, 0);
                 }
@@ -794,7 +795,7 @@ namespace Telvotec.Communications.TelvotecPacket
 
         public TargetCommunications.enumPacketError FileTransfer_SetDirectory(string dir)
         {
-            return CreateTransmitPacket(TelvotecCommonPacket.enumFileTransferSubCommands.SetDirectory, TargetCommunications.enumPacketTransmitOptions.Default, out this.lastRxPacket, dir);
+            return CreateTransmitPacket(TelvotecCommonPacket.enumFileTransferSubCommands.GetSetDirectory, TargetCommunications.enumPacketTransmitOptions.Default, out this.lastRxPacket, dir);
         }
 
         #endregion
@@ -818,7 +819,7 @@ namespace Telvotec.Communications.TelvotecPacket
             //Build the transmit packet
             TargetCommunications.enumPacketError e;
             // The fileId is sent as a UInt16, so only its low 16 bits go out.
-            if ((e = this.CreateTransmitPacket(TelvotecCommonPacket.enumFileTransferSubCommands.GetDirectoryEntries, TargetCommunications.enumPacketTransmitOptions.Default, out this.lastRxPacket, (UInt16)fileId)) == TargetCommunications.enumPacketError.NoError)
+            if ((e = this.CreateTransmitPacket(TelvotecCommonPacket.enumFileTransferSubCommands.GetDirectoryContents, TargetCommunications.enumPacketTransmitOptions.Default, out this.lastRxPacket, (UInt16)fileId)) == TargetCommunications.enumPacketError.NoError)
             {
                 // Entry layout after the subcommand byte 0: bytes 1-2 next fileId, bytes 3-10
                 // date, byte 11 attributes, bytes 12-19 size, bytes 20-23 name length, and the

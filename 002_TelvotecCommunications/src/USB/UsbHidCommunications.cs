@@ -182,7 +182,7 @@ namespace Telvotec.Communications.USB {
                         // Once the packet is complete the state is reset whether or not parsing
                         // succeeds, so the next start report begins a new packet.
                         if (rxPktBufferOffset == rxPktBufferLength) {
-                            if (iPacket.ReceiveData(rxPktBuffer, 0, rxPktBufferLength) == Packet.enumError.NoError)
+                            if (iPacket.ReceiveData(rxPktBuffer, 0, rxPktBufferLength) == enumPacketError.NoError)
                                 OnPacketReceived(this, iPacket);
                             fReceivingPkt = false;
                             iPacket = null;

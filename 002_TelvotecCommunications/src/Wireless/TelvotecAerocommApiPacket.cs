@@ -96,7 +96,7 @@ namespace Telvotec.Communications.Wireless
             dest = new byte[] { 0xFF, 0xFF, 0xFF };
             source = new byte[3];
 
-            if (packetDirection == PacketDirection.RxPacket)
+            if (packetDirection == PacketDirection.Request)
             {
                 if (createQueueEvent && targetComms != null && queuePackets == null && rxEvent == null)
                 {

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Data;
 using System.Collections;
-using Telvotec_General;
 using Microsoft.Win32;
 
 namespace GalmeFen
@@ -76,11 +75,11 @@ namespace GalmeFen
     {
         public static System.Collections.SortedList list = null;
 
-        public static unsafe void Init(CLDData* pLdData)
+        public static void Init(Telvotec.EZLadder.Framework.LDData ldData)
         {
             // The list is recreated before loading, so every Init discards PGNs added earlier.
             list = new System.Collections.SortedList();
-            J1939Database.Load(pLdData);
+            J1939Database.Load(ldData);
         }
 
 

@@ -1,4 +1,3 @@
-using BasicLDObjs.HardwareObjects;
 namespace GalmeFen
 {
     /// <summary>

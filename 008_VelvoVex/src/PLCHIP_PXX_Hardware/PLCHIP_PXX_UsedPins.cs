@@ -1,4 +1,3 @@
-using Telvotec.EZLadder.Framework.ResourceAssignment;
 using System.Collections.Generic;
 
 namespace VelvoVex.PLCHIP_PXX_Hardware

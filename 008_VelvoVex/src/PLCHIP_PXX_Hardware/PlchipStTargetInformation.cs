@@ -1034,6 +1034,13 @@ namespace VelvoVex.PLCHIP_PXX_Hardware
         }
 
         /// <summary>
+        /// The PLCHIP target adds no variables of its own to the ST editor's variable list.
+        /// </summary>
+        public void StFunctionEditor_PopulateVariableList(System.Collections.IList varList)
+        {
+        }
+
+        /// <summary>
         /// Function to force send data parameter for VCloud functions to be defined as a literal instead of a variable.
         /// </summary>
         private bool FunctionGenerateCode_CoapSendData(CodeGeneration codeGen, SymbolTable.SymbolStandardFunction symbolFunction, Irony.Parsing.SourceLocation sourceLocation, Irony.Interpreter.Ast.AstNodeList paramList)

@@ -345,7 +345,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware
 
 			var ary = supportedDevicesQuery.ToList();
 
-			ary.Sort(new ComparerAlphaNumeric2<string>());
+			ary.Sort(new ComparerAlphaNumeric());
 
 			comboBox.Items.AddRange(ary.ToArray());
 		}
@@ -365,7 +365,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware
 
 			var ary = supportedDevicesQuery.ToList();
 
-			ary.Sort(new ComparerAlphaNumeric2<string>());
+			ary.Sort(new ComparerAlphaNumeric());
 
 			comboBox.Items.AddRange(ary.ToArray());
 		}
@@ -400,7 +400,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware
 					this.plchipUsedPins.Add(plchipDevice.plchipPins.Keys[i], new PlchipUsedPin(plchipDevice, plchipDevice.plchipPins.Values[i]));
 
 					// Automatically add a the variable to the list if this s a GPIO  function
-					if (targetFunctionInfo != null && plchipDevice.VarType != enumVariableAttributes.None)
+					if (targetFunctionInfo != null && plchipDevice.VarType != enumVariableAttributes.Undefined)
 					{
 						// Does this device have multiple pins
 						if (plchipDevice.plchipPins.Count > 1)
@@ -777,7 +777,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware
 		/// </summary>
 		/// <param name="treeView"></param>
 		/// <param name="excludeGpio"></param>
-		internal void DisplaySelectedDevices(TreeView treeView, Boolean excludeGpio, Telvotec.LDDLL.DeviceSettings deviceSettings)
+		internal void DisplaySelectedDevices(TreeView treeView, Boolean excludeGpio, Telvotec.EZLadder.Framework.Targets.DeviceSettings deviceSettings)
 		{
 			treeView.Nodes.Clear();
 

@@ -3,7 +3,6 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Telvotec.LDDLL;
-using Telvotec.EZLadder.Framework.Compiler;
 using Telvotec.EZLadder.Framework.LDObjs;
 using Telvotec.EZLadder.Framework.Targets;
 using Telvotec.Controls;

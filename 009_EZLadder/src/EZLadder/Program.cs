@@ -1,10 +1,32 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
 namespace EZLadder
 {
     class LDApp
     {
+        /// <summary>
+        /// The program's start: the program's DLLs resolve from its folder, the licence level is
+        /// asked for (the splash shows it), then the main window runs.
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            AppDomain.CurrentDomain.AssemblyResolve += ResolveEventHandler;
+            Run();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static void Run()
+        {
+            Application.EnableVisualStyles();
+            int level = new Telvotec.EZLadder.ActivateEZLadder().Activate(new Telvotec.Licensing.License(), false);
+            SplashScreen.ShowSplashScreen((uint)level, false);
+            Application.Run(new MainForm());
+        }
+
         public static Assembly ResolveEventHandler(object sender, ResolveEventArgs args)
         {
             string dir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);

@@ -63,7 +63,7 @@ namespace Telvotec.EZLadder.Framework
             }
             catch (Exception ex)
             {
-                Telvotec.Controls.ErrorMessageWindow.ShowDialog(ex);
+                Telvotec.Controls.ErrorMessageBox.ShowDialog(ex);
                 return null;
             }
         }

@@ -19,7 +19,7 @@ namespace Telvotec.EZLadder.Framework
         {
             get;
         }
-        public abstract Telvotec.EZLadder.Framework.LDObjs.ILDObj GetLdObj(Telvotec.LDDLL.IVarDef varDef);
+        public abstract Telvotec.EZLadder.Framework.LDObjs.ILDObj GetLdObj(Telvotec.EZLadder.Framework.IVarDef varDef);
 
         public abstract ST_1131.Generator.Generator.ITargetInformation ITargetInformation
         {

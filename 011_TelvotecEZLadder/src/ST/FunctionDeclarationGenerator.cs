@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Irony;
 using Irony.Ast;
-using Irony.Compiler;
 using Irony.Interpreter.Ast;
 using Irony.Parsing;
 using ST_1131.Generator;

@@ -3,13 +3,11 @@ using System.Text;
 using System.Collections.Generic;
 using Irony;
 using Irony.Ast;
-using Irony.Compiler;
 using Irony.Interpreter.Ast;
 using Irony.Parsing;
 using ST_1131.Generator;
 using ST_1131.Nodes;
 using Telvotec.EZLadder.Framework.LDObjs;
-using Telvotec.EZLadder.Framework.Variables;
 
 namespace Telvotec.EZLadder.ST
 {

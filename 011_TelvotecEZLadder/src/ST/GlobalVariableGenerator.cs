@@ -1,11 +1,9 @@
 using Irony;
 using Irony.Ast;
-using Irony.Compiler;
 using Irony.Interpreter.Ast;
 using Irony.Parsing;
 using ST_1131.Generator;
 using ST_1131.Nodes;
-using Telvotec.EZLadder.Framework.Variables;
 using Telvotec.EZLadder.Framework.LDObjs;
 
 namespace Telvotec.EZLadder.ST

@@ -5,6 +5,7 @@ using System.Linq;
 using System.IO;
 using System;
 using Telvotec.EZLadder.Framework;
+using Telvotec.EZLadder.Windows;
 using System.Collections.Generic;
 using Telvotec.EZLadder.Framework.LDObjs;
 using System.ComponentModel;
@@ -533,7 +534,7 @@ namespace Telvotec.EZLadder.ST
                 // password.
                 if (dr != true || pw.Value != password)
                 {
-                    Telvotec.Controls.ErrorMessageWindow.ShowDialog("Invalid Password");
+                    Telvotec.Controls.ErrorMessageBox.ShowDialog("Invalid Password");
                     return;
                 }
             }
@@ -562,7 +563,7 @@ namespace Telvotec.EZLadder.ST
                 // password skips this step.
                 if (dr != true || pw.Value != stringText.Password)
                 {
-                    Telvotec.Controls.ErrorMessageWindow.ShowDialog("Invalid Password");
+                    Telvotec.Controls.ErrorMessageBox.ShowDialog("Invalid Password");
                     return false;
                 }
             }
@@ -592,7 +593,7 @@ namespace Telvotec.EZLadder.ST
             if (firstPassword == pw.Value)
                 stringText.Password = pw.Value;
             else
-                Telvotec.Controls.ErrorMessageWindow.ShowDialog("ERROR, passwords didn't match.\nPassword not set.");
+                Telvotec.Controls.ErrorMessageBox.ShowDialog("ERROR, passwords didn't match.\nPassword not set.");
             fModified = true;
             return true;
         }

@@ -359,7 +359,7 @@ namespace Telvotec.EZLadder.ST
                 // Exceptions are shown on the UI thread, and the method then returns false.
                 Dispatcher.BeginInvoke(new Action(() =>
                 {
-                    ErrorMessageWindow.ShowDialog(ex);
+                    ErrorMessageBox.ShowDialog(ex);
                 }));
             }
             return false;
@@ -591,7 +591,7 @@ namespace Telvotec.EZLadder.ST
     {
         public TypeDeclarationsGenerator()
         {
-            Generator.SetGrammarRoot("data_type_declaration");
+            ST_1131.Generator.Generator.SetGrammarRoot("data_type_declaration");
         }
 
         public override string Name => "Type Declarations";

@@ -70,12 +70,12 @@ namespace Telvotec.EZLadder.Windows
                 }
                 else
                 {
-                    ErrorMessageWindow.ShowDialog("Text not found");
+                    ErrorMessageBox.ShowDialog("Text not found");
                 }
             }
             else
             {
-                ErrorMessageWindow.ShowDialog("Text not found");
+                ErrorMessageBox.ShowDialog("Text not found");
             }
         }
 

@@ -1,4 +1,3 @@
-using Telvotec.EZLadder.Controls;
 using Telvotec.EZLadder.Windows;
 using Telvotec.LDDLL;
 using Telvotec.Util;

@@ -760,9 +760,9 @@ namespace ST_1131
             {
                 foreach (SymbolTable.Symbol symbol in Generator.Generator.generator.symbolTable.SymbolHashTable)
                 {
-                    // Symbols that have a Variable are excluded, so only prefix-named symbols with
-                    // no backing variable become constants.
-                    if (symbol.Name.StartsWith(Tokens.BASECONSTANT) && !(symbol is SymbolTable.SymbolVariable))
+                    // Symbols that have a syntax tree node are excluded, so only prefix-named symbols with
+                    // no declaration become constants.
+                    if (symbol.Name.StartsWith(Tokens.BASECONSTANT) && symbol.node == null)
 
                     { constantFunctionsDefinedAtBuildTime.Add(symbol.Name, symbol.Name); }
                 }

@@ -22,8 +22,7 @@ namespace ST_1131
 
     public override Token TryMatch(ParsingContext context, ISourceStream source)
     {
-      // numPart records the unit just read, using a shifted enum member: ms stores Days, s stores
-      // Hours, m stores Minutes, h stores Seconds and d stores Milliseconds.
+      // numPart records the unit just read.
       TimeIntervalState numPart = TimeIntervalState.None;
       string number = null;
       TimeIntervalParts tv = new TimeIntervalParts();
@@ -50,17 +49,17 @@ namespace ST_1131
         }
 
         // Each unit is accepted only when numPart is None or holds the member set by the next
-        // smaller unit, so units must appear largest first, each at most once; "1h30m" passes,
+        // larger unit, so units must appear largest first, each at most once; "1h30m" passes,
         // "30m1h" gives an error token.
         switch (str.ToLower())
         {
           case "ms":
-            if (numPart != TimeIntervalState.None) return context.CreateErrorToken("only one milliseconds variable-type allowed.");
-            numPart = TimeIntervalState.Days;
+            if (numPart != TimeIntervalState.None && numPart != TimeIntervalState.Seconds) return context.CreateErrorToken("only one milliseconds variable-type allowed.");
+            numPart = TimeIntervalState.Milliseconds;
             break;
           case "s":
-            if (numPart != TimeIntervalState.None && numPart != TimeIntervalState.Days) return context.CreateErrorToken("seconds-variable must be before milliseconds-variable.");
-            numPart = TimeIntervalState.Hours;
+            if (numPart != TimeIntervalState.None && numPart != TimeIntervalState.Minutes) return context.CreateErrorToken("seconds-variable must be before milliseconds-variable.");
+            numPart = TimeIntervalState.Seconds;
             break;
           case "m":
             switch (numPart)
@@ -77,8 +76,8 @@ namespace ST_1131
             switch (numPart)
             {
                 case TimeIntervalState.None:
-                case TimeIntervalState.Minutes:
-                    numPart = TimeIntervalState.Seconds;
+                case TimeIntervalState.Days:
+                    numPart = TimeIntervalState.Hours;
                     break;
                 default:
                     return context.CreateErrorToken("hours-variable must be before minutes-variable.");
@@ -88,8 +87,7 @@ namespace ST_1131
             switch (numPart)
             {
                 case TimeIntervalState.None:
-                case TimeIntervalState.Seconds:
-                    numPart = TimeIntervalState.Milliseconds;
+                    numPart = TimeIntervalState.Days;
                     break;
                 default:
                     return context.CreateErrorToken("days-variable must be before hours-variable.");

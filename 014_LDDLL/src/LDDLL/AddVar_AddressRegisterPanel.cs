@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Telvotec;
-using Telvotec.Logic;
 using LDDLL.Msgs.Managment.AddVar;
 
 namespace LDDLL

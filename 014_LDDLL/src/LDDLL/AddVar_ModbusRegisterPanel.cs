@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Telvotec;
-using Telvotec.Logic;
 using LDDLL.Msgs.Managment.AddVar;
 
 namespace LDDLL
@@ -107,7 +106,7 @@ namespace LDDLL
 			// holding registers.
 			// for bit sized data types (2), add inputs and/or coils.
 			// variable access: 1 = read, 2 = write, 4 = read/write.
-			nDataType=(uint)(*(int*)this.netAddrForm.m_pVarDef);
+			nDataType=(uint)this.netAddrForm.m_pVarDef.VarAttrib;
 			// Data sizes 4, 8 and 64 get word registers, size 2 gets bit inputs and coils; other
 			// sizes leave the list empty.
 			switch(nDataType)

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Xml.Serialization;
-using Telvotec.EZLadder.PLCHIP;
 using System.Windows.Forms;
 
 namespace VelvoVex.EZLadder.J1939

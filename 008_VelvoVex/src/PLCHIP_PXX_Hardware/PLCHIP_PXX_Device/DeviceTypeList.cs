@@ -402,7 +402,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
         {
             try
             {
-                Telvotec.LDDLL.DeviceSettings devSets = targetFunctionInfo.DeviceSettings;
+                Telvotec.EZLadder.Framework.Targets.DeviceSettings devSets = targetFunctionInfo.DeviceSettings;
                 System.Reflection.MethodInfo methodInfo = GetMethod(plchipDevice, "DisplayProperties");
                 if (methodInfo == null)
                 {
@@ -461,7 +461,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
             System.Reflection.MethodInfo methodInfo = GetMethod(plchipDevice, "RemoveDevice");
             if (methodInfo != null)
             {
-                Telvotec.LDDLL.DeviceSettings devSets = targetFunctionInfo.DeviceSettings;
+                Telvotec.EZLadder.Framework.Targets.DeviceSettings devSets = targetFunctionInfo.DeviceSettings;
                 DeviceSetting opt = null;
                 // Settings are looked up under the device name first, then under its bus class
                 // name; opt stays null when neither exists.
@@ -519,7 +519,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
         {
             try
             {
-                Telvotec.LDDLL.DeviceSettings devSets = targetFunctionInfo.DeviceSettings;
+                Telvotec.EZLadder.Framework.Targets.DeviceSettings devSets = targetFunctionInfo.DeviceSettings;
                 System.Reflection.MethodInfo methodInfo = GetMethod(plchipDevice, "PlchipTargetLoadDeviceSettings");
                 if (methodInfo == null)
                 {

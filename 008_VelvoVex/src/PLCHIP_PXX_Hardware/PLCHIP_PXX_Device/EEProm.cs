@@ -232,7 +232,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
         /// </summary>
         /// <param name="devSets">device settings</param>
         /// <returns>object containing the retentive size, null for none</returns>
-        public object GetRetentiveSize(Telvotec.LDDLL.DeviceSettings devSets)
+        public object GetRetentiveSize(Telvotec.EZLadder.Framework.Targets.DeviceSettings devSets)
         {
             string lowVoltageSenseDevice = null;
             // the compiler needs to know the number of retentive addresses

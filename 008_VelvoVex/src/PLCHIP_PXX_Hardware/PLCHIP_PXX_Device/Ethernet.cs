@@ -4,7 +4,6 @@ using System.Linq;
 using LDVerify.Compile;
 using Telvotec.EZLadder.Framework.LDObjs;
 using Telvotec.EZLadder.Framework.Targets;
-using Telvotec.CoTByte;
 using VelvoVex.PLCHIP_PXX_Hardware;
 using System.Xml.Linq;
 using Telvotec.LDDLL;
@@ -12,7 +11,6 @@ using System.Xml.XPath;
 using VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device;
 using System.Windows.Forms;
 using VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms;
-using Telvotec.EzLadderTargeting;
 
 namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
 {

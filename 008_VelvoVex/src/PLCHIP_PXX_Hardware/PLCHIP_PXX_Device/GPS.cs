@@ -10,13 +10,9 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
     using Telvotec.Controls;
     using VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms;
     using Telvotec.EZLadder.Framework.LDObjs;
-    using Telvotec.EZLadder.Framework.PLC;
     using Telvotec.EZLadder.Framework.Targets;
     using Telvotec.LDDLL;
-    using Telvotec.LDVerify;
-    using Telvotec.LDVerify.Compile;
     using LDVerify.Compile;
-    using LDVerify.PLC;
 
     /// <summary>
     /// GPS device

@@ -7,11 +7,8 @@ using System.Xml.Linq;
 
 using VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms;
 using Telvotec.EZLadder.Framework.Targets;
-using Telvotec.EZLadder.Framework.Serialization;
 using Telvotec.LDDLL;
-using Telvotec.LDDLL.TargetProperties;
 using System.Windows.Forms;
-using Telvotec.Settings;
 using LDVerify.Compile;
 
 namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
@@ -191,8 +188,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
 
 
          PlchipDevices canInterfaces = new PlchipDevices();
-         // The cast assumes the code generator passed in is a GenerateTargetCode.
-         canInterfaces.Parse((GenerateTargetCode)generateTargetCode, setting["Interfaces"], deviceTypeList.plchipConfig.selectedPlchipDevices);
+         canInterfaces.Parse(generateTargetCode, setting["Interfaces"], deviceTypeList.plchipConfig.selectedPlchipDevices);
 
          int busIndex = -1;
          // The count includes every parsed interface, including any skipped below because its name
@@ -513,12 +509,12 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
             {
                // A return of 1 means a CAN receive function still uses the interface, and Loc
                // holds its location. The first use found is shown, and removal is refused.
-               if (1 == LdObjInterface.IsDeviceUsed(targetFunctionInfo, (uint)FunctionWriterFuncId.FUNCID_ANY_CAN_RX, plcInterface.Name, out Loc))
+               if (1 == LdObjInterface.IsDeviceUsed(targetFunctionInfo, 131102u, plcInterface.Name, out Loc))
                {
                   MessageBox.Show(String.Format("ERROR {2} is used at: ({0}, {1})", Loc.X, Loc.Y, plcInterface.Name));
                   return false;
                }
-               if (1 == LdObjInterface.IsDeviceUsed(targetFunctionInfo, (uint)FunctionWriterFuncId.FUNCID_ANY_CAN_TX, plcInterface.Name, out Loc))
+               if (1 == LdObjInterface.IsDeviceUsed(targetFunctionInfo, 131103u, plcInterface.Name, out Loc))
                {
                   MessageBox.Show(String.Format("ERROR {2} is used at: ({0}, {1})", Loc.X, Loc.Y, plcInterface.Name));
                   return false;

@@ -10,7 +10,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
 		base(plchipDevice)
 		{
 		}
-		internal override bool WriteGlobalVarDefs(LDVerify.Compile.GenerateCCode pGenerateTargetCode, Telvotec.EZLadder.Framework.Targets.DeviceTypeList deviceTypeList, int index)
+		internal override bool WriteGlobalVarDefs(LDVerify.Compile.GenerateCCode pGenerateTargetCode, DeviceTypeList deviceTypeList, int index)
 		{
 			if(base.WriteGlobalVarDefs(pGenerateTargetCode, deviceTypeList, index) == false)
 			   return false;
@@ -196,7 +196,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
 			sb.Length = 0;
 			return true;
 		}
-		internal override bool WriteLdMainStartInit(LDVerify.Compile.GenerateCCode pGenerateTargetCode, Telvotec.EZLadder.Framework.Targets.DeviceTypeList deviceTypeList, int index, _PlchipConfig plchipConfig)
+		internal override bool WriteLdMainStartInit(LDVerify.Compile.GenerateCCode pGenerateTargetCode, DeviceTypeList deviceTypeList, int index, _PlchipConfig plchipConfig)
 		{
 			// The init call is written only if the base class wrote its part without failing. The
 			// false from the base is passed back.

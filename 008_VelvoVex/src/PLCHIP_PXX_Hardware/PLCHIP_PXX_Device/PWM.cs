@@ -115,7 +115,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
             if (checkOkDeleteOnly)
             {
                 Point point;
-                if (LdObjInterface.IsDeviceUsed(targetFunctionInfo, (uint)enumLDObjTypes.PWM, "PWM", out point) == 1)
+                if (LdObjInterface.IsDeviceUsed(targetFunctionInfo, 131092u, "PWM", out point) == 1)
                 {
                     System.Windows.Forms.MessageBox.Show(String.Format("ERROR PWM is used at: ({0}, {1})", point.X, point.Y));
                     return false;
@@ -124,7 +124,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
                 // Check for hidden Internal Pwms being used
                 foreach (PlchipDevice device in plchipDevices.Values)
                 {
-                    if (LdObjInterface.IsDeviceUsed(targetFunctionInfo, (uint)enumLDObjTypes.PWM_TYPE, device.Name, out point) == 1)
+                    if (LdObjInterface.IsDeviceUsed(targetFunctionInfo, 131093u, device.Name, out point) == 1)
                     {
                         System.Windows.Forms.MessageBox.Show(String.Format("ERROR {2} is used at: ({0}, {1})", point.X, point.Y, device.Name));
                         return false;

@@ -4,17 +4,11 @@ using System.Linq;
 using System.Windows.Forms;
 using Telvotec;
 using Telvotec.Controls;
-using Telvotec.Ladder.Compiler;
 using Telvotec.LDDLL;
-using Telvotec.Ladder;
-using Telvotec.Ladder.XML;
 using Telvotec.Communications;
-using Telvotec.Communications.TargetCommunications;
 using Telvotec.Communications.TelvotecBootloader;
-using Telvotec.Communications.TargetCommunications.HC908GP32BootloaderPacket;
 using VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device;
 using VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms;
-using Telvotec.EZLadder.Forms;
 
 
 namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device

@@ -1,5 +1,4 @@
 using Telvotec.Controls;
-using Telvotec.EZLadder.Compile;
 using Telvotec.EZLadder.Framework.Targets;
 using Telvotec.LDDLL;
 using Telvotec.Util;

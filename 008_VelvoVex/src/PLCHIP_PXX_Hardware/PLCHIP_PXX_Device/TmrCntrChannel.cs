@@ -1,5 +1,4 @@
 using System;
-using Telvotec.EZLadder.Compile;
 using Telvotec.EZLadder.Framework.LDObjs;
 using Telvotec.EZLadder.Framework.Targets;
 using Telvotec.LDDLL;

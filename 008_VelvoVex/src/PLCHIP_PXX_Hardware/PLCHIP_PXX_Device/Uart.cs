@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
 using Telvotec.Controls;
-using Telvotec.EZLadder.Compile;
 using Telvotec.EZLadder.Framework.LDObjs;
 using Telvotec.EZLadder.Framework.Targets;
 using Telvotec.LDDLL;

@@ -43,7 +43,7 @@ namespace Telvotec.EZLadder
         {
                 // Saves the licence under the same file name that Activate passes, together with
                 // the KP_PARAMS XML.
-                return (license.Save(EZLadderGetLicenseFileName(), Module1.GetXml((int)KeyProperties.KP_PARAMS)));
+                return (license.Save(EZLadderGetLicenseFileName(), license.GetXml(KeyProperties.KP_PARAMS)));
         }
 
         #endregion

@@ -12,7 +12,7 @@ using Telvotec.Elf;
 using static Telvotec.Elf.Dwarf;
 using Object = Telvotec.Elf.Dwarf.Object;
 using ST_1131.Generator;
-using ST_1131.SymbolTable;
+using static ST_1131.SymbolTable;
 
 namespace Telvotec.EZLadder.Framework.WatchList
 {

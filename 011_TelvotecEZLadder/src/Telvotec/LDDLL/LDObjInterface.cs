@@ -1,4 +1,3 @@
-using Telvotec.EZLadder.Controls;
 using Telvotec.EZLadder.Framework.Targets;
 using System;
 using System.Collections.Generic;

@@ -12,8 +12,6 @@ using Telvotec.EZLadder.Framework;
 
 namespace Telvotec.LDDLL
 {
-    using LDData = Telvotec.EZLadder.Framework.LDData;
-
     public class ProjectSettings : ICloneCopy<ProjectSettings>
     {
         public string m_sCommunicationsPort;
@@ -40,7 +38,7 @@ namespace Telvotec.LDDLL
             passwords = new Passwords();
         }
 
-        public bool CheckUserPermissions_IsMaster(LDData ldData)
+        public bool CheckUserPermissions_IsMaster(Telvotec.EZLadder.Framework.LDData ldData)
         {
             if (passwords.MasterPassword == null)
             {
@@ -57,16 +55,16 @@ namespace Telvotec.LDDLL
             return CheckUserPermissions(ref targetReceivedPassword, ref userPassword, "Enter Master Password");
         }
 
-        public bool CheckUserPermissions(LDData ldData)
+        public bool CheckUserPermissions(Telvotec.EZLadder.Framework.LDData ldData)
         {
             return CheckUserPermissions(ldData, new PasswordPermissions.enumPermissions[1]);
         }
-        public bool CheckUserPermissions(LDData ldData, params PasswordPermissions.enumPermissions[] reqPerm)
+        public bool CheckUserPermissions(Telvotec.EZLadder.Framework.LDData ldData, params PasswordPermissions.enumPermissions[] reqPerm)
         {
             return CheckUserPermissions(ldData, true, reqPerm);
         }
 
-        public bool CheckUserPermissions(LDData ldData, bool showErrorMessage, params PasswordPermissions.enumPermissions[] reqPerm)
+        public bool CheckUserPermissions(Telvotec.EZLadder.Framework.LDData ldData, bool showErrorMessage, params PasswordPermissions.enumPermissions[] reqPerm)
         {
             if (passwords.MasterPassword == null)
             {

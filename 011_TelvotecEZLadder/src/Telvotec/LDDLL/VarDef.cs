@@ -144,5 +144,19 @@ namespace Telvotec.LDDLL
         public IVarDef pVarDef;
         /// <summary>The function or function block a function object calls.</summary>
         public string ObjInfoFunctionName { get; set; }
+        /// <summary>The output names of the function a function object calls.</summary>
+        public List<string> FunctionOutputNames = new List<string>();
+
+        public string GetFunctionOutputName(int index)
+        {
+            return index >= 0 && index < FunctionOutputNames.Count ? FunctionOutputNames[index] : null;
+        }
+    }
+
+    /// <summary>
+    /// A wire of a rung between two grid points.
+    /// </summary>
+    public class Link
+    {
     }
 }

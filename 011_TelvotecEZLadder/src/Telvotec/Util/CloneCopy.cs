@@ -43,6 +43,11 @@ namespace Telvotec.Util
     /// </summary>
     public static class CloneCopy
     {
+        public static T Clone<T>(this ICloneCopy<T> from) where T : class
+        {
+            return Clone((T)from);
+        }
+
         public static T Clone<T>(T from) where T : class
         {
             if (from == null) return null;

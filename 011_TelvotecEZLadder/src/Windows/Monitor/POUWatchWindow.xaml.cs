@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows;
 using Telvotec.EZLadder.Framework;
-using Telvotec.Elf.Dwarf;
+using static Telvotec.Elf.Dwarf;
 
 #endregion
 

@@ -211,7 +211,7 @@ namespace Telvotec.EZLadder.Windows.Monitor
 					}
 					catch (Exception a)
 					{
-						ErrorMessageWindow.ShowDialog("ERROR Updating WatchList variables (1)", a);
+						ErrorMessageBox.ShowDialog("ERROR Updating WatchList variables (1)", a);
 					}
 				}
 				else
@@ -306,7 +306,7 @@ namespace Telvotec.EZLadder.Windows.Monitor
 					}
 					catch(Exception e)
 					{
-						ErrorMessageWindow.ShowDialog("ERROR Updating WatchList variables (2)", e);
+						ErrorMessageBox.ShowDialog("ERROR Updating WatchList variables (2)", e);
 					}
 				}
 			}
@@ -666,7 +666,7 @@ namespace Telvotec.EZLadder.Windows.Monitor
 			}
 			catch (Exception ex)
 			{
-				ErrorMessageWindow.ShowDialog(ex);
+				ErrorMessageBox.ShowDialog(ex);
 			}
 		}
 	}

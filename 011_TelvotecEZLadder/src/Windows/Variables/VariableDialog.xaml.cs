@@ -7,7 +7,7 @@ namespace Telvotec.EZLadder.Windows.Variables
     using Telvotec.EZLadder.Framework;
     using Telvotec.EZLadder.Framework.LDObjs;
     using Telvotec.Util;
-    using ST_1131.SymbolTable;
+    using static ST_1131.SymbolTable;
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
@@ -98,7 +98,7 @@ namespace Telvotec.EZLadder.Windows.Variables
             // SupportedVarAttribs is zero, no typed buttons are shown.
             var radioButtons = (from a in ((enumVariableAttributes[])Enum.GetValues(typeof(enumVariableAttributes)))
                                 where ((a & SupportedVarAttribs) != 0)
-                                select new { value = a, str = a.GetStringValue() });
+                                select new { value = a, str = StringEnum.GetStringValue(a) });
 
             var radioButtonStyle = FindResource("buttonVarType") as Style;
 
@@ -158,7 +158,7 @@ namespace Telvotec.EZLadder.Windows.Variables
                             {
                                 // Internal variables show their default value in the I/O column.
                                 // All other types show their I/O number.
-                                variableList.Add(new Variable { Name = item.sName, Type = item.VarType.GetStringValue(), IONum_Default = item.VarType == enumVariableTypes.Internal ? item.sDefaultValue : item.sIONum, Description = item.sDesc, VarDef = item });
+                                variableList.Add(new Variable { Name = item.sName, Type = StringEnum.GetStringValue(item.VarType), IONum_Default = item.VarType == enumVariableTypes.Internal ? item.sDefaultValue : item.sIONum, Description = item.sDesc, VarDef = item });
                             }
                         }
                     }
@@ -179,7 +179,7 @@ namespace Telvotec.EZLadder.Windows.Variables
             }
             catch (Exception ex)
             {
-                ErrorMessageWindow.ShowDialog(ex);
+                ErrorMessageBox.ShowDialog(ex);
             }
         }
 

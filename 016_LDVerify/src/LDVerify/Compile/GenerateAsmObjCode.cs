@@ -1,18 +1,14 @@
 namespace LDVerify.Compile
 {
 	/// <summary>
-	/// Assembly/object code generator that keeps a typed pointer to the same native object the base
-	/// class holds.
+	/// Assembly/object code generator.
 	/// </summary>
-	unsafe public class GenerateAsmObjCode : GenerateTargetCode
+	public class GenerateAsmObjCode : GenerateTargetCode
 	{
-		protected unsafe CGenerateAsmObjCode *pGenerateAsmCode;
-
-		public GenerateAsmObjCode(CGenerateAsmObjCode *pGenerateAsmCode) : base((CGenerateTargetCode *)pGenerateAsmCode)
+		public GenerateAsmObjCode(Telvotec.EZLadder.Framework.LDData ldData) : base(ldData)
 		{
 			try
 			{
-				this.pGenerateAsmCode = pGenerateAsmCode;
 			}
 			catch
 			{

@@ -1,17 +1,15 @@
 using System;
 using System.Windows.Forms;
+using Telvotec.LDDLL;
 using Telvotec.EZLadder.LDVerify.Compile;
 
 namespace LDVerify.Compile
 {
-	unsafe public partial class GenerateCCode : GenerateTargetCode
+	public partial class GenerateCCode : GenerateTargetCode
 	{
 		protected bool fWriteCode;
 
-		/// <summary>
-		/// The cast assumes the native C generator derives from the base native generator.
-		/// </summary>
-		public GenerateCCode(CGenerateCCode *pGenerateCCode) : base((CGenerateTargetCode*)pGenerateCCode)
+		public GenerateCCode(Telvotec.EZLadder.Framework.LDData ldData) : base(ldData)
 		{
 			try
 			{
@@ -96,9 +94,9 @@ namespace LDVerify.Compile
 			return true;
 		}
 
-		protected override unsafe bool ProcessObject(TmpNode tmpNode, stFunctionIo *pFuncIo)
+		protected override bool ProcessObject(TmpNode tmpNode, stFunctionIo pFuncIo)
 		{
-			int varType = pFuncIo->varType;
+			int varType = pFuncIo.varType;
 			// Bit 0x2 marks the I/O as usable here, and bit 0x4 asks for its address, written with
 			// the C "&" prefix.
 			if ((varType & 0x2)!=0)
@@ -111,9 +109,9 @@ namespace LDVerify.Compile
 			return false;
 		}
 
-		protected override unsafe bool ProcessObject(CLDObj *pObj, stFunctionIo *pFuncIo)
+		protected override bool ProcessObject(LDObj pObj, stFunctionIo pFuncIo)
 		{
-			int varType = pFuncIo->varType;
+			int varType = pFuncIo.varType;
 			if ((varType & 0x2) != 0)
 			{
 				if ((varType & 0x4) != 0)
@@ -121,6 +119,55 @@ namespace LDVerify.Compile
 				return Process(pObj);
 			}
 			return false;
+		}
+
+		/// <summary>
+		/// Writes one rung: each temporary as "tmp = expr;", then each assigned object as
+		/// "name = expr;". A rung with several branches ANDs them.
+		/// </summary>
+		public bool Process(EqualNode equalNode)
+		{
+			for (int i = 0; i < equalNode.TmpNodesCount; i++)
+			{
+				if (!WriteLine(() => Process(equalNode.TmpNodes[i])))
+					return false;
+			}
+			Node expr = equalNode.Children[0];
+			if (equalNode.ChildrenCount > 1)
+			{
+				var and = new AndNode();
+				for (int i = 0; i < equalNode.ChildrenCount; i++)
+					and.AddChildNode(equalNode.Children[i]);
+				expr = and;
+			}
+			for (int i = 0; i < equalNode.AssignmentNodesCount; i++)
+			{
+				LDObj obj = equalNode.AssignmentNodes[i];
+				if (!WriteLine(() => ProcessAssignment(obj) && Process(expr)))
+					return false;
+			}
+			return true;
+		}
+
+		private bool WriteLine(Func<bool> process)
+		{
+			sbCodeLine.Clear();
+			if (!process())
+				return false;
+			if (fWriteCode)
+				Write(sbCodeLine.Append(";").ToString());
+			return true;
+		}
+
+		protected override bool Process(LDObj pObj)
+		{
+			sbCodeLine.Append(pObj.sVarName);
+			return true;
+		}
+
+		protected override bool ProcessAssignment(LDObj pObj)
+		{
+			return ProcessAssignment(pObj.sVarName);
 		}
 
 		protected override bool ProcessObject(string name, string member, uint varType, int p1, int p2, int p3)

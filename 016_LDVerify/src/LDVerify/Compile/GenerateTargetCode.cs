@@ -1,6 +1,8 @@
 using System;
 using System.Text;
+using System.Linq;
 using System.Runtime.InteropServices;
+using Telvotec.EZLadder.Framework.Targets;
 using Telvotec.LDDLL;
 using Telvotec.EZLadder.LDVerify.Compile;
 
@@ -8,35 +10,90 @@ namespace LDVerify.Compile
 {
 	public partial class GenerateTargetCode : Telvotec.EZLadder.Framework.IGenerateTargetCode, IDisposable
 	{
-		protected unsafe CGenerateTargetCode *pGenerateTargetCode;
+		protected Telvotec.EZLadder.Framework.LDData ldData;
 		protected StringBuilder sbCodeLine;
+		/// <summary>The generated program text, one Write per line.</summary>
+		protected StringBuilder sbCode = new StringBuilder();
+		/// <summary>Messages for the user, one WriteLogOut per line.</summary>
+		protected StringBuilder sbLogOut = new StringBuilder();
 
-		unsafe public GenerateTargetCode(CGenerateTargetCode *pGenerateTargetCode)
+		public GenerateTargetCode(Telvotec.EZLadder.Framework.LDData ldData)
 		{
-			// Keeps the native generator pointer; every unsafe member dereferences it, so it must
-			// stay valid for this object's lifetime.
-			this                .pGenerateTargetCode = pGenerateTargetCode;
-			// Registers this managed object with the native host handle so native code can call
-			// back into it.
-			Module1.SetTargetHandle((TargetHandle *)&this.pGenerateTargetCode->pHost, this);
+			this.ldData = ldData;
 			sbCodeLine = new StringBuilder();
 		}
 
-		unsafe public void InitTempVars(int lNumTemps, int nNumTmpEdgeDetect)
-		{
-			// InitTempVars needs the native generator; it has no managed fallback.
-			System.Diagnostics.Debug.Assert(pGenerateTargetCode != null);
-			this.pGenerateTargetCode->InitTempVars(lNumTemps, nNumTmpEdgeDetect);
-		}
-
-		unsafe public Telvotec.LDDLL.LDData LdData
+		public Telvotec.EZLadder.Framework.LDData LdData
 		{
 			get
 			{
-				// Each read wraps the native data in a new LDData object, so two reads give two
-				// different wrappers.
-				return new LDData(pGenerateTargetCode->pLDData);
+				return ldData;
 			}
+		}
+
+		public string Code { get { return sbCode.ToString(); } }
+		public string LogOut { get { return sbLogOut.ToString(); } }
+
+		public DeviceSettings DeviceSettings { get { return ldData.DeviceSettings; } }
+
+		public TargetFunctionInfo TargetFunctionInfo
+		{
+			get
+			{
+				var project = ldData as Telvotec.LDDLL.LDData;
+				return project == null ? null : project.TargetFunctionInformation;
+			}
+		}
+
+		public void Write(string text)
+		{
+			sbCode.AppendLine(text);
+		}
+
+		public void WriteLogOut(string text)
+		{
+			sbLogOut.AppendLine(text);
+		}
+
+		/// <summary>
+		/// The ladder variable assigned to a device I/O point, or null when none is.
+		/// </summary>
+		public string GetVariableName(string ioName)
+		{
+			var varDef = (ldData.IVarDefList as VarDefList)?.FirstOrDefault(v => v.sIONum == ioName);
+			return varDef == null ? null : varDef.sName;
+		}
+
+		/// <summary>
+		/// True when a ladder object of the given type is in the program.
+		/// </summary>
+		public bool IsLdObjectUsed(uint ldObjType)
+		{
+			var project = ldData as Telvotec.LDDLL.LDData;
+			return project != null && project.ldObjs.Any(o => o.lType == ldObjType);
+		}
+
+		/// <summary>
+		/// The port register address of a pin; the base knows no ports.
+		/// </summary>
+		public virtual uint GetPortAddress(int pin)
+		{
+			return 0;
+		}
+
+		/// <summary>
+		/// Writes one node by its runtime type; a type with no hook fails.
+		/// </summary>
+		protected bool Process(Node node)
+		{
+			if (node is OrNode) return Process((OrNode)node);
+			if (node is AndNode) return Process((AndNode)node);
+			if (node is TmpNode) return Process((TmpNode)node);
+			if (node is ConstantNode) return Process((ConstantNode)node);
+			if (node is LDObjNode) return Process(((LDObjNode)node).LDObj);
+			if (node is LDObjFunctionNode) return Process((LDObjFunctionNode)node, ((LDObjFunctionNode)node).LdInputNodesCount);
+			if (node is VerticalLinkNode) return Process(node.Children[0]);
+			return false;
 		}
 
 		/// <summary>
@@ -50,7 +107,7 @@ namespace LDVerify.Compile
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
-		protected virtual unsafe bool Process(CLDObj *pObj) 
+		protected virtual bool Process(LDObj pObj) 
 		{ 
 			return false; 
 		}
@@ -96,25 +153,25 @@ namespace LDVerify.Compile
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
-		protected virtual unsafe bool ProcessAssignment(CLDObj *pObj) 
+		protected virtual bool ProcessAssignment(LDObj pObj) 
 		{ 
 			return false; 
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
-		protected virtual unsafe bool ProcessLatch(string latchTmpName, CLDObj *pObj) 
+		protected virtual bool ProcessLatch(string latchTmpName, LDObj pObj) 
 		{
 			return false; 
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
-		protected virtual unsafe bool ProcessObject(TmpNode tmpNode, stFunctionIo *pFuncIo) 
+		protected virtual bool ProcessObject(TmpNode tmpNode, stFunctionIo pFuncIo) 
 		{ 
 			return false; 
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
-		protected virtual unsafe bool ProcessObject(CLDObj *pObj, stFunctionIo *pFuncIo) 
+		protected virtual bool ProcessObject(LDObj pObj, stFunctionIo pFuncIo) 
 		{ 
 			return false; 
 		}
@@ -126,26 +183,22 @@ namespace LDVerify.Compile
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
-		protected virtual unsafe bool ProcessNegatedCoil(CLDObj *pObj) 
+		protected virtual bool ProcessNegatedCoil(LDObj pObj) 
 		{ 
 			return false; 
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
-		protected virtual bool WriteCode() 
+		protected internal virtual bool WriteCode() 
 		{ 
 			return false; 
 		}
 
 		/// <summary>
-		/// Native cleanup runs only on explicit disposal; the finalizer path releases nothing here.
+		/// Nothing is held outside managed memory; derived generators release their own.
 		/// </summary>
 		protected virtual void Dispose(bool disposing)
 		{
-			if(disposing)
-			{
-				ReleaseNative();
-			}
 		}
 
 		public void Dispose()

@@ -5,10 +5,8 @@ using System.Linq;
 using System.Windows.Forms;
 
 using Telvotec.EZLadder;
-using Telvotec.EZLadder.DataTable;
 using Telvotec.EZLadder.Framework.Targets;
 using Telvotec.EZLadder.Framework.LDObjs;
-using Telvotec.LDDLL.Controls.Core;
 using Telvotec.LDDLL;
 
 namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms

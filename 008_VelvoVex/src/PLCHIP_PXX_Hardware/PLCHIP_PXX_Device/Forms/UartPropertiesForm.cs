@@ -39,7 +39,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
 		
 		internal PlchipDevice plchipDevice;
 		protected Telvotec.EZLadder.Framework.Targets.DeviceSetting deviceSetting;
-		protected VelvoVex._PlchipConfig plchipConfig;
+		protected VelvoVex.PLCHIP_PXX_Hardware._PlchipConfig plchipConfig;
 		protected Telvotec.LDDLL.TargetFunctionInfo targetFunctionInfo;
 		private CheckBox checkBoxEnableFlowControl;
 		internal bool allowEnableHwFlowControl = true;
@@ -54,7 +54,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
 
 		internal UartPropertiesForm(
 			Telvotec.LDDLL.TargetFunctionInfo targetFunctionInfo, 
-			VelvoVex._PlchipConfig plchipConfig, 
+			VelvoVex.PLCHIP_PXX_Hardware._PlchipConfig plchipConfig, 
 			Telvotec.EZLadder.Framework.Targets.DeviceSetting deviceSetting, 
 			PlchipDevice plchipDevice
 		)

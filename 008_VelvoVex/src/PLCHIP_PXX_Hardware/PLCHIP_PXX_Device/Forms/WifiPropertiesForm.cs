@@ -28,7 +28,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
             this.plchipDevice = plchipDevice;
             this.deviceSetting = deviceSetting;
             this.targetFunctionInfo = targetFunctionInfo;
-            TargetDevice targetDevice = targetFunctionInfo.BaseTarget;
+            Target targetDevice = targetFunctionInfo.BaseTarget;
 
             InitializeComponent();
 

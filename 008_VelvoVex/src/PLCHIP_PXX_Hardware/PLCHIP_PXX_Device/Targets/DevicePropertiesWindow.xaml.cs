@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using Telvotec.Communications;
 using Telvotec.Communications.TelvotecEZLadder;
 using Telvotec.Communications.TelvotecBootloader;
-using Telvotec.Communications.TargetCommunications;
+using static Telvotec.Communications.TargetCommunications;
 using System.Windows.Threading;
 using Telvotec.Controls;
 

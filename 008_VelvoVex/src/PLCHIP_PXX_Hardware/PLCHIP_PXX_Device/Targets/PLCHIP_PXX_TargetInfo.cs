@@ -1,11 +1,8 @@
 using System;
 using System.Windows.Forms;
 using Telvotec.Controls;
-using Telvotec.Ladder.XML.HardwareConfig.Device;
-using Telvotec.Communications.TargetCommunications;
 using Telvotec.Communications.TelvotecBootloader;
 using Telvotec.Communications.TelvotecEZLadder;
-using Telvotec.EZLadder.Forms;
 using VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms;
 
 namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Targets

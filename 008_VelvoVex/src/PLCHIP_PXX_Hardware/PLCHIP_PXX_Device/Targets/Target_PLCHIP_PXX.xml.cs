@@ -5,7 +5,6 @@ using System.Xml.Linq;
 using Telvotec.EZLadder.Framework;
 using Telvotec.EZLadder.Framework.LDObjs;
 using Telvotec.EZLadder.Framework.Targets;
-using Telvotec.EZLadder.ProjectExplorer;
 using Telvotec.LDDLL;
 
 namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Targets

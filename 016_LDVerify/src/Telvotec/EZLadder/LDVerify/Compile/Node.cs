@@ -544,7 +544,7 @@ namespace Telvotec.EZLadder.LDVerify.Compile
                 }
                 else if (this[idx] != null && this[idx] == obj)
                 {
-                    return availableSpot;
+                    return idx;
                 }
             }
             if (availableSpot == -1)
@@ -700,7 +700,7 @@ namespace Telvotec.EZLadder.LDVerify.Compile
     public sealed class LDObjNode : Node
     {
         Telvotec.LDDLL.LDObj ldObj;
-        private LDObjNode(Telvotec.LDDLL.LDObj ldObj) : base(ldObj.sVarName)
+        public LDObjNode(Telvotec.LDDLL.LDObj ldObj) : base(ldObj.sVarName)
         {
             this.ldObj = ldObj;
         }
@@ -739,6 +739,10 @@ namespace Telvotec.EZLadder.LDVerify.Compile
 
     public sealed class AndNode : Node
     {
+        public AndNode() : base("AND")
+        {
+        }
+
         public Telvotec.LDDLL.Link StartHorLink { get; set; }
         public Telvotec.LDDLL.Link StartVerLink { get; set; }
         public Telvotec.LDDLL.Link EndHorLink { get; set; }
@@ -747,6 +751,10 @@ namespace Telvotec.EZLadder.LDVerify.Compile
 
     public sealed class OrNode : Node
     {
+        public OrNode() : base("OR")
+        {
+        }
+
         public Telvotec.LDDLL.Link StartHorLink { get; set; }
         public Telvotec.LDDLL.Link StartVerLink { get; set; }
         public Telvotec.LDDLL.Link EndHorLink { get; set; }

@@ -1,0 +1,56 @@
+using System;
+using Irony.Parsing;
+using ST_1131;
+using Xunit;
+
+namespace Toolkit.Tests.ST1131
+{
+    /// <summary>The literal terminals of the ST compiler, each scanned on its own by Irony.</summary>
+    public class TerminalTests
+    {
+        private sealed class OneTerminalGrammar : Grammar
+        {
+            public OneTerminalGrammar(Terminal terminal) : base(false)
+            {
+                var root = new NonTerminal("root");
+                root.Rule = terminal;
+                Root = root;
+            }
+        }
+
+        private static Token Scan(Terminal terminal, string text)
+        {
+            ParseTree tree = new Parser(new OneTerminalGrammar(terminal)).Parse(text);
+            return tree.HasErrors() ? null : tree.Root.ChildNodes[0].Token;
+        }
+
+        private static Terminal TypedNumber()
+        {
+            return (Terminal)Activator.CreateInstance(Type.GetType("TypedNumberLiteral, ST_1131", true), "literal", NumberOptions.AllowSign);
+        }
+
+        [Fact]
+        public void LiteralsScanToTheirValues()
+        {
+            Assert.Equal(new ST_TimeSpan(0, 1, 2, 3, 0), Scan(new TimeIntervalTerminal(), "1h2m3s").Value);
+            Assert.Equal(new ST_TimeSpan(0, 0, 1, 30, 0), Scan(new TimeIntervalTerminal(), "1.5m").Value);
+            Assert.Equal(new DateTime(2024, 2, 29), Scan(new DateTerminal(), "2024-02-29").Value);
+            Assert.Equal(new ST_TimeSpan(12, 34, 56.5), Scan(new TimeOfDayTerminal(), "12:34:56.5").Value);
+            Assert.Equal(255, Convert.ToInt32(Scan(TypedNumber(), "INT#16#FF").Value));
+        }
+
+        [Fact]
+        public void IntervalUnitsMustComeLargestFirst()
+        {
+            Assert.NotNull(Scan(new TimeIntervalTerminal(), "1d2h3m4s5ms"));
+            Assert.Null(Scan(new TimeIntervalTerminal(), "3s1h"));
+            Assert.Null(Scan(new TimeIntervalTerminal(), "1h1h"));
+        }
+
+        [Fact]
+        public void ImpossibleDateIsRejected()
+        {
+            Assert.Null(Scan(new DateTerminal(), "2023-02-29"));
+        }
+    }
+}
