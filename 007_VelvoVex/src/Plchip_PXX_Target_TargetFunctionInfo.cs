@@ -33,6 +33,15 @@ namespace VelvoVex
         }
 
         /// <summary>
+        /// The target's functions for the ST compiler, over this project's variables and chip
+        /// configuration.
+        /// </summary>
+        public PlchipStTargetInformation StTargetInformation
+        {
+            get { return new PlchipStTargetInformation(LDData.IVarDefList) { PlchipConfig = plchipConfig }; }
+        }
+
+        /// <summary>
         /// Shows the TargetPropertiesForm; on close the queued variables go to the project.
         /// </summary>
         public override bool DisplayTargetProperties()

@@ -123,6 +123,8 @@ namespace OptiCAN.ConfigurationTool
                 if (node.nodeAddress != 0xff)
                 {
                     item.Text = node.nodeAddress.ToString();
+                    // Cleared so that only a reply to this poll updates the node.
+                    lastMessage.Clear();
                     OptiCANMessage msg = new OptiCANMessage(OptiCANMessage.enumCommands_29Bit.ReadRegister, node.nodeAddress, (byte)OptiCANMessage.enumRegisters.NodeStatus);
                     msg.SerialPort_29Bit = true;
                     // A failed send calls Connect while connected is true, so it takes the

@@ -520,8 +520,9 @@ namespace Telvotec.Elf
                 return null;
 
             DebugInfoCompilationUnit cUnit;
+            // A null name takes the first unit, whatever its name.
             if (fullName)
-                cUnit = debugInfoCompilationUnitList.Values.Where(c => c.Name == name).FirstOrDefault();
+                cUnit = debugInfoCompilationUnitList.Values.Where(c => name == null || c.Name == name).FirstOrDefault();
             else
                 cUnit = debugInfoCompilationUnitList.Values.Where(c => System.IO.Path.GetFileName(c.Name) == name).FirstOrDefault();
 

@@ -20,6 +20,7 @@ using Telvotec.Communications.SupportFiles;
 
 using Telvotec.Elf;
 using Telvotec.Elf.Isp;
+using Path = System.IO.Path;
 
 #endregion
 

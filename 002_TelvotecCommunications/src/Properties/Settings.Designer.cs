@@ -181,27 +181,21 @@ namespace Telvotec.Communications.Properties {
             }
         }
         
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("127.0.0.1")]
         public string EthernetBroadcastAddress {
             get {
                 return ((string)(this["EthernetBroadcastAddress"]));
             }
-            set {
-                this["EthernetBroadcastAddress"] = value;
-            }
         }
         
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("10001")]
         public int EthernetUdpPort {
             get {
                 return ((int)(this["EthernetUdpPort"]));
-            }
-            set {
-                this["EthernetUdpPort"] = value;
             }
         }
     }

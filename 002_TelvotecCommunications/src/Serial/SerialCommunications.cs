@@ -60,6 +60,7 @@ namespace Telvotec.Communications.Serial
             catch (Exception ex)
             {
                 OnException(this, ex, "SerialCommunications.Open");
+                serialPort.Close();
                 return false;
             }
             rxThreadRun = true;

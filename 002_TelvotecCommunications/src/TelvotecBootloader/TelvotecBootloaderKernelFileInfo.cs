@@ -165,7 +165,7 @@ namespace Telvotec.Communications.TelvotecBootloader
                 d = telvotecBootloaderPacket.StartDownload();
             }
 
-            if (d == TargetCommunications.enumPacketError.OK)
+            if (d == TargetCommunications.enumPacketError.NoError)
             {
                 using (Telvotec.Util.ProgressForms.ThreadedProgressFormThread progressForm = new Telvotec.Util.ProgressForms.ThreadedProgressFormThread(parentForm))
                 {
@@ -185,7 +185,7 @@ namespace Telvotec.Communications.TelvotecBootloader
                                 progressForm.Destroy();
                                 return (false);
                             }
-                            if (d != TargetCommunications.enumPacketError.OK)
+                            if (d != TargetCommunications.enumPacketError.NoError)
                             {
                                 progressForm.Destroy();
                                 if (d == TargetCommunications.enumPacketError.Nack)

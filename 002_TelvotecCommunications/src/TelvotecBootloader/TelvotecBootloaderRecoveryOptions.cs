@@ -52,14 +52,14 @@ namespace Telvotec.Communications.TelvotecBootloader
 
 			telvotecBootloaderPacket.Open();
 			
-			using (Util.ProgressForms.ThreadedProgressFormThread prog=new Util.ProgressForms.ThreadedProgressFormThread())
+			using (Telvotec.Util.ProgressForms.ThreadedProgressFormThread prog=new Telvotec.Util.ProgressForms.ThreadedProgressFormThread())
 			{
 				prog.SetTitle("Enter Bootloader");
 				prog.SetStatusText("Enter Bootloader");
 				tickCount=Environment.TickCount;
 				// Retries through the common request type until the device answers OK or 5000 ms
 				// pass; each attempt passes 10 to EnterBootloader.
-				while ((enumPacketError=((TelvotecPacket.TelvotecCommonRequestPacket)telvotecBootloaderPacket).EnterBootloader(10))!=TargetCommunications.enumPacketError.OK)
+				while ((enumPacketError=((TelvotecPacket.TelvotecCommonRequestPacket)telvotecBootloaderPacket).EnterBootloader(10))!=TargetCommunications.enumPacketError.NoError)
 				{
 					// Breaking on timeout keeps the last failing result, so the error branch below
 					// runs.
@@ -74,7 +74,7 @@ namespace Telvotec.Communications.TelvotecBootloader
 					prog.SetPosition(100*(Environment.TickCount-tickCount)/timeout);
 				}
 			}
-			if (enumPacketError!=TargetCommunications.enumPacketError.OK)
+			if (enumPacketError!=TargetCommunications.enumPacketError.NoError)
 			{
 				telvotecBootloaderPacket.Close();
 				MessageBox.Show(this,"ERROR Entering bootloader");
@@ -88,7 +88,7 @@ namespace Telvotec.Communications.TelvotecBootloader
 				TelvotecBootloaderPacket.enumTelvotecBootloaderTargetId enumTelvotecBootloaderTargetId;
 				// An OK reply alone is not enough: the device must also report one of the three
 				// bootloader ids.
-				if ((enumPacketError=telvotecBootloaderPacket.GetTargetId(out targetId))==TargetCommunications.enumPacketError.OK)
+				if ((enumPacketError=telvotecBootloaderPacket.GetTargetId(out targetId))==TargetCommunications.enumPacketError.NoError)
 				{
 					enumTelvotecBootloaderTargetId=(TelvotecBootloaderPacket.enumTelvotecBootloaderTargetId) targetId;
 					if ((enumTelvotecBootloaderTargetId!=TelvotecBootloaderPacket.enumTelvotecBootloaderTargetId.Target_HCS12_Bootloader)&&
@@ -119,12 +119,12 @@ namespace Telvotec.Communications.TelvotecBootloader
 			
 			telvotecBootloaderPacket.Open();
 			
-			Util.ProgressForms.ThreadedProgressFormThread prog=new Util.ProgressForms.ThreadedProgressFormThread();
+			Telvotec.Util.ProgressForms.ThreadedProgressFormThread prog=new Telvotec.Util.ProgressForms.ThreadedProgressFormThread();
 			prog.SetTitle("Stopping User Program");
 			prog.SetStatusText("Stopping User Program");
 			tickCount=Environment.TickCount;
 			// No pause between attempts here, unlike the bootloader entry loop.
-			while ((enumPacketError=telvotecBootloaderPacket.StopUserProgram(10))!=TargetCommunications.enumPacketError.OK)
+			while ((enumPacketError=telvotecBootloaderPacket.StopUserProgram(10))!=TargetCommunications.enumPacketError.NoError)
 			{
 				if ((tickCount+timeout)<Environment.TickCount)
 					break;
@@ -133,7 +133,7 @@ namespace Telvotec.Communications.TelvotecBootloader
 			prog.Destroy(this);
 			prog=null;
 			telvotecBootloaderPacket.Close();
-			if (enumPacketError!=TargetCommunications.enumPacketError.OK)
+			if (enumPacketError!=TargetCommunications.enumPacketError.NoError)
 			{
 				MessageBox.Show(this,"ERROR Stopping User Program");
 				return;
@@ -170,13 +170,13 @@ namespace Telvotec.Communications.TelvotecBootloader
 			telvotecBootloaderPacket.Open();
 			
 			// The target id is queried first, and a failed query stops before any erase is sent.
-			if ((enumPacketError=telvotecBootloaderPacket.GetTargetId(out targetId))!=TargetCommunications.enumPacketError.OK)
+			if ((enumPacketError=telvotecBootloaderPacket.GetTargetId(out targetId))!=TargetCommunications.enumPacketError.NoError)
 			{
 				MessageBox.Show(this,"ERROR Erasing User Program");
 				return;
 			}
 			
-			if ((enumPacketError=telvotecBootloaderPacket.EraseUserProgram())!=TargetCommunications.enumPacketError.OK)
+			if ((enumPacketError=telvotecBootloaderPacket.EraseUserProgram())!=TargetCommunications.enumPacketError.NoError)
 			{
 				MessageBox.Show(this,"ERROR Erasing User Program");
 			}
@@ -194,13 +194,13 @@ namespace Telvotec.Communications.TelvotecBootloader
 			
 			telvotecBootloaderPacket.Open();
 			
-			if ((enumPacketError=telvotecBootloaderPacket.GetTargetId(out targetId))!=TargetCommunications.enumPacketError.OK)
+			if ((enumPacketError=telvotecBootloaderPacket.GetTargetId(out targetId))!=TargetCommunications.enumPacketError.NoError)
 			{
 				MessageBox.Show(this,"ERROR Restarting Target");
 				return;
 			}
 			
-			if ((enumPacketError=telvotecBootloaderPacket.RestartTarget())!=TargetCommunications.enumPacketError.OK)
+			if ((enumPacketError=telvotecBootloaderPacket.RestartTarget())!=TargetCommunications.enumPacketError.NoError)
 			{
 				MessageBox.Show(this,"ERROR Restarting Target");
 			}

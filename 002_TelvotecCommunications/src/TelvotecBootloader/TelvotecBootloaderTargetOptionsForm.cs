@@ -40,7 +40,7 @@ namespace Telvotec.Communications.TelvotecBootloader
             Button buttonSave = new Button { Text = "Save" };
             Button buttonClose = new Button { Text = "Close", DialogResult = DialogResult.Cancel };
             buttonSave.Click += buttonSave_Click;
-            FlowLayoutPanel buttons = new FlowLayoutPanel { AutoSize = true };
+            FlowLayoutPanel buttons = new FlowLayoutPanel { AutoSize = true, WrapContents = false };
             buttons.Controls.AddRange(new Control[] { buttonSave, buttonClose });
             table.Controls.Add(buttons, 1, boxes.Length + 1);
             Controls.Add(table);

@@ -98,7 +98,7 @@ namespace Telvotec.Communications.TelvotecEZLadder
 
             // The controller must accept the download start first. It also reports the packet data
             // size used for each record.
-            if ((status = packet.StartDownload_Type(out packetDataLength)) == TargetCommunications.enumPacketError.PE_OK)
+            if ((status = packet.StartDownload_Type(out packetDataLength)) == TargetCommunications.enumPacketError.NoError)
             {
                 using (ThreadedProgressFormThread progressFormThread = new ThreadedProgressFormThread(parentForm))
                 {
@@ -124,7 +124,7 @@ namespace Telvotec.Communications.TelvotecEZLadder
                             break;
                         }
 
-                        if (status != TargetCommunications.enumPacketError.PE_OK)
+                        if (status != TargetCommunications.enumPacketError.NoError)
                         {
                             // The progress form is closed before the message box so the error is
                             // not hidden behind it.

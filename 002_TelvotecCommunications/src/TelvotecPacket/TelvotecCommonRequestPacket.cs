@@ -753,7 +753,7 @@ namespace Telvotec.Communications.TelvotecPacket
                     {
                         driveInfo[i] = new FileTransferDriveInfo()
                             {
-                                Name = this.lastRxPacket.PacketData.GetAsciiString(idx, 3),
+                                Name = this.lastRxPacket.PacketData.GetAsciiString(idx + i * 3, 3),
                             };
                     }
                 }

@@ -11,5 +11,13 @@ namespace Telvotec.Communications.TelvotecPacket
         {
             get { return Marshal.SizeOf(typeof(TelvotecEthernetHeader)) + serialPacket.PacketLength; }
         }
+
+        /// <summary>
+        /// The nack code of the serial packet carried.
+        /// </summary>
+        public override int PacketLastNack
+        {
+            get { return serialPacket.PacketLastNack; }
+        }
     }
 }

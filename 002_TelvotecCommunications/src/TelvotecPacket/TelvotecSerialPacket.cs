@@ -284,7 +284,6 @@ namespace Telvotec.Communications.TelvotecPacket
                 for (int i = 0; i < len; i++)
                     buffer[(int)enumPacketPosition.Type + i] = (byte)(buffer[(int)enumPacketPosition.Type + i + 2] ^ checksum);
                 PacketChecksum = checksum;
-                lEncryption = (int)enumPacketType.EncryptXor;
             }
 
             if (CalcChecksum() != PacketChecksum)

@@ -4,12 +4,10 @@ using System.Drawing.Printing;
 using System.Windows.Forms;
 namespace EZLadder
 {
-    public unsafe partial class LdReports2 : Reports2, IDisposable
+    public partial class LdReports2 : Reports2, IDisposable
     {
-        private CLDEditorView* m_pView;
-        private CLDDoc* m_pDoc;
+        private Telvotec.LDDLL.LDData m_pDoc;
         private ReportType m_ReportType;
-        private PrintInfo* m_pPrintInfo;
         public enum ReportType
         {
             CrossReferenceReport = 0,
@@ -20,31 +18,21 @@ namespace EZLadder
         /// <summary>
         /// Margins are the same on all four sides and do not change with the editor.
         /// </summary>
-        public LdReports2(CLDEditorView* pView, CLDDoc* pDoc, ReportType reportType, bool fPreview) : base(&pDoc->m_data)
+        public LdReports2(Telvotec.LDDLL.LDData pDoc, ReportType reportType, bool fPreview) : base(pDoc)
         {
-            this.m_pView = pView;
             this.m_pDoc = pDoc;
             this.m_ReportType = reportType;
             this.m_fPrintPreview = fPreview;
-            this.m_pPrintInfo = null;
             this.m_fBottomMargin = 37.5F;
             this.m_fTopMargin = 37.5F;
             this.m_fRightMargin = 37.5F;
             this.m_fLeftMargin = 37.5F;
-            // The report font is the font as it appears in the editor at the time the print was initiated.
-            float fHeight = (float)pDoc->m_data.GetOptions()->LogfontHeight;
-            string strFont = new string(pDoc->m_data.GetOptions()->LogfontFacename.GetBuffer());
-            this.font = new Font(strFont, fHeight);
             GC.KeepAlive(this);
         }
-        public LdReports2(Graphics graphics, CLDDoc* pDoc, ReportType reportType) : base(graphics, &pDoc->m_data)
+        public LdReports2(Graphics graphics, Telvotec.LDDLL.LDData pDoc, ReportType reportType) : base(graphics, pDoc)
         {
             this.m_pDoc = pDoc;
-            this.m_pPrintInfo = null;
             this.m_ReportType = reportType;
-            // Rebuilds the variable definition list from its array before any report is formatted
-            // from it.
-            pDoc->m_varDefList.ReWriteVarDefListFromArray();
             this.m_fPrintPreview = false;
             this.printDocument = new PrintDocument();
             // Without stored printer settings, the document keeps the default printer.

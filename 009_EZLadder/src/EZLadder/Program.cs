@@ -22,6 +22,8 @@ namespace EZLadder
         static void Run()
         {
             Application.EnableVisualStyles();
+            // As on Windows, an error in a screen is shown and the program goes on (Mono would end it).
+            Application.ThreadException += (s, e) => Telvotec.Controls.ErrorMessageBox.ShowDialog(e.Exception);
             int level = new Telvotec.EZLadder.ActivateEZLadder().Activate(new Telvotec.Licensing.License(), false);
             SplashScreen.ShowSplashScreen((uint)level, false);
             Application.Run(new MainForm());

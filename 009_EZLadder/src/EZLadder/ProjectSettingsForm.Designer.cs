@@ -3,8 +3,8 @@ using System.Windows.Forms;
 namespace EZLadder;
 public partial class ProjectSettingsForm : Form
 {
-	protected unsafe CProjectSettings* m_pProjSet;
-	protected unsafe CLDDoc* m_pDoc;
+	protected Telvotec.LDDLL.ProjectSettings m_pProjSet;
+	protected Telvotec.LDDLL.LDData m_pDoc;
 	private System.Windows.Forms.Button buttonCancel;
 	private System.Windows.Forms.Button buttonOK;
 	private System.Windows.Forms.Label labelVersion;
@@ -43,8 +43,8 @@ public partial class ProjectSettingsForm : Form
 	private System.Windows.Forms.ListView listViewTargets;
 	private bool m_fModified;
 	private bool fEditorMode;
-	private unsafe CTargetFunctionInfo* m_pTmpTargetFunctionInfo;
-	private unsafe CTargetFunctionInfo* m_pTargetFunctionInfo;
+	private Telvotec.LDDLL.TargetFunctionInfo m_pTmpTargetFunctionInfo;
+	private Telvotec.LDDLL.TargetFunctionInfo m_pTargetFunctionInfo;
 	private System.ComponentModel.Container components;
 	public ProjectSettingsForm()
 	{
@@ -99,6 +99,10 @@ public partial class ProjectSettingsForm : Form
 		this.textBoxCompanyName = new System.Windows.Forms.TextBox();
 		this.label2 = new System.Windows.Forms.Label();
 		this.textBoxBuild = new System.Windows.Forms.TextBox();
+		this.textBoxVersion = new rj2_cs.Forms.IPAddressTextBox();
+		this.textBoxVersion.Location = new System.Drawing.Point(113, 13);
+		this.textBoxVersion.Name = "textBoxVersion";
+		this.textBoxVersion.Size = new System.Drawing.Size(100, 20);
 		this.label4 = new System.Windows.Forms.Label();
 		this.labelVersion = new System.Windows.Forms.Label();
 		this.tabPageOptions = new System.Windows.Forms.TabPage();
@@ -282,6 +286,7 @@ public partial class ProjectSettingsForm : Form
 		this.tabPageVersion.Controls.Add(this.textBoxBuild);
 		this.tabPageVersion.Controls.Add(this.label4);
 		this.tabPageVersion.Controls.Add(this.labelVersion);
+		this.tabPageVersion.Controls.Add(this.textBoxVersion);
 		this.tabPageVersion.Location = new System.Drawing.Point(4, 22);
 		this.tabPageVersion.Name = "tabPageVersion";
 		this.tabPageVersion.Size = new System.Drawing.Size(544, 270);
@@ -481,26 +486,26 @@ public partial class ProjectSettingsForm : Form
 
 	}
 	#endregion
-	private unsafe void InitVersion()
+	private void InitVersion()
 	{
 		{
 			string tmpNotes;
 			string tmpPhoneNumber;
 			string tmpCompanyName;
-			uint dwVers = Module1.GetProjectSettingsFromHandle((ProjectSettingsHandle*)((byte*)m_pProjSet + 24)).dwVersionNumber;
+			uint dwVers = m_pProjSet.dwVersionNumber;
 			textBoxVersion.SetAddress(dwVers);
-			uint dwBuild = Module1.GetProjectSettingsFromHandle((ProjectSettingsHandle*)((byte*)m_pProjSet + 24)).dwBuildNumber;
+			uint dwBuild = m_pProjSet.dwBuildNumber;
 			textBoxBuild.Text = dwBuild.ToString();
-			tmpCompanyName = Module1.GetProjectSettingsFromHandle((ProjectSettingsHandle*)((byte*)m_pProjSet + 24)).m_sCompanyName;
+			tmpCompanyName = m_pProjSet.m_sCompanyName;
 			textBoxCompanyName.Text = tmpCompanyName;
-			tmpPhoneNumber = Module1.GetProjectSettingsFromHandle((ProjectSettingsHandle*)((byte*)m_pProjSet + 24)).m_sPhoneNumber;
+			tmpPhoneNumber = m_pProjSet.m_sPhoneNumber;
 			textBoxPhoneNumber.Text = tmpPhoneNumber;
-			tmpNotes = Module1.GetProjectSettingsFromHandle((ProjectSettingsHandle*)((byte*)m_pProjSet + 24)).m_sNotes;
+			tmpNotes = m_pProjSet.m_sNotes;
 			richTextBoxNotes.Text = tmpNotes;
 		}
 		System.GC.KeepAlive(this);
 	}
-	private unsafe bool UpdateVersion()
+	private bool UpdateVersion()
 	{
 		uint dwBuild;
 		System.Windows.Forms.RichTextBox rtb;
@@ -512,11 +517,11 @@ public partial class ProjectSettingsForm : Form
 		try
 		{
 			dwBuild = uint.Parse(textBoxBuild.Text, System.Globalization.NumberFormatInfo.CurrentInfo);
-			if (dwBuild != Module1.GetProjectSettingsFromHandle((ProjectSettingsHandle*)((byte*)m_pProjSet + 24)).dwBuildNumber)
+			if (dwBuild != m_pProjSet.dwBuildNumber)
 			{
 				SetModified();
 			}
-			Module1.GetProjectSettingsFromHandle((ProjectSettingsHandle*)((byte*)m_pProjSet + 24)).dwBuildNumber = dwBuild;
+			m_pProjSet.dwBuildNumber = dwBuild;
 		}
 		catch (System.Exception)
 		{
@@ -526,12 +531,12 @@ public partial class ProjectSettingsForm : Form
 		try
 		{
 			dwBuild = textBoxVersion.GetAddress();
-			var tmpVers = Module1.GetProjectSettingsFromHandle((ProjectSettingsHandle*)((byte*)m_pProjSet + 24)).dwVersionNumber;
+			var tmpVers = m_pProjSet.dwVersionNumber;
 			if (tmpVers != dwBuild)
 			{
 				SetModified();
 			}
-			Module1.GetProjectSettingsFromHandle((ProjectSettingsHandle*)((byte*)m_pProjSet + 24)).dwVersionNumber = dwBuild;
+			m_pProjSet.dwVersionNumber = dwBuild;
 		}
 		catch (System.Exception)
 		{
@@ -539,70 +544,70 @@ public partial class ProjectSettingsForm : Form
 			System.GC.KeepAlive(this);
 			return false;
 		}
-		tmpComp = Module1.GetProjectSettingsFromHandle((ProjectSettingsHandle*)((byte*)m_pProjSet + 24)).m_sCompanyName;
+		tmpComp = m_pProjSet.m_sCompanyName;
 		if (textBoxCompanyName.Text != tmpComp)
 		{
 			SetModified();
 			tbComp = textBoxCompanyName;
-			ref string tmpCN = ref Module1.GetProjectSettingsFromHandle((ProjectSettingsHandle*)((byte*)m_pProjSet + 24)).m_sCompanyName;
+			ref string tmpCN = ref m_pProjSet.m_sCompanyName;
 			tmpCN = tbComp.Text;
 		}
-		tmpPhone = Module1.GetProjectSettingsFromHandle((ProjectSettingsHandle*)((byte*)m_pProjSet + 24)).m_sPhoneNumber;
+		tmpPhone = m_pProjSet.m_sPhoneNumber;
 		if (textBoxPhoneNumber.Text != tmpPhone)
 		{
 			SetModified();
 			tbPhone = textBoxPhoneNumber;
-			ref string tmpPhoneNum = ref Module1.GetProjectSettingsFromHandle((ProjectSettingsHandle*)((byte*)m_pProjSet + 24)).m_sPhoneNumber;
+			ref string tmpPhoneNum = ref m_pProjSet.m_sPhoneNumber;
 			tmpPhoneNum = tbPhone.Text;
 		}
-		tmpNotes = Module1.GetProjectSettingsFromHandle((ProjectSettingsHandle*)((byte*)m_pProjSet + 24)).m_sNotes;
+		tmpNotes = m_pProjSet.m_sNotes;
 		if (richTextBoxNotes.Text != tmpNotes)
 		{
 			SetModified();
 			rtb = richTextBoxNotes;
-			ref string tmpNote = ref Module1.GetProjectSettingsFromHandle((ProjectSettingsHandle*)((byte*)m_pProjSet + 24)).m_sNotes;
+			ref string tmpNote = ref m_pProjSet.m_sNotes;
 			tmpNote = rtb.Text;
 		}
 		System.GC.KeepAlive(this);
 		return true;
 	}
-	private unsafe void InitOptions()
+	private void InitOptions()
 	{
 		{
 			bool fTmp;
-			int tmp = Module1.GetProjectSettingsFromHandle((ProjectSettingsHandle*)((byte*)m_pProjSet + 24)).lNumRungs;
+			int tmp = m_pProjSet.lNumRungs;
 			textBoxNumRungs.Text = tmp.ToString();
-			fTmp = Module1.GetProjectSettingsFromHandle((ProjectSettingsHandle*)((byte*)m_pProjSet + 24)).m_fEraseEEPromOnDownload;
+			fTmp = m_pProjSet.m_fEraseEEPromOnDownload;
 			checkBoxEraseEEProm.Checked = fTmp;
 		}
 		System.GC.KeepAlive(this);
 	}
-	private unsafe bool UpdateOptions()
+	private bool UpdateOptions()
 	{
 		int tmp;
 		tmp = int.Parse(textBoxNumRungs.Text, System.Globalization.NumberFormatInfo.CurrentInfo);
-		if (tmp != Module1.GetProjectSettingsFromHandle((ProjectSettingsHandle*)((byte*)m_pProjSet + 24)).lNumRungs)
+		if (tmp != m_pProjSet.lNumRungs)
 		{
 			SetModified();
 		}
-		Module1.GetProjectSettingsFromHandle((ProjectSettingsHandle*)((byte*)m_pProjSet + 24)).lNumRungs = tmp;
+		m_pProjSet.lNumRungs = tmp;
 		bool fTmp;
-		fTmp = Module1.GetProjectSettingsFromHandle((ProjectSettingsHandle*)((byte*)m_pProjSet + 24)).m_fEraseEEPromOnDownload;
+		fTmp = m_pProjSet.m_fEraseEEPromOnDownload;
 		if (fTmp != checkBoxEraseEEProm.Checked)
 		{
 			SetModified();
 		}
 		fTmp = checkBoxEraseEEProm.Checked;
-		Module1.GetProjectSettingsFromHandle((ProjectSettingsHandle*)((byte*)m_pProjSet + 24)).m_fEraseEEPromOnDownload = fTmp;
-		if (Module1.GetProjectSettingsFromHandle((ProjectSettingsHandle*)((byte*)m_pProjSet + 24)).lNumRungs < Module1.GetNumRungs((CLDData*)((byte*)m_pDoc + 216)))
+		m_pProjSet.m_fEraseEEPromOnDownload = fTmp;
+		if (m_pProjSet.lNumRungs < GetNumRungs())
 		{
 			System.Windows.Forms.MessageBox.Show("ERROR Objects must be deleted from \nrungs before they can be removed.");
-			tmp = Module1.GetNumRungs((CLDData*)((byte*)m_pDoc + 216));
+			tmp = GetNumRungs();
 			textBoxNumRungs.Text = tmp.ToString();
 			System.GC.KeepAlive(this);
 			return false;
 		}
-		if (Module1.GetProjectSettingsFromHandle((ProjectSettingsHandle*)((byte*)m_pProjSet + 24)).lNumRungs > 50000)
+		if (m_pProjSet.lNumRungs > 50000)
 		{
 			System.Windows.Forms.MessageBox.Show("ERROR Too many rungs.  The limit is 50,000");
 			textBoxNumRungs.Text = "50000";
@@ -635,15 +640,14 @@ public partial class ProjectSettingsForm : Form
 	private void buttonCancel_Click(object sender, System.EventArgs e)
 	{
 	}
-	private unsafe void buttonEditPasswords_Click(object sender, System.EventArgs e)
+	private void buttonEditPasswords_Click(object sender, System.EventArgs e)
 	{
-		LDDataHandle* ld = (LDDataHandle*)((byte*)m_pDoc + 456);
-		if (!Module1.GetProjectSettingsFromHandle((ProjectSettingsHandle*)((byte*)m_pProjSet + 24)).CheckUserPermissions_IsMaster((Telvotec.EZLadder.Framework.LDData)Module1.GetLDDataFromHandle(ld)))
+		if (!m_pProjSet.CheckUserPermissions_IsMaster(m_pDoc))
 		{
 			System.GC.KeepAlive(this);
 			return;
 		}
-		System.Nullable<bool> r = Telvotec.EZLadder.Windows.UserPasswordSetupWindow.ShowDialog(this, Module1.GetUserPasswords((ProjectSettingsHandle*)((byte*)m_pProjSet + 24)));
+		System.Nullable<bool> r = Telvotec.EZLadder.Windows.UserPasswordSetupWindow.ShowDialog(this, m_pProjSet);
 		if (r.HasValue && (r.Value == true))
 		{
 			SetModified();

@@ -43,7 +43,7 @@ namespace EZLadder {
     protected float m_fPageNumberOffset;
     protected float m_fLastPos;
     protected System.ValueType pageBounds;
-    protected unsafe CLDData* m_pLdData;
+    protected Telvotec.LDDLL.LDData m_pLdData;
     protected PrintDocument printDocument;
     protected Telvotec.LdHelper.PrintPreviewDialog2 printPreviewDlg;
     protected Font font;
@@ -54,7 +54,7 @@ namespace EZLadder {
     /// This constructor sets no Graphics and no item list. AddText and AddLine need both, and only
     /// the other constructor provides them.
     /// </summary>
-    public unsafe Reports2( CLDData* pLdData ){
+    public Reports2( Telvotec.LDDLL.LDData pLdData ){
       m_pGraphics = null;
       m_pLdData = pLdData;
       m_lNumPages = 1;
@@ -71,7 +71,7 @@ namespace EZLadder {
     /// <summary>
     /// Defaults are 50-unit margins on every side and a 12 pt font.
     /// </summary>
-    public unsafe Reports2( Graphics graphics ,CLDData* pLdData ){
+    public Reports2( Graphics graphics ,Telvotec.LDDLL.LDData pLdData ){
       m_fPrintPreview = false;
       m_pGraphics = graphics;
       m_pLdData = pLdData;
@@ -122,6 +122,8 @@ namespace EZLadder {
       printPreviewDlg2.Document = printDocument;
       printPreviewDlg.WindowState = System.Windows.Forms.FormWindowState.Maximized;
       printPreviewDlg.OnSetupPrintDialog += new Telvotec.LdHelper.PrintPreviewDialog2.SetupPrintDialog( OnSetupPrintDialog);
+      // The report saves its text when the preview closes through Export.
+      printPreviewDlg.buttonExport.Visible = true;
       // OK either exports text or keeps printer settings, never both. Cancel does neither.
       if( printPreviewDlg.ShowDialog() == System.Windows.Forms.DialogResult.OK ){
         if( printPreviewDlg.fExport ){
@@ -129,9 +131,9 @@ namespace EZLadder {
           saveFileDlg.Filter = "txt file (*.txt)|*.txt";
           // A file name is suggested only when the document has a non-empty filename. For example,
           // "Pump.ld" becomes "Pump.txt".
-          if( (m_pLdData != null) && (Module1.GetLDDataFromHandle( &m_pLdData->doc ) != null) && (Module1.ReadLDDataHandle( &m_pLdData->doc ).Filename != null) && (Module1.ReadLDDataHandle( &m_pLdData->doc ).Filename.Length > 0) ){
+          if( (m_pLdData != null) && (m_pLdData.Filename != null) && (m_pLdData.Filename.Length > 0) ){
             System.String strExtension = ".txt";
-            saveFileDlg.FileName = System.IO.Path.ChangeExtension( System.IO.Path.GetFileName( Module1.ReadLDDataHandle( &m_pLdData->doc ).Filename) ,strExtension);
+            saveFileDlg.FileName = System.IO.Path.ChangeExtension( System.IO.Path.GetFileName( m_pLdData.Filename) ,strExtension);
           }
           // The extension check ignores case. A name with any other extension is not exported and
           // gives no message.
@@ -153,10 +155,9 @@ namespace EZLadder {
     public static unsafe void SavePrinterSettings( System.Drawing.Printing.PrinterSettings printerSettings ){
       Microsoft.Win32.RegistryKey key;
 
-      CWinApp* driverApp = Module1.AfxGetModuleState()->m_pCurrentWinApp;
-      key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey( String.Format( "Software\\{0}\\{1}\\PrinterConfig2", new System.String( driverApp->m_pszRegistryKey) ,new System.String( driverApp->m_pszAppName)) ,true);
+      key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey( PrinterConfigKey ,true);
       if( key == null ){
-        key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey( String.Format( "Software\\{0}\\{1}\\PrinterConfig2", new System.String( driverApp->m_pszRegistryKey) ,new System.String( driverApp->m_pszAppName)));
+        key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey( PrinterConfigKey);
         if( key == null ){
           return;
         }
@@ -175,8 +176,7 @@ namespace EZLadder {
       String pBuffer;
       Microsoft.Win32.RegistryKey pKey;
 
-      CWinApp* driverApp = Module1.AfxGetModuleState()->m_pCurrentWinApp;
-      pKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey( String.Format( "Software\\{0}\\{1}\\PrinterConfig2", new System.String( driverApp->m_pszRegistryKey) ,new System.String( driverApp->m_pszAppName)) ,true);
+      pKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey( PrinterConfigKey ,true);
       if( pKey != null ){
         pBuffer = pKey.GetValue( "PrinterConfig2" ) as string;
         if( pBuffer != null ){
@@ -223,7 +223,7 @@ namespace EZLadder {
       else
         dwRemainTotalSize = 0xFFFFFFFFu;
       dwBytes = dwRemainTotalSize;
-      fHeight = (float*)Module1.AllocateArray(dwBytes);
+      fHeight = (float*)System.Runtime.InteropServices.Marshal.AllocHGlobal((int)dwBytes);
 
       k = 0;
       // The font is rebuilt only when the size differs or the style is not regular. The old font
@@ -264,7 +264,7 @@ namespace EZLadder {
       if( fTempOff < fTopTemp ){
         fTempOff = fTopTemp;
       }
-      Module1.delete( fHeight ,4);
+      System.Runtime.InteropServices.Marshal.FreeHGlobal((IntPtr)fHeight);
 
       GC.KeepAlive(this);
 

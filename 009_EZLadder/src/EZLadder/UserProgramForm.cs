@@ -6,9 +6,9 @@ namespace EZLadder;
 
 public partial class UserProgramForm : Form
 {
-	private unsafe CSerial* pSerial;
+	private Telvotec.Communications.TelvotecEZLadder.TelvotecEZLadderPacket pSerial;
 
-	protected unsafe CLDDoc* m_pDoc;
+	protected Telvotec.LDDLL.LDData m_pDoc;
 
 	private Button buttonClose;
 
@@ -24,7 +24,7 @@ public partial class UserProgramForm : Form
 
 	private System.ComponentModel.Container components;
 
-	public unsafe UserProgramForm()
+	public UserProgramForm()
 	{
 		try
 		{
@@ -104,7 +104,7 @@ public partial class UserProgramForm : Form
 		((System.Windows.Forms.Control)this).ResumeLayout(false);
 	}
 
-	private unsafe void buttonEraseLDProrgram_Click(object sender, EventArgs e)
+	private void buttonEraseLDProrgram_Click(object sender, EventArgs e)
 	{
 		// pSerial is null from construction; until it is set, the click does nothing.
 		if (this.pSerial != null)
@@ -123,7 +123,7 @@ public partial class UserProgramForm : Form
 		System.GC.KeepAlive(this);
 	}
 
-	private unsafe void buttonRestartTarget_Click(object sender, EventArgs e)
+	private void buttonRestartTarget_Click(object sender, EventArgs e)
 	{
 		if (this.pSerial != null)
 		{
@@ -143,11 +143,11 @@ public partial class UserProgramForm : Form
 		System.GC.KeepAlive(this);
 	}
 
-	private unsafe void buttonBootloader_Click(object sender, EventArgs e)
+	private void buttonBootloader_Click(object sender, EventArgs e)
 	{
-		// m_pDoc must point at a live document before this click. The int at byte offset 436 goes
-		// to the bootloader dialog along with pSerial, which may be null.
-		BootloaderForm bootloaderForm = new BootloaderForm(this.pSerial, *(int*)((byte*)this.m_pDoc + 436));
+		// The firmware update screen works on the same connection.
+		Telvotec.Communications.TelvotecBootloader.TelvotecBootloaderForm bootloaderForm = new Telvotec.Communications.TelvotecBootloader.TelvotecBootloaderForm();
+		bootloaderForm.Init(this.pSerial);
 		// On OK, reset the buttons as after a successful restart: only Enter Bootloader and Stop
 		// LD Program stay enabled.
 		if (((Form)bootloaderForm).ShowDialog() == DialogResult.OK)

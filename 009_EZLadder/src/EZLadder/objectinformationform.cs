@@ -6,7 +6,7 @@ namespace EZLadder;
 
 public partial class ObjectInformationForm : Form
 {
-	private unsafe CLDObj* pObj;
+	private Telvotec.EZLadder.Framework.IVarDef pObj;
 
 	private ListView listViewObjects;
 

@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Collections.Generic;
 using System.IO;
 using System;
+using System.Linq;
 namespace Telvotec.EZLadder.Framework
 {
     /// <summary>
@@ -25,15 +26,33 @@ namespace Telvotec.EZLadder.Framework
                 var root = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                 var files = System.IO.Directory.GetFiles(root, "*Target*.dll");
                 // Init only builds the container when none exists; Dll.Init runs on every call.
-                var catalog = new AggregateCatalog(new AssemblyCatalog(Path.Combine(root, "Telvotec.EZLadder.dll")));
+                var catalog = new AggregateCatalog(Catalog(Path.Combine(root, "Telvotec.EZLadder.dll")));
                 foreach (var file in files)
                 {
-                    catalog.Catalogs.Add(new AssemblyCatalog(file));
+                    catalog.Catalogs.Add(Catalog(file));
                 }
                 _container = new System.ComponentModel.Composition.Hosting.CompositionContainer(catalog);
             }
             // setup for loading the plugins
             Dll.Init();
+        }
+
+        /// <summary>
+        /// The parts of one assembly. Where some of its types cannot load (the WPF windows under
+        /// Mono, which has no WPF), the parts come from the types that do.
+        /// </summary>
+        private static ComposablePartCatalog Catalog(string file)
+        {
+            Assembly assembly = Assembly.LoadFrom(file);
+            try
+            {
+                assembly.GetTypes();
+                return new AssemblyCatalog(assembly);
+            }
+            catch (ReflectionTypeLoadException ex)
+            {
+                return new TypeCatalog(ex.Types.Where(t => t != null));
+            }
         }
 
         /// <summary>

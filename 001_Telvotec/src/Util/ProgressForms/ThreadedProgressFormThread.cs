@@ -81,12 +81,13 @@ namespace Telvotec.Util.ProgressForms
 
 			int timeout = Environment.TickCount;
 
-			// Waits for ShowForm to create the form and its event; after 1000 ms it returns
-			// silently, and later calls may then find progForm null.
+			// Waits for ShowForm to create the form and its event; after 10 s it returns
+			// silently, and later calls may then find progForm null. (The first form of a Mono
+			// process can take over a second to construct.)
 			while (this.progForm == null ||
 				this.progForm.InitEvent == null)
 			{
-				if ((Environment.TickCount - timeout) > 1000)
+				if ((Environment.TickCount - timeout) > 10000)
 					return;
 
 				Thread.Sleep( 1 );
@@ -121,8 +122,14 @@ namespace Telvotec.Util.ProgressForms
 			{
 				form.Focus();
 				// Focus alone cannot raise the owner above other apps once the progress window
-				// closes, so SetForegroundWindow is called as well.
-				NativeMethods.SetForegroundWindow( form.Handle );
+				// closes, so SetForegroundWindow is called as well; without user32 (Mono on Linux)
+				// Focus is all there is.
+				try
+				{
+					NativeMethods.SetForegroundWindow( form.Handle );
+				}
+				catch (EntryPointNotFoundException) { }
+				catch (DllNotFoundException) { }
 			}
 		}
 		/// <summary>

@@ -1,0 +1,103 @@
+using System;
+using System.Configuration;
+using System.Linq;
+using System.Windows.Forms;
+using Telvotec.EZLadder.Framework;
+using Telvotec.EZLadder.Framework.Targets;
+
+namespace EZLadder;
+public partial class ProjectSettingsForm
+{
+	/// <summary>Edits the settings of the open project; OK applies them, with the target chosen in the list.</summary>
+	public ProjectSettingsForm(Telvotec.LDDLL.LDData ldData) : this()
+	{
+		m_pDoc = ldData;
+		m_pProjSet = ldData.ProjectSettings;
+		m_pTargetFunctionInfo = ldData.TargetFunctionInformation;
+	}
+
+	/// <summary>The targets of the plug-ins MEF found, or none.</summary>
+	public static Target[] GetTargets()
+	{
+		var targets = Dll.GetDlls<Target, IDllTarget>(typeof(IDllTarget).GetProperty("Targets"));
+		return targets == null ? new Target[0] : targets.ToArray();
+	}
+
+	private void ProjectSettingsForm_Load(object sender, System.EventArgs e)
+	{
+		foreach (Target target in GetTargets())
+		{
+			ListViewItem item = new ListViewItem(new string[] { target.Name, target.Description });
+			item.Tag = target;
+			listViewTargets.Items.Add(item);
+			if (m_pDoc.Target != null && Target.Compare(target, m_pDoc.Target)) item.Selected = true;
+		}
+		comboBoxCommsPort.Items.AddRange(System.IO.Ports.SerialPort.GetPortNames());
+		foreach (string port in new[] { ConfigurationManager.AppSettings["TargetPort"], m_pProjSet.m_sCommunicationsPort })
+			if (!string.IsNullOrEmpty(port) && !comboBoxCommsPort.Items.Contains(port)) comboBoxCommsPort.Items.Add(port);
+		comboBoxCommsPort.SelectedItem = m_pProjSet.m_sCommunicationsPort;
+		buttonEditPasswords.Visible = true;
+		InitVersion();
+		InitOptions();
+		m_pTmpTargetFunctionInfo = null;
+		m_fModified = false;
+	}
+
+	/// <summary>A newly chosen target gets its function information now; its properties can be opened before OK.</summary>
+	private void CheckTargetList()
+	{
+		Target target = (Target)listViewTargets.SelectedItems[0].Tag;
+		Telvotec.LDDLL.TargetFunctionInfo info = m_pTmpTargetFunctionInfo ?? m_pTargetFunctionInfo;
+		if (info == null || !Target.Compare(info.BaseTarget, target))
+		{
+			IDllTarget dllTarget = Dll.FindDllType<Target, IDllTarget>(typeof(IDllTarget).GetProperty("Targets"), target, Target.Compare);
+			m_pTmpTargetFunctionInfo = dllTarget == null ? null : dllTarget.GetTargetFunctionInfo(m_pDoc, target) as Telvotec.LDDLL.TargetFunctionInfo;
+			SetModified();
+		}
+		buttonProperties.Visible = (m_pTmpTargetFunctionInfo ?? m_pTargetFunctionInfo) != null;
+	}
+
+	private void buttonProperties_Click(object sender, System.EventArgs e)
+	{
+		if ((m_pTmpTargetFunctionInfo ?? m_pTargetFunctionInfo).DisplayTargetProperties())
+		{
+			SetModified();
+		}
+	}
+
+	/// <summary>The button stays hidden: a target's Modbus settings are among its properties.</summary>
+	private void buttonModbus_Click(object sender, System.EventArgs e)
+	{
+	}
+
+	private void buttonOK_Click(object sender, System.EventArgs e)
+	{
+		if (!UpdateVersion() || !UpdateOptions())
+		{
+			DialogResult = DialogResult.None;
+			return;
+		}
+		if (comboBoxCommsPort.SelectedItem != null)
+		{
+			m_pProjSet.m_sCommunicationsPort = (string)comboBoxCommsPort.SelectedItem;
+		}
+		if (m_pTmpTargetFunctionInfo != null)
+		{
+			m_pTargetFunctionInfo = m_pTmpTargetFunctionInfo;
+			m_pDoc.TargetFunctionInformation = m_pTargetFunctionInfo;
+			m_pDoc.Target = m_pTargetFunctionInfo.BaseTarget;
+			m_pProjSet.m_sTargetName = m_pDoc.Target.Name;
+		}
+	}
+
+	private void ProjectSettingsForm_Closed(object sender, System.EventArgs e)
+	{
+		m_pTmpTargetFunctionInfo = null;
+	}
+
+	/// <summary>No ladder editor is rebuilt, so no rung of the project holds an object.</summary>
+	private int GetNumRungs()
+	{
+		return 0;
+	}
+}

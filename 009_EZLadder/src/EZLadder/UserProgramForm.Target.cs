@@ -1,0 +1,60 @@
+using System.Windows.Forms;
+using Telvotec.Communications;
+using Telvotec.Communications.TelvotecEZLadder;
+
+namespace EZLadder;
+
+public partial class UserProgramForm
+{
+	/// <summary>Controls the user program of the target on the project's open connection.</summary>
+	public UserProgramForm(TelvotecEZLadderPacket packet, Telvotec.LDDLL.LDData ldData) : this()
+	{
+		this.pSerial = packet;
+		this.m_pDoc = ldData;
+	}
+
+	/// <summary>0 when the target erased its user program.</summary>
+	private static int EraseLadderProgram(TelvotecEZLadderPacket packet)
+	{
+		return packet.EraseUserProgram() == TargetCommunications.enumPacketError.NoError ? 0 : 1;
+	}
+
+	/// <summary>0 when the target restarted.</summary>
+	private static int RestartTarget(TelvotecEZLadderPacket packet)
+	{
+		return packet.RestartTarget() == TargetCommunications.enumPacketError.NoError ? 0 : 1;
+	}
+
+	private void buttonStopLDProgram_Click(object sender, System.EventArgs e)
+	{
+		ProgramStopped(this.pSerial == null ? TargetCommunications.enumPacketError.OperationAbort : this.pSerial.StopUserProgram(2000), "ERROR Stopping LD Program");
+	}
+
+	private void buttonEnterBootloader_Click(object sender, System.EventArgs e)
+	{
+		ProgramStopped(this.pSerial == null ? TargetCommunications.enumPacketError.OperationAbort : this.pSerial.EnterBootloader(false), "ERROR Entering Bootloader");
+	}
+
+	/// <summary>With the user program stopped, erase, restart and bootloader are offered.</summary>
+	private void ProgramStopped(TargetCommunications.enumPacketError error, string message)
+	{
+		if (error != TargetCommunications.enumPacketError.NoError)
+		{
+			MessageBox.Show(message + ": " + error);
+			return;
+		}
+		this.buttonEraseLDProrgram.Enabled = true;
+		this.buttonBootloader.Enabled = true;
+		this.buttonRestartTarget.Enabled = true;
+		this.buttonEnterBootloader.Enabled = false;
+		this.buttonStopLDProgram.Enabled = false;
+	}
+
+	private void UserProgramForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+	{
+		if (this.pSerial != null)
+		{
+			this.pSerial.Close();
+		}
+	}
+}

@@ -1,0 +1,198 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using EZLadder;
+using Telvotec.EZLadder.Framework.LDObjs;
+using Telvotec.LDDLL;
+using Xunit;
+
+namespace Toolkit.Tests.EZLadder
+{
+    public class EZLadderTests
+    {
+        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+
+        static object Call(object target, string name, params object[] args)
+        {
+            Type type = target as Type ?? target.GetType();
+            return type.GetMethods(Any).First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(target is Type ? null : target, args);
+        }
+
+        static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, Any).GetValue(target);
+        }
+
+        /// <summary>Runs the job on an STA thread; each modal window that opens is handed to onDialog, which closes it.</summary>
+        static void OnUiThread(Action job, Action<Form> onDialog = null)
+        {
+            Exception error = null;
+            var ui = new Thread(() =>
+            {
+                var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                timer.Tick += delegate
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                    if (dialog != null && onDialog != null) onDialog(dialog);
+                };
+                timer.Start();
+                try { job(); } catch (Exception ex) { error = ex; }
+                timer.Stop();
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            Assert.True(ui.Join(30000));
+            if (error != null) throw new Exception("UI job failed", error);
+        }
+
+        static LDData Project(int variables)
+        {
+            var project = new LDData { FileName = Path.Combine(Path.GetTempPath(), "ez-pump.ld") };
+            for (int i = 0; i < variables; i++)
+                project.varDefList.Add(new VarDef { sName = "Var" + i.ToString("D3"), sIONum = i < 2 ? "DI" + i : null, sDesc = "Desc " + i, VarType = i < 2 ? enumVariableTypes.Input : enumVariableTypes.Internal, VarAttrib = enumVariableAttributes.Boolean });
+            project.ldObjs.Add(new LDObj { sVarName = "Var001", ObjInfoFunctionName = "TON" });
+            return project;
+        }
+
+        [Fact]
+        public void StartIsUnlicensedAndTheSplashShowsTheDemoPicture()
+        {
+            Type activate = typeof(LdReports2).Assembly.GetType("Telvotec.EZLadder.ActivateEZLadder");
+            int level = (int)Call(Activator.CreateInstance(activate, true), "Activate", new Telvotec.Licensing.License(), false);
+            Assert.Equal(0, level);
+            OnUiThread(() =>
+            {
+                using (var splash = new SplashScreen((uint)level, false))
+                {
+                    Assert.True((bool)Call(splash, "InitSplashScreen"));
+                    splash.Show();
+                    Assert.True(Field<PictureBox>(splash, "pictureBox_DemoSplashScreen").Visible);
+                    Assert.False(Field<PictureBox>(splash, "pictureBox_ProSplashScreen").Visible);
+                    Assert.True(Field<System.Windows.Forms.Timer>(splash, "timer1").Enabled);
+                }
+            });
+        }
+
+        [Fact]
+        public void ProjectSettingsAreKeptAfterOkAndShownOnReopen()
+        {
+            var project = Project(0);
+            OnUiThread(() =>
+            {
+                using (var form = new ProjectSettingsForm(project))
+                {
+                    Call(form, "ProjectSettingsForm_Load", form, EventArgs.Empty);
+                    Field<TextBox>(form, "textBoxCompanyName").Text = "Acme Pumps";
+                    Field<TextBox>(form, "textBoxVersion").Text = "1.2.3.4";
+                    Field<TextBox>(form, "textBoxBuild").Text = "17";
+                    Field<TextBox>(form, "textBoxNumRungs").Text = "250";
+                    Field<CheckBox>(form, "checkBoxEraseEEProm").Checked = true;
+                    Call(form, "buttonOK_Click", form, EventArgs.Empty);
+                }
+                using (var form = new ProjectSettingsForm(project))
+                {
+                    Call(form, "ProjectSettingsForm_Load", form, EventArgs.Empty);
+                    Assert.Equal("Acme Pumps", Field<TextBox>(form, "textBoxCompanyName").Text);
+                    Assert.Equal("1.2.3.4", Field<TextBox>(form, "textBoxVersion").Text);
+                    Assert.Equal("250", Field<TextBox>(form, "textBoxNumRungs").Text);
+                }
+            });
+            Assert.Equal(0x01020304u, project.ProjectSettings.dwVersionNumber);
+            Assert.Equal(17u, project.ProjectSettings.dwBuildNumber);
+            Assert.True(project.ProjectSettings.m_fEraseEEPromOnDownload);
+        }
+
+        [Fact]
+        public void VariableReportSpansPagesAndIsSavedAsText()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "ez-vars.txt");
+            OnUiThread(() =>
+            {
+                using (var bitmap = new Bitmap(10, 10))
+                using (var graphics = Graphics.FromImage(bitmap))
+                using (var report = new LdReports2(graphics, Project(80), LdReports2.ReportType.VariableDefinitions))
+                {
+                    Assert.True(Field<int>(report, "m_lNumPages") > 1);
+                    report.ExportReportTxt(file);
+                }
+            });
+            string[] lines = File.ReadAllLines(file);
+            Assert.Equal("Variable Definitions", lines[0]);
+            Assert.Contains("Var000\tDI0\tInput\tBoolean\t\tDesc 0", lines);
+            Assert.Contains(lines, l => l.StartsWith("Var079\t"));
+            Assert.True(Array.FindIndex(lines, l => l.StartsWith("Var010\t")) < Array.FindIndex(lines, l => l.StartsWith("Var070\t")));
+        }
+
+        [Fact]
+        public void CrossReferenceListsTheTickedSectionsWithWhereEachVariableIsUsed()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "ez-xref.txt");
+            OnUiThread(() =>
+            {
+                using (var bitmap = new Bitmap(10, 10))
+                using (var graphics = Graphics.FromImage(bitmap))
+                using (var report = new LdReports2(graphics, Project(3), LdReports2.ReportType.CrossReferenceReport))
+                    report.ExportReportTxt(file);
+            }, dialog => { ((CrossReferenceReportForm)dialog).checkBoxInternal.Checked = false; dialog.DialogResult = DialogResult.OK; });
+            string text = File.ReadAllText(file);
+            Assert.Contains("Var001\tDI1\tInput\tBoolean\t\tTON", text);
+            Assert.Contains("Unused Variables", text);
+            Assert.DoesNotContain("\nInternal", text.Replace("\r", ""));
+        }
+
+        static string RunUserProgramForm(string port, params string[] buttons)
+        {
+            string message = null;
+            OnUiThread(() =>
+            {
+                using (var packet = new Telvotec.Communications.TelvotecEZLadder.TelvotecEZLadderPacket(port))
+                using (var form = new UserProgramForm(packet, Project(0)))
+                {
+                    Assert.True(packet.Open());
+                    foreach (string button in buttons)
+                        Call(form, button + "_Click", form, EventArgs.Empty);
+                }
+            }, dialog =>
+            {
+                // Mono's message box draws its text itself and keeps it in msgbox_text.
+                var text = dialog.GetType().GetField("msgbox_text", Any);
+                message = text != null ? (string)text.GetValue(dialog) : dialog.Controls.Cast<Control>().Select(c => c.Text).FirstOrDefault(t => t.Length > 2);
+                dialog.Close();
+            });
+            return message;
+        }
+
+        [Fact]
+        public void UserProgramControlStopsErasesAndRestartsTheTarget()
+        {
+            var target = new TargetStandIn.Target();
+            target.Memory[0x100] = 0x55;
+            target.ProgramRunning = true;
+            using (var server = new TargetStandIn.TargetServer(target, new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 0)).Start())
+            {
+                string port = "Eth:127.0.0.1:" + server.EndPoint.Port;
+                RunUserProgramForm(port, "buttonStopLDProgram");
+                Assert.False(target.ProgramRunning);
+                Assert.Equal("User Program Erased", RunUserProgramForm(port, "buttonStopLDProgram", "buttonEraseLDProrgram"));
+                Assert.Empty(target.Memory);
+                RunUserProgramForm(port, "buttonEnterBootloader");
+                Assert.True(target.InBootloader);
+                RunUserProgramForm(port, "buttonEnterBootloader", "buttonRestartTarget");
+                Assert.False(target.InBootloader);
+            }
+        }
+
+        [Fact]
+        public void UserProgramControlReportsATargetThatDoesNotAnswer()
+        {
+            var silent = new System.Net.Sockets.UdpClient(new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 0));
+            int port = ((System.Net.IPEndPoint)silent.Client.LocalEndPoint).Port;
+            using (silent)
+                Assert.StartsWith("ERROR Stopping LD Program", RunUserProgramForm("Eth:127.0.0.1:" + port, "buttonStopLDProgram"));
+        }
+    }
+}

@@ -1,0 +1,279 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DradaNo.OptiCAN;
+using OptiCAN;
+using OptiCAN.ConfigurationTool;
+using Telvotec.Serial;
+using XPTable.Models;
+using Xunit;
+
+namespace Toolkit.Tests.OptiCANTool
+{
+    /// <summary>The tool's statics and message boxes are process-wide, so these tests run alone.</summary>
+    [CollectionDefinition("OptiCANTool", DisableParallelization = true)]
+    public class OptiCANToolCollection
+    {
+    }
+
+    /// <summary>
+    /// The OptiCAN configuration tool (018 with 017): start, database, forms, report, and the
+    /// messages it frames for the gateway. The gateway's bytes are fed into EZLadderPacket's own
+    /// receive path, since no serial port opens here.
+    /// </summary>
+    [Collection("OptiCANTool")]
+    public class OptiCANToolTests
+    {
+        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+        static readonly string Database = Path.Combine(TestData.Folder, "OptiCANDevices.xml");
+
+        static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, Any).Invoke(target, args);
+        }
+
+        static object Field(object target, string name)
+        {
+            return target.GetType().GetField(name, Any).GetValue(target);
+        }
+
+        /// <summary>Bytes arriving from the gateway, one by one, as the serial port hands them on.</summary>
+        static void Feed(EZLadderPacket pkt, params byte[][] packets)
+        {
+            foreach (byte[] packet in packets)
+                foreach (byte b in packet)
+                    Call(pkt, "serialEvents_OnReceiveByteEvent", null, b, Environment.TickCount);
+        }
+
+        static byte[] Packet(EZLadderPacket pkt, byte type, byte[] data)
+        {
+            byte[] p = new byte[] { 1, type, (byte)data.Length }.Concat(data).Concat(new byte[1]).ToArray();
+            p[p.Length - 1] = pkt.CalcChecksum(p, p.Length - 1);
+            return p;
+        }
+
+        /// <summary>
+        /// Answers the next packet the tool sends with an ACK and the given replies; returns the
+        /// sent packet with its XOR coding undone: type, length, data.
+        /// </summary>
+        static Thread Gateway(EZLadderPacket pkt, List<byte[]> sent, params byte[][] replies)
+        {
+            Thread t = new Thread(() =>
+            {
+                FieldInfo tx = typeof(EZLadderPacket).GetField("txData", Any);
+                byte[] frame;
+                while ((frame = (byte[])tx.GetValue(pkt)) == null)
+                    Thread.Sleep(1);
+                tx.SetValue(pkt, null);
+                byte x = frame[frame.Length - 1];
+                Assert.Equal(new byte[] { 1, 0x1d }, frame.Take(2));
+                Assert.Equal(pkt.CalcChecksum(new byte[] { 1 }.Concat(frame.Skip(3).Take(frame.Length - 4).Select(b => (byte)(b ^ x))).ToArray(), frame.Length - 3), x);
+                sent.Add(frame.Skip(3).Take(frame.Length - 4).Select(b => (byte)(b ^ x)).ToArray());
+                Feed(pkt, Packet(pkt, 6, new byte[0]));
+                Feed(pkt, replies);
+            });
+            t.Start();
+            return t;
+        }
+
+        /// <summary>A gateway packet carrying an 11 bit CAN frame from a node.</summary>
+        static byte[] CanReply(EZLadderPacket pkt, byte node, ushort command, byte b2, byte b3, uint value)
+        {
+            byte[] data = BitConverter.GetBytes(command).Concat(new byte[] { b2, b3 }).Concat(BitConverter.GetBytes(value)).ToArray();
+            byte[] body = new byte[] { 2 }.Concat(BitConverter.GetBytes((uint)(node << 1))).Concat(BitConverter.GetBytes((ushort)0))
+                .Concat(BitConverter.GetBytes((ushort)data.Length)).Concat(data).ToArray();
+            return Packet(pkt, 0xfe, body);
+        }
+
+        /// <summary>Runs the job on an STA thread, answering each message box by its caption; returns the captions.</summary>
+        static List<string> WithMessageBoxes(Func<string, DialogResult> answer, Action job)
+        {
+            List<string> captions = new List<string>();
+            Thread ui = new Thread(() =>
+            {
+                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
+                timer.Tick += delegate
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                    {
+                        captions.Add(box.Text);
+                        box.BeginInvoke(new Action(() => box.DialogResult = answer(box.Text)));
+                    }
+                };
+                timer.Start();
+                job();
+                timer.Stop();
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            Assert.True(ui.Join(30000));
+            return captions;
+        }
+
+        [Fact]
+        public void StartShowsSettingsAndListsNodesByDatabaseName()
+        {
+            Program.deviceDatabase = Util.GetDeviceDatabase(Database);
+            Program.currentSettings.BaudRate = 57600;
+            MainForm form = null;
+            List<string> captions = WithMessageBoxes(caption => DialogResult.No, () =>
+            {
+                form = new MainForm();
+                form.Show();
+                Application.DoEvents();
+            });
+            // The test host has no database beside it: the tool asks, and goes on when declined.
+            Assert.Equal(new[] { "Database missing..." }, captions);
+            ToolStripComboBox baud = (ToolStripComboBox)Field(form, "toolStripComboBoxBaudRate");
+            Assert.Equal("57600", baud.Text);
+            Assert.Equal(System.IO.Ports.SerialPort.GetPortNames().Length, ((ToolStripComboBox)Field(form, "toolStripComboBoxPort")).Items.Count);
+
+            // A node answers the request-ID broadcast with its serial number, then its type.
+            EZLadderPacket pkt = new EZLadderPacket(500);
+            pkt.OnReceivePacketEvent += (EZLadderPacket.ReceivePacketEventHandler)Delegate.CreateDelegate(typeof(EZLadderPacket.ReceivePacketEventHandler), form, form.GetType().GetMethod("serialPort_OnReceivePacketEvent", Any));
+            Feed(pkt, CanReply(pkt, 7, 2, 1, 4, 1234));
+            OptiCANNode node = ((OptiCANNode[])Field(form, "nodes")).Single();
+            Assert.Equal(1234u, node.serialNumber);
+            Feed(pkt, CanReply(pkt, 7, 4, 0, 0, 12289));
+            node.nodeType = (uint)Program.lastMessage.Data;
+            Assert.True((bool)Call(form, "DeviceLookup", node));
+            Assert.Equal("HEC-1100 I/O Module", node.name);
+            node.nodeType = 1;
+            Assert.False((bool)Call(form, "DeviceLookup", node));
+        }
+
+        [Fact]
+        public void SendMessageFramesTheToolsCommandsForTheGateway()
+        {
+            EZLadderPacket pkt = new EZLadderPacket(500) { Encryption = true };
+            Program.serialPort = pkt;
+            OptiCANMessage connect = new OptiCANMessage(OptiCANMessage.enumCommands_29Bit.GetNodeType, 0, 0) { Data = BitConverter.GetBytes(1234u) };
+            var cases = new[]
+            {
+                Tuple.Create(new OptiCANMessage(OptiCANMessage.enumNetworkCommand_Commands.StopNetwork, 0), 0x19000201u),
+                Tuple.Create(new OptiCANMessage(OptiCANMessage.enumNetworkCommand_Commands.Announce, 0), 0x19000204u),
+                Tuple.Create(new OptiCANMessage(OptiCANMessage.enumCommands_29Bit.ReadRegister, 5, (byte)OptiCANMessage.enumRegisters.NodeStatus), 0x190500BFu),
+                Tuple.Create(new OptiCANMessage(OptiCANMessage.enumNetworkCommand_Commands.ResetNode, 5), 0x19050202u),
+                Tuple.Create(new OptiCANMessage(OptiCANMessage.enumNetworkCommand_Commands.StartNetwork, 0), 0x19000200u),
+                Tuple.Create(connect, 0x19000400u),
+            };
+            foreach (var c in cases)
+            {
+                c.Item1.SerialPort_29Bit = true;
+                List<byte[]> sent = new List<byte[]>();
+                Thread gateway = Gateway(pkt, sent);
+                Assert.True(Global.SendMessage(c.Item1));
+                Assert.True(gateway.Join(5000));
+                byte[] data = c.Item1.Data ?? new byte[0];
+                byte[] expected = new byte[] { 0xfe, (byte)(9 + data.Length), 2 }.Concat(BitConverter.GetBytes(c.Item2))
+                    .Concat(new byte[] { 1, 0, (byte)data.Length, 0 }).Concat(data).ToArray();
+                Assert.Equal(expected, sent.Single());
+            }
+        }
+
+        [Fact]
+        public void StatusPollReadsEachNodesStatusFromTheReply()
+        {
+            MainForm form = new MainForm();
+            typeof(MainForm).GetField("checkStatusTimer", Any).SetValue(form, new System.Windows.Forms.Timer());
+            typeof(MainForm).GetField("lastMessage", Any).SetValue(form, Program.lastMessage);
+            typeof(MainForm).GetField("pktRx", Any).SetValue(form, Program.pktRx);
+            OptiCANNode node = new OptiCANNode { nodeAddress = 5 };
+            ListViewItem item = new ListViewItem(new[] { "5", "", "" }) { Tag = node };
+            ((ListView)Field(form, "listViewNodes")).Items.Add(item);
+            EZLadderPacket pkt = new EZLadderPacket(500) { Encryption = true };
+            pkt.OnReceivePacketEvent += (EZLadderPacket.ReceivePacketEventHandler)Delegate.CreateDelegate(typeof(EZLadderPacket.ReceivePacketEventHandler), form, typeof(MainForm).GetMethod("serialPort_OnReceivePacketEvent", Any));
+            Program.serialPort = pkt;
+
+            List<byte[]> sent = new List<byte[]>();
+            Thread gateway = Gateway(pkt, sent, CanReply(pkt, 5, 0, 191, 0, 0x0002));
+            Call(form, "checkStatusTimer_Tick", null, EventArgs.Empty);
+            Assert.True(gateway.Join(5000));
+            Assert.Equal(BitConverter.GetBytes(0x190500BFu), sent.Single().Skip(3).Take(4));
+            Assert.Equal("Active", item.SubItems[1].Text);
+            Assert.Equal(2u, node.nodeStatus);
+            Assert.False(node.Lost);
+
+            // No reply for more than two seconds: the node is shown as lost.
+            node.Ticks = DateTime.Now.AddSeconds(-3).Ticks;
+            gateway = Gateway(pkt, sent);
+            Call(form, "checkStatusTimer_Tick", null, EventArgs.Empty);
+            Assert.True(gateway.Join(5000));
+            Assert.Equal("Lost", item.SubItems[1].Text);
+            Assert.True(node.Lost);
+        }
+
+        [Fact]
+        public void ConnectWithoutSerialPortGivesTheToolsErrorAndStaysDisconnected()
+        {
+            Program.currentSettings.ComPort = "/dev/no-such-opticantool-port";
+            MainForm form = null;
+            List<string> captions = WithMessageBoxes(caption => caption == "Database missing..." ? DialogResult.No : DialogResult.Yes, () =>
+            {
+                form = new MainForm();
+                typeof(MainForm).GetField("lastMessage", Any).SetValue(form, Program.lastMessage);
+                typeof(MainForm).GetField("pktRx", Any).SetValue(form, Program.pktRx);
+                form.Show();
+                Call(form, "Connect");
+                Program.serialPort.Close();
+            });
+            Assert.Contains("Stop Network?", captions);
+            Assert.Contains("ERROR Opening Serial Port", captions);
+            Assert.False((bool)Field(form, "connected"));
+            Assert.Equal("Connect", ((ToolStripMenuItem)Field(form, "connectToolStripMenuItem")).Text);
+        }
+
+        [Fact]
+        public void NodeConfigurationShowsTheRegistersOfTheNodesDevice()
+        {
+            OptiCANDevice device = Util.GetDeviceDatabase(Database).Devices.Single(d => d.ID == 12289);
+            NodeConfigurationForm form = new NodeConfigurationForm(new OptiCANNode { nodeAddress = 3, name = device.Name, Registers = device.Registers });
+            ListViewItem first = form.listViewRegisters.Items[0];
+            Assert.Equal(device.Registers.Length, form.listViewRegisters.Items.Count);
+            Assert.Equal(new[] { "0", "DigitalInputs", "Read" }, first.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text));
+        }
+
+        [Fact]
+        public void DatabaseUpdateLoadsAFileAndSavesIt()
+        {
+            string saved = Path.Combine(Path.GetTempPath(), "OptiCANDevices-test.xml");
+            DatabaseUpdateForm form = new DatabaseUpdateForm(false);
+            Assert.True(form.LoadDatabase(Database));
+            form.SaveDatabase(saved);
+            OptiCANDevices copy = Util.GetDeviceDatabase(saved);
+            Assert.Equal("HEC-1100 I/O Module", copy.Devices.Single().Name);
+            Assert.Equal(19, copy.Devices.Single().Registers.Length);
+            File.WriteAllText(saved, "<notADatabase/>");
+            Assert.False(form.LoadDatabase(saved));
+            File.Delete(saved);
+        }
+
+        [Fact]
+        public void NodeListReportPrintsTheListedNodesPageByPage()
+        {
+            OptiCANNode[] nodes = Enumerable.Range(1, 40).Select(i => new OptiCANNode { nodeAddress = (byte)i, serialNumber = (uint)i, name = "HEC-1100 I/O Module" }).ToArray();
+            NodeListReportForm form = new NodeListReportForm(nodes);
+            Assert.Equal(new[] { "40", "00000040", "HEC-1100 I/O Module", null }, form.rows[39].Cells.Select(c => c.Text));
+
+            OptiCANPrint print = new OptiCANPrint();
+            typeof(OptiCANPrint).GetField("data", Any).SetValue(print, form.rows);
+            using (System.Drawing.Bitmap page = new System.Drawing.Bitmap(850, 1100))
+            using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(page))
+            {
+                var e = new System.Drawing.Printing.PrintPageEventArgs(g, new System.Drawing.Rectangle(50, 50, 750, 1000), new System.Drawing.Rectangle(0, 0, 850, 1100), null);
+                Call(print, "TABLE_PrintPage", null, e);
+                // 80 lines a page, 5 for the heading and 2 for each row without notes.
+                Assert.True(e.HasMorePages);
+                Assert.Equal(38, Field(print, "index"));
+                Call(print, "TABLE_PrintPage", null, e);
+                Assert.False(e.HasMorePages);
+                Assert.Equal(0, Field(print, "index"));
+                Assert.Equal(0, Field(print, "pageNumber"));
+            }
+        }
+    }
+}
