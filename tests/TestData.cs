@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 
+// WinForms under Mono, timing of retries and the target stand-ins do not bear test classes running at once.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Toolkit.Tests
 {
     /// <summary>

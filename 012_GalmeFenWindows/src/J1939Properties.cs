@@ -1,6 +1,4 @@
 using VelvoVex.EZLadder.J1939;
-using VelvoVex.EZLadder.Exceptions;
-using TelvotecLDFunctionBlockInterfaces;
 using Telvotec.EZLadder;
 using System;
 using System.Collections.Generic;
@@ -16,8 +14,6 @@ using GalmeFen.Windows;
 using System.Security.Cryptography;
 using System.CodeDom.Compiler;
 using System.Diagnostics.CodeAnalysis;
-using TelvotecLDFunctionBlockResources;
-using TelvotecLDObjectBase;
 
 namespace GalmeFen.Windows
 {

@@ -9,6 +9,7 @@ using System.Windows.Input;
 
 using Telvotec.LDDLL;
 using Telvotec.EZLadder.Framework;
+using LDData = Telvotec.LDDLL.LDData;
 using System.Windows.Forms;
 using VelvoVex.EZLadder.J1939;
 using System.IO;
@@ -27,7 +28,7 @@ namespace GalmeFen.Windows
     {
         private LDObj ldObj;
         private LDData ldData;
-        private SerializableStringDictionary settings;
+        private Telvotec.EZLadder.Framework.Targets.DeviceSetting settings;
         private List<PGN> uniquePGNs = new List<PGN>();
         private SPN selectedSPN = new SPN();
         private enumJ1939BlockType type;

@@ -10,7 +10,7 @@ namespace GalmeFen.Windows {
     using DW.WPFToolkit;
     using Telvotec.LDDLL;
     using Telvotec.EZLadder.Framework;
-    using Telvotec.EZLadder.Framework.AppTheme;
+    using LDData = Telvotec.LDDLL.LDData;
     using Telvotec;
     using Telvotec.EZLadder.Framework.LDObjs;
     using System.Windows.Markup;

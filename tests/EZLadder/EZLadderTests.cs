@@ -144,6 +144,52 @@ namespace Toolkit.Tests.EZLadder
             Assert.DoesNotContain("\nInternal", text.Replace("\r", ""));
         }
 
+        [Fact]
+        public void NewProjectOnAChosenTargetGetsTheTargetAndItsVariables()
+        {
+            var project = Project(0);
+            OnUiThread(() =>
+            {
+                Telvotec.EZLadder.Framework.CompositionContainer.Init();
+                using (var form = new ProjectSettingsForm(project))
+                {
+                    form.Show();
+                    ListView targets = Field<ListView>(form, "listViewTargets");
+                    targets.Items.Cast<ListViewItem>().First(i => i.Text == "PLCHIP-P13").Selected = true;
+                    Call(form, "buttonProperties_Click", form, EventArgs.Empty);
+                    Call(form, "buttonOK_Click", form, EventArgs.Empty);
+                }
+            }, dialog =>
+            {
+                // The target's properties are accepted with their OK; other windows (the plug-in's errors) are closed.
+                if (dialog.GetType().Name == "TargetPropertiesForm")
+                    ((Button)dialog.AcceptButton ?? dialog.Controls.OfType<Button>().First(b => b.Text == "OK")).PerformClick();
+                else
+                    dialog.Close();
+            });
+            Assert.Equal("PLCHIP-P13", project.Target.Name);
+            Assert.Equal("PLCHIP-P13", project.ProjectSettings.m_sTargetName);
+            Assert.Same(project.Target, project.TargetFunctionInformation.BaseTarget);
+            Assert.Contains(project.varDefList, v => v.sIONum == "GPIO0" && v.VarType == enumVariableTypes.Input);
+        }
+
+        [Fact]
+        public void CompileWithNoTargetIsRefused()
+        {
+            string message = null;
+            OnUiThread(() =>
+            {
+                using (var main = new MainForm())
+                    Call(main, "Compile");
+            }, dialog =>
+            {
+                var text = dialog.GetType().GetField("msgbox_text", Any);
+                if (text != null) message = (string)text.GetValue(dialog);
+                dialog.Close();
+            });
+            Assert.Equal("ERROR: No target selected. Choose one in Project Settings.", message);
+        }
+
         static string RunUserProgramForm(string port, params string[] buttons)
         {
             string message = null;

@@ -62,6 +62,8 @@ namespace Toolkit.Tests.OptiCANTool
         /// </summary>
         static Thread Gateway(EZLadderPacket pkt, List<byte[]> sent, params byte[][] replies)
         {
+            // A fresh reply signal, as EZLadderPacket.Open makes: it is static and an earlier reply leaves it set.
+            typeof(EZLadderPacket).GetField("PacketRx", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new AutoResetEvent(false));
             Thread t = new Thread(() =>
             {
                 FieldInfo tx = typeof(EZLadderPacket).GetField("txData", Any);

@@ -90,9 +90,12 @@ public partial class ProjectSettingsForm
 		}
 	}
 
+	/// <summary>
+	/// Nothing to release: a target chosen but not accepted goes with the form. (Mono raises
+	/// Closed before the OK button's Click, so the choice must still be here then.)
+	/// </summary>
 	private void ProjectSettingsForm_Closed(object sender, System.EventArgs e)
 	{
-		m_pTmpTargetFunctionInfo = null;
 	}
 
 	/// <summary>No ladder editor is rebuilt, so no rung of the project holds an object.</summary>

@@ -27,7 +27,8 @@ namespace Telvotec.EZLadder.Framework
                 var files = System.IO.Directory.GetFiles(root, "*Target*.dll");
                 // Init only builds the container when none exists; Dll.Init runs on every call.
                 var catalog = new AggregateCatalog(Catalog(Path.Combine(root, "Telvotec.EZLadder.dll")));
-                foreach (var file in files)
+                // The plug-ins the program ships beside this assembly are cataloged by name too.
+                foreach (var file in files.Concat(new[] { "LDVerify.dll", "VelvoVex.dll", "GalmeFen.dll" }.Select(f => Path.Combine(root, f)).Where(File.Exists)))
                 {
                     catalog.Catalogs.Add(Catalog(file));
                 }
@@ -51,7 +52,22 @@ namespace Telvotec.EZLadder.Framework
             }
             catch (ReflectionTypeLoadException ex)
             {
-                return new TypeCatalog(ex.Types.Where(t => t != null));
+                return new TypeCatalog(ex.Types.Where(t => t != null && IsInspectable(t)));
+            }
+        }
+
+        /// <summary>
+        /// False for a type whose members name an assembly that cannot load.
+        /// </summary>
+        private static bool IsInspectable(Type type)
+        {
+            try
+            {
+                return new TypeCatalog(type).Parts.Count() >= 0;
+            }
+            catch (Exception)
+            {
+                return false;
             }
         }
 

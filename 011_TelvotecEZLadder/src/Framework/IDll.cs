@@ -23,6 +23,14 @@ namespace Telvotec.EZLadder.Framework
     }
 
     /// <summary>
+    /// A plug-in that compiles a project for a target.
+    /// </summary>
+    public interface IDllCompile
+    {
+        int Compile(LDData ldData, Target target);
+    }
+
+    /// <summary>
     /// Code generation for a target.
     /// </summary>
     public interface IGenerateTargetCode
@@ -47,6 +55,7 @@ namespace Telvotec.EZLadder.Framework
         string sDesc { get; set; }
         string sDefaultValue { get; set; }
         string sVarAttribName { get; }
+        string sVarTypeName { get; }
         uint dwVarOffset { get; set; }
         LDObjs.enumVariableTypes VarType { get; set; }
         LDObjs.enumVariableAttributes VarAttrib { get; set; }

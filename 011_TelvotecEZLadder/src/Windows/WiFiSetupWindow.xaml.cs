@@ -11,8 +11,7 @@ using Telvotec;
 using Telvotec.Util;
 using Telvotec.Util.ProgressForms;
 using Telvotec.Communications.TelvotecEZLadder;
-using Telvotec.Communications.SocketCommunications;
-using Telvotec.Communications.TargetCommunications;
+using static Telvotec.Communications.TargetCommunications;
 
 namespace Telvotec.EZLadder.Windows
 {
@@ -255,12 +254,12 @@ namespace Telvotec.EZLadder.Windows
                 {
                     System.Threading.Thread.Sleep(WIFI_FUNCTION_CALL_DELAY_TIME);
 
-                    // The Set_ request type is the one used to read a value from the module;
-                    // SaveSettings writes with the Get_ request types. The index i selects which
+                    // The Get request types read a value from the module; SaveSettings writes
+                    // with the Set request types. The index i selects which
                     // of the stored entries is returned.
-                    returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.Set_AccessPointSSID, i);
+                    returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.GetSSID, i);
 
-                    if (returnVal == enumPacketError.Success)
+                    if (returnVal == enumPacketError.NoError)
                     {
                         // Both Complete and DataAvailable are accepted as a finished read for a
                         // single entry; a Processing response (0) leaves both flags untouched and
@@ -311,9 +310,9 @@ namespace Telvotec.EZLadder.Windows
                 {
                     System.Threading.Thread.Sleep(WIFI_FUNCTION_CALL_DELAY_TIME);
 
-                    returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.Set_AccessPointPasscode, i);
+                    returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.GetPasscode, i);
 
-                    if (returnVal == enumPacketError.Success)
+                    if (returnVal == enumPacketError.NoError)
                     {
                         if ((receivedPacket.Response == (Int16)ResponseCodes.Res_Complete) || (receivedPacket.Response == (Int16)ResponseCodes.Res_DataAvailable))
                         {
@@ -357,9 +356,9 @@ namespace Telvotec.EZLadder.Windows
                 {
                     System.Threading.Thread.Sleep(WIFI_FUNCTION_CALL_DELAY_TIME);
 
-                    returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.Set_AccessPointSecurityType, i);
+                    returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.GetSecurityType, i);
 
-                    if (returnVal == enumPacketError.Success)
+                    if (returnVal == enumPacketError.NoError)
                     {
                         if ((receivedPacket.Response == (Int16)ResponseCodes.Res_Complete) || (receivedPacket.Response == (Int16)ResponseCodes.Res_DataAvailable))
                         {
@@ -403,9 +402,9 @@ namespace Telvotec.EZLadder.Windows
             {
                 System.Threading.Thread.Sleep(WIFI_FUNCTION_CALL_DELAY_TIME);
 
-                returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.Set_AccessPointMode);
+                returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.GetBridgeMode);
 
-                if (returnVal == enumPacketError.Success)
+                if (returnVal == enumPacketError.NoError)
                 {
                     // Unlike the per-entry reads above, this single-value read accepts only
                     // Complete; DataAvailable is polled past like Processing.
@@ -448,9 +447,9 @@ namespace Telvotec.EZLadder.Windows
             {
                 System.Threading.Thread.Sleep(WIFI_FUNCTION_CALL_DELAY_TIME);
 
-                returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.Set_AccessPointChannel);
+                returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.GetSecurityChannel);
 
-                if (returnVal == enumPacketError.Success)
+                if (returnVal == enumPacketError.NoError)
                 {
                     if (receivedPacket.Response == (Int16)ResponseCodes.Res_Complete)
                     {
@@ -515,9 +514,9 @@ namespace Telvotec.EZLadder.Windows
             {
                 System.Threading.Thread.Sleep(WIFI_FUNCTION_CALL_DELAY_TIME);
 
-                returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.Set_UpdateAccessPointList);
+                returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.GetAvailableAccessPoints);
 
-                if (returnVal == enumPacketError.Success)
+                if (returnVal == enumPacketError.NoError)
                 {
                     // Each DataAvailable response carries one visible access point and more are
                     // pending; Complete carries the last one and ends the loop. Every good
@@ -581,9 +580,9 @@ namespace Telvotec.EZLadder.Windows
             {
                 System.Threading.Thread.Sleep(WIFI_FUNCTION_CALL_DELAY_TIME);
 
-                returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.Set_WifiModel);
+                returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.GetPartNumber);
 
-                if (returnVal == enumPacketError.Success)
+                if (returnVal == enumPacketError.NoError)
                 {
                     if (receivedPacket.Response == (Int16)ResponseCodes.Res_Complete)
                     {
@@ -626,9 +625,9 @@ namespace Telvotec.EZLadder.Windows
             {
                 System.Threading.Thread.Sleep(WIFI_FUNCTION_CALL_DELAY_TIME);
 
-                returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.Set_WifiFirmware);
+                returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.GetFirwareVersion);
 
-                if (returnVal == enumPacketError.Success)
+                if (returnVal == enumPacketError.NoError)
                 {
                     if (receivedPacket.Response == (Int16)ResponseCodes.Res_Complete)
                     {
@@ -670,9 +669,9 @@ namespace Telvotec.EZLadder.Windows
             {
                 System.Threading.Thread.Sleep(WIFI_FUNCTION_CALL_DELAY_TIME);
 
-                returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.Set_WifiMACAddress);
+                returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.GetMacAddress);
 
-                if (returnVal == enumPacketError.Success)
+                if (returnVal == enumPacketError.NoError)
                 {
                     if (receivedPacket.Response == (Int16)ResponseCodes.Res_Complete)
                     {
@@ -736,9 +735,9 @@ namespace Telvotec.EZLadder.Windows
             {
                 System.Threading.Thread.Sleep(WIFI_FUNCTION_CALL_DELAY_TIME);
 
-                returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.Set_ConnectionStatus);
+                returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.GetConnectionStatus1);
 
-                if (returnVal == enumPacketError.Success)
+                if (returnVal == enumPacketError.NoError)
                 {
                     if (receivedPacket.Response == (Int16)ResponseCodes.Res_Complete)
                     {
@@ -802,9 +801,9 @@ namespace Telvotec.EZLadder.Windows
                 {
                     System.Threading.Thread.Sleep(WIFI_FUNCTION_CALL_DELAY_TIME);
 
-                    returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.Set_ConnectionStatusEx);
+                    returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.GetConnectionStatus2);
 
-                    if (returnVal == enumPacketError.Success)
+                    if (returnVal == enumPacketError.NoError)
                     {
                         if (receivedPacket.Response == (Int16)ResponseCodes.Res_Complete)
                         {
@@ -950,12 +949,12 @@ namespace Telvotec.EZLadder.Windows
                         {
                             System.Threading.Thread.Sleep(WIFI_FUNCTION_CALL_DELAY_TIME);
 
-                            // Writes use the Get_ request types, the mirror image of the reads.
+                            // Writes use the Set request types, the mirror image of the reads.
                             // Unlike the reads, a nonzero ErrorCode here fails immediately instead
                             // of being retried.
-                            returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.Get_AccessPointMode, 0,  (Int16)wifiModuleSettings.apMode);
+                            returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.SetBridgeMode, 0,  (Int16)wifiModuleSettings.apMode);
 
-                            if (returnVal == enumPacketError.Success)
+                            if (returnVal == enumPacketError.NoError)
                             {
                                 if ((receivedPacket.Response == (Int16)ResponseCodes.Res_Complete) || (receivedPacket.Response == (Int16)ResponseCodes.Res_DataAvailable))
                                 {
@@ -1007,9 +1006,9 @@ namespace Telvotec.EZLadder.Windows
 
                             // The channel write passes the setting's channel value cast to Int16
                             // together with index 0.
-                            returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.Get_AccessPointChannel, 0, (Int16)wifiModuleSettings.channel);
+                            returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.SetSecurityChannel, 0, (Int16)wifiModuleSettings.channel);
 
-                            if (returnVal == enumPacketError.Success)
+                            if (returnVal == enumPacketError.NoError)
                             {
                                 if ((receivedPacket.Response == (Int16)ResponseCodes.Res_Complete) || (receivedPacket.Response == (Int16)ResponseCodes.Res_DataAvailable))
                                 {
@@ -1067,9 +1066,9 @@ namespace Telvotec.EZLadder.Windows
 
                                 // The entry index sent is zero-based, while the status text and
                                 // error messages show it as one-based (i + 1).
-                                returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.Get_AccessPointSSID, (Int16)i,  wifiModuleSettings.securitySettings[i].ssid);
+                                returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.SetSSID, (Int16)i,  wifiModuleSettings.securitySettings[i].ssid);
 
-                                if (returnVal == enumPacketError.Success)
+                                if (returnVal == enumPacketError.NoError)
                                 {
                                     if ((receivedPacket.Response == (Int16)ResponseCodes.Res_Complete) || (receivedPacket.Response == (Int16)ResponseCodes.Res_DataAvailable))
                                     {
@@ -1120,9 +1119,9 @@ namespace Telvotec.EZLadder.Windows
                             {
                                 System.Threading.Thread.Sleep(WIFI_FUNCTION_CALL_DELAY_TIME);
 
-                                returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.Get_AccessPointPasscode, (Int16)i, wifiModuleSettings.securitySettings[i].passcode);
+                                returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.SetPasscode, (Int16)i, wifiModuleSettings.securitySettings[i].passcode);
 
-                                if (returnVal == enumPacketError.Success)
+                                if (returnVal == enumPacketError.NoError)
                                 {
                                     if ((receivedPacket.Response == (Int16)ResponseCodes.Res_Complete) || (receivedPacket.Response == (Int16)ResponseCodes.Res_DataAvailable))
                                     {
@@ -1173,9 +1172,9 @@ namespace Telvotec.EZLadder.Windows
                             {
                                 System.Threading.Thread.Sleep(WIFI_FUNCTION_CALL_DELAY_TIME);
 
-                                returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.Get_AccessPointSecurityType, (Int16)i, (Int16)wifiModuleSettings.securitySettings[i].securityType);
+                                returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.SetSecurityType, (Int16)i, (Int16)wifiModuleSettings.securitySettings[i].securityType);
 
-                                if (returnVal == enumPacketError.Success)
+                                if (returnVal == enumPacketError.NoError)
                                 {
                                     if ((receivedPacket.Response == (Int16)ResponseCodes.Res_Complete) || (receivedPacket.Response == (Int16)ResponseCodes.Res_DataAvailable))
                                     {
@@ -1243,9 +1242,9 @@ namespace Telvotec.EZLadder.Windows
 
                 // The result is not shown to the user on success; the caller ignores the return
                 // value.
-                returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.Set_ResetWifi);
+                returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.StartSoftReset);
 
-                if (returnVal == enumPacketError.Success)
+                if (returnVal == enumPacketError.NoError)
                 {
                     if ((receivedPacket.Response == (Int16)ResponseCodes.Res_Complete) || (receivedPacket.Response == (Int16)ResponseCodes.Res_DataAvailable))
                     {
@@ -1296,9 +1295,9 @@ namespace Telvotec.EZLadder.Windows
 
                 // Per the confirmation text in Defaults_Click, a hard reset is needed afterwards
                 // before WiFi communication works again.
-                returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.Set_SetWifiDefaults);
+                returnVal = ezPacket.Network_WifiFunction(out receivedPacket, TelvotecEZLadderPacket.enumPacketTypeTargetSpecificNetworkWifi.RestoryFactoryDefaults);
 
-                if (returnVal == enumPacketError.Success)
+                if (returnVal == enumPacketError.NoError)
                 {
                     if ((receivedPacket.Response == (Int16)ResponseCodes.Res_Complete) || (receivedPacket.Response == (Int16)ResponseCodes.Res_DataAvailable))
                     {

@@ -70,6 +70,13 @@ namespace Telvotec.EZLadder.Framework.Targets
         }
 
         /// <summary>
+        /// Shows the devices the connected target reports; the base has none to show.
+        /// </summary>
+        public virtual void DisplayDevicePropertiesDialog(Telvotec.Communications.TelvotecEZLadder.TelvotecEZLadderPacket ezPacket)
+        {
+        }
+
+        /// <summary>
         /// The settings of a supported device, or null when the target does not list it.
         /// </summary>
         public virtual Dictionary<string, string> GetTargetSupportedDeviceSettings(string deviceName)
@@ -111,6 +118,15 @@ namespace Telvotec.EZLadder.Framework.Targets
     /// </summary>
     public class DeviceSetting : Dictionary<string, string>
     {
+        /// <summary>
+        /// A setting's value; null when the device has no such setting yet.
+        /// </summary>
+        public new string this[string key]
+        {
+            get { string value; return TryGetValue(key, out value) ? value : null; }
+            set { base[key] = value; }
+        }
+
         /// <summary>
         /// The comma separated values of a setting; null when the setting is absent.
         /// </summary>

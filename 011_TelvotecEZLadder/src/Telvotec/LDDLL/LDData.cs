@@ -28,6 +28,9 @@ namespace Telvotec.LDDLL
         /// <summary>Milliseconds per timer tick.</summary>
         public virtual double TimeBase { get { return 1.0; } }
 
+        /// <summary>What the ST compiler asks the target; null when the target has no ST support.</summary>
+        public virtual TargetInformation StTargetInformation { get { return null; } }
+
         /// <summary>Shows the target's properties; true when the user accepted them.</summary>
         public virtual bool DisplayTargetProperties()
         {
@@ -60,12 +63,11 @@ namespace Telvotec.LDDLL
 
         public Target Target { get; set; }
         public TargetFunctionInfo TargetFunctionInformation { get; set; }
-        public TargetInformation TargetInformation { get; set; }
         public string FileName { get; set; }
 
         public override STRoot stRoot { get { return root; } }
         public override IVarDefList IVarDefList { get { return varDefList; } }
-        public override TargetInformation ITargetInformation { get { return TargetInformation; } }
+        public override TargetInformation ITargetInformation { get { return TargetFunctionInformation == null ? null : TargetFunctionInformation.StTargetInformation; } }
         public override string Filename { get { return FileName; } }
         public override string TargetDescription { get { return Target == null ? null : Target.Description; } }
         public override ProjectSettings ProjectSettings { get { return projectSettings; } }
@@ -94,6 +96,21 @@ namespace Telvotec.LDDLL
             if (t.Seconds > 0) s += t.Seconds + "s";
             if (t.Milliseconds > 0 || s == "T#") s += t.Milliseconds + "ms";
             return s;
+        }
+
+        /// <summary>
+        /// Whether a function object has as many inputs connected as the function takes: 0 when
+        /// it has, -1 when fewer are connected, -3 when more are.
+        /// </summary>
+        public int IsNumInputsValid(LDObj ldObj, int numInputs)
+        {
+            return ldObj.lNumInputs == numInputs ? 0 : ldObj.lNumInputs < numInputs ? -1 : -3;
+        }
+
+        /// <summary>The same check for the outputs.</summary>
+        public int IsNumOutputsValid(LDObj ldObj, int numOutputs)
+        {
+            return ldObj.lNumOutputs == numOutputs ? 0 : ldObj.lNumOutputs < numOutputs ? -1 : -3;
         }
 
         private static VarDefList Vars(TargetFunctionInfo targetFunctionInfo)

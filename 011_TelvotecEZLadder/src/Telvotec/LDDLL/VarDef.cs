@@ -41,6 +41,22 @@ namespace Telvotec.LDDLL
             get { return VarAttrib == enumVariableAttributes.Undefined ? null : StringEnum.GetStringValue(VarAttrib); }
         }
 
+        /// <summary>The ladder type name: BOOL, INT, TIMER or REAL; null when undefined.</summary>
+        public string sVarTypeName
+        {
+            get
+            {
+                switch (VarAttrib)
+                {
+                    case enumVariableAttributes.Boolean: return "BOOL";
+                    case enumVariableAttributes.Integer: return "INT";
+                    case enumVariableAttributes.Timer: return "TIMER";
+                    case enumVariableAttributes.Real: return "REAL";
+                    default: return null;
+                }
+            }
+        }
+
         public override string ToString()
         {
             return sName;
@@ -142,6 +158,14 @@ namespace Telvotec.LDDLL
         public uint lType;
         public string sVarName;
         public IVarDef pVarDef;
+        /// <summary>The input and output pins of a function object that rungs connect to.</summary>
+        public int lNumInputs;
+        public int lNumOutputs;
+
+        public void SetVarName(string name)
+        {
+            sVarName = name;
+        }
         /// <summary>The function or function block a function object calls.</summary>
         public string ObjInfoFunctionName { get; set; }
         /// <summary>The output names of the function a function object calls.</summary>

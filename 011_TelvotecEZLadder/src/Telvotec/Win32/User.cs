@@ -4,9 +4,10 @@ using System.Runtime.InteropServices;
 namespace Win32
 {
     /// <summary>
-    /// The user32 calls the toolbar buttons and window helpers use (Windows only).
+    /// The user32 calls the toolbar buttons and window helpers use (Windows only). Internal, so it
+    /// shadows 002's Win32.User only inside this assembly, until 002's holds these members.
     /// </summary>
-    public static class User
+    internal static class User
     {
         public const int WM_COMMAND = 0x0111;
         public static readonly IntPtr HWND_TOP = IntPtr.Zero;

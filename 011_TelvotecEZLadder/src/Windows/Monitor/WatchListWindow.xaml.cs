@@ -15,23 +15,16 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml.Serialization;
 
-using Telvotec.Communications.TargetCommunications;
+using static Telvotec.Communications.TargetCommunications;
 using Telvotec.Communications;
-using Telvotec.Communications.Communications;
 using Telvotec.Communications.TelvotecEZLadder;
 using Telvotec.Controls;
-using Telvotec.Controls.IODevices;
 using static Telvotec.Elf.Dwarf;
 using Telvotec.EZLadder.Framework;
 using Telvotec.EZLadder.Framework.LDObjs;
-using Telvotec.EZLadder.Framework.STObjs;
-using Telvotec.EZLadder.Framework.LDObjs.HistoryLog;
 using Telvotec.EZLadder.Framework.WatchList;
 using Telvotec.EZLadder.Properties;
 using Telvotec.EZLadder.Windows.Variables;
-using Telvotec.EZLadder.Windows.HistoryLog;
-using Telvotec.Data.ModbusAddresses;
-using Telvotec.EZLadder.Windows.Productivity;
 using Telvotec.WPF;
 using System.Collections;
 using DW.WPFToolkit;
@@ -184,25 +177,25 @@ namespace Telvotec.EZLadder.Windows.Monitor
 						switch (v.VarDef.VarAttrib)
 						{
 							case enumVariableAttributes.Boolean:
-								if (ezPacket.ReadVariable(17u, v.VarDef.dwVarOffset, ref value) != enumPacketError.Success)
+								if (ezPacket.ReadVariable(17u, v.VarDef.dwVarOffset, ref value) != enumPacketError.NoError)
 									continue;
 								break;
 
 							case enumVariableAttributes.Integer:
-								if (ezPacket.ReadVariable(18u, v.VarDef.dwVarOffset, ref value) != enumPacketError.Success)
+								if (ezPacket.ReadVariable(18u, v.VarDef.dwVarOffset, ref value) != enumPacketError.NoError)
 									continue;
 								if (watchListInfo.IsDisplayHexEnabled == true)
 									value = string.Format("0x{0:X}", value);
 								break;
 
 							case enumVariableAttributes.Timer:
-								if (ezPacket.ReadVariable(18u, v.VarDef.dwVarOffset, ref value) != enumPacketError.Success)
+								if (ezPacket.ReadVariable(18u, v.VarDef.dwVarOffset, ref value) != enumPacketError.NoError)
 									continue;
 								value = watchListInfo.LdData.CvtTimeToString((int)value, true);
 								break;
 
 							case enumVariableAttributes.Real:
-								if (ezPacket.ReadVariable(19u, v.VarDef.dwVarOffset, ref value) != enumPacketError.Success)
+								if (ezPacket.ReadVariable(19u, v.VarDef.dwVarOffset, ref value) != enumPacketError.NoError)
 									continue;
 								break;
 						}
@@ -225,7 +218,7 @@ namespace Telvotec.EZLadder.Windows.Monitor
 							continue;
 						// A row needs a nonzero address and a positive size; invalid rows have
 						// Address_Offset 0 and are skipped.
-						if (v.Address_Offset != 0 && v.Size > 0 && ezPacket.ReadMemory((uint)v.Address_Offset, out data, (int)v.Size) == enumPacketError.Success)
+						if (v.Address_Offset != 0 && v.Size > 0 && ezPacket.ReadMemory((uint)v.Address_Offset, out data, (int)v.Size) == enumPacketError.NoError)
 						{
 							if ((v.IsStFunctionBlock == true || v.IsStruct == true) && v.Address_Offset != 0 && v.Size != 0)
 							{
@@ -256,7 +249,7 @@ namespace Telvotec.EZLadder.Windows.Monitor
 
 								// Empty or null strings keep their previous value, since no second
 								// read is made.
-								if (v.TypeInfo != null && v.TypeInfo.ST_ptr != 0 && v.TypeInfo.ST_length != 0 && ezPacket.ReadMemory(v.TypeInfo.ST_ptr, out data, v.TypeInfo.ST_length) == enumPacketError.Success)
+								if (v.TypeInfo != null && v.TypeInfo.ST_ptr != 0 && v.TypeInfo.ST_length != 0 && ezPacket.ReadMemory(v.TypeInfo.ST_ptr, out data, v.TypeInfo.ST_length) == enumPacketError.NoError)
 								{
 									v.Value = watchListInfo.GetVariableValue(data, 0, v.TypeInfo.ST_length, v.TypeName);
 								}
@@ -375,7 +368,7 @@ namespace Telvotec.EZLadder.Windows.Monitor
 					if (v.TypeInfo.ST_ptr != 0 && v.TypeInfo.ST_length != 0)
 					{
 						byte[] data2 = null;
-						if (ezPacket.ReadMemory(v.TypeInfo.ST_ptr, out data2, v.TypeInfo.ST_length) == enumPacketError.Success)
+						if (ezPacket.ReadMemory(v.TypeInfo.ST_ptr, out data2, v.TypeInfo.ST_length) == enumPacketError.NoError)
 						{
 							v.Value = watchListInfo.GetVariableValue(data2, 0, v.TypeInfo.ST_length, v.TypeName);
 						}
@@ -464,7 +457,7 @@ namespace Telvotec.EZLadder.Windows.Monitor
 										}
 									}
 								}
-								else if (ezPacket.ReadMemory(v.TypeInfo.ST_ptr, out byte[] dataEx, v.TypeInfo.TemplateTypeObject.ByteSize) == enumPacketError.Success)
+								else if (ezPacket.ReadMemory(v.TypeInfo.ST_ptr, out byte[] dataEx, v.TypeInfo.TemplateTypeObject.ByteSize) == enumPacketError.NoError)
 								{
 									foreach (WatchListMemberVariable mv in v.MemberVariables)
 									{
@@ -548,7 +541,7 @@ namespace Telvotec.EZLadder.Windows.Monitor
 				{
 					if (variable.Size > 0)
 					{
-						if (ezPacket.ReadMemory(address, out byte[] data, variable.Size) == enumPacketError.Success)
+						if (ezPacket.ReadMemory(address, out byte[] data, variable.Size) == enumPacketError.NoError)
 						{
 							UpdateMemberVariables(ezPacket, variable.MemberVariables, variable.TypeInfo, obj, address, data, 0);
 						}

@@ -22,6 +22,14 @@ namespace LDVerify.Compile
 			}
 		}
 
+		/// <summary>
+		/// Writes one line of the program as it is (braces and all).
+		/// </summary>
+		public void Write(string text)
+		{
+			sbCode.AppendLine(text);
+		}
+
 		public void Write(string format, params object[] args)
 		{
 			Write(String.Format(format, args));

@@ -45,11 +45,6 @@ namespace LDVerify.Compile
 			}
 		}
 
-		public void Write(string text)
-		{
-			sbCode.AppendLine(text);
-		}
-
 		public void WriteLogOut(string text)
 		{
 			sbLogOut.AppendLine(text);
@@ -82,13 +77,14 @@ namespace LDVerify.Compile
 		}
 
 		/// <summary>
-		/// Writes one node by its runtime type; a type with no hook fails.
+		/// Writes one operand node by its runtime type (a temporary by its name); a type with no
+		/// hook fails.
 		/// </summary>
 		protected bool Process(Node node)
 		{
 			if (node is OrNode) return Process((OrNode)node);
 			if (node is AndNode) return Process((AndNode)node);
-			if (node is TmpNode) return Process((TmpNode)node);
+			if (node is TmpNode) return ProcessObject(node.Text, null, 0x1, -1, 0, 0);
 			if (node is ConstantNode) return Process((ConstantNode)node);
 			if (node is LDObjNode) return Process(((LDObjNode)node).LDObj);
 			if (node is LDObjFunctionNode) return Process((LDObjFunctionNode)node, ((LDObjFunctionNode)node).LdInputNodesCount);

@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using System.Linq;
+using GalmeFen.Windows;
+using VelvoVex.EZLadder.J1939;
+using Xunit;
+
+namespace Toolkit.Tests.Framework
+{
+    public class J1939Tests
+    {
+        [Fact]
+        public void J1939BlockGetsItsOwnNameAndOrdersRegistersBySpn()
+        {
+            var first = new J1939Properties();
+            Assert.Matches("^[A-Za-z0-9]{8}$", first.uniqueBlockName);
+            Assert.Empty(first.receiveData);
+            Assert.NotNull(first.blockPGN);
+
+            var registers = new List<J1939DataRegister>
+            {
+                new J1939DataRegister { spn = new SPN { number = 190 }, dataVariable = "EngineSpeed" },
+                new J1939DataRegister { spn = new SPN { number = 91 }, dataVariable = "Throttle" },
+                new J1939DataRegister { spn = new SPN { number = 110 }, dataVariable = "CoolantTemp" },
+            };
+            registers.Sort();
+            Assert.Equal(new[] { "Throttle", "CoolantTemp", "EngineSpeed" }, registers.Select(r => r.dataVariable));
+        }
+    }
+}

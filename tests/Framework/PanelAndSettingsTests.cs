@@ -1,0 +1,64 @@
+using System.Linq;
+using System.Windows.Forms;
+using LDDLL;
+using LDDLL.Msgs.Managment.AddVar;
+using Telvotec.EZLadder.Framework.LDObjs;
+using Telvotec.EZLadder.Windows;
+using Telvotec.LDDLL;
+using Xunit;
+
+namespace Toolkit.Tests.Framework
+{
+    [Collection("FrameworkForms")]
+    public class PanelAndSettingsTests
+    {
+        static AddVar_ModbusRegisterPanel Panel(enumVariableAttributes type, int access, uint flags, string addrReg, out AddVar_NetworkAddressForm form)
+        {
+            form = new AddVar_NetworkAddressForm { m_pVarDef = new VarDef { VarAttrib = type }, m_VarType = access };
+            var panel = new AddVar_ModbusRegisterPanel { flags = flags };
+            form.AddPanel(panel, addrReg);
+            return panel;
+        }
+
+        static T Control<T>(Control parent, string name) where T : Control { return (T)parent.Controls.Find(name, true).Single(); }
+
+        [Fact]
+        public void ModbusAddressPanelReadsAndWritesTheRegisterAddress()
+        {
+            AddVar_NetworkAddressForm form;
+            var panel = Panel(enumVariableAttributes.Integer, 4, (uint)AddVar_ModbusRegisterPanel.ModbusFlags.Enable32Bit, "MB_40012_32LSB", out form);
+            var types = Control<ComboBox>(panel, "comboBoxRegisterType");
+            Assert.Equal(new[] { "Input Register (3xxxx)", "Holding Register (4xxxx)" }, types.Items.Cast<string>());
+            Assert.Equal("Holding Register (4xxxx)", types.Text);
+            Assert.Equal("12", Control<TextBox>(panel, "textBoxRegisterIndex").Text);
+            Assert.Equal("MB_40012_32LSB", form.textBoxAddrReg.Text);
+
+            Control<TextBox>(panel, "textBoxRegisterIndex").Text = "20000";
+            Assert.Equal("MB_4_32LSB", form.textBoxAddrReg.Text);
+
+            // A read-only bit variable gets only inputs, and 32 bits stay off.
+            panel = Panel(enumVariableAttributes.Boolean, 1, 0, "MB_20003_32MSB", out form);
+            types = Control<ComboBox>(panel, "comboBoxRegisterType");
+            Assert.Equal(new[] { "Input (2xxxx)" }, types.Items.Cast<string>());
+            Assert.False(Control<RadioButton>(panel, "radioButton32BitMsb").Enabled);
+            Assert.Equal("MB_20003", form.textBoxAddrReg.Text);
+        }
+
+        [Fact]
+        public void WifiSettingsCopyKeepsTheOriginalForComparison()
+        {
+            var settings = new WifiModuleSettings { apMode = WifiModuleSettings.enumMode.AccessPoint, channel = 6 };
+            Assert.Equal(Enumerable.Range(0, 10), settings.securitySettings.Select(s => s.number));
+            settings.securitySettings[2].ssid = "plant";
+            settings.securitySettings[2].securityType = WifiModuleSettings.enumWifiSecurityType.WPA2_PSK;
+
+            var original = (WifiModuleSettings)settings.Clone();
+            settings.securitySettings[2].ssid = "office";
+            settings.channel = 11;
+            Assert.Equal("plant", original.securitySettings[2].ssid);
+            Assert.Equal(WifiModuleSettings.enumWifiSecurityType.WPA2_PSK, original.securitySettings[2].securityType);
+            Assert.Equal(6, original.channel);
+            Assert.Equal(WifiModuleSettings.enumMode.AccessPoint, original.apMode);
+        }
+    }
+}

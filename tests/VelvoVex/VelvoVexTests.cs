@@ -1,0 +1,412 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Telvotec.EZLadder.Framework;
+using Telvotec.EZLadder.Framework.Targets;
+using Telvotec.LDDLL;
+using VelvoVex;
+using Xunit;
+using LDData = Telvotec.LDDLL.LDData;
+
+namespace VelvoVexTests
+{
+    /// <summary>
+    /// The jobs of the VelvoVex target plug-in, through its own classes and screens.
+    /// </summary>
+    public class VelvoVexTests
+    {
+        static Target P13 { get { return ListTargets(() => new CalleLixDll().Targets).Single(t => t.Name == "PLCHIP-P13"); } }
+
+        /// <summary>
+        /// Lists targets as the user sees it: the schema's resource name is a hidden string, and
+        /// Mono refuses the empty name its stand-in gives, so an error box comes first; OK it.
+        /// </summary>
+        static List<Target> ListTargets(Func<IEnumerable<Target>> list)
+        {
+            using (new Dialogs().On("ErrorMessageBoxForm", f => f.Close()))
+                return list().ToList();
+        }
+
+        /// <summary>A new project on the target, with the target's function information.</summary>
+        static Plchip_PXX_Target_TargetFunctionInfo NewProject(Target target, out LDData project)
+        {
+            project = new LDData { Target = target };
+            var info = (Plchip_PXX_Target_TargetFunctionInfo)new CalleLixDll().GetTargetFunctionInfo(project, target);
+            project.TargetFunctionInformation = info;
+            return info;
+        }
+
+
+        static void Select(ListView list, string text)
+        {
+            foreach (ListViewItem item in list.Items) item.Selected = item.Text == text;
+        }
+
+        static TreeNode Node(TreeNodeCollection nodes, string text)
+        {
+            foreach (TreeNode n in nodes)
+            {
+                if (n.Text == text) return n;
+                TreeNode found = Node(n.Nodes, text);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Opens the target properties, adds the device with Add Device, lets the steps work the
+        /// device's dialogs, and closes the target properties with OK.
+        /// </summary>
+        static Dialogs AddDevice(Plchip_PXX_Target_TargetFunctionInfo info, string device, Func<Dialogs, Dialogs> steps)
+        {
+            var ui = new Dialogs()
+                .On("TargetPropertiesForm", f => Dialogs.Click(f, "buttonAddDevice"))
+                .On("PlchipDevicesForm", f => { Select(Dialogs.Find<ListView>(f, "listViewDevices"), device); Dialogs.Click(f, "buttonOK"); });
+            using (steps(ui).On("TargetPropertiesForm", f => Dialogs.Click(f, "buttonOK")))
+            {
+                info.DisplayTargetProperties();
+                Assert.True(ui.Done);
+            }
+            return ui;
+        }
+
+        /// <summary>Adds timer/counter channel TMR0 as a free running timer.</summary>
+        static void AddTimerChannel(Plchip_PXX_Target_TargetFunctionInfo info)
+        {
+            AddDevice(info, "TimerCounter", ui => ui
+                .On("InternalTimerCounterPropertiesForm", f => Dialogs.Click(f, "buttonAdd"))
+                .On("DeviceListForm", f => { Select(Dialogs.Find<ListView>(f, "listViewDevices"), "TMR0"); Dialogs.Click(f, "buttonOK"); })
+                .On("InternalTimerCounterChannelPropertiesForm", f => { Dialogs.Find<ComboBox>(f, "comboBoxMode").Text = "Free Running Timer"; Dialogs.Click(f, "buttonOK"); })
+                .On("InternalTimerCounterPropertiesForm", f => Dialogs.Click(f, "buttonOK")));
+        }
+
+        /// <summary>Adds one chip of an SPI device on SPI1 with the given chip select.</summary>
+        static void AddSpiChip(Plchip_PXX_Target_TargetFunctionInfo info, string device, string dialog, string cs, Action<Form> fill)
+        {
+            AddDevice(info, device, ui => ui
+                .On("SPIDeviceListPropertiesForm", f => Dialogs.Click(f, "buttonAdd"))
+                .On(dialog, f =>
+                {
+                    Dialogs.Find<ComboBox>(f, "comboBoxSpiPort").Text = "SPI1";
+                    Dialogs.Find<ComboBox>(f, "comboBoxCsOutput").Text = cs;
+                    fill(f);
+                    Dialogs.Click(f, "buttonOK");
+                })
+                .On("SPIDeviceListPropertiesForm", f => Dialogs.Click(f, "buttonOK")));
+        }
+
+        /// <summary>Reopens a selected device's dialog through the target properties.</summary>
+        static Dialogs Reopen(Plchip_PXX_Target_TargetFunctionInfo info, string device, Func<Dialogs, Dialogs> steps)
+        {
+            var ui = new Dialogs().On("TargetPropertiesForm", f =>
+            {
+                var tree = Dialogs.Find<TreeView>(f, "treeViewDevices");
+                tree.SelectedNode = Node(tree.Nodes, device);
+                Dialogs.Click(f, "buttonProperties");
+            });
+            using (steps(ui).On("TargetPropertiesForm", f => Dialogs.Click(f, "buttonOK")))
+            {
+                info.DisplayTargetProperties();
+                Assert.True(ui.Done);
+            }
+            return ui;
+        }
+
+        [Fact]
+        public void Targets_AreListedThroughMef_AndGiveTheirFunctionInfo()
+        {
+            CompositionContainer.Init();
+            var targets = ListTargets(() => Dll.GetDlls<Target, IDllTarget>(typeof(IDllTarget).GetProperty("Targets")));
+            Assert.Contains(targets, t => t.Name == "PLCHIP-P13" && t.PartNumbers.Contains("P13-W"));
+            Target m1 = targets.Single(t => t.Name == "PLCHIP-M1");
+            Assert.Equal(0x3801u, (uint)m1.Id);
+            Assert.Null(m1.GenerateTargetCodeType);
+
+            IDllTarget dll = Dll.GetDlls<IDllTarget>().Single(d => d is CalleLixDll);
+            LDData project = new LDData { Target = m1 };
+            var info = dll.GetTargetFunctionInfo(project, m1) as Plchip_PXX_Target_TargetFunctionInfo;
+            Assert.NotNull(info);
+            Assert.Equal("PLCHIP-M1", info.PlchipConfig.SelectedPlchip.Dcpn);
+            // The target's configured UART is selected.
+            Assert.True(info.PlchipConfig.IsDeviceSelected("UART1"));
+        }
+
+        [Fact]
+        public void TargetProperties_TakeTheGpioPins_AndAddTheirVariablesOnClose()
+        {
+            LDData project;
+            var info = NewProject(P13, out project);
+            // The target's default I/O take their pins at once; their variables wait for the close.
+            Assert.Equal("GPIO0,GPIO1", info.DeviceSettings["GPIO"]["Inputs"]);
+            Assert.Equal("GPIO8", info.DeviceSettings["GPIO"]["Outputs"]);
+            Assert.True(info.PlchipConfig.IsDeviceSelected("GPIO0"));
+            Assert.Null(LDData.VarDef_FindName(info, "IN0"));
+
+            string[] dcpns = null;
+            int gpioInputs = -1;
+            using (var ui = new Dialogs()
+                .On("TargetPropertiesForm", f =>
+                {
+                    var combo = Dialogs.Find<ComboBox>(f, "comboBoxDcpn");
+                    dcpns = combo.Items.Cast<string>().ToArray();
+                    Dialogs.Click(f, "buttonAddGpio");
+                })
+                .On("GpioForm", f =>
+                {
+                    gpioInputs = Dialogs.Find<ListView>(f, "listViewInputs").Items.Count;
+                    Dialogs.Click(f, "buttonCancel");
+                })
+                .On("TargetPropertiesForm", f => Dialogs.Click(f, "buttonOK")))
+            {
+                Assert.True(info.DisplayTargetProperties());
+                Assert.True(ui.Done);
+            }
+            Assert.Equal(new[] { "PLCHIP-M1", "PLCHIP-P13" }, dcpns);
+            Assert.Equal(2, gpioInputs);
+            VarDef in0 = LDData.VarDef_FindName(info, "IN0");
+            Assert.Equal("GPIO0", in0.sIONum);
+            Assert.Equal(Telvotec.EZLadder.Framework.LDObjs.enumVariableTypes.Input, in0.VarType);
+            Assert.Equal("GPIO8", LDData.VarDef_FindName(info, "OUT0").sIONum);
+        }
+
+        [Fact]
+        public void PartNumber_ChangesChip_UnlessASelectedDeviceIsMissingOnIt()
+        {
+            LDData project;
+            var info = NewProject(P13, out project);
+            AddDevice(info, "CAN1", ui => ui);
+            Func<Dialogs, Dialogs> chooseM1 = ui => ui.On("TargetPropertiesForm", f =>
+            {
+                Dialogs.Find<ComboBox>(f, "comboBoxDcpn").Text = "PLCHIP-M1";
+                Dialogs.Click(f, "buttonOK");
+            });
+            Dialogs refused;
+            using (refused = chooseM1(new Dialogs()).Answer(DialogResult.OK))
+                info.DisplayTargetProperties();
+            Assert.Equal("ERROR CAN1 is not supported", refused.Messages.Single());
+            Assert.Equal("PLCHIP-P13", info.PlchipConfig.SelectedPlchip.Dcpn);
+
+            Assert.True(info.PlchipConfig.RemoveSelectedDevice(info, "CAN1"));
+            using (chooseM1(new Dialogs()))
+                info.DisplayTargetProperties();
+            Assert.Equal("PLCHIP-M1", info.PlchipConfig.SelectedPlchip.Dcpn);
+        }
+
+        [Fact]
+        public void AddDevice_ListsOnlyWhatTheTargetSupportsAndIsFree()
+        {
+            LDData project;
+            var info = NewProject(ListTargets(() => new CalleLixDll().Targets).Single(t => t.Name == "PLCHIP-M1"), out project);
+            string[] listed = null;
+            using (var ui = new Dialogs()
+                .On("TargetPropertiesForm", f => Dialogs.Click(f, "buttonAddDevice"))
+                .On("PlchipDevicesForm", f => { listed = Dialogs.Find<ListView>(f, "listViewDevices").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray(); Dialogs.Click(f, "buttonCancel"); })
+                .On("TargetPropertiesForm", f => Dialogs.Click(f, "buttonCancel")))
+            {
+                info.DisplayTargetProperties();
+            }
+            // UART1 is already configured by the target; CAN1 and the rest are not on its list.
+            Assert.Equal(new[] { "Analog I/O", "MAX31855", "SPI1", "UART2" }, listed.OrderBy(n => n).ToArray());
+        }
+
+        [Fact]
+        public void Uart_SettingsAreKept_AndShownOnReopen()
+        {
+            LDData project;
+            var info = NewProject(P13, out project);
+            AddDevice(info, "UART2", ui => ui.On("UartPropertiesForm", f =>
+            {
+                Dialogs.Find<ComboBox>(f, "comboBoxBaudRate").Text = "19200";
+                Dialogs.Find<ComboBox>(f, "comboBoxParity").Text = "Even";
+                Dialogs.Click(f, "buttonOK");
+            }));
+            Assert.Equal("19200", info.DeviceSettings["UART2"]["BaudRate"]);
+            Assert.Equal("Even", info.DeviceSettings["UART2"]["Parity"]);
+            string baud = null;
+            Reopen(info, "UART2", ui => ui.On("UartPropertiesForm", f => { baud = Dialogs.Find<ComboBox>(f, "comboBoxBaudRate").Text; Dialogs.Click(f, "buttonCancel"); }));
+            Assert.Equal("19200", baud);
+        }
+
+        [Fact]
+        public void TimerCounter_ChannelIsAddedWithItsMode()
+        {
+            LDData project;
+            var info = NewProject(P13, out project);
+            AddTimerChannel(info);
+            Assert.Equal("TMR0", info.DeviceSettings["TimerCounter"]["Channels"]);
+            Assert.Equal("Free Running Timer", info.DeviceSettings["TimerCounter"]["TMR0_Mode"]);
+            string shown = null;
+            Reopen(info, "TimerCounter", ui => ui.On("InternalTimerCounterPropertiesForm", f =>
+            {
+                shown = Dialogs.Find<ListView>(f, "listViewChannels").Items[0].SubItems[1].Text;
+                Dialogs.Click(f, "buttonCancel");
+            }));
+            Assert.Equal("Free Running Timer", shown);
+        }
+
+        [Fact]
+        public void AnalogIo_InputAndSpiChannel_AreKeptWithTheirVariables()
+        {
+            LDData project;
+            var info = NewProject(P13, out project);
+            AddDevice(info, "Analog I/O", ui => ui
+                .On("InternalAnalogIoPropertiesForm", f => Dialogs.Click(f, "buttonAddInputs"))
+                .On("DeviceListForm", f => { Select(Dialogs.Find<ListView>(f, "listViewDevices"), "AI1"); Dialogs.Click(f, "buttonOK"); })
+                .On("InternalAnalogIoPropertiesForm", f => Dialogs.Click(f, "buttonOK")));
+            Assert.Equal("AI1", info.DeviceSettings["Analog I/O"]["AnalogInputs"]);
+            Assert.Equal("AI1", LDData.VarDef_FindIONum(info, "AI1").sName);
+
+            AddDevice(info, "SPI1", ui => ui.On("SPIPropertiesForm", f => Dialogs.Click(f, "buttonOK")));
+            AddSpiChip(info, "MCP3204", "AnalogChannelDevicePropertiesForm", "GPIO7", f =>
+            {
+                Dialogs.Find<CheckBox>(f, "checkBoxCh0Enabled").Checked = true;
+                Dialogs.Find<TextBox>(f, "textBoxCH0VarName").Text = "Pressure";
+            });
+            Assert.Equal("Pressure", info.DeviceSettings["MCP3204"]["MCP3204_1_7_CH0Var"]);
+            Assert.Equal("Pressure", LDData.VarDef_FindName(info, "Pressure").sName);
+            Assert.True(info.PlchipConfig.IsDeviceSelected("GPIO7"));
+        }
+
+        [Fact]
+        public void J1939_InterfaceAddressAndDatabase_AreKept()
+        {
+            LDData project;
+            var info = NewProject(P13, out project);
+            string database = Path.GetTempFileName();
+            AddDevice(info, "CAN1", ui => ui);
+            AddDevice(info, "J1939", ui => ui
+                .On("J1939PropertiesForm", f => Dialogs.Click(f, "buttonAdd"))
+                .On("J1939AddInterfaceForm", f =>
+                {
+                    Dialogs.Find<ComboBox>(f, "comboBoxCanPort").Text = "CAN1";
+                    Dialogs.Find<NumericUpDown>(f, "numericUpDownPreferredAddress").Value = 128;
+                    Dialogs.Find<CheckBox>(f, "checkBoxUseDivJ1939Database").Checked = false;
+                    Dialogs.Find<TextBox>(f, "textBoxJ1939Database").Text = database;
+                    Dialogs.Click(f, "buttonOK");
+                })
+                .On("J1939PropertiesForm", f => Dialogs.Click(f, "buttonOK")));
+            DeviceSetting j1939 = info.DeviceSettings["J1939"];
+            Assert.Equal("CAN1", j1939["Interfaces"]);
+            Assert.Equal("128", j1939["CAN1_PreferredAddresss"]);
+            Assert.Equal(database, j1939["CAN1_UserJ1939Database"]);
+            string address = null;
+            Reopen(info, "J1939", ui => ui
+                .On("J1939PropertiesForm", f => { Select(Dialogs.Find<ListView>(f, "listViewInterfaces"), "CAN1"); Dialogs.Click(f, "buttonProperties"); })
+                .On("J1939AddInterfaceForm", f => { address = Dialogs.Find<NumericUpDown>(f, "numericUpDownPreferredAddress").Text; Dialogs.Click(f, "buttonCancel"); })
+                .On("J1939PropertiesForm", f => Dialogs.Click(f, "buttonCancel")));
+            Assert.Equal("128", address);
+            File.Delete(database);
+        }
+
+        [Fact]
+        public void Ethernet_OnAWiFiPart_ReservesTheWiFiModuleAndItsPins()
+        {
+            LDData project;
+            Target p13 = P13;
+            project = new LDData { Target = p13 };
+            project.DeviceSettings.AddProperties("Target")["PartNumber"] = "P13-W";
+            var info = (Plchip_PXX_Target_TargetFunctionInfo)new CalleLixDll().GetTargetFunctionInfo(project, p13);
+            AddDevice(info, "Ethernet", ui => ui.On("WifiPropertiesForm", f => Dialogs.Click(f, "buttonOK")));
+            DeviceSetting ethernet = info.DeviceSettings["Ethernet"];
+            Assert.Equal("SPI1", ethernet["Interfaces"]);
+            Assert.Equal("GPIO12", ethernet["WifiChipSelectPin"]);
+            Assert.Equal("GPIO13", ethernet["WifiINTPin"]);
+            Assert.True(info.PlchipConfig.IsDeviceSelected("WiFi"));
+            Assert.True(info.PlchipConfig.IsDeviceSelected("GPIO12"));
+        }
+
+        [Fact]
+        public void SpiChips_Max31855AndLs7366r_AreKeptPerChipSelect()
+        {
+            LDData project;
+            var info = NewProject(P13, out project);
+            AddDevice(info, "SPI1", ui => ui.On("SPIPropertiesForm", f => Dialogs.Click(f, "buttonOK")));
+            AddSpiChip(info, "MAX31855", "Max31855PropertiesForm", "GPIO5", f => Dialogs.Find<TextBox>(f, "textBoxVarName").Text = "Oven");
+            AddSpiChip(info, "LS7366R", "LS7366RDevicePropertiesForm", "GPIO6", f => Dialogs.Find<RadioButton>(f, "radioButtonCntModeX2").Checked = true);
+            Assert.Equal("Oven", info.DeviceSettings["MAX31855"]["MAX31855_1_5_Var"]);
+            Assert.Equal("TC_1_5", LDData.VarDef_FindName(info, "Oven").sIONum);
+            // x2 count mode (2) with the synchronous index the dialog starts with (64).
+            Assert.Equal("66", info.DeviceSettings["LS7366R"]["LS7366R_1_6_MDR"]);
+            bool x2 = false;
+            string[] rows = null;
+            Reopen(info, "LS7366R", ui => ui
+                .On("SPIDeviceListPropertiesForm", f =>
+                {
+                    var list = Dialogs.Find<ListView>(f, "listViewDevices");
+                    rows = list.Items.Cast<ListViewItem>().Select(i => i.Text + "/" + i.SubItems[1].Text).ToArray();
+                    list.Items[0].Selected = true;
+                    Dialogs.Click(f, "buttonProperties");
+                })
+                .On("LS7366RDevicePropertiesForm", f => { x2 = Dialogs.Find<RadioButton>(f, "radioButtonCntModeX2").Checked; Dialogs.Click(f, "buttonCancel"); })
+                .On("SPIDeviceListPropertiesForm", f => Dialogs.Click(f, "buttonCancel")));
+            Assert.Equal(new[] { "SPI1/GPIO6" }, rows);
+            Assert.True(x2);
+        }
+
+        /// <summary>
+        /// Stands in for the ladder's objects, which the program loads with LdObjInterface.Load:
+        /// timer/counter channel TMR0 is placed in the ladder.
+        /// </summary>
+        public class LadderUsesTmr0 : ILdObjInterface
+        {
+            public int IsDeviceUsed(ITargetFunctionInfo targetFunctionInfo, uint ldObjType, string deviceName, out Point ptGrid)
+            {
+                ptGrid = new Point(3, 4);
+                return ldObjType == 131094u && deviceName == "TMR0" ? 1 : -1;
+            }
+        }
+
+        [Fact]
+        public void Remove_ADeviceTheLadderUses_IsRefused_AnUnusedOneGoes()
+        {
+            LdObjInterface.Load(typeof(LadderUsesTmr0).Assembly.Location);
+            LDData project;
+            var info = NewProject(P13, out project);
+            AddTimerChannel(info);
+            AddDevice(info, "UART2", ui => ui.On("UartPropertiesForm", f => Dialogs.Click(f, "buttonOK")));
+
+            Func<string, Dialogs> remove = device => new Dialogs().On("TargetPropertiesForm", f =>
+            {
+                var tree = Dialogs.Find<TreeView>(f, "treeViewDevices");
+                tree.SelectedNode = Node(tree.Nodes, device);
+                Dialogs.Click(f, "buttonRemove");
+            }).Answer(DialogResult.Yes);
+            Dialogs refused;
+            using (refused = remove("TimerCounter").Answer(DialogResult.OK).On("TargetPropertiesForm", f => Dialogs.Click(f, "buttonOK")))
+                info.DisplayTargetProperties();
+            Assert.Contains("TMR0 is used at: (3, 4)", refused.Messages[1]);
+            Assert.True(info.PlchipConfig.IsDeviceSelected("TimerCounter"));
+
+            using (remove("UART2").On("TargetPropertiesForm", f => Dialogs.Click(f, "buttonOK")))
+                info.DisplayTargetProperties();
+            Assert.False(info.PlchipConfig.IsDeviceSelected("UART2"));
+            Assert.False(info.DeviceSettings.ContainsKey("UART2"));
+        }
+
+        [Fact]
+        public void StTargetInformation_RegistersTheTargetsFunctions_ForTheSelectedDevices()
+        {
+            LDData project;
+            var info = NewProject(P13, out project);
+            // The ST grammar cannot be built here (its hidden strings give no text), so the
+            // generator's tables are made without it; InitTarget fills them as the compiler's
+            // Generator.Init would.
+            var generator = (ST_1131.Generator.Generator)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(ST_1131.Generator.GeneratorC));
+            generator.symbolTable = new ST_1131.SymbolTable();
+            generator.symbolTargetFunctions = new ST_1131.SymbolTable();
+            Assert.True(info.StTargetInformation.InitTarget(generator, project, false));
+            Assert.NotNull(generator.symbolTargetFunctions.FindSymbol("EZ_GPIO_Init"));
+            Assert.Null(generator.symbolTargetFunctions.FindSymbol("EZ_UartEnableIsr"));
+
+            AddDevice(info, "UART2", ui => ui.On("UartPropertiesForm", f => Dialogs.Click(f, "buttonOK")));
+            generator.symbolTable = new ST_1131.SymbolTable();
+            generator.symbolTargetFunctions = new ST_1131.SymbolTable();
+            info.StTargetInformation.InitTarget(generator, project, false);
+            Assert.NotNull(generator.symbolTargetFunctions.FindSymbol("EZ_UartEnableIsr"));
+            Assert.NotNull(generator.symbolTable.FindSymbol("FD_UART2"));
+        }
+    }
+}
