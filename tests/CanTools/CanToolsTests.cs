@@ -193,6 +193,7 @@ namespace Toolkit.Tests.CanTools
                 form.textBoxLogFile.Text = file;
                 Find<Button>(form, "buttonStartLogging").PerformClick();
                 h.WriteCanMessage(Frame(0x100, false, 0xAB));
+                Assert.True(Pump(() => received == 1));
                 Thread.Sleep(150);
                 h.WriteCanMessage(Frame(0x1ABCDEF0, true, 1, 2, 3));
                 Assert.True(Pump(() => received == 2));
@@ -294,10 +295,11 @@ namespace Toolkit.Tests.CanTools
                 ListView nodes = Find<ListView>(form, "listViewNodes");
                 Find<Button>(form, "buttonScan").PerformClick();
                 Assert.True(Pump(() => nodes.Items.Count == 1));
-                Find<NumericUpDown>(form, "numericUpDownTestInterval").Value = 20;
+                Find<NumericUpDown>(form, "numericUpDownTestInterval").Value = 200;
                 Button start = Find<Button>(form, "buttonStartTest");
                 start.PerformClick();
-                Pump(() => false, 300);
+                // Stop between two ticks, once every request sent so far has its answer.
+                Assert.True(Pump(() => nodes.Items[0].SubItems[3].Text.Length > 0 && int.Parse(nodes.Items[0].SubItems[3].Text) > 3 && nodes.Items[0].SubItems[3].Text == nodes.Items[0].SubItems[4].Text, 8000));
                 start.PerformClick();
                 Assert.Equal("Passed", nodes.Items[0].SubItems[2].Text);
                 Assert.Equal(nodes.Items[0].SubItems[3].Text, nodes.Items[0].SubItems[4].Text);

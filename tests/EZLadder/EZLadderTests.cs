@@ -145,7 +145,7 @@ namespace Toolkit.Tests.EZLadder
         }
 
         [Fact]
-        public void NewProjectOnAChosenTargetGetsTheTargetAndItsVariables()
+        public void NewProjectOnAChosenTargetGetsItsVariablesAndCompilesToC()
         {
             var project = Project(0);
             OnUiThread(() =>
@@ -171,6 +171,21 @@ namespace Toolkit.Tests.EZLadder
             Assert.Equal("PLCHIP-P13", project.ProjectSettings.m_sTargetName);
             Assert.Same(project.Target, project.TargetFunctionInformation.BaseTarget);
             Assert.Contains(project.varDefList, v => v.sIONum == "GPIO0" && v.VarType == enumVariableTypes.Input);
+
+            // Compile writes the target's C code beside the project: ez-pump.ld gives ez-pump.c.
+            string cFile = Path.ChangeExtension(project.FileName, ".c");
+            File.Delete(cFile);
+            OnUiThread(() =>
+            {
+                using (var main = new MainForm())
+                {
+                    typeof(MainForm).GetField("ldData", Any).SetValue(main, project);
+                    Call(main, "Compile");
+                }
+            }, dialog => dialog.Close());
+            string code = File.ReadAllText(cFile);
+            Assert.Contains("PLCHIP-P13", code);
+            Assert.Contains("IN0", code);
         }
 
         [Fact]

@@ -52,7 +52,11 @@ namespace Toolkit.Tests.Framework
         public void TargetPluginsAreFoundThroughMefAndCompiledForByTarget()
         {
             string folder = Path.GetDirectoryName(typeof(Dll).Assembly.Location);
-            File.Copy(typeof(TestTargetDll).Assembly.Location, Path.Combine(folder, "Toolkit.Tests.Target.dll"), true);
+            // A copy named as plug-ins are; an older copy may be loaded (mapped) already, so it is
+            // unlinked rather than overwritten.
+            string plugIn = Path.Combine(folder, "Toolkit.Tests.Target.dll");
+            File.Delete(plugIn);
+            File.Copy(typeof(TestTargetDll).Assembly.Location, plugIn);
             int prompts;
             // Other plug-ins beside the tests (VelvoVex) may show error boxes; they are closed.
             Assert.True(Prompted(() =>

@@ -16,6 +16,7 @@ namespace VelvoVexTests
         readonly Queue<KeyValuePair<string, Action<Form>>> steps = new Queue<KeyValuePair<string, Action<Form>>>();
         readonly Timer timer = new Timer { Interval = 50 };
         readonly Stopwatch watch = Stopwatch.StartNew();
+        readonly List<Form> before = Application.OpenForms.Cast<Form>().ToList();
         Form last;
         bool sawOther = true;
 
@@ -44,12 +45,14 @@ namespace VelvoVexTests
 
         void Tick(object sender, EventArgs e)
         {
-            Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
+            // Only the dialogs opened since this player started are looked at.
+            List<Form> mine = Application.OpenForms.Cast<Form>().Where(f => f.Visible && !before.Contains(f)).ToList();
+            Form top = mine.LastOrDefault();
             if (top != last) sawOther = true;
             if (watch.Elapsed.TotalSeconds > 60)
             {
                 // A step that never matches must not hang the test run.
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
+                foreach (Form f in mine) f.Close();
                 return;
             }
             if (top == null || steps.Count == 0 || !sawOther || top.GetType().Name != steps.Peek().Key) return;

@@ -14,8 +14,17 @@ using LDData = Telvotec.LDDLL.LDData;
 namespace VelvoVexTests
 {
     /// <summary>
+    /// The dialog tests play the user on modal dialogs, so they run alone.
+    /// </summary>
+    [CollectionDefinition("VelvoVex dialogs", DisableParallelization = true)]
+    public class VelvoVexDialogs
+    {
+    }
+
+    /// <summary>
     /// The jobs of the VelvoVex target plug-in, through its own classes and screens.
     /// </summary>
+    [Collection("VelvoVex dialogs")]
     public class VelvoVexTests
     {
         static Target P13 { get { return ListTargets(() => new CalleLixDll().Targets).Single(t => t.Name == "PLCHIP-P13"); } }
@@ -245,6 +254,34 @@ namespace VelvoVexTests
                 Dialogs.Click(f, "buttonCancel");
             }));
             Assert.Equal("Free Running Timer", shown);
+        }
+
+        [Fact]
+        public void TimerCapture_OnAGpioPin_RemovesThatGpioAndItsVariable()
+        {
+            LDData project;
+            var info = NewProject(P13, out project);
+            using (new Dialogs().On("TargetPropertiesForm", f => Dialogs.Click(f, "buttonOK")))
+                info.DisplayTargetProperties();
+            Assert.NotNull(LDData.VarDef_FindName(info, "IN1"));
+
+            AddDevice(info, "TimerCounter", ui => ui
+                .On("InternalTimerCounterPropertiesForm", f => Dialogs.Click(f, "buttonAdd"))
+                .On("DeviceListForm", f => { Select(Dialogs.Find<ListView>(f, "listViewDevices"), "TMR0"); Dialogs.Click(f, "buttonOK"); })
+                .On("InternalTimerCounterChannelPropertiesForm", f =>
+                {
+                    Dialogs.Find<ComboBox>(f, "comboBoxMode").Text = "Counter";
+                    Dialogs.Find<ComboBox>(f, "comboBoxCounterCountMode").Text = "Rising Edge";
+                    Dialogs.Find<ComboBox>(f, "comboBoxPin").Text = "TMR_CAP0.GPIO1";
+                    Dialogs.Click(f, "buttonOK");
+                })
+                .On("InternalTimerCounterPropertiesForm", f => Dialogs.Click(f, "buttonOK")));
+            // GPIO1 (IN1) shares its pin with the capture input: it goes, with its variable.
+            Assert.Equal("GPIO0", info.DeviceSettings["GPIO"]["Inputs"]);
+            Assert.False(info.PlchipConfig.IsDeviceSelected("GPIO1"));
+            Assert.True(info.PlchipConfig.IsDeviceSelected("TMR_CAP0.GPIO1"));
+            Assert.Null(LDData.VarDef_FindName(info, "IN1"));
+            Assert.NotNull(LDData.VarDef_FindName(info, "IN0"));
         }
 
         [Fact]

@@ -40,7 +40,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
             Forms.SPIDeviceListPropertiesForm propertiesForm = new Forms.SPIDeviceListPropertiesForm(targetFunctionInfo, plchipConfig, deviceSetting, plchipDevice)
             {
                 ShowDevicesWhere = d => true,
-                RemoveDevice = (item) => Forms.SPIDevicePropertiesForm.RemoveDevice(targetFunctionInfo, plchipDevice,deviceSetting, plchipConfig,item.SubItems[0].Text, item.SubItems[1].Text, true),
+                RemoveDevice = (item) => Forms.SPIDevicePropertiesForm.RemoveDevice(targetFunctionInfo, plchipDevice,deviceSetting, plchipConfig,item.SubItems[0].Text, item.SubItems[1].Text, false),
                 AddClick = () =>
                 {
                     Forms.LS7366RDevicePropertiesForm LS7366RForm = new LS7366RDevicePropertiesForm(targetFunctionInfo, plchipConfig, deviceSetting, plchipDevice,null, null);

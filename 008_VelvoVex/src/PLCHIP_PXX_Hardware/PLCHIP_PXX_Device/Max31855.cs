@@ -60,7 +60,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
                 };
             // Column 0 and column 1 of the list row are passed as the two identifiers of the chip
             // select. Column order in the list form must stay in step with this.
-            propertiesForm.RemoveDevice  = item=>Forms.Max31855PropertiesForm.RemoveDevice (targetFunctionInfo, plchipDevice, deviceSetting, plchipConfig, item.SubItems[0].Text ,item.SubItems[1].Text, true );
+            propertiesForm.RemoveDevice  = item=>Forms.Max31855PropertiesForm.RemoveDevice (targetFunctionInfo, plchipDevice, deviceSetting, plchipConfig, item.SubItems[0].Text ,item.SubItems[1].Text, false );
             propertiesForm.AddClick = ()=>
                 {
                     // The two null identifiers open the dialog for a new chip select rather than

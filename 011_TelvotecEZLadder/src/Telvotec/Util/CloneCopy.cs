@@ -57,8 +57,9 @@ namespace Telvotec.Util
         }
 
         /// <summary>
-        /// Copies every instance field; a field marked [ICloneCopy] without CopyNewAndReference
-        /// gets a clone of its value when the value is itself ICloneCopy.
+        /// Copies every instance field. A field marked [ICloneCopy] without CopyNewAndReference
+        /// gets a new value: a clone when the value is ICloneCopy, else a copy made by the
+        /// value type's copy constructor (a list or sorted list with the same entries).
         /// </summary>
         public static void CopyTo<T>(T from, T to) where T : class
         {
@@ -68,8 +69,8 @@ namespace Telvotec.Util
                 {
                     object value = field.GetValue(from);
                     var attr = field.GetCustomAttribute<ICloneCopyAttribute>();
-                    if (attr != null && (attr.Flags & ICloneCopyFlags.CopyNewAndReference) == 0 && value != null && IsCloneCopy(value.GetType()))
-                        value = Clone(value);
+                    if (attr != null && (attr.Flags & ICloneCopyFlags.CopyNewAndReference) == 0 && value != null)
+                        value = IsCloneCopy(value.GetType()) ? Clone(value) : Activator.CreateInstance(value.GetType(), value);
                     field.SetValue(to, value);
                 }
             }
