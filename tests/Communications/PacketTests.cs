@@ -75,7 +75,10 @@ namespace Toolkit.Tests.Communications
         {
             uint id;
             using (TelvotecCommonRequestPacket packet = Serve(rx => null))
+            {
+                packet.GetTargetCommunications.DefaultRxTimeout = 1000;   // room for the retries on a busy machine
                 Assert.Equal(Error.RxTimeout, packet.GetTargetId(out id, false));
+            }
             Assert.Equal(3, requests);   // sent once and retried NumRetries (2) times
         }
 

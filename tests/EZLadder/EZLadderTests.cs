@@ -36,7 +36,8 @@ namespace Toolkit.Tests.EZLadder
                 var timer = new System.Windows.Forms.Timer { Interval = 200 };
                 timer.Tick += delegate
                 {
-                    Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                    // Only this thread's windows: other tests run their own UI threads at the same time.
+                    Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && !f.InvokeRequired);
                     if (dialog != null && onDialog != null) onDialog(dialog);
                 };
                 timer.Start();
@@ -100,7 +101,7 @@ namespace Toolkit.Tests.EZLadder
                     Assert.Equal("1.2.3.4", Field<TextBox>(form, "textBoxVersion").Text);
                     Assert.Equal("250", Field<TextBox>(form, "textBoxNumRungs").Text);
                 }
-            });
+            }, dialog => dialog.Close());
             Assert.Equal(0x01020304u, project.ProjectSettings.dwVersionNumber);
             Assert.Equal(17u, project.ProjectSettings.dwBuildNumber);
             Assert.True(project.ProjectSettings.m_fEraseEEPromOnDownload);

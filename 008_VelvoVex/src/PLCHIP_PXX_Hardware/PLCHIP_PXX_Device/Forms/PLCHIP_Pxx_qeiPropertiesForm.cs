@@ -14,7 +14,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
             : base(plchipConfig, deviceSetting, plchipDevice)
         {
             // QEI.QuadMode: 0 = direction/clock (SIGMODE), 1 = quadrature, 2 = x4 (CAPMODE).
-            AddChoice(Prefixed("QuadMode"), "Mode (0 dir/clk, 1 x2, 2 x4):", new[] { "0", "1", "2" }, "1", null);
+            AddChoice(Prefixed("QuadMode"), "Quadrature mode:", new[] { "0", "1", "2" }, "1", null);
             AddFlag(Prefixed("InvertDir"), "Invert direction:", false);
             AddFlag(Prefixed("InvertIdx"), "Invert index:", false);
             AddFlag(Prefixed("IdxResetCnt"), "Index resets count:", false);

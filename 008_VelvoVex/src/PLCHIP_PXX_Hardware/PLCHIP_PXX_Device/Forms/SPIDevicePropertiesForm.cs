@@ -63,13 +63,14 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
             if (comboBoxSpiPort.SelectedIndex < 0 || comboBoxCsOutput.SelectedIndex < 0)
             {
                 MessageBox.Show("Please select the SPI port and the chip select output");
-                DialogResult = DialogResult.None;
                 return;
             }
             int spiNum = int.Parse(comboBoxSpiPort.Text.Substring(3));
             int csNum = int.Parse(comboBoxCsOutput.Text.Substring(4));
-            if (!OnOkClicked(spiNum, csNum, string.Format("{0}_{1}_", spiNum, csNum)))
-                DialogResult = DialogResult.None;
+            // OK closes the dialog only here (under Mono a form whose button set DialogResult.OK
+            // closes even if the handler resets it after a message box).
+            if (OnOkClicked(spiNum, csNum, string.Format("{0}_{1}_", spiNum, csNum)))
+                DialogResult = DialogResult.OK;
         }
 
         /// <summary>
@@ -111,7 +112,6 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
             groupBox1.Size = new Size(230, 80);
             groupBox1.Name = "groupBox1";
             groupBox1.Text = "SPI";
-            buttonOK.DialogResult = DialogResult.OK;
             buttonOK.Location = new Point(40, 100);
             buttonOK.Name = "buttonOK";
             buttonOK.Text = "OK";
