@@ -51,11 +51,12 @@ namespace LDVerify.Compile
 		}
 
 		/// <summary>
-		/// The ladder variable assigned to a device I/O point, or null when none is.
+		/// The name of a ladder variable as the project defines it, or null when the project has
+		/// no variable of that name.
 		/// </summary>
-		public string GetVariableName(string ioName)
+		public string GetVariableName(string name)
 		{
-			var varDef = (ldData.IVarDefList as VarDefList)?.FirstOrDefault(v => v.sIONum == ioName);
+			var varDef = ldData.IVarDefList.FindName(name);
 			return varDef == null ? null : varDef.sName;
 		}
 

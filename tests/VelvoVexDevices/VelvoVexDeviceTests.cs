@@ -1,0 +1,243 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Telvotec.EZLadder.Framework.Targets;
+using Telvotec.EZLadder.LDVerify;
+using VelvoVex;
+using Xunit;
+using Dialogs = VelvoVexTests.Dialogs;
+using LDData = Telvotec.LDDLL.LDData;
+
+namespace VelvoVexDevicesTests
+{
+    /// <summary>
+    /// The device dialogs VelvoVex opens from the target properties, and the C code its generator
+    /// writes for the configured devices.
+    /// </summary>
+    [Collection("VelvoVex dialogs")]
+    public class VelvoVexDeviceTests
+    {
+        // The project and dialog helpers of tests/VelvoVex (VelvoVexTests), called as they are.
+        static object Helper(string name, params object[] args)
+        {
+            var flags = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+            try { return typeof(VelvoVexTests.VelvoVexTests).GetMethod(name, flags).Invoke(null, args); }
+            catch (System.Reflection.TargetInvocationException ex) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw(); throw; }
+        }
+        static Target P13 { get { return (Target)Helper("get_P13"); } }
+        static Plchip_PXX_Target_TargetFunctionInfo NewProject(Target target, out LDData project)
+        {
+            var args = new object[] { target, null };
+            var info = (Plchip_PXX_Target_TargetFunctionInfo)Helper("NewProject", args);
+            project = (LDData)args[1];
+            return info;
+        }
+        static void AddDevice(Plchip_PXX_Target_TargetFunctionInfo info, string device, Func<Dialogs, Dialogs> steps) { Helper("AddDevice", info, device, steps); }
+        static void AddSpiChip(Plchip_PXX_Target_TargetFunctionInfo info, string device, string dialog, string cs, Action<Form> fill) { Helper("AddSpiChip", info, device, dialog, cs, fill); }
+        static void Reopen(Plchip_PXX_Target_TargetFunctionInfo info, string device, Func<Dialogs, Dialogs> steps) { Helper("Reopen", info, device, steps); }
+        static void Select(ListView list, string text) { Helper("Select", list, text); }
+
+        static void Set(Form f, string name, string value)
+        {
+            Control c = f.Controls.Find(name, true).Single();
+            if (c is CheckBox) ((CheckBox)c).Checked = value == "True";
+            else if (c is NumericUpDown) ((NumericUpDown)c).Value = decimal.Parse(value);
+            else if (c is CheckedListBox) ((CheckedListBox)c).SetItemChecked(((CheckedListBox)c).Items.IndexOf(value), true);
+            else c.Text = value;
+        }
+
+        /// <summary>Adds the device and fills its dialog: control name → value, then OK.</summary>
+        static void Add(Plchip_PXX_Target_TargetFunctionInfo info, string device, string dialog, params string[] values)
+        {
+            AddDevice(info, device, ui => dialog == null ? ui : ui.On(dialog, f =>
+            {
+                for (int i = 0; i < values.Length; i += 2) Set(f, values[i], values[i + 1]);
+                Dialogs.Click(f, "buttonOK");
+            }));
+        }
+
+        /// <summary>Compiles the project as EZLadder's Compile command does; the .c text, or null.</summary>
+        static string Compile(LDData project, Target target, out string log)
+        {
+            project.FileName = Path.Combine(Path.GetTempPath(), "vvdev" + Guid.NewGuid().ToString("N") + ".ezl");
+            var generator = (LDVerify.Compile.GenerateTargetCode)new CalleLixDll().GetCompileCode(project, target);
+            int result = new LDVerifyDllCompile().Compile(project, generator);
+            log = generator.LogOut;
+            string c = Path.ChangeExtension(project.FileName, ".c");
+            if (result != 0) return null;
+            string code = File.ReadAllText(c);
+            File.Delete(c);
+            return code;
+        }
+
+        [Fact]
+        public void Compile_WritesEachConfiguredDevicesInitAndIo()
+        {
+            LDData project;
+            Target p13 = P13;
+            var info = NewProject(p13, out project);
+            Add(info, "UART2", "UartPropertiesForm", "comboBoxBaudRate", "19200");
+            AddDevice(info, "Analog I/O", ui => ui
+                .On("InternalAnalogIoPropertiesForm", f => Dialogs.Click(f, "buttonAddInputs"))
+                .On("DeviceListForm", f => { Select(Dialogs.Find<ListView>(f, "listViewDevices"), "AI1"); Dialogs.Click(f, "buttonOK"); })
+                .On("InternalAnalogIoPropertiesForm", f => Dialogs.Click(f, "buttonOK")));
+            AddDevice(info, "TimerCounter", ui => ui
+                .On("InternalTimerCounterPropertiesForm", f => Dialogs.Click(f, "buttonAdd"))
+                .On("DeviceListForm", f => { Select(Dialogs.Find<ListView>(f, "listViewDevices"), "TMR0"); Dialogs.Click(f, "buttonOK"); })
+                .On("InternalTimerCounterChannelPropertiesForm", f => { Dialogs.Find<ComboBox>(f, "comboBoxMode").Text = "Free Running Timer"; Dialogs.Click(f, "buttonOK"); })
+                .On("InternalTimerCounterPropertiesForm", f => Dialogs.Click(f, "buttonOK")));
+            Add(info, "SPI1", "SPIPropertiesForm");
+            AddSpiChip(info, "MCP3204", "AnalogChannelDevicePropertiesForm", "GPIO7", f =>
+            {
+                Dialogs.Find<CheckBox>(f, "checkBoxCh0Enabled").Checked = true;
+                Dialogs.Find<TextBox>(f, "textBoxCH0VarName").Text = "Pressure";
+            });
+            Add(info, "PWM", "InternalPwmPropertiesForm", "numericUpDownFrequency", "500", "checkedListBoxPwmChannels", "PWM1");
+
+            string log;
+            string code = Compile(project, p13, out log);
+            Assert.True(code != null, log);
+            Assert.Contains("IN0 = EZ_GPIO_Read(0);", code);
+            Assert.Contains("EZ_GPIO_Write(8, OUT0);", code);
+            Assert.Contains("DrvApi_UartInit(", code);
+            Assert.Contains(",19200,", code);
+            Assert.Contains("DrvApi_mcp3204_ReadAdc(fdDevices[1], &sspDevCfg_mcp3204_1_7, 0, &Pressure);", code);
+            Assert.Contains("EZLadder_TimerCounter_Init(", code);
+            Assert.Contains("EZLadder_PwmInit(1, 500);", code);
+            Assert.Contains("EZLadder_PwmDeInit(1);", code);
+            Assert.Equal("PWM1", info.DeviceSettings["PWM"]["PwmChannels"]);
+            Assert.NotNull(LDData.VarDef_FindName(info, "PWM1"));
+        }
+
+        [Fact]
+        public void Compile_TargetWithNoDevices_WritesTheMainSkeleton()
+        {
+            LDData project;
+            Target p13 = P13;
+            NewProject(p13, out project);
+            string log;
+            string code = Compile(project, p13, out log);
+            Assert.Contains("void LdMainStartInit(void)", code);
+            Assert.Contains("void LdStopReset(void)", code);
+            Assert.Contains("void LdScan(void)", code);
+            Assert.DoesNotContain("DrvApiOpen", code);
+        }
+
+        [Fact]
+        public void DevicesWithoutADialog_AreAdded_AndWriteTheirCode()
+        {
+            LDData project;
+            Target p13 = P13;
+            var info = NewProject(p13, out project);
+            foreach (string device in new[] { "Keypad", "RTC", "SD Card" })
+                Add(info, device, null);
+            string log;
+            string code = Compile(project, p13, out log);
+            Assert.True(code != null, log);
+            Assert.Contains("EZLadderKeypad_Init();", code);
+            Assert.Contains("EZLadder_InitRtcFd(", code);
+            Assert.Contains("sdFatFs = EZLadder::FS::EZ_FS::SdInit();", code);
+        }
+
+        [Fact]
+        public void Compile_ADeviceWithoutItsSettings_FailsAndSaysWhich()
+        {
+            LDData project;
+            Target p13 = P13;
+            var info = NewProject(p13, out project);
+            Add(info, "UART2", "UartPropertiesForm");
+            Add(info, "Serial Print", "SerialPrintPropertiesForm", "checkedListBoxUarts", "UART2");
+            info.DeviceSettings["Serial Print"].Remove("Uarts");
+            string log;
+            Assert.Null(Compile(project, p13, out log));
+            Assert.Contains("ERROR Uarts not found for Serial Print", log);
+        }
+
+        [Fact]
+        public void Device_MissingRequiredValue_IsRefused()
+        {
+            LDData project;
+            var info = NewProject(P13, out project);
+            Add(info, "CAN1", null);
+            Dialogs ui = null;
+            AddDevice(info, "OptiCAN", d => (ui = d)
+                .On("OptiCANPropertiesForm", f => { Set(f, "comboBoxInterfaces", "CAN1"); Dialogs.Click(f, "buttonOK"); })
+                .Answer(DialogResult.OK)
+                .On("OptiCANPropertiesForm", f => Dialogs.Click(f, "buttonCancel")));
+            Assert.Equal("Please set the Node ID", ui.Messages.Single());
+            Assert.False(info.PlchipConfig.IsDeviceSelected("OptiCAN"));
+        }
+
+        [Fact]
+        public void VersaCloud_InterfaceIsAddedThroughTheAddInterfaceDialog()
+        {
+            LDData project;
+            var info = NewProject(P13, out project);
+            Add(info, "UART2", "UartPropertiesForm");
+            Add(info, "Cellular", "CellularPropertiesForm", "comboBoxInterfaces", "UART2", "comboBoxCellPowerGpioPin", "GPIO9");
+            AddDevice(info, "VersaCloud", ui => ui
+                .On("CoAPPropertiesForm", f => Dialogs.Click(f, "buttonAddInterface"))
+                .On("CoAPAddInterfaceForm", f => { Dialogs.Find<ComboBox>(f, "comboBoxInterface").Text = "Cellular"; Dialogs.Click(f, "buttonOK"); })
+                .On("CoAPPropertiesForm", f => { Set(f, "checkBoxVersaCloud_CoapUseDefaultServer", "False"); Set(f, "textBoxVersaCloud_CoapServer", "coap.example"); Dialogs.Click(f, "buttonOK"); }));
+            DeviceSetting cloud = info.DeviceSettings["VersaCloud"];
+            Assert.Equal("Cellular", cloud["Interfaces"]);
+            Assert.Equal("coap.example", cloud["VersaCloud_CoapServer"]);
+            Assert.Equal("False", cloud["VersaCloud_CoapUseDefaultServer"]);
+        }
+
+        [Fact]
+        public void SpiChip_RemovedFromTheList_FreesItsSettingsVariableAndChipSelect()
+        {
+            LDData project;
+            var info = NewProject(P13, out project);
+            Add(info, "SPI1", "SPIPropertiesForm");
+            AddSpiChip(info, "MAX31855", "Max31855PropertiesForm", "GPIO5", f => Dialogs.Find<TextBox>(f, "textBoxVarName").Text = "Oven");
+            Reopen(info, "MAX31855", ui => ui.On("SPIDeviceListPropertiesForm", f =>
+            {
+                Dialogs.Find<ListView>(f, "listViewDevices").Items[0].Selected = true;
+                Dialogs.Click(f, "buttonRemove");
+                Dialogs.Click(f, "buttonOK");
+            }));
+            Assert.False(info.DeviceSettings["MAX31855"].ContainsKey("MAX31855_1_5_Var"));
+            Assert.Null(LDData.VarDef_FindName(info, "Oven"));
+            Assert.False(info.PlchipConfig.IsDeviceSelected("GPIO5"));
+        }
+
+        public static IEnumerable<object[]> Devices()
+        {
+            // device, dialog, control → value pairs, then the setting key and value expected.
+            yield return new object[] { "LCD", "LcdPropertiesForm", new[] { "comboBoxLcdController", "HD44780", "numericUpDownRows", "2" }, "Rows", "2" };
+            yield return new object[] { "Serial Print", "SerialPrintPropertiesForm", new[] { "checkedListBoxUarts", "UART2", "numericUpDownUART2_BufferSize", "512" }, "UART2_BufferSize", "512" };
+            yield return new object[] { "QEI", "PLCHIP_Pxx_qeiPropertiesForm", new[] { "checkBoxQEI_InvertDir", "True", "textBoxQEI_MaxPos", "1000" }, "QEI_MaxPos", "1000" };
+            yield return new object[] { "OptiCAN", "OptiCANPropertiesForm", new[] { "comboBoxInterfaces", "CAN1", "textBoxNodeId", "5" }, "NodeId", "5" };
+            yield return new object[] { "Modbus Master", "ModbusMasterPropertiesForm", new[] { "checkedListBoxInterfaces", "UART2", "numericUpDownUART2_ResponseTimeout", "250" }, "UART2_ResponseTimeout", "250" };
+            yield return new object[] { "Modbus Slave", "ModbusSlavePropertiesForm", new[] { "checkedListBoxInterfaces", "UART2", "numericUpDownUART2_SlaveID", "7" }, "UART2_SlaveID", "7" };
+            yield return new object[] { "PLCHIP_Pxx_eeprom", "PLCHIP_Pxx_eepromPropertiesForm", new[] { "numericUpDownNumRetenBytes", "64" }, "NumRetenBytes", "64" };
+            yield return new object[] { "GPS", "GPSPropertiesForm", new[] { "comboBoxInterface", "UART1" }, "Interface", "UART1" };
+            yield return new object[] { "Cellular", "CellularPropertiesForm", new[] { "comboBoxInterfaces", "UART2", "comboBoxCellPowerGpioPin", "GPIO9" }, "CellPowerGpioPin", "GPIO9" };
+            yield return new object[] { "SPI1", "SPIPropertiesForm", new[] { "numericUpDownMaxClkRate", "2000" }, "MaxClkRate", "2000" };
+        }
+
+        [Theory]
+        [MemberData(nameof(Devices))]
+        public void Device_SettingsAreKept_AndShownOnReopen(string device, string dialog, string[] values, string key, string expected)
+        {
+            LDData project;
+            var info = NewProject(P13, out project);
+            Add(info, "UART2", "UartPropertiesForm");
+            Add(info, "CAN1", null);
+            Add(info, device, dialog, values);
+            Assert.Equal(expected, info.DeviceSettings[device][key]);
+            string shown = null;
+            Reopen(info, device, ui => ui.On(dialog, f =>
+            {
+                Control c = f.Controls.Find(values[values.Length - 2], true).Single();
+                shown = c is NumericUpDown ? ((NumericUpDown)c).Value.ToString() : c is CheckedListBox ? string.Join(",", ((CheckedListBox)c).CheckedItems.Cast<string>()) : c.Text;
+                Dialogs.Click(f, "buttonCancel");
+            }));
+            Assert.Equal(values[values.Length - 1], shown);
+        }
+    }
+}
