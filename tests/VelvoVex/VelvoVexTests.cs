@@ -27,20 +27,20 @@ namespace VelvoVexTests
     [Collection("VelvoVex dialogs")]
     public class VelvoVexTests
     {
-        static Target P13 { get { return ListTargets(() => new CalleLixDll().Targets).Single(t => t.Name == "PLCHIP-P13"); } }
+        internal static Target P13 { get { return ListTargets(() => new CalleLixDll().Targets).Single(t => t.Name == "PLCHIP-P13"); } }
 
         /// <summary>
         /// Lists targets as the user sees it: the schema's resource name is a hidden string, and
         /// Mono refuses the empty name its stand-in gives, so an error box comes first; OK it.
         /// </summary>
-        static List<Target> ListTargets(Func<IEnumerable<Target>> list)
+        internal static List<Target> ListTargets(Func<IEnumerable<Target>> list)
         {
             using (new Dialogs().On("ErrorMessageBoxForm", f => f.Close()))
                 return list().ToList();
         }
 
         /// <summary>A new project on the target, with the target's function information.</summary>
-        static Plchip_PXX_Target_TargetFunctionInfo NewProject(Target target, out LDData project)
+        internal static Plchip_PXX_Target_TargetFunctionInfo NewProject(Target target, out LDData project)
         {
             project = new LDData { Target = target };
             var info = (Plchip_PXX_Target_TargetFunctionInfo)new CalleLixDll().GetTargetFunctionInfo(project, target);
@@ -49,12 +49,12 @@ namespace VelvoVexTests
         }
 
 
-        static void Select(ListView list, string text)
+        internal static void Select(ListView list, string text)
         {
             foreach (ListViewItem item in list.Items) item.Selected = item.Text == text;
         }
 
-        static TreeNode Node(TreeNodeCollection nodes, string text)
+        internal static TreeNode Node(TreeNodeCollection nodes, string text)
         {
             foreach (TreeNode n in nodes)
             {
@@ -69,7 +69,7 @@ namespace VelvoVexTests
         /// Opens the target properties, adds the device with Add Device, lets the steps work the
         /// device's dialogs, and closes the target properties with OK.
         /// </summary>
-        static Dialogs AddDevice(Plchip_PXX_Target_TargetFunctionInfo info, string device, Func<Dialogs, Dialogs> steps)
+        internal static Dialogs AddDevice(Plchip_PXX_Target_TargetFunctionInfo info, string device, Func<Dialogs, Dialogs> steps)
         {
             var ui = new Dialogs()
                 .On("TargetPropertiesForm", f => Dialogs.Click(f, "buttonAddDevice"))
@@ -83,7 +83,7 @@ namespace VelvoVexTests
         }
 
         /// <summary>Adds timer/counter channel TMR0 as a free running timer.</summary>
-        static void AddTimerChannel(Plchip_PXX_Target_TargetFunctionInfo info)
+        internal static void AddTimerChannel(Plchip_PXX_Target_TargetFunctionInfo info)
         {
             AddDevice(info, "TimerCounter", ui => ui
                 .On("InternalTimerCounterPropertiesForm", f => Dialogs.Click(f, "buttonAdd"))
@@ -93,7 +93,7 @@ namespace VelvoVexTests
         }
 
         /// <summary>Adds one chip of an SPI device on SPI1 with the given chip select.</summary>
-        static void AddSpiChip(Plchip_PXX_Target_TargetFunctionInfo info, string device, string dialog, string cs, Action<Form> fill)
+        internal static void AddSpiChip(Plchip_PXX_Target_TargetFunctionInfo info, string device, string dialog, string cs, Action<Form> fill)
         {
             AddDevice(info, device, ui => ui
                 .On("SPIDeviceListPropertiesForm", f => Dialogs.Click(f, "buttonAdd"))
@@ -108,7 +108,7 @@ namespace VelvoVexTests
         }
 
         /// <summary>Reopens a selected device's dialog through the target properties.</summary>
-        static Dialogs Reopen(Plchip_PXX_Target_TargetFunctionInfo info, string device, Func<Dialogs, Dialogs> steps)
+        internal static Dialogs Reopen(Plchip_PXX_Target_TargetFunctionInfo info, string device, Func<Dialogs, Dialogs> steps)
         {
             var ui = new Dialogs().On("TargetPropertiesForm", f =>
             {

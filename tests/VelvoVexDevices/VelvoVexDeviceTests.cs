@@ -9,6 +9,7 @@ using VelvoVex;
 using Xunit;
 using Dialogs = VelvoVexTests.Dialogs;
 using LDData = Telvotec.LDDLL.LDData;
+using static VelvoVexTests.VelvoVexTests;
 
 namespace VelvoVexDevicesTests
 {
@@ -19,25 +20,6 @@ namespace VelvoVexDevicesTests
     [Collection("VelvoVex dialogs")]
     public class VelvoVexDeviceTests
     {
-        // The project and dialog helpers of tests/VelvoVex (VelvoVexTests), called as they are.
-        static object Helper(string name, params object[] args)
-        {
-            var flags = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
-            try { return typeof(VelvoVexTests.VelvoVexTests).GetMethod(name, flags).Invoke(null, args); }
-            catch (System.Reflection.TargetInvocationException ex) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw(); throw; }
-        }
-        static Target P13 { get { return (Target)Helper("get_P13"); } }
-        static Plchip_PXX_Target_TargetFunctionInfo NewProject(Target target, out LDData project)
-        {
-            var args = new object[] { target, null };
-            var info = (Plchip_PXX_Target_TargetFunctionInfo)Helper("NewProject", args);
-            project = (LDData)args[1];
-            return info;
-        }
-        static void AddDevice(Plchip_PXX_Target_TargetFunctionInfo info, string device, Func<Dialogs, Dialogs> steps) { Helper("AddDevice", info, device, steps); }
-        static void AddSpiChip(Plchip_PXX_Target_TargetFunctionInfo info, string device, string dialog, string cs, Action<Form> fill) { Helper("AddSpiChip", info, device, dialog, cs, fill); }
-        static void Reopen(Plchip_PXX_Target_TargetFunctionInfo info, string device, Func<Dialogs, Dialogs> steps) { Helper("Reopen", info, device, steps); }
-        static void Select(ListView list, string text) { Helper("Select", list, text); }
 
         static void Set(Form f, string name, string value)
         {
@@ -58,9 +40,15 @@ namespace VelvoVexDevicesTests
             }));
         }
 
-        /// <summary>Compiles the project as EZLadder's Compile command does; the .c text, or null.</summary>
-        static string Compile(LDData project, Target target, out string log)
+        /// <summary>
+        /// A new PLCHIP-P13 project, set up by the steps, compiled as EZLadder's Compile command
+        /// does: the .c text, or null.
+        /// </summary>
+        static string Compile(Action<Plchip_PXX_Target_TargetFunctionInfo> setup, out string log)
         {
+            LDData project;
+            Target target = P13;
+            setup(NewProject(target, out project));
             project.FileName = Path.Combine(Path.GetTempPath(), "vvdev" + Guid.NewGuid().ToString("N") + ".ezl");
             var generator = (LDVerify.Compile.GenerateTargetCode)new CalleLixDll().GetCompileCode(project, target);
             int result = new LDVerifyDllCompile().Compile(project, generator);
@@ -75,34 +63,36 @@ namespace VelvoVexDevicesTests
         [Fact]
         public void Compile_WritesEachConfiguredDevicesInitAndIo()
         {
-            LDData project;
-            Target p13 = P13;
-            var info = NewProject(p13, out project);
-            Add(info, "UART2", "UartPropertiesForm", "comboBoxBaudRate", "19200");
-            AddDevice(info, "Analog I/O", ui => ui
-                .On("InternalAnalogIoPropertiesForm", f => Dialogs.Click(f, "buttonAddInputs"))
-                .On("DeviceListForm", f => { Select(Dialogs.Find<ListView>(f, "listViewDevices"), "AI1"); Dialogs.Click(f, "buttonOK"); })
-                .On("InternalAnalogIoPropertiesForm", f => Dialogs.Click(f, "buttonOK")));
-            AddDevice(info, "TimerCounter", ui => ui
-                .On("InternalTimerCounterPropertiesForm", f => Dialogs.Click(f, "buttonAdd"))
-                .On("DeviceListForm", f => { Select(Dialogs.Find<ListView>(f, "listViewDevices"), "TMR0"); Dialogs.Click(f, "buttonOK"); })
-                .On("InternalTimerCounterChannelPropertiesForm", f => { Dialogs.Find<ComboBox>(f, "comboBoxMode").Text = "Free Running Timer"; Dialogs.Click(f, "buttonOK"); })
-                .On("InternalTimerCounterPropertiesForm", f => Dialogs.Click(f, "buttonOK")));
-            Add(info, "SPI1", "SPIPropertiesForm");
-            AddSpiChip(info, "MCP3204", "AnalogChannelDevicePropertiesForm", "GPIO7", f =>
-            {
-                Dialogs.Find<CheckBox>(f, "checkBoxCh0Enabled").Checked = true;
-                Dialogs.Find<TextBox>(f, "textBoxCH0VarName").Text = "Pressure";
-            });
-            Add(info, "PWM", "InternalPwmPropertiesForm", "numericUpDownFrequency", "500", "checkedListBoxPwmChannels", "PWM1");
-
+            Plchip_PXX_Target_TargetFunctionInfo info = null;
             string log;
-            string code = Compile(project, p13, out log);
+            string code = Compile(i =>
+            {
+                info = i;
+                Add(info, "UART2", "UartPropertiesForm", "comboBoxBaudRate", "19200");
+                AddDevice(info, "Analog I/O", ui => ui
+                    .On("InternalAnalogIoPropertiesForm", f => Dialogs.Click(f, "buttonAddInputs"))
+                    .On("DeviceListForm", f => { Select(Dialogs.Find<ListView>(f, "listViewDevices"), "AI1"); Dialogs.Click(f, "buttonOK"); })
+                    .On("InternalAnalogIoPropertiesForm", f => Dialogs.Click(f, "buttonOK")));
+                AddDevice(info, "TimerCounter", ui => ui
+                    .On("InternalTimerCounterPropertiesForm", f => Dialogs.Click(f, "buttonAdd"))
+                    .On("DeviceListForm", f => { Select(Dialogs.Find<ListView>(f, "listViewDevices"), "TMR0"); Dialogs.Click(f, "buttonOK"); })
+                    .On("InternalTimerCounterChannelPropertiesForm", f => { Dialogs.Find<ComboBox>(f, "comboBoxMode").Text = "Free Running Timer"; Dialogs.Click(f, "buttonOK"); })
+                    .On("InternalTimerCounterPropertiesForm", f => Dialogs.Click(f, "buttonOK")));
+                Add(info, "SPI1", "SPIPropertiesForm");
+                AddSpiChip(info, "MCP3204", "AnalogChannelDevicePropertiesForm", "GPIO7", f =>
+                {
+                    Dialogs.Find<CheckBox>(f, "checkBoxCh0Enabled").Checked = true;
+                    Dialogs.Find<TextBox>(f, "textBoxCH0VarName").Text = "Pressure";
+                });
+                Add(info, "PWM", "InternalPwmPropertiesForm", "numericUpDownFrequency", "500", "checkedListBoxPwmChannels", "PWM1");
+            }, out log);
             Assert.True(code != null, log);
             Assert.Contains("IN0 = EZ_GPIO_Read(0);", code);
             Assert.Contains("EZ_GPIO_Write(8, OUT0);", code);
             Assert.Contains("DrvApi_UartInit(", code);
             Assert.Contains(",19200,", code);
+            Assert.Contains("DrvApiOpen(\"plchip_pxx_analog\", 0);", code);
+            Assert.Contains("DrvApi_io_PLCHIP_Pxx_analog_ReadAdc(fdDevices[0], 1, &AI1);", code);
             Assert.Contains("DrvApi_mcp3204_ReadAdc(fdDevices[1], &sspDevCfg_mcp3204_1_7, 0, &Pressure);", code);
             Assert.Contains("EZLadder_TimerCounter_Init(", code);
             Assert.Contains("EZLadder_PwmInit(1, 500);", code);
@@ -114,11 +104,8 @@ namespace VelvoVexDevicesTests
         [Fact]
         public void Compile_TargetWithNoDevices_WritesTheMainSkeleton()
         {
-            LDData project;
-            Target p13 = P13;
-            NewProject(p13, out project);
             string log;
-            string code = Compile(project, p13, out log);
+            string code = Compile(info => { }, out log);
             Assert.Contains("void LdMainStartInit(void)", code);
             Assert.Contains("void LdStopReset(void)", code);
             Assert.Contains("void LdScan(void)", code);
@@ -128,13 +115,12 @@ namespace VelvoVexDevicesTests
         [Fact]
         public void DevicesWithoutADialog_AreAdded_AndWriteTheirCode()
         {
-            LDData project;
-            Target p13 = P13;
-            var info = NewProject(p13, out project);
-            foreach (string device in new[] { "Keypad", "RTC", "SD Card" })
-                Add(info, device, null);
             string log;
-            string code = Compile(project, p13, out log);
+            string code = Compile(info =>
+            {
+                foreach (string device in new[] { "Keypad", "RTC", "SD Card" })
+                    Add(info, device, null);
+            }, out log);
             Assert.True(code != null, log);
             Assert.Contains("EZLadderKeypad_Init();", code);
             Assert.Contains("EZLadder_InitRtcFd(", code);
@@ -144,14 +130,13 @@ namespace VelvoVexDevicesTests
         [Fact]
         public void Compile_ADeviceWithoutItsSettings_FailsAndSaysWhich()
         {
-            LDData project;
-            Target p13 = P13;
-            var info = NewProject(p13, out project);
-            Add(info, "UART2", "UartPropertiesForm");
-            Add(info, "Serial Print", "SerialPrintPropertiesForm", "checkedListBoxUarts", "UART2");
-            info.DeviceSettings["Serial Print"].Remove("Uarts");
             string log;
-            Assert.Null(Compile(project, p13, out log));
+            Assert.Null(Compile(info =>
+            {
+                Add(info, "UART2", "UartPropertiesForm");
+                Add(info, "Serial Print", "SerialPrintPropertiesForm", "checkedListBoxUarts", "UART2");
+                info.DeviceSettings["Serial Print"].Remove("Uarts");
+            }, out log));
             Assert.Contains("ERROR Uarts not found for Serial Print", log);
         }
 
@@ -215,6 +200,8 @@ namespace VelvoVexDevicesTests
             yield return new object[] { "Modbus Master", "ModbusMasterPropertiesForm", new[] { "checkedListBoxInterfaces", "UART2", "numericUpDownUART2_ResponseTimeout", "250" }, "UART2_ResponseTimeout", "250" };
             yield return new object[] { "Modbus Slave", "ModbusSlavePropertiesForm", new[] { "checkedListBoxInterfaces", "UART2", "numericUpDownUART2_SlaveID", "7" }, "UART2_SlaveID", "7" };
             yield return new object[] { "PLCHIP_Pxx_eeprom", "PLCHIP_Pxx_eepromPropertiesForm", new[] { "numericUpDownNumRetenBytes", "64" }, "NumRetenBytes", "64" };
+            yield return new object[] { "24LC256", "I2CPropertiesForm", new[] { "comboBoxBus", "I2C1", "numericUpDownNumRetenBytes", "128" }, "Bus", "I2C1" };
+            yield return new object[] { "FM24XXX", "RamtronFmPropertiesForm", new[] { "comboBoxBus", "I2C1", "comboBoxPartNumber", "FM24V10", "numericUpDownDeviceSelect", "3" }, "PartNumber", "FM24V10" };
             yield return new object[] { "GPS", "GPSPropertiesForm", new[] { "comboBoxInterface", "UART1" }, "Interface", "UART1" };
             yield return new object[] { "Cellular", "CellularPropertiesForm", new[] { "comboBoxInterfaces", "UART2", "comboBoxCellPowerGpioPin", "GPIO9" }, "CellPowerGpioPin", "GPIO9" };
             yield return new object[] { "SPI1", "SPIPropertiesForm", new[] { "numericUpDownMaxClkRate", "2000" }, "MaxClkRate", "2000" };
@@ -228,6 +215,7 @@ namespace VelvoVexDevicesTests
             var info = NewProject(P13, out project);
             Add(info, "UART2", "UartPropertiesForm");
             Add(info, "CAN1", null);
+            Add(info, "I2C1", null);
             Add(info, device, dialog, values);
             Assert.Equal(expected, info.DeviceSettings[device][key]);
             string shown = null;
