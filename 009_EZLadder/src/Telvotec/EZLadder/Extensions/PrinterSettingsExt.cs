@@ -22,10 +22,10 @@ namespace Telvotec.EZLadder.Extensions
         {
             var values = data.Split(';').Select(p => p.Split(new[] { '=' }, 2)).Where(p => p.Length == 2).ToDictionary(p => p[0], p => p[1]);
             string value;
-            if (values.TryGetValue("PrinterName", out value) && value.Length > 0) printerSettings.PrinterName = value;
+            if (values.TryGetValue("PrinterName", out value) && PrinterSettings.InstalledPrinters.Cast<string>().Contains(value)) printerSettings.PrinterName = value;
             if (values.TryGetValue("Copies", out value)) printerSettings.Copies = short.Parse(value);
             if (values.TryGetValue("Landscape", out value)) printerSettings.DefaultPageSettings.Landscape = bool.Parse(value);
-            if (values.TryGetValue("PaperSize", out value))
+            if (values.TryGetValue("PaperSize", out value) && printerSettings.IsValid)
             {
                 PaperSize paper = printerSettings.PaperSizes.Cast<PaperSize>().FirstOrDefault(p => p.PaperName == value);
                 if (paper != null) printerSettings.DefaultPageSettings.PaperSize = paper;
