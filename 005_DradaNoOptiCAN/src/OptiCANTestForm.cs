@@ -260,32 +260,14 @@ namespace DradaNo.OptiCAN
                 }
                 else
                 {
-                    TestRunning = false;
-                    TestTimer.Enabled = false;
-                    this.buttonStartTest.Text = "Start";
-                    labelEndTestTime.Text = "Test Ended: " + DateTime.Now.ToShortDateString() + " " + DateTime.Now.ToLongTimeString();
-                    
-                    // This verdict matches the one in AbortTest, and the two rules must be kept in
-                    // step. A row passes only with no latched error and TxCount at most RxCount plus
-                    // the threshold.
-                    for (int i = 0; i < listViewNodes.Items.Count; i++)
-                    {
-                        ListViewItem item = listViewNodes.Items[i];
-                        TestParameters testParams = (TestParameters)item.Tag;
-
-                        if (testParams.error == false && testParams.TxCount <= testParams.RxCount + (UInt32)this.numericUpDownErrorThreshold.Value)
-                            item.SubItems[2].Text = "Passed";
-                        else
-                            item.SubItems[2].Text = "Failed";
-
-                    }
+                    AbortTest();
                 }
 
             }
 
             /// <summary>
             /// Stops the timer and sets every row to Passed or Failed. ProcessCanMsg and
-            /// TestTimer_Tick call it when "Stop Test On Error" is checked.
+            /// TestTimer_Tick call it when "Stop Test On Error" is checked; the Stop button always does.
             /// </summary>
             private void AbortTest()
             {

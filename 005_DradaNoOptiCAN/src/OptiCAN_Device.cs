@@ -192,6 +192,11 @@ namespace DradaNo.OptiCAN {
       return reg.ToString();
     }
 
+    /// <summary>The register a row of <see cref="DisplayRegisters"/> shows.</summary>
+    public OptiCANMessage.enumRegisters GetRegister(ListViewItem item) {
+      return ((OptiCAN_Register)item.Tag).Register;
+    }
+
     /// <summary>Display all of the registers supported by this device in using a ListView.</summary>
     /// <remarks>Does nothing if there are one or more items already in the ListView.</remarks>
     public void DisplayRegisters(ListView listView) {

@@ -138,15 +138,7 @@ namespace DradaNo.OptiCAN
                 MessageBox.Show("Please select 1 register");
                 return;
             }
-            // Rows hold the register names, so the register is found again by its name.
-            OptiCANMessage.enumRegisters reg = 0;
-            uint value = 0;
-            for (int i = 0; i < 256; i++)
-            {
-                reg = (OptiCANMessage.enumRegisters)i;
-                if (device.GetRegisterName(reg) == listViewRegisters.SelectedItems[0].Text && device.GetRegisterValue(reg, ref value))
-                    break;
-            }
+            OptiCANMessage.enumRegisters reg = device.GetRegister(listViewRegisters.SelectedItems[0]);
             try
             {
                 if (!device.SetRegisterValue(reg, Parse.UInt32Parse(textBoxValue.Text.Trim())))

@@ -25,7 +25,6 @@ namespace OptiCAN.ConfigurationTool
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            deviceDatabase = Util.GetDeviceDatabase();
             Application.Run(args.Length == 2 ? new MainForm(args[0], Int32.Parse(args[1])) : new MainForm());
             currentSettings.Save();
         }

@@ -30,7 +30,15 @@ namespace AvalonDock
 
     public class DockablePane : TabControl { }
 
-    public class DocumentPane : TabControl { }
+    /// <summary>Choosing a tab makes its document the active one.</summary>
+    public class DocumentPane : TabControl
+    {
+        protected override void OnSelectionChanged(SelectionChangedEventArgs e)
+        {
+            base.OnSelectionChanged(e);
+            ((SelectedItem as TabItem)?.Content as ManagedContent)?.Activate();
+        }
+    }
 
     public abstract class ManagedContent : ContentControl
     {
@@ -45,6 +53,7 @@ namespace AvalonDock
 
         public void Activate()
         {
+            if (Parent is TabItem tab) tab.IsSelected = true;
             if (Manager != null) Manager.ActiveContent = this;
         }
 
@@ -59,7 +68,8 @@ namespace AvalonDock
 
     public class DocumentContent : ManagedContent
     {
-        public event EventHandler<CancelEventArgs> Closing;
+        /// <summary>The stand-in's tabs are never closed, so it is never raised.</summary>
+        public event EventHandler<CancelEventArgs> Closing { add { } remove { } }
         public event EventHandler IsActiveDocumentChanged;
 
         public bool IsActiveDocument { get { return Manager != null && Manager.ActiveDocument == this; } }
@@ -75,16 +85,6 @@ namespace AvalonDock
             Manager.Documents.Add(this);
             var pane = Manager.FindPane<DocumentPane>(Manager);
             if (pane != null) pane.Items.Add(new TabItem { Header = Title, Content = this });
-        }
-
-        /// <summary>Asks the Closing handlers; removes the document unless one cancels.</summary>
-        public bool Close()
-        {
-            var args = new CancelEventArgs();
-            Closing?.Invoke(this, args);
-            if (args.Cancel) return false;
-            if (Manager != null) Manager.Documents.Remove(this);
-            return true;
         }
 
         internal void RaiseActiveChanged() { IsActiveDocumentChanged?.Invoke(this, EventArgs.Empty); }

@@ -23,9 +23,9 @@ namespace CanAdapter
         {
             lock (queue)
             {
-                if (!open)
+                open = true;
+                if (busThread == null)
                 {
-                    open = true;
                     busThread = new Thread(Run);
                     busThread.IsBackground = true;
                     busThread.Start();
@@ -39,7 +39,7 @@ namespace CanAdapter
             lock (queue)
             {
                 open = false;
-                Monitor.PulseAll(queue);
+                queue.Clear();
             }
             return true;
         }
@@ -70,8 +70,7 @@ namespace CanAdapter
                 CanMessage frame;
                 lock (queue)
                 {
-                    while (open && queue.Count == 0) Monitor.Wait(queue);
-                    if (!open) { queue.Clear(); return; }
+                    while (!open || queue.Count == 0) Monitor.Wait(queue);
                     frame = queue.Dequeue();
                 }
                 try

@@ -212,7 +212,7 @@ namespace Toolkit.Tests.EZLadder
             OnUiThread(() =>
             {
                 using (var packet = new Telvotec.Communications.TelvotecEZLadder.TelvotecEZLadderPacket(port))
-                using (var form = new UserProgramForm(packet, Project(0)))
+                using (var form = new UserProgramForm(packet))
                 {
                     Assert.True(packet.Open());
                     foreach (string button in buttons)

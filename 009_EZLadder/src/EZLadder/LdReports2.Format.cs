@@ -46,7 +46,7 @@ namespace EZLadder
         /// <summary>The ladder objects that use a variable, or "Not Used".</summary>
         private string Uses(VarDef v)
         {
-            var uses = m_pDoc.ldObjs.Where(o => o.pVarDef == v || string.Equals(o.sVarName, v.sName, StringComparison.OrdinalIgnoreCase)).ToList();
+            var uses = m_pDoc.ObjectsUsing(v).ToList();
             return uses.Count == 0 ? "Not Used" : string.Join(", ", uses.Select(o => o.ObjInfoFunctionName ?? ("object type " + o.lType)));
         }
 
@@ -59,7 +59,7 @@ namespace EZLadder
                 v => (v.VarType & enumVariableTypes.Input) != 0,
                 v => (v.VarType & enumVariableTypes.Output) != 0,
                 v => (v.VarType & (enumVariableTypes.Input | enumVariableTypes.Output)) == 0,
-                v => Uses(v) == "Not Used",
+                v => !m_pDoc.ObjectsUsing(v).Any(),
                 v => !string.IsNullOrEmpty(v.sNetworkAddrReg),
             };
             string[] titles = { "Input", "Output", "Internal", "Unused Variables", "Network Address/Register" };

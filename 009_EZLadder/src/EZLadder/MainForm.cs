@@ -29,7 +29,7 @@ namespace EZLadder
                 new MenuItem("&File", new[] { new MenuItem("&New Project...", (s, e) => NewProject()), new MenuItem("E&xit", (s, e) => Close()) }),
                 new MenuItem("&Project", new[] { new MenuItem("&Settings...", (s, e) => ShowProjectSettings()), new MenuItem("&Target Properties...", (s, e) => ShowTargetProperties()), new MenuItem("&Compile", (s, e) => Compile()) }),
                 new MenuItem("&Reports", new[] { new MenuItem("&Cross Reference...", (s, e) => ShowReport(LdReports2.ReportType.CrossReferenceReport)), new MenuItem("&Variable Definitions...", (s, e) => ShowReport(LdReports2.ReportType.VariableDefinitions)), new MenuItem("&Object Information...", (s, e) => new ObjectInformationForm(ldData).ShowDialog(this)), new MenuItem("Print &Setup...", (s, e) => ShowPrintSetup()) }),
-                new MenuItem("&Target", new[] { new MenuItem("&User Program Control...", (s, e) => WithTarget(p => new UserProgramForm(p, ldData).ShowDialog(this))) }),
+                new MenuItem("&Target", new[] { new MenuItem("&User Program Control...", (s, e) => WithTarget(p => { using (var form = new UserProgramForm(p)) form.ShowDialog(this); })) }),
                 new MenuItem("&Help", new[] { new MenuItem("&About...", (s, e) => { using (var about = new AboutForm()) about.ShowDialog(this); }) }),
             });
             Controls.Add(listViewVariables);
@@ -88,9 +88,7 @@ namespace EZLadder
                     MessageBox.Show("ERROR: Compile failed.\n" + (generator == null ? "The target has no code generator." : generator.LogOut));
                     return;
                 }
-                string file = Path.ChangeExtension(ldData.Filename, ".c");
-                File.WriteAllText(file, generator.Code);
-                MessageBox.Show("Compiled: " + file);
+                MessageBox.Show("Compiled: " + Path.ChangeExtension(ldData.Filename, ".c"));
             }
         }
 

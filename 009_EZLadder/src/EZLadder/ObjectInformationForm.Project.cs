@@ -32,7 +32,7 @@ public partial class ObjectInformationForm
 		pObj = (IVarDef)listViewObjects.SelectedItems[0].Tag;
 		textBoxName.Text = pObj.sName;
 		textBoxDescription.Text = string.Format("{0}\r\nType: {1}\r\nAttribute: {2}\r\nI/O: {3}\r\nDefault: {4}\r\nUsed by {5} ladder object(s)",
-			pObj.sDesc, pObj.VarType, pObj.VarAttrib, pObj.sIONum, pObj.sDefaultValue, ldData.ldObjs.Count(o => o.pVarDef == pObj || o.sVarName == pObj.sName));
+			pObj.sDesc, pObj.VarType, pObj.VarAttrib, pObj.sIONum, pObj.sDefaultValue, ldData.ObjectsUsing(pObj).Count());
 		panelObject.Invalidate();
 	}
 

@@ -7,10 +7,9 @@ namespace EZLadder;
 public partial class UserProgramForm
 {
 	/// <summary>Controls the user program of the target on the project's open connection.</summary>
-	public UserProgramForm(TelvotecEZLadderPacket packet, Telvotec.LDDLL.LDData ldData) : this()
+	public UserProgramForm(TelvotecEZLadderPacket packet) : this()
 	{
 		this.pSerial = packet;
-		this.m_pDoc = ldData;
 	}
 
 	/// <summary>0 when the target erased its user program.</summary>

@@ -81,6 +81,12 @@ namespace Telvotec.LDDLL
             return ldObjs.FirstOrDefault(o => o.pVarDef == varDef);
         }
 
+        /// <summary>The ladder objects that use the variable: bound to it, or naming it in any case.</summary>
+        public IEnumerable<LDObj> ObjectsUsing(Telvotec.EZLadder.Framework.IVarDef varDef)
+        {
+            return ldObjs.Where(o => o.pVarDef == varDef || string.Equals(o.sVarName, varDef.sName, StringComparison.OrdinalIgnoreCase));
+        }
+
         /// <summary>
         /// A time as IEC text, e.g. 90500 ms gives "T#1m30s500ms"; ticks are first turned into
         /// milliseconds by the target's time base.
