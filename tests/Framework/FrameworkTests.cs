@@ -38,7 +38,7 @@ namespace Toolkit.Tests.Framework
     public class TestGenerateCode : GenerateCCode
     {
         public TestGenerateCode(Telvotec.EZLadder.Framework.LDData ldData) : base(ldData) { }
-        protected internal override bool WriteCode()
+        protected override bool WriteCode()
         {
             Write("int main(void) {{ return {0}; }}", 0);
             return true;

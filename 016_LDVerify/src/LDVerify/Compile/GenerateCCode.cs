@@ -129,53 +129,10 @@ namespace LDVerify.Compile
 			return false;
 		}
 
-		/// <summary>
-		/// Writes one rung: each temporary as "tmp = expr;", then each assigned object as
-		/// "name = expr;". A rung with several branches ANDs them.
-		/// </summary>
-		public bool Process(EqualNode equalNode)
-		{
-			for (int i = 0; i < equalNode.TmpNodesCount; i++)
-			{
-				if (!WriteLine(() => Process(equalNode.TmpNodes[i])))
-					return false;
-			}
-			Node expr = equalNode.Children[0];
-			if (equalNode.ChildrenCount > 1)
-			{
-				var and = new AndNode();
-				for (int i = 0; i < equalNode.ChildrenCount; i++)
-					and.AddChildNode(equalNode.Children[i]);
-				expr = and;
-			}
-			for (int i = 0; i < equalNode.AssignmentNodesCount; i++)
-			{
-				LDObj obj = equalNode.AssignmentNodes[i];
-				if (!WriteLine(() => ProcessAssignment(obj) && Process(expr)))
-					return false;
-			}
-			return true;
-		}
-
-		private bool WriteLine(Func<bool> process)
-		{
-			sbCodeLine.Clear();
-			if (!process())
-				return false;
-			if (fWriteCode)
-				Write(sbCodeLine.Append(";").ToString());
-			return true;
-		}
-
 		protected override bool Process(LDObj pObj)
 		{
 			sbCodeLine.Append(pObj.sVarName);
 			return true;
-		}
-
-		protected override bool ProcessAssignment(LDObj pObj)
-		{
-			return ProcessAssignment(pObj.sVarName);
 		}
 
 		protected override bool ProcessObject(string name, string member, uint varType, int p1, int p2, int p3)

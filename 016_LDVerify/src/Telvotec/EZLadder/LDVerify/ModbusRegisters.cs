@@ -46,30 +46,6 @@ namespace Telvotec.EZLadder.LDVerify
         private int inputRegisterLength = 10000;
         private int holdingRegisterBase = 40001;
         private int holdingRegisterLength = 10000;
-
-        /// <summary>
-        /// Adds a register by its Modbus address (e.g. 40012) to the table whose block holds it,
-        /// keyed by its offset in the block. Coils and inputs are single bits, so a 32-bit
-        /// register there is invalid.
-        /// </summary>
-        public ModbusRegisterReturn Add(int address, ModbusRegister register)
-        {
-            ModbusRegisters table;
-            int offset;
-            if (address >= coilBase && address < coilBase + coilLength) { table = Coils; offset = address - coilBase; }
-            else if (address >= inputBase && address < inputBase + inputLength) { table = Inputs; offset = address - inputBase; }
-            else if (address >= inputRegisterBase && address < inputRegisterBase + inputRegisterLength) { table = InputRegisters; offset = address - inputRegisterBase; }
-            else if (address >= holdingRegisterBase && address < holdingRegisterBase + holdingRegisterLength) { table = HoldingRegisters; offset = address - holdingRegisterBase; }
-            else return ModbusRegisterReturn.UnknownRegisterType;
-
-            bool is32Bits = (register.registerFlags & (ModbusRegisterFlags.Reg32BitsLsb | ModbusRegisterFlags.Reg32BitsMsb)) != 0;
-            if (is32Bits && (table == Coils || table == Inputs))
-                return ModbusRegisterReturn.InvalidModbusRegister;
-            if (table.ContainsKey(offset))
-                return ModbusRegisterReturn.RegisterAlreadyDefined;
-            table.Add(offset, register);
-            return ModbusRegisterReturn.Ok;
-        }
     }
 
     /// <summary>
