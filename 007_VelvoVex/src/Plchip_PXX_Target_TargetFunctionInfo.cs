@@ -36,7 +36,7 @@ namespace VelvoVex
         /// The target's functions for the ST compiler, over this project's variables and chip
         /// configuration.
         /// </summary>
-        public PlchipStTargetInformation StTargetInformation
+        public override ST_1131.Generator.Generator.ITargetInformation StTargetInformation
         {
             get { return new PlchipStTargetInformation(LDData.IVarDefList) { PlchipConfig = plchipConfig }; }
         }

@@ -20,8 +20,8 @@ namespace Toolkit.Tests.EZLadder
                 "</J1939_Database>");
             var project = new Telvotec.LDDLL.LDData { FileName = Path.Combine(dir, "pump.ld") };
             DeviceSetting j1939 = project.DeviceSettings.AddProperties("J1939_1");
-            j1939["UseStdJ1939Database"] = "False";
-            j1939["UserJ1939Database"] = "engine.xml";
+            j1939["CAN1_UseStdJ1939Database"] = "False";
+            j1939["CAN1_UserJ1939Database"] = "engine.xml";
 
             J1939Database.Load(project);
 

@@ -434,14 +434,14 @@ namespace VelvoVexTests
             var generator = (ST_1131.Generator.Generator)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(ST_1131.Generator.GeneratorC));
             generator.symbolTable = new ST_1131.SymbolTable();
             generator.symbolTargetFunctions = new ST_1131.SymbolTable();
-            Assert.True(info.StTargetInformation.InitTarget(generator, project, false));
+            Assert.True(project.ITargetInformation.InitTarget(generator, project, false));
             Assert.NotNull(generator.symbolTargetFunctions.FindSymbol("EZ_GPIO_Init"));
             Assert.Null(generator.symbolTargetFunctions.FindSymbol("EZ_UartEnableIsr"));
 
             AddDevice(info, "UART2", ui => ui.On("UartPropertiesForm", f => Dialogs.Click(f, "buttonOK")));
             generator.symbolTable = new ST_1131.SymbolTable();
             generator.symbolTargetFunctions = new ST_1131.SymbolTable();
-            info.StTargetInformation.InitTarget(generator, project, false);
+            project.ITargetInformation.InitTarget(generator, project, false);
             Assert.NotNull(generator.symbolTargetFunctions.FindSymbol("EZ_UartEnableIsr"));
             Assert.NotNull(generator.symbolTable.FindSymbol("FD_UART2"));
         }
