@@ -55,12 +55,9 @@ namespace VelvoVex.Compile
             _PlchipConfig plchipConfig = info.PlchipConfig;
             deviceTypeList = new DeviceTypeList(plchipConfig);
             // A device whose class has no code writer here (GPIO pins, read and written by number
-            // below; an I2C bus) writes no code, as DeviceTypeList treats a missing handler.
+            // below; an I2C bus) is refused by the list and writes no code.
             foreach (PlchipDevice device in plchipConfig.selectedPlchipDevices.Values)
-            {
-                if (!String.IsNullOrEmpty(device.ClassName) && typeof(Device).Assembly.GetType(typeof(Device).Namespace + "." + device.ClassName) != null)
-                    deviceTypeList.Add(device);
-            }
+                deviceTypeList.Add(device);
             var gpio = ((VarDefList)ldData.IVarDefList)
                 .Where(v => v.sIONum != null && v.sIONum.StartsWith("GPIO") && plchipConfig.IsDeviceSelected(v.sIONum)).ToList();
             // An internal analog channel is read or written through its converter device (its ClassBus).

@@ -53,8 +53,13 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
                 // add the plchipDevice type list to the collection
                 Add(plchipDevice.ClassType, plchipDeviceList);
             }
-            // add the plchipDevice to the plchipDevice type list
-            return ((plchipDeviceList != null) && plchipDeviceList.Add(plchipDevice));
+            // add the plchipDevice to the plchipDevice type list; a device with no class here is
+            // refused and leaves no empty type list behind
+            if (plchipDeviceList.Add(plchipDevice))
+                return true;
+            if (plchipDeviceList.Count == 0)
+                Remove(plchipDevice.ClassType);
+            return false;
         }
         /// <summary>
         /// get the index of a bus device by name
