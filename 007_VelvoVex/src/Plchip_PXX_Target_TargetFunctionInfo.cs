@@ -32,13 +32,21 @@ namespace VelvoVex
             get { return plchipConfig; }
         }
 
+        PlchipStTargetInformation stTargetInformation;
+
         /// <summary>
         /// The target's functions for the ST compiler, over this project's variables and chip
-        /// configuration.
+        /// configuration; the same object while the configuration stays, so a parse done for it
+        /// is not repeated.
         /// </summary>
         public override ST_1131.Generator.Generator.ITargetInformation StTargetInformation
         {
-            get { return new PlchipStTargetInformation(LDData.IVarDefList) { PlchipConfig = plchipConfig }; }
+            get
+            {
+                if (stTargetInformation == null || stTargetInformation.PlchipConfig != plchipConfig)
+                    stTargetInformation = new PlchipStTargetInformation(LDData.IVarDefList) { PlchipConfig = plchipConfig };
+                return stTargetInformation;
+            }
         }
 
         /// <summary>

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Text;
+using Telvotec.Collections;
 using Telvotec.EZLadder.Framework;
 using Telvotec.EZLadder.Framework.WatchList;
 using static ST_1131.SymbolTable;
@@ -210,9 +211,7 @@ namespace Telvotec.EZLadder.ST
         public void Sort(STFunctionType functionType)
         {
             var funcs = functionType == STFunctionType.Function ? UserDeclarations.Functions : UserDeclarations.FunctionBlocks;
-            var sorted = funcs.Functions.OrderBy(f => f.FunctionName, StringComparer.OrdinalIgnoreCase).ToList();
-            funcs.Functions.Clear();
-            foreach (var f in sorted) funcs.Functions.Add(f);
+            funcs.Functions.Sort((a, b) => StringComparer.OrdinalIgnoreCase.Compare(a.FunctionName, b.FunctionName));
         }
 
         /// <summary>
@@ -273,12 +272,12 @@ namespace Telvotec.EZLadder.ST
         }
 
         /// <summary>
-        /// True when the ST has been parsed without errors for this target; parses it when that
-        /// has not happened yet.
+        /// True when the ST has been parsed without errors for this target; parses it when no
+        /// parse has been tried for it yet.
         /// </summary>
         public bool CheckStParsed(TargetInformation targetInformation)
         {
-            if (!parsed || parsedFor != targetInformation)
+            if (parsedFor != targetInformation)
             {
                 string errors;
                 GenerateFunctionCode(targetInformation, out errors, true, false);
