@@ -66,10 +66,11 @@ namespace Telvotec.Communications.NxpLpc2xxxIsp
         /// <returns>False if the data does not lie inside the flash.</returns>
         public bool AddFlashData(uint addr, byte[] data)
         {
-            for (int i = 0; i < data.Length; i++)
+            for (int i = 0; i < data.Length; )
             {
-                int s = Array.FindLastIndex(sectorAddr, a => a <= addr + i);
-                if (s < 0 || addr + i >= sectorAddr[s] + sectorSize[s])
+                uint at = addr + (uint)i;
+                int s = Array.FindLastIndex(sectorAddr, a => a <= at);
+                if (s < 0 || at >= sectorAddr[s] + sectorSize[s])
                     return false;
                 if (sectorData[s] == null)
                 {
@@ -77,7 +78,11 @@ namespace Telvotec.Communications.NxpLpc2xxxIsp
                     for (int k = 0; k < sectorData[s].Length; k++)
                         sectorData[s][k] = 0xFF;
                 }
-                sectorData[s][addr + i - sectorAddr[s]] = data[i];
+                // The rest of the data that falls in this sector is copied at once.
+                int offset = (int)(at - sectorAddr[s]);
+                int count = Math.Min(data.Length - i, (int)sectorSize[s] - offset);
+                Buffer.BlockCopy(data, i, sectorData[s], offset, count);
+                i += count;
             }
             return true;
         }

@@ -11,7 +11,7 @@ namespace Telvotec.Communications.SupportFiles
     {
         private static uint intelHexBaseAddress;
 
-        private static byte[] HexBytes(string hex)
+        internal static byte[] HexBytes(string hex)
         {
             byte[] bytes = new byte[hex.Length / 2];
             for (int i = 0; i < bytes.Length; i++)

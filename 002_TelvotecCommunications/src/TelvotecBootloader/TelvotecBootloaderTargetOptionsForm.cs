@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.Net;
 using System.Windows.Forms;
 
@@ -109,11 +108,7 @@ namespace Telvotec.Communications.TelvotecBootloader
             string hex = (text ?? "").Replace("-", "").Replace(":", "").Trim();
             if (hex.Length != 12)
                 return null;
-            byte[] mac = new byte[6];
-            for (int i = 0; i < 6; i++)
-                if (!byte.TryParse(hex.Substring(i * 2, 2), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out mac[i]))
-                    return null;
-            return mac;
+            return Telvotec.Communications.SupportFiles.Encoding.HexBytes(hex);
         }
     }
 }
