@@ -1,6 +1,4 @@
 using System;
-using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using Telvotec.Controls;
 using Telvotec.Util.ProgressForms;
@@ -15,27 +13,19 @@ namespace Toolkit.Tests.Base
         {
             string message = null, trace = null, title = null;
             DialogResult result = DialogResult.None;
-            Thread ui = new Thread(() =>
+            TestUi.OnUiThread(() =>
             {
-                var timer = new System.Windows.Forms.Timer { Interval = 300 };
-                timer.Tick += delegate
-                {
-                    Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == "ErrorMessageBoxForm");
-                    if (form == null)
-                        return;
-                    timer.Stop();
-                    title = form.Text;
-                    message = form.Controls.Find("labelMessage", true)[0].Text;
-                    trace = form.Controls.Find("labelStackTrace", true)[0].Text;
-                    form.Close();
-                };
-                timer.Start();
                 try { throw new InvalidOperationException("port busy"); }
                 catch (Exception ex) { result = ErrorMessageBox.ShowDialog("ERROR Opening Serial Port", ex); }
-            });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
-            Assert.True(ui.Join(20000));
+            }, form =>
+            {
+                if (form.Name != "ErrorMessageBoxForm")
+                    return;
+                title = form.Text;
+                message = form.Controls.Find("labelMessage", true)[0].Text;
+                trace = form.Controls.Find("labelStackTrace", true)[0].Text;
+                form.Close();
+            }, 20000);
             Assert.Equal("ERROR Opening Serial Port" + Environment.NewLine + "port busy", message);
             Assert.Contains("Stack Trace:", trace);
             Assert.Contains("Version", title);
@@ -52,7 +42,7 @@ namespace Toolkit.Tests.Base
                 progress.SetPosition(30);
                 Assert.False(progress.IsCancelRequested);
 
-                Form form = (Form)typeof(ThreadedProgressFormThread).GetField("progForm", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(progress);
+                Form form = TestUi.Field<Form>(progress, "progForm");
                 form.Invoke(new Action(() =>
                 {
                     Assert.Equal("Downloading", form.Text);

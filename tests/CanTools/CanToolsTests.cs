@@ -8,6 +8,7 @@ using CanHostExample;
 using DradaNo.Interfaces;
 using DradaNo.OptiCAN;
 using Xunit;
+using static Toolkit.Tests.TestUi;
 
 namespace Toolkit.Tests.CanTools
 {
@@ -16,12 +17,6 @@ namespace Toolkit.Tests.CanTools
     /// stand-in opened through OptiCANController, emulated nodes in OptiCAN_DeviceForm.
     /// Their windows run on the test thread, so they run alone, not beside other tests' windows.
     /// </summary>
-    [CollectionDefinition("CanTools", DisableParallelization = true)]
-    public class CanToolsCollection
-    {
-    }
-
-    [Collection("CanTools")]
     public class CanToolsTests
     {
         private static HostForm host;
@@ -29,33 +24,9 @@ namespace Toolkit.Tests.CanTools
         private static HostForm Host()
         {
             if (host == null)
-            {
                 host = new HostForm();
-                Assert.True(host.OpenController("Virtual CAN Bus"));
-            }
             Assert.True(host.OpenController("Virtual CAN Bus"));
             return host;
-        }
-
-        private static bool Pump(Func<bool> done, int ms = 3000)
-        {
-            Stopwatch sw = Stopwatch.StartNew();
-            while (!done() && sw.ElapsedMilliseconds < ms)
-            {
-                Application.DoEvents();
-                Thread.Sleep(5);
-            }
-            return done();
-        }
-
-        private static T Find<T>(Form form, string name) where T : Control
-        {
-            return (T)form.Controls.Find(name, true)[0];
-        }
-
-        private static T Field<T>(object obj, string name)
-        {
-            return (T)obj.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(obj);
         }
 
         private static void Run(Action<HostForm> test, params Form[] forms)

@@ -42,7 +42,7 @@ namespace Toolkit.Tests.Communications
         }
 
         /// <summary>S-records of data at address: one S3 record per 16 bytes.</summary>
-        internal static string SRecords(uint address, byte[] data)
+        private static string SRecords(uint address, byte[] data)
         {
             StringBuilder sb = new StringBuilder();
             for (int i = 0; i < data.Length; i += 16)
@@ -55,7 +55,7 @@ namespace Toolkit.Tests.Communications
             return sb.Append("S70500000000FA\n").ToString();
         }
 
-        internal static byte[] Blowfish(byte[] key, string text)
+        private static byte[] Blowfish(byte[] key, string text)
         {
             byte[] data = Encoding.ASCII.GetBytes(text.PadRight((text.Length + 7) / 8 * 8, '\n'));
             BlowfishEngine engine = new BlowfishEngine();
@@ -68,6 +68,16 @@ namespace Toolkit.Tests.Communications
         private static byte[] WithCrc(byte[] data)
         {
             return data.Concat(BitConverter.GetBytes(System.IO.Hashing.Crc32.HashToUInt32(data))).ToArray();
+        }
+
+        /// <summary>
+        /// A kernel update file as the bootloader reads it: target name, version, then the image's
+        /// S-records Blowfish-encrypted under the target's key, then the CRC-32 of all that.
+        /// </summary>
+        internal static byte[] KernelFile(string name, byte[] version, uint address, byte[] image)
+        {
+            byte[] key = Encoding.ASCII.GetBytes("EB" + name + ".s19");
+            return WithCrc(Encoding.ASCII.GetBytes(name + "\0").Concat(version).Concat(Blowfish(key, SRecords(address, image))).ToArray());
         }
 
         [Fact]
@@ -94,8 +104,7 @@ namespace Toolkit.Tests.Communications
         {
             byte[] image = Enumerable.Range(0, 100).Select(i => (byte)(i * 7)).ToArray();
             string name = target.Name;
-            byte[] key = Encoding.ASCII.GetBytes("EB" + name + ".s19");
-            byte[] file = WithCrc(Encoding.ASCII.GetBytes(name + "\0").Concat(new byte[] { 5, 6, 0, 0 }).Concat(Blowfish(key, SRecords(0x2000, image))).ToArray());
+            byte[] file = KernelFile(name, new byte[] { 5, 6, 0, 0 }, 0x2000, image);
             string path = Path.Combine(Path.GetTempPath(), "kernel-test.dat");
             File.WriteAllBytes(path, file);
             string fileName;

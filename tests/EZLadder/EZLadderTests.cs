@@ -2,54 +2,17 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using EZLadder;
 using Telvotec.EZLadder.Framework.LDObjs;
 using Telvotec.LDDLL;
 using Xunit;
+using static Toolkit.Tests.TestUi;
 
 namespace Toolkit.Tests.EZLadder
 {
     public class EZLadderTests
     {
-        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
-
-        static object Call(object target, string name, params object[] args)
-        {
-            Type type = target as Type ?? target.GetType();
-            return type.GetMethods(Any).First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(target is Type ? null : target, args);
-        }
-
-        static T Field<T>(object target, string name)
-        {
-            return (T)target.GetType().GetField(name, Any).GetValue(target);
-        }
-
-        /// <summary>Runs the job on an STA thread; each modal window that opens is handed to onDialog, which closes it.</summary>
-        static void OnUiThread(Action job, Action<Form> onDialog = null)
-        {
-            Exception error = null;
-            var ui = new Thread(() =>
-            {
-                var timer = new System.Windows.Forms.Timer { Interval = 200 };
-                timer.Tick += delegate
-                {
-                    // Only this thread's windows: other tests run their own UI threads at the same time.
-                    Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && !f.InvokeRequired);
-                    if (dialog != null && onDialog != null) onDialog(dialog);
-                };
-                timer.Start();
-                try { job(); } catch (Exception ex) { error = ex; }
-                timer.Stop();
-            });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
-            Assert.True(ui.Join(30000));
-            if (error != null) throw new Exception("UI job failed", error);
-        }
-
         static LDData Project(int variables)
         {
             var project = new LDData { FileName = Path.Combine(Path.GetTempPath(), "ez-pump.ld") };
@@ -187,6 +150,11 @@ namespace Toolkit.Tests.EZLadder
             string code = File.ReadAllText(cFile);
             Assert.Contains("PLCHIP-P13", code);
             Assert.Contains("IN0", code);
+            Assert.Contains("void LdMainStartInit(void)", code);
+            Assert.Contains("void LdStopReset(void)", code);
+            Assert.Contains("void LdScan(void)", code);
+            // Only the target's default GPIO: no device driver is opened.
+            Assert.DoesNotContain("DrvApiOpen", code);
         }
 
         [Fact]
@@ -199,8 +167,7 @@ namespace Toolkit.Tests.EZLadder
                     Call(main, "Compile");
             }, dialog =>
             {
-                var text = dialog.GetType().GetField("msgbox_text", Any);
-                if (text != null) message = (string)text.GetValue(dialog);
+                message = MessageBoxText(dialog) ?? message;
                 dialog.Close();
             });
             Assert.Equal("ERROR: No target selected. Choose one in Project Settings.", message);
@@ -220,9 +187,7 @@ namespace Toolkit.Tests.EZLadder
                 }
             }, dialog =>
             {
-                // Mono's message box draws its text itself and keeps it in msgbox_text.
-                var text = dialog.GetType().GetField("msgbox_text", Any);
-                message = text != null ? (string)text.GetValue(dialog) : dialog.Controls.Cast<Control>().Select(c => c.Text).FirstOrDefault(t => t.Length > 2);
+                message = MessageBoxText(dialog) ?? dialog.Controls.Cast<Control>().Select(c => c.Text).FirstOrDefault(t => t.Length > 2);
                 dialog.Close();
             });
             return message;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using LDVerify.Compile;
 using Telvotec.Controls.Forms;
@@ -45,7 +44,6 @@ namespace Toolkit.Tests.Framework
         }
     }
 
-    [Collection("FrameworkForms")]
     public class FrameworkTests
     {
         [Fact]
@@ -81,33 +79,16 @@ namespace Toolkit.Tests.Framework
         {
             bool result = false;
             int asked = 0;
-            Exception failure = null;
-            var ui = new Thread(() =>
+            TestUi.OnUiThread(() => result = check(), form =>
             {
-                var timer = new System.Windows.Forms.Timer { Interval = 200 };
-                timer.Tick += delegate
+                if (form is UserInputForm input && form.Visible)
                 {
-                    foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                    {
-                        if (form is UserInputForm input && form.Visible)
-                        {
-                            input.StringValue = answers[asked++];
-                            input.DialogResult = DialogResult.OK;
-                        }
-                        else if (form.Name == "ErrorMessageBoxForm")
-                            form.Close();
-                    }
-                };
-                timer.Start();
-                try { result = check(); }
-                catch (Exception ex) { failure = ex; }
-                timer.Stop();
+                    input.StringValue = answers[asked++];
+                    input.DialogResult = DialogResult.OK;
+                }
+                else if (form.Name == "ErrorMessageBoxForm")
+                    form.Close();
             });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
-            Assert.True(ui.Join(30000));
-            if (failure != null)
-                throw new Exception("on the UI thread", failure);
             prompts = asked;
             return result;
         }

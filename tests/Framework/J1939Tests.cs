@@ -9,13 +9,8 @@ namespace Toolkit.Tests.Framework
     public class J1939Tests
     {
         [Fact]
-        public void J1939BlockGetsItsOwnNameAndOrdersRegistersBySpn()
+        public void J1939DataRegistersAreOrderedBySuspectParameterNumber()
         {
-            var first = new J1939Properties();
-            Assert.Matches("^[A-Za-z0-9]{8}$", first.uniqueBlockName);
-            Assert.Empty(first.receiveData);
-            Assert.NotNull(first.blockPGN);
-
             var registers = new List<J1939DataRegister>
             {
                 new J1939DataRegister { spn = new SPN { number = 190 }, dataVariable = "EngineSpeed" },

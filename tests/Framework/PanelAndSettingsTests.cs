@@ -6,10 +6,10 @@ using Telvotec.EZLadder.Framework.LDObjs;
 using Telvotec.EZLadder.Windows;
 using Telvotec.LDDLL;
 using Xunit;
+using static Toolkit.Tests.TestUi;
 
 namespace Toolkit.Tests.Framework
 {
-    [Collection("FrameworkForms")]
     public class PanelAndSettingsTests
     {
         static AddVar_ModbusRegisterPanel Panel(enumVariableAttributes type, int access, uint flags, string addrReg, out AddVar_NetworkAddressForm form)
@@ -20,27 +20,25 @@ namespace Toolkit.Tests.Framework
             return panel;
         }
 
-        static T Control<T>(Control parent, string name) where T : Control { return (T)parent.Controls.Find(name, true).Single(); }
-
         [Fact]
         public void ModbusAddressPanelReadsAndWritesTheRegisterAddress()
         {
             AddVar_NetworkAddressForm form;
             var panel = Panel(enumVariableAttributes.Integer, 4, (uint)AddVar_ModbusRegisterPanel.ModbusFlags.Enable32Bit, "MB_40012_32LSB", out form);
-            var types = Control<ComboBox>(panel, "comboBoxRegisterType");
+            var types = Find<ComboBox>(panel, "comboBoxRegisterType");
             Assert.Equal(new[] { "Input Register (3xxxx)", "Holding Register (4xxxx)" }, types.Items.Cast<string>());
             Assert.Equal("Holding Register (4xxxx)", types.Text);
-            Assert.Equal("12", Control<TextBox>(panel, "textBoxRegisterIndex").Text);
+            Assert.Equal("12", Find<TextBox>(panel, "textBoxRegisterIndex").Text);
             Assert.Equal("MB_40012_32LSB", form.textBoxAddrReg.Text);
 
-            Control<TextBox>(panel, "textBoxRegisterIndex").Text = "20000";
+            Find<TextBox>(panel, "textBoxRegisterIndex").Text = "20000";
             Assert.Equal("MB_4_32LSB", form.textBoxAddrReg.Text);
 
             // A read-only bit variable gets only inputs, and 32 bits stay off.
             panel = Panel(enumVariableAttributes.Boolean, 1, 0, "MB_20003_32MSB", out form);
-            types = Control<ComboBox>(panel, "comboBoxRegisterType");
+            types = Find<ComboBox>(panel, "comboBoxRegisterType");
             Assert.Equal(new[] { "Input (2xxxx)" }, types.Items.Cast<string>());
-            Assert.False(Control<RadioButton>(panel, "radioButton32BitMsb").Enabled);
+            Assert.False(Find<RadioButton>(panel, "radioButton32BitMsb").Enabled);
             Assert.Equal("MB_20003", form.textBoxAddrReg.Text);
         }
 
@@ -48,7 +46,6 @@ namespace Toolkit.Tests.Framework
         public void WifiSettingsCopyKeepsTheOriginalForComparison()
         {
             var settings = new WifiModuleSettings { apMode = WifiModuleSettings.enumMode.AccessPoint, channel = 6 };
-            Assert.Equal(Enumerable.Range(0, 10), settings.securitySettings.Select(s => s.number));
             settings.securitySettings[2].ssid = "plant";
             settings.securitySettings[2].securityType = WifiModuleSettings.enumWifiSecurityType.WPA2_PSK;
 

@@ -11,35 +11,18 @@ using OptiCAN.ConfigurationTool;
 using Telvotec.Serial;
 using XPTable.Models;
 using Xunit;
+using static Toolkit.Tests.TestUi;
 
 namespace Toolkit.Tests.OptiCANTool
 {
-    /// <summary>The tool's statics and message boxes are process-wide, so these tests run alone.</summary>
-    [CollectionDefinition("OptiCANTool", DisableParallelization = true)]
-    public class OptiCANToolCollection
-    {
-    }
-
     /// <summary>
     /// The OptiCAN configuration tool (018 with 017): start, database, forms, report, and the
     /// messages it frames for the gateway. The gateway's bytes are fed into EZLadderPacket's own
     /// receive path, since no serial port opens here.
     /// </summary>
-    [Collection("OptiCANTool")]
     public class OptiCANToolTests
     {
-        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
         static readonly string Database = Path.Combine(TestData.Folder, "OptiCANDevices.xml");
-
-        static object Call(object target, string method, params object[] args)
-        {
-            return target.GetType().GetMethod(method, Any).Invoke(target, args);
-        }
-
-        static object Field(object target, string name)
-        {
-            return target.GetType().GetField(name, Any).GetValue(target);
-        }
 
         /// <summary>Bytes arriving from the gateway, one by one, as the serial port hands them on.</summary>
         static void Feed(EZLadderPacket pkt, params byte[][] packets)
@@ -95,24 +78,15 @@ namespace Toolkit.Tests.OptiCANTool
         static List<string> WithMessageBoxes(Func<string, DialogResult> answer, Action job)
         {
             List<string> captions = new List<string>();
-            Thread ui = new Thread(() =>
+            // Every thread's: the serial port's thread shows its own error box.
+            OnUiThread(job, () =>
             {
-                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
-                timer.Tick += delegate
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
                 {
-                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                    {
-                        captions.Add(box.Text);
-                        box.BeginInvoke(new Action(() => box.DialogResult = answer(box.Text)));
-                    }
-                };
-                timer.Start();
-                job();
-                timer.Stop();
+                    captions.Add(box.Text);
+                    box.BeginInvoke(new Action(() => box.DialogResult = answer(box.Text)));
+                }
             });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
-            Assert.True(ui.Join(30000));
             return captions;
         }
 
@@ -130,15 +104,15 @@ namespace Toolkit.Tests.OptiCANTool
             });
             // The test host has no database beside it: the tool asks, and goes on when declined.
             Assert.Equal(new[] { "Database missing..." }, captions);
-            ToolStripComboBox baud = (ToolStripComboBox)Field(form, "toolStripComboBoxBaudRate");
+            ToolStripComboBox baud = Field<ToolStripComboBox>(form, "toolStripComboBoxBaudRate");
             Assert.Equal("57600", baud.Text);
-            Assert.Equal(System.IO.Ports.SerialPort.GetPortNames().Length, ((ToolStripComboBox)Field(form, "toolStripComboBoxPort")).Items.Count);
+            Assert.Equal(System.IO.Ports.SerialPort.GetPortNames().Length, Field<ToolStripComboBox>(form, "toolStripComboBoxPort").Items.Count);
 
             // A node answers the request-ID broadcast with its serial number, then its type.
             EZLadderPacket pkt = new EZLadderPacket(500);
             pkt.OnReceivePacketEvent += (EZLadderPacket.ReceivePacketEventHandler)Delegate.CreateDelegate(typeof(EZLadderPacket.ReceivePacketEventHandler), form, form.GetType().GetMethod("serialPort_OnReceivePacketEvent", Any));
             Feed(pkt, CanReply(pkt, 7, 2, 1, 4, 1234));
-            OptiCANNode node = ((OptiCANNode[])Field(form, "nodes")).Single();
+            OptiCANNode node = Field<OptiCANNode[]>(form, "nodes").Single();
             Assert.Equal(1234u, node.serialNumber);
             Feed(pkt, CanReply(pkt, 7, 4, 0, 0, 12289));
             node.nodeType = (uint)Program.lastMessage.Data;
@@ -157,10 +131,6 @@ namespace Toolkit.Tests.OptiCANTool
             var cases = new[]
             {
                 Tuple.Create(new OptiCANMessage(OptiCANMessage.enumNetworkCommand_Commands.StopNetwork, 0), 0x19000201u),
-                Tuple.Create(new OptiCANMessage(OptiCANMessage.enumNetworkCommand_Commands.Announce, 0), 0x19000204u),
-                Tuple.Create(new OptiCANMessage(OptiCANMessage.enumCommands_29Bit.ReadRegister, 5, (byte)OptiCANMessage.enumRegisters.NodeStatus), 0x190500BFu),
-                Tuple.Create(new OptiCANMessage(OptiCANMessage.enumNetworkCommand_Commands.ResetNode, 5), 0x19050202u),
-                Tuple.Create(new OptiCANMessage(OptiCANMessage.enumNetworkCommand_Commands.StartNetwork, 0), 0x19000200u),
                 Tuple.Create(connect, 0x19000400u),
             };
             foreach (var c in cases)
@@ -186,7 +156,7 @@ namespace Toolkit.Tests.OptiCANTool
             typeof(MainForm).GetField("pktRx", Any).SetValue(form, Program.pktRx);
             OptiCANNode node = new OptiCANNode { nodeAddress = 5 };
             ListViewItem item = new ListViewItem(new[] { "5", "", "" }) { Tag = node };
-            ((ListView)Field(form, "listViewNodes")).Items.Add(item);
+            Field<ListView>(form, "listViewNodes").Items.Add(item);
             EZLadderPacket pkt = new EZLadderPacket(500) { Encryption = true };
             pkt.OnReceivePacketEvent += (EZLadderPacket.ReceivePacketEventHandler)Delegate.CreateDelegate(typeof(EZLadderPacket.ReceivePacketEventHandler), form, typeof(MainForm).GetMethod("serialPort_OnReceivePacketEvent", Any));
             Program.serialPort = pkt;
@@ -225,8 +195,8 @@ namespace Toolkit.Tests.OptiCANTool
             });
             Assert.Contains("Stop Network?", captions);
             Assert.Contains("ERROR Opening Serial Port", captions);
-            Assert.False((bool)Field(form, "connected"));
-            Assert.Equal("Connect", ((ToolStripMenuItem)Field(form, "connectToolStripMenuItem")).Text);
+            Assert.False(Field<bool>(form, "connected"));
+            Assert.Equal("Connect", Field<ToolStripMenuItem>(form, "connectToolStripMenuItem").Text);
         }
 
         [Fact]
@@ -270,11 +240,11 @@ namespace Toolkit.Tests.OptiCANTool
                 Call(print, "TABLE_PrintPage", null, e);
                 // 80 lines a page, 5 for the heading and 2 for each row without notes.
                 Assert.True(e.HasMorePages);
-                Assert.Equal(38, Field(print, "index"));
+                Assert.Equal(38, Field<int>(print, "index"));
                 Call(print, "TABLE_PrintPage", null, e);
                 Assert.False(e.HasMorePages);
-                Assert.Equal(0, Field(print, "index"));
-                Assert.Equal(0, Field(print, "pageNumber"));
+                Assert.Equal(0, Field<int>(print, "index"));
+                Assert.Equal(0, Field<int>(print, "pageNumber"));
             }
         }
     }

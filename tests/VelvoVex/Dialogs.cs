@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
+using static Toolkit.Tests.TestUi;
 
 namespace VelvoVexTests
 {
@@ -38,7 +39,7 @@ namespace VelvoVexTests
         /// <summary>Answers the next message box with the given result, keeping its text.</summary>
         public Dialogs Answer(DialogResult result)
         {
-            return On("MessageBoxForm", f => { Messages.Add(Texts(f)); f.DialogResult = result; });
+            return On("MessageBoxForm", f => { Messages.Add(MessageBoxText(f) ?? Texts(f)); f.DialogResult = result; });
         }
 
         public bool Done { get { return steps.Count == 0; } }
@@ -67,23 +68,11 @@ namespace VelvoVexTests
             timer.Dispose();
         }
 
-        public static T Find<T>(Form form, string name) where T : Control
-        {
-            return (T)form.Controls.Find(name, true).Single();
-        }
-
         /// <summary>Posts a click, so a dialog it opens does not block this step.</summary>
         public static void Click(Form form, string button)
         {
             Button b = Find<Button>(form, button);
             form.BeginInvoke(new Action(b.PerformClick));
-        }
-
-        static string Texts(Form form)
-        {
-            // Mono's message box draws its text itself and keeps it in a field.
-            var field = form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-            return field != null ? (string)field.GetValue(form) : Texts((Control)form);
         }
 
         static string Texts(Control c)

@@ -10,21 +10,13 @@ using Telvotec.LDDLL;
 using VelvoVex;
 using Xunit;
 using LDData = Telvotec.LDDLL.LDData;
+using static Toolkit.Tests.TestUi;
 
 namespace VelvoVexTests
 {
     /// <summary>
-    /// The dialog tests play the user on modal dialogs, so they run alone.
-    /// </summary>
-    [CollectionDefinition("VelvoVex dialogs", DisableParallelization = true)]
-    public class VelvoVexDialogs
-    {
-    }
-
-    /// <summary>
     /// The jobs of the VelvoVex target plug-in, through its own classes and screens.
     /// </summary>
-    [Collection("VelvoVex dialogs")]
     public class VelvoVexTests
     {
         internal static Target P13 { get { return ListTargets(() => new CalleLixDll().Targets).Single(t => t.Name == "PLCHIP-P13"); } }
@@ -73,7 +65,7 @@ namespace VelvoVexTests
         {
             var ui = new Dialogs()
                 .On("TargetPropertiesForm", f => Dialogs.Click(f, "buttonAddDevice"))
-                .On("PlchipDevicesForm", f => { Select(Dialogs.Find<ListView>(f, "listViewDevices"), device); Dialogs.Click(f, "buttonOK"); });
+                .On("PlchipDevicesForm", f => { Select(Find<ListView>(f, "listViewDevices"), device); Dialogs.Click(f, "buttonOK"); });
             using (steps(ui).On("TargetPropertiesForm", f => Dialogs.Click(f, "buttonOK")))
             {
                 info.DisplayTargetProperties();
@@ -82,14 +74,47 @@ namespace VelvoVexTests
             return ui;
         }
 
-        /// <summary>Adds timer/counter channel TMR0 as a free running timer.</summary>
-        internal static void AddTimerChannel(Plchip_PXX_Target_TargetFunctionInfo info)
+        internal static void Set(Form f, string name, string value)
+        {
+            Control c = f.Controls.Find(name, true).Single();
+            if (c is CheckBox) ((CheckBox)c).Checked = value == "True";
+            else if (c is NumericUpDown) ((NumericUpDown)c).Value = decimal.Parse(value);
+            else if (c is CheckedListBox) ((CheckedListBox)c).SetItemChecked(((CheckedListBox)c).Items.IndexOf(value), true);
+            else c.Text = value;
+        }
+
+        /// <summary>Adds the device and fills its dialog: control name → value, then OK.</summary>
+        internal static void Add(Plchip_PXX_Target_TargetFunctionInfo info, string device, string dialog, params string[] values)
+        {
+            AddDevice(info, device, ui => dialog == null ? ui : ui.On(dialog, f =>
+            {
+                for (int i = 0; i < values.Length; i += 2) Set(f, values[i], values[i + 1]);
+                Dialogs.Click(f, "buttonOK");
+            }));
+        }
+
+        /// <summary>Adds timer/counter channel TMR0 in the given mode; fill sets the channel's other values.</summary>
+        internal static void AddTimerChannel(Plchip_PXX_Target_TargetFunctionInfo info, string mode, Action<Form> fill = null)
         {
             AddDevice(info, "TimerCounter", ui => ui
                 .On("InternalTimerCounterPropertiesForm", f => Dialogs.Click(f, "buttonAdd"))
-                .On("DeviceListForm", f => { Select(Dialogs.Find<ListView>(f, "listViewDevices"), "TMR0"); Dialogs.Click(f, "buttonOK"); })
-                .On("InternalTimerCounterChannelPropertiesForm", f => { Dialogs.Find<ComboBox>(f, "comboBoxMode").Text = "Free Running Timer"; Dialogs.Click(f, "buttonOK"); })
+                .On("DeviceListForm", f => { Select(Find<ListView>(f, "listViewDevices"), "TMR0"); Dialogs.Click(f, "buttonOK"); })
+                .On("InternalTimerCounterChannelPropertiesForm", f =>
+                {
+                    Find<ComboBox>(f, "comboBoxMode").Text = mode;
+                    if (fill != null) fill(f);
+                    Dialogs.Click(f, "buttonOK");
+                })
                 .On("InternalTimerCounterPropertiesForm", f => Dialogs.Click(f, "buttonOK")));
+        }
+
+        /// <summary>Adds the internal analog input to Analog I/O.</summary>
+        internal static void AddAnalogInput(Plchip_PXX_Target_TargetFunctionInfo info, string input)
+        {
+            AddDevice(info, "Analog I/O", ui => ui
+                .On("InternalAnalogIoPropertiesForm", f => Dialogs.Click(f, "buttonAddInputs"))
+                .On("DeviceListForm", f => { Select(Find<ListView>(f, "listViewDevices"), input); Dialogs.Click(f, "buttonOK"); })
+                .On("InternalAnalogIoPropertiesForm", f => Dialogs.Click(f, "buttonOK")));
         }
 
         /// <summary>Adds one chip of an SPI device on SPI1 with the given chip select.</summary>
@@ -99,8 +124,8 @@ namespace VelvoVexTests
                 .On("SPIDeviceListPropertiesForm", f => Dialogs.Click(f, "buttonAdd"))
                 .On(dialog, f =>
                 {
-                    Dialogs.Find<ComboBox>(f, "comboBoxSpiPort").Text = "SPI1";
-                    Dialogs.Find<ComboBox>(f, "comboBoxCsOutput").Text = cs;
+                    Find<ComboBox>(f, "comboBoxSpiPort").Text = "SPI1";
+                    Find<ComboBox>(f, "comboBoxCsOutput").Text = cs;
                     fill(f);
                     Dialogs.Click(f, "buttonOK");
                 })
@@ -112,7 +137,7 @@ namespace VelvoVexTests
         {
             var ui = new Dialogs().On("TargetPropertiesForm", f =>
             {
-                var tree = Dialogs.Find<TreeView>(f, "treeViewDevices");
+                var tree = Find<TreeView>(f, "treeViewDevices");
                 tree.SelectedNode = Node(tree.Nodes, device);
                 Dialogs.Click(f, "buttonProperties");
             });
@@ -159,13 +184,13 @@ namespace VelvoVexTests
             using (var ui = new Dialogs()
                 .On("TargetPropertiesForm", f =>
                 {
-                    var combo = Dialogs.Find<ComboBox>(f, "comboBoxDcpn");
+                    var combo = Find<ComboBox>(f, "comboBoxDcpn");
                     dcpns = combo.Items.Cast<string>().ToArray();
                     Dialogs.Click(f, "buttonAddGpio");
                 })
                 .On("GpioForm", f =>
                 {
-                    gpioInputs = Dialogs.Find<ListView>(f, "listViewInputs").Items.Count;
+                    gpioInputs = Find<ListView>(f, "listViewInputs").Items.Count;
                     Dialogs.Click(f, "buttonCancel");
                 })
                 .On("TargetPropertiesForm", f => Dialogs.Click(f, "buttonOK")))
@@ -186,10 +211,10 @@ namespace VelvoVexTests
         {
             LDData project;
             var info = NewProject(P13, out project);
-            AddDevice(info, "CAN1", ui => ui);
+            Add(info, "CAN1", null);
             Func<Dialogs, Dialogs> chooseM1 = ui => ui.On("TargetPropertiesForm", f =>
             {
-                Dialogs.Find<ComboBox>(f, "comboBoxDcpn").Text = "PLCHIP-M1";
+                Find<ComboBox>(f, "comboBoxDcpn").Text = "PLCHIP-M1";
                 Dialogs.Click(f, "buttonOK");
             });
             Dialogs refused;
@@ -212,7 +237,7 @@ namespace VelvoVexTests
             string[] listed = null;
             using (var ui = new Dialogs()
                 .On("TargetPropertiesForm", f => Dialogs.Click(f, "buttonAddDevice"))
-                .On("PlchipDevicesForm", f => { listed = Dialogs.Find<ListView>(f, "listViewDevices").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray(); Dialogs.Click(f, "buttonCancel"); })
+                .On("PlchipDevicesForm", f => { listed = Find<ListView>(f, "listViewDevices").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray(); Dialogs.Click(f, "buttonCancel"); })
                 .On("TargetPropertiesForm", f => Dialogs.Click(f, "buttonCancel")))
             {
                 info.DisplayTargetProperties();
@@ -226,16 +251,11 @@ namespace VelvoVexTests
         {
             LDData project;
             var info = NewProject(P13, out project);
-            AddDevice(info, "UART2", ui => ui.On("UartPropertiesForm", f =>
-            {
-                Dialogs.Find<ComboBox>(f, "comboBoxBaudRate").Text = "19200";
-                Dialogs.Find<ComboBox>(f, "comboBoxParity").Text = "Even";
-                Dialogs.Click(f, "buttonOK");
-            }));
+            Add(info, "UART2", "UartPropertiesForm", "comboBoxBaudRate", "19200", "comboBoxParity", "Even");
             Assert.Equal("19200", info.DeviceSettings["UART2"]["BaudRate"]);
             Assert.Equal("Even", info.DeviceSettings["UART2"]["Parity"]);
             string baud = null;
-            Reopen(info, "UART2", ui => ui.On("UartPropertiesForm", f => { baud = Dialogs.Find<ComboBox>(f, "comboBoxBaudRate").Text; Dialogs.Click(f, "buttonCancel"); }));
+            Reopen(info, "UART2", ui => ui.On("UartPropertiesForm", f => { baud = Find<ComboBox>(f, "comboBoxBaudRate").Text; Dialogs.Click(f, "buttonCancel"); }));
             Assert.Equal("19200", baud);
         }
 
@@ -244,13 +264,13 @@ namespace VelvoVexTests
         {
             LDData project;
             var info = NewProject(P13, out project);
-            AddTimerChannel(info);
+            AddTimerChannel(info, "Free Running Timer");
             Assert.Equal("TMR0", info.DeviceSettings["TimerCounter"]["Channels"]);
             Assert.Equal("Free Running Timer", info.DeviceSettings["TimerCounter"]["TMR0_Mode"]);
             string shown = null;
             Reopen(info, "TimerCounter", ui => ui.On("InternalTimerCounterPropertiesForm", f =>
             {
-                shown = Dialogs.Find<ListView>(f, "listViewChannels").Items[0].SubItems[1].Text;
+                shown = Find<ListView>(f, "listViewChannels").Items[0].SubItems[1].Text;
                 Dialogs.Click(f, "buttonCancel");
             }));
             Assert.Equal("Free Running Timer", shown);
@@ -265,17 +285,11 @@ namespace VelvoVexTests
                 info.DisplayTargetProperties();
             Assert.NotNull(LDData.VarDef_FindName(info, "IN1"));
 
-            AddDevice(info, "TimerCounter", ui => ui
-                .On("InternalTimerCounterPropertiesForm", f => Dialogs.Click(f, "buttonAdd"))
-                .On("DeviceListForm", f => { Select(Dialogs.Find<ListView>(f, "listViewDevices"), "TMR0"); Dialogs.Click(f, "buttonOK"); })
-                .On("InternalTimerCounterChannelPropertiesForm", f =>
-                {
-                    Dialogs.Find<ComboBox>(f, "comboBoxMode").Text = "Counter";
-                    Dialogs.Find<ComboBox>(f, "comboBoxCounterCountMode").Text = "Rising Edge";
-                    Dialogs.Find<ComboBox>(f, "comboBoxPin").Text = "TMR_CAP0.GPIO1";
-                    Dialogs.Click(f, "buttonOK");
-                })
-                .On("InternalTimerCounterPropertiesForm", f => Dialogs.Click(f, "buttonOK")));
+            AddTimerChannel(info, "Counter", f =>
+            {
+                Find<ComboBox>(f, "comboBoxCounterCountMode").Text = "Rising Edge";
+                Find<ComboBox>(f, "comboBoxPin").Text = "TMR_CAP0.GPIO1";
+            });
             // GPIO1 (IN1) shares its pin with the capture input: it goes, with its variable.
             Assert.Equal("GPIO0", info.DeviceSettings["GPIO"]["Inputs"]);
             Assert.False(info.PlchipConfig.IsDeviceSelected("GPIO1"));
@@ -289,18 +303,15 @@ namespace VelvoVexTests
         {
             LDData project;
             var info = NewProject(P13, out project);
-            AddDevice(info, "Analog I/O", ui => ui
-                .On("InternalAnalogIoPropertiesForm", f => Dialogs.Click(f, "buttonAddInputs"))
-                .On("DeviceListForm", f => { Select(Dialogs.Find<ListView>(f, "listViewDevices"), "AI1"); Dialogs.Click(f, "buttonOK"); })
-                .On("InternalAnalogIoPropertiesForm", f => Dialogs.Click(f, "buttonOK")));
+            AddAnalogInput(info, "AI1");
             Assert.Equal("AI1", info.DeviceSettings["Analog I/O"]["AnalogInputs"]);
             Assert.Equal("AI1", LDData.VarDef_FindIONum(info, "AI1").sName);
 
-            AddDevice(info, "SPI1", ui => ui.On("SPIPropertiesForm", f => Dialogs.Click(f, "buttonOK")));
+            Add(info, "SPI1", "SPIPropertiesForm");
             AddSpiChip(info, "MCP3204", "AnalogChannelDevicePropertiesForm", "GPIO7", f =>
             {
-                Dialogs.Find<CheckBox>(f, "checkBoxCh0Enabled").Checked = true;
-                Dialogs.Find<TextBox>(f, "textBoxCH0VarName").Text = "Pressure";
+                Find<CheckBox>(f, "checkBoxCh0Enabled").Checked = true;
+                Find<TextBox>(f, "textBoxCH0VarName").Text = "Pressure";
             });
             Assert.Equal("Pressure", info.DeviceSettings["MCP3204"]["MCP3204_1_7_CH0Var"]);
             Assert.Equal("Pressure", LDData.VarDef_FindName(info, "Pressure").sName);
@@ -313,15 +324,15 @@ namespace VelvoVexTests
             LDData project;
             var info = NewProject(P13, out project);
             string database = Path.GetTempFileName();
-            AddDevice(info, "CAN1", ui => ui);
+            Add(info, "CAN1", null);
             AddDevice(info, "J1939", ui => ui
                 .On("J1939PropertiesForm", f => Dialogs.Click(f, "buttonAdd"))
                 .On("J1939AddInterfaceForm", f =>
                 {
-                    Dialogs.Find<ComboBox>(f, "comboBoxCanPort").Text = "CAN1";
-                    Dialogs.Find<NumericUpDown>(f, "numericUpDownPreferredAddress").Value = 128;
-                    Dialogs.Find<CheckBox>(f, "checkBoxUseDivJ1939Database").Checked = false;
-                    Dialogs.Find<TextBox>(f, "textBoxJ1939Database").Text = database;
+                    Find<ComboBox>(f, "comboBoxCanPort").Text = "CAN1";
+                    Find<NumericUpDown>(f, "numericUpDownPreferredAddress").Value = 128;
+                    Find<CheckBox>(f, "checkBoxUseDivJ1939Database").Checked = false;
+                    Find<TextBox>(f, "textBoxJ1939Database").Text = database;
                     Dialogs.Click(f, "buttonOK");
                 })
                 .On("J1939PropertiesForm", f => Dialogs.Click(f, "buttonOK")));
@@ -331,8 +342,8 @@ namespace VelvoVexTests
             Assert.Equal(database, j1939["CAN1_UserJ1939Database"]);
             string address = null;
             Reopen(info, "J1939", ui => ui
-                .On("J1939PropertiesForm", f => { Select(Dialogs.Find<ListView>(f, "listViewInterfaces"), "CAN1"); Dialogs.Click(f, "buttonProperties"); })
-                .On("J1939AddInterfaceForm", f => { address = Dialogs.Find<NumericUpDown>(f, "numericUpDownPreferredAddress").Text; Dialogs.Click(f, "buttonCancel"); })
+                .On("J1939PropertiesForm", f => { Select(Find<ListView>(f, "listViewInterfaces"), "CAN1"); Dialogs.Click(f, "buttonProperties"); })
+                .On("J1939AddInterfaceForm", f => { address = Find<NumericUpDown>(f, "numericUpDownPreferredAddress").Text; Dialogs.Click(f, "buttonCancel"); })
                 .On("J1939PropertiesForm", f => Dialogs.Click(f, "buttonCancel")));
             Assert.Equal("128", address);
             File.Delete(database);
@@ -346,7 +357,7 @@ namespace VelvoVexTests
             project = new LDData { Target = p13 };
             project.DeviceSettings.AddProperties("Target")["PartNumber"] = "P13-W";
             var info = (Plchip_PXX_Target_TargetFunctionInfo)new CalleLixDll().GetTargetFunctionInfo(project, p13);
-            AddDevice(info, "Ethernet", ui => ui.On("WifiPropertiesForm", f => Dialogs.Click(f, "buttonOK")));
+            Add(info, "Ethernet", "WifiPropertiesForm");
             DeviceSetting ethernet = info.DeviceSettings["Ethernet"];
             Assert.Equal("SPI1", ethernet["Interfaces"]);
             Assert.Equal("GPIO12", ethernet["WifiChipSelectPin"]);
@@ -360,9 +371,9 @@ namespace VelvoVexTests
         {
             LDData project;
             var info = NewProject(P13, out project);
-            AddDevice(info, "SPI1", ui => ui.On("SPIPropertiesForm", f => Dialogs.Click(f, "buttonOK")));
-            AddSpiChip(info, "MAX31855", "Max31855PropertiesForm", "GPIO5", f => Dialogs.Find<TextBox>(f, "textBoxVarName").Text = "Oven");
-            AddSpiChip(info, "LS7366R", "LS7366RDevicePropertiesForm", "GPIO6", f => Dialogs.Find<RadioButton>(f, "radioButtonCntModeX2").Checked = true);
+            Add(info, "SPI1", "SPIPropertiesForm");
+            AddSpiChip(info, "MAX31855", "Max31855PropertiesForm", "GPIO5", f => Find<TextBox>(f, "textBoxVarName").Text = "Oven");
+            AddSpiChip(info, "LS7366R", "LS7366RDevicePropertiesForm", "GPIO6", f => Find<RadioButton>(f, "radioButtonCntModeX2").Checked = true);
             Assert.Equal("Oven", info.DeviceSettings["MAX31855"]["MAX31855_1_5_Var"]);
             Assert.Equal("TC_1_5", LDData.VarDef_FindName(info, "Oven").sIONum);
             // x2 count mode (2) with the synchronous index the dialog starts with (64).
@@ -372,12 +383,12 @@ namespace VelvoVexTests
             Reopen(info, "LS7366R", ui => ui
                 .On("SPIDeviceListPropertiesForm", f =>
                 {
-                    var list = Dialogs.Find<ListView>(f, "listViewDevices");
+                    var list = Find<ListView>(f, "listViewDevices");
                     rows = list.Items.Cast<ListViewItem>().Select(i => i.Text + "/" + i.SubItems[1].Text).ToArray();
                     list.Items[0].Selected = true;
                     Dialogs.Click(f, "buttonProperties");
                 })
-                .On("LS7366RDevicePropertiesForm", f => { x2 = Dialogs.Find<RadioButton>(f, "radioButtonCntModeX2").Checked; Dialogs.Click(f, "buttonCancel"); })
+                .On("LS7366RDevicePropertiesForm", f => { x2 = Find<RadioButton>(f, "radioButtonCntModeX2").Checked; Dialogs.Click(f, "buttonCancel"); })
                 .On("SPIDeviceListPropertiesForm", f => Dialogs.Click(f, "buttonCancel")));
             Assert.Equal(new[] { "SPI1/GPIO6" }, rows);
             Assert.True(x2);
@@ -402,12 +413,12 @@ namespace VelvoVexTests
             LdObjInterface.Load(typeof(LadderUsesTmr0).Assembly.Location);
             LDData project;
             var info = NewProject(P13, out project);
-            AddTimerChannel(info);
-            AddDevice(info, "UART2", ui => ui.On("UartPropertiesForm", f => Dialogs.Click(f, "buttonOK")));
+            AddTimerChannel(info, "Free Running Timer");
+            Add(info, "UART2", "UartPropertiesForm");
 
             Func<string, Dialogs> remove = device => new Dialogs().On("TargetPropertiesForm", f =>
             {
-                var tree = Dialogs.Find<TreeView>(f, "treeViewDevices");
+                var tree = Find<TreeView>(f, "treeViewDevices");
                 tree.SelectedNode = Node(tree.Nodes, device);
                 Dialogs.Click(f, "buttonRemove");
             }).Answer(DialogResult.Yes);

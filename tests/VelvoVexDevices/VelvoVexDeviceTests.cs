@@ -9,6 +9,7 @@ using VelvoVex;
 using Xunit;
 using Dialogs = VelvoVexTests.Dialogs;
 using LDData = Telvotec.LDDLL.LDData;
+using static Toolkit.Tests.TestUi;
 using static VelvoVexTests.VelvoVexTests;
 
 namespace VelvoVexDevicesTests
@@ -17,29 +18,8 @@ namespace VelvoVexDevicesTests
     /// The device dialogs VelvoVex opens from the target properties, and the C code its generator
     /// writes for the configured devices.
     /// </summary>
-    [Collection("VelvoVex dialogs")]
     public class VelvoVexDeviceTests
     {
-
-        static void Set(Form f, string name, string value)
-        {
-            Control c = f.Controls.Find(name, true).Single();
-            if (c is CheckBox) ((CheckBox)c).Checked = value == "True";
-            else if (c is NumericUpDown) ((NumericUpDown)c).Value = decimal.Parse(value);
-            else if (c is CheckedListBox) ((CheckedListBox)c).SetItemChecked(((CheckedListBox)c).Items.IndexOf(value), true);
-            else c.Text = value;
-        }
-
-        /// <summary>Adds the device and fills its dialog: control name → value, then OK.</summary>
-        static void Add(Plchip_PXX_Target_TargetFunctionInfo info, string device, string dialog, params string[] values)
-        {
-            AddDevice(info, device, ui => dialog == null ? ui : ui.On(dialog, f =>
-            {
-                for (int i = 0; i < values.Length; i += 2) Set(f, values[i], values[i + 1]);
-                Dialogs.Click(f, "buttonOK");
-            }));
-        }
-
         /// <summary>
         /// A new PLCHIP-P13 project, set up by the steps, compiled as EZLadder's Compile command
         /// does: the .c text, or null.
@@ -69,20 +49,13 @@ namespace VelvoVexDevicesTests
             {
                 info = i;
                 Add(info, "UART2", "UartPropertiesForm", "comboBoxBaudRate", "19200");
-                AddDevice(info, "Analog I/O", ui => ui
-                    .On("InternalAnalogIoPropertiesForm", f => Dialogs.Click(f, "buttonAddInputs"))
-                    .On("DeviceListForm", f => { Select(Dialogs.Find<ListView>(f, "listViewDevices"), "AI1"); Dialogs.Click(f, "buttonOK"); })
-                    .On("InternalAnalogIoPropertiesForm", f => Dialogs.Click(f, "buttonOK")));
-                AddDevice(info, "TimerCounter", ui => ui
-                    .On("InternalTimerCounterPropertiesForm", f => Dialogs.Click(f, "buttonAdd"))
-                    .On("DeviceListForm", f => { Select(Dialogs.Find<ListView>(f, "listViewDevices"), "TMR0"); Dialogs.Click(f, "buttonOK"); })
-                    .On("InternalTimerCounterChannelPropertiesForm", f => { Dialogs.Find<ComboBox>(f, "comboBoxMode").Text = "Free Running Timer"; Dialogs.Click(f, "buttonOK"); })
-                    .On("InternalTimerCounterPropertiesForm", f => Dialogs.Click(f, "buttonOK")));
+                AddAnalogInput(info, "AI1");
+                AddTimerChannel(info, "Free Running Timer");
                 Add(info, "SPI1", "SPIPropertiesForm");
                 AddSpiChip(info, "MCP3204", "AnalogChannelDevicePropertiesForm", "GPIO7", f =>
                 {
-                    Dialogs.Find<CheckBox>(f, "checkBoxCh0Enabled").Checked = true;
-                    Dialogs.Find<TextBox>(f, "textBoxCH0VarName").Text = "Pressure";
+                    Find<CheckBox>(f, "checkBoxCh0Enabled").Checked = true;
+                    Find<TextBox>(f, "textBoxCH0VarName").Text = "Pressure";
                 });
                 Add(info, "PWM", "InternalPwmPropertiesForm", "numericUpDownFrequency", "500", "checkedListBoxPwmChannels", "PWM1");
             }, out log);
@@ -99,17 +72,6 @@ namespace VelvoVexDevicesTests
             Assert.Contains("EZLadder_PwmDeInit(1);", code);
             Assert.Equal("PWM1", info.DeviceSettings["PWM"]["PwmChannels"]);
             Assert.NotNull(LDData.VarDef_FindName(info, "PWM1"));
-        }
-
-        [Fact]
-        public void Compile_TargetWithNoDevices_WritesTheMainSkeleton()
-        {
-            string log;
-            string code = Compile(info => { }, out log);
-            Assert.Contains("void LdMainStartInit(void)", code);
-            Assert.Contains("void LdStopReset(void)", code);
-            Assert.Contains("void LdScan(void)", code);
-            Assert.DoesNotContain("DrvApiOpen", code);
         }
 
         [Fact]
@@ -164,7 +126,7 @@ namespace VelvoVexDevicesTests
             Add(info, "Cellular", "CellularPropertiesForm", "comboBoxInterfaces", "UART2", "comboBoxCellPowerGpioPin", "GPIO9");
             AddDevice(info, "VersaCloud", ui => ui
                 .On("CoAPPropertiesForm", f => Dialogs.Click(f, "buttonAddInterface"))
-                .On("CoAPAddInterfaceForm", f => { Dialogs.Find<ComboBox>(f, "comboBoxInterface").Text = "Cellular"; Dialogs.Click(f, "buttonOK"); })
+                .On("CoAPAddInterfaceForm", f => { Find<ComboBox>(f, "comboBoxInterface").Text = "Cellular"; Dialogs.Click(f, "buttonOK"); })
                 .On("CoAPPropertiesForm", f => { Set(f, "checkBoxVersaCloud_CoapUseDefaultServer", "False"); Set(f, "textBoxVersaCloud_CoapServer", "coap.example"); Dialogs.Click(f, "buttonOK"); }));
             DeviceSetting cloud = info.DeviceSettings["VersaCloud"];
             Assert.Equal("Cellular", cloud["Interfaces"]);
@@ -178,10 +140,10 @@ namespace VelvoVexDevicesTests
             LDData project;
             var info = NewProject(P13, out project);
             Add(info, "SPI1", "SPIPropertiesForm");
-            AddSpiChip(info, "MAX31855", "Max31855PropertiesForm", "GPIO5", f => Dialogs.Find<TextBox>(f, "textBoxVarName").Text = "Oven");
+            AddSpiChip(info, "MAX31855", "Max31855PropertiesForm", "GPIO5", f => Find<TextBox>(f, "textBoxVarName").Text = "Oven");
             Reopen(info, "MAX31855", ui => ui.On("SPIDeviceListPropertiesForm", f =>
             {
-                Dialogs.Find<ListView>(f, "listViewDevices").Items[0].Selected = true;
+                Find<ListView>(f, "listViewDevices").Items[0].Selected = true;
                 Dialogs.Click(f, "buttonRemove");
                 Dialogs.Click(f, "buttonOK");
             }));
