@@ -108,13 +108,18 @@ namespace VelvoVexTests
                 .On("InternalTimerCounterPropertiesForm", f => Dialogs.Click(f, "buttonOK")));
         }
 
-        /// <summary>Adds the internal analog input to Analog I/O.</summary>
-        internal static void AddAnalogInput(Plchip_PXX_Target_TargetFunctionInfo info, string input)
+        /// <summary>Adds the internal analog input, and the output when one is given, to Analog I/O.</summary>
+        internal static void AddAnalogInput(Plchip_PXX_Target_TargetFunctionInfo info, string input, string output = null)
         {
-            AddDevice(info, "Analog I/O", ui => ui
-                .On("InternalAnalogIoPropertiesForm", f => Dialogs.Click(f, "buttonAddInputs"))
-                .On("DeviceListForm", f => { Select(Find<ListView>(f, "listViewDevices"), input); Dialogs.Click(f, "buttonOK"); })
-                .On("InternalAnalogIoPropertiesForm", f => Dialogs.Click(f, "buttonOK")));
+            AddDevice(info, "Analog I/O", ui =>
+            {
+                ui.On("InternalAnalogIoPropertiesForm", f => Dialogs.Click(f, "buttonAddInputs"))
+                  .On("DeviceListForm", f => { Select(Find<ListView>(f, "listViewDevices"), input); Dialogs.Click(f, "buttonOK"); });
+                if (output != null)
+                    ui.On("InternalAnalogIoPropertiesForm", f => Dialogs.Click(f, "buttonAddOutputs"))
+                      .On("DeviceListForm", f => { Select(Find<ListView>(f, "listViewDevices"), output); Dialogs.Click(f, "buttonOK"); });
+                return ui.On("InternalAnalogIoPropertiesForm", f => Dialogs.Click(f, "buttonOK"));
+            });
         }
 
         /// <summary>Adds one chip of an SPI device on SPI1 with the given chip select.</summary>

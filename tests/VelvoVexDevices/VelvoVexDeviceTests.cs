@@ -49,7 +49,7 @@ namespace VelvoVexDevicesTests
             {
                 info = i;
                 Add(info, "UART2", "UartPropertiesForm", "comboBoxBaudRate", "19200");
-                AddAnalogInput(info, "AI1");
+                AddAnalogInput(info, "AI1", "AO0");
                 AddTimerChannel(info, "Free Running Timer");
                 Add(info, "SPI1", "SPIPropertiesForm");
                 AddSpiChip(info, "MCP3204", "AnalogChannelDevicePropertiesForm", "GPIO7", f =>
@@ -66,6 +66,7 @@ namespace VelvoVexDevicesTests
             Assert.Contains(",19200,", code);
             Assert.Contains("DrvApiOpen(\"plchip_pxx_analog\", 0);", code);
             Assert.Contains("DrvApi_io_PLCHIP_Pxx_analog_ReadAdc(fdDevices[0], 1, &AI1);", code);
+            Assert.Contains("DrvApi_io_PLCHIP_Pxx_analog_WriteDac(fdDevices[0], 0, AO0);", code);
             Assert.Contains("DrvApi_mcp3204_ReadAdc(fdDevices[1], &sspDevCfg_mcp3204_1_7, 0, &Pressure);", code);
             Assert.Contains("EZLadder_TimerCounter_Init(", code);
             Assert.Contains("EZLadder_PwmInit(1, 500);", code);
