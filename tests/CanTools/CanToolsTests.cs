@@ -296,7 +296,14 @@ namespace Toolkit.Tests.CanTools
                 CanEvents.OnReceiveDataEvent += onRx;
                 OptiCAN_Device device = node.Device;
                 Assert.False(device.SetRegisterValue((OptiCANMessage.enumRegisters)OptiCAN_Device_HEC1100.enumRegisters.DigitalInputs, 1));
-                Assert.True(device.SetRegisterValue((OptiCANMessage.enumRegisters)OptiCAN_Device_HEC1100.enumRegisters.DigitalOutputs, 7));
+                // Set from the node's window: the chosen row names its register.
+                ListView rows = Field<ListView>(node, "listViewRegisters");
+                rows.Items.Cast<ListViewItem>().First(i => device.GetRegister(i) == (OptiCANMessage.enumRegisters)OptiCAN_Device_HEC1100.enumRegisters.DigitalOutputs).Selected = true;
+                Field<TextBox>(node, "textBoxValue").Text = "7";
+                Call(node, "buttonSet_Click", node, EventArgs.Empty);
+                uint outputs = 0;
+                Assert.True(device.GetRegisterValue((OptiCANMessage.enumRegisters)OptiCAN_Device_HEC1100.enumRegisters.DigitalOutputs, ref outputs));
+                Assert.Equal(7u, outputs);
                 Pump(() => false, 200);
                 Assert.Equal(0, broadcasts);
                 Assert.True(device.SetRegisterValue(OptiCANMessage.enumRegisters.BroadcastTrigger0, 0x4));
