@@ -214,6 +214,26 @@ namespace Toolkit.Tests.EZLadder
         }
 
         [Fact]
+        public void FirmwareUpdateIsOfferedOnlyInTheBootloader()
+        {
+            var target = new TargetStandIn.Target { ProgramRunning = true };
+            using (var server = new TargetStandIn.TargetServer(target, new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 0)).Start())
+                OnUiThread(() =>
+                {
+                    using (var packet = new Telvotec.Communications.TelvotecEZLadder.TelvotecEZLadderPacket("Eth:127.0.0.1:" + server.EndPoint.Port))
+                    using (var form = new UserProgramForm(packet))
+                    {
+                        Assert.True(packet.Open());
+                        Call(form, "buttonStopLDProgram_Click", form, EventArgs.Empty);
+                        Assert.False(Field<Button>(form, "buttonBootloader").Enabled);
+                        Call(form, "buttonRestartTarget_Click", form, EventArgs.Empty);
+                        Call(form, "buttonEnterBootloader_Click", form, EventArgs.Empty);
+                        Assert.True(Field<Button>(form, "buttonBootloader").Enabled);
+                    }
+                });
+        }
+
+        [Fact]
         public void UserProgramControlReportsATargetThatDoesNotAnswer()
         {
             var silent = new System.Net.Sockets.UdpClient(new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 0));

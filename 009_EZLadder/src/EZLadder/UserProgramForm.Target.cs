@@ -26,16 +26,16 @@ public partial class UserProgramForm
 
 	private void buttonStopLDProgram_Click(object sender, System.EventArgs e)
 	{
-		ProgramStopped(this.pSerial == null ? TargetCommunications.enumPacketError.OperationAbort : this.pSerial.StopUserProgram(2000), "ERROR Stopping LD Program");
+		ProgramStopped(this.pSerial == null ? TargetCommunications.enumPacketError.OperationAbort : this.pSerial.StopUserProgram(2000), "ERROR Stopping LD Program", false);
 	}
 
 	private void buttonEnterBootloader_Click(object sender, System.EventArgs e)
 	{
-		ProgramStopped(this.pSerial == null ? TargetCommunications.enumPacketError.OperationAbort : this.pSerial.EnterBootloader(false), "ERROR Entering Bootloader");
+		ProgramStopped(this.pSerial == null ? TargetCommunications.enumPacketError.OperationAbort : this.pSerial.EnterBootloader(false), "ERROR Entering Bootloader", true);
 	}
 
-	/// <summary>With the user program stopped, erase, restart and bootloader are offered.</summary>
-	private void ProgramStopped(TargetCommunications.enumPacketError error, string message)
+	/// <summary>With the user program stopped, erase and restart are offered; the firmware update only in the bootloader.</summary>
+	private void ProgramStopped(TargetCommunications.enumPacketError error, string message, bool inBootloader)
 	{
 		if (error != TargetCommunications.enumPacketError.NoError)
 		{
@@ -43,7 +43,7 @@ public partial class UserProgramForm
 			return;
 		}
 		this.buttonEraseLDProrgram.Enabled = true;
-		this.buttonBootloader.Enabled = true;
+		this.buttonBootloader.Enabled = inBootloader;
 		this.buttonRestartTarget.Enabled = true;
 		this.buttonEnterBootloader.Enabled = false;
 		this.buttonStopLDProgram.Enabled = false;
