@@ -158,6 +158,40 @@ namespace Toolkit.Tests.EZLadder
         }
 
         [Fact]
+        public void AnotherTargetChosenThenCancelledLeavesTheProjectAsItWas()
+        {
+            var project = Project(0);
+            string errors = "", before = null;
+            Func<string> devices = () => string.Join(";", project.DeviceSettings.Select(d => d.Key + ":" + string.Join(",", d.Value.OrderBy(v => v.Key))));
+            Action<Form, string> choose = (form, name) => Field<ListView>(form, "listViewTargets").Items.Cast<ListViewItem>().First(i => i.Text == name).Selected = true;
+            OnUiThread(() =>
+            {
+                Telvotec.EZLadder.Framework.CompositionContainer.Init();
+                using (var form = new ProjectSettingsForm(project))
+                {
+                    form.Show();
+                    choose(form, "PLCHIP-P13");
+                    Call(form, "buttonOK_Click", form, EventArgs.Empty);
+                    before = devices();
+                }
+                using (var form = new ProjectSettingsForm(project))
+                {
+                    form.Show();
+                    choose(form, "PLCHIP-M1");
+                    choose(form, "PLCHIP-P13");
+                }
+            }, dialog =>
+            {
+                errors += string.Join(" ", dialog.Controls.Find("labelMessage", true).Select(c => c.Text));
+                dialog.Close();
+            });
+            Assert.Equal("PLCHIP-P13", project.Target.Name);
+            Assert.Contains("GPIO:", before);
+            Assert.Equal(before, devices());
+            Assert.DoesNotContain("Device not found", errors);
+        }
+
+        [Fact]
         public void CompileWithNoTargetIsRefused()
         {
             string message = null;

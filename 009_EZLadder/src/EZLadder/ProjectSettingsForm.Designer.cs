@@ -446,7 +446,6 @@ public partial class ProjectSettingsForm : Form
 		// 
 		// buttonOK
 		// 
-		this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
 		this.buttonOK.Location = new System.Drawing.Point(368, 316);
 		this.buttonOK.Name = "buttonOK";
 		this.buttonOK.Size = new System.Drawing.Size(75, 23);

@@ -43,15 +43,22 @@ public partial class ProjectSettingsForm
 		m_fModified = false;
 	}
 
-	/// <summary>A newly chosen target gets its function information now; its properties can be opened before OK.</summary>
+	/// <summary>
+	/// A newly chosen target gets its function information now, on device settings of its own that the
+	/// project takes on OK; its properties can be opened before OK. The project's own target keeps its own.
+	/// </summary>
 	private void CheckTargetList()
 	{
 		Target target = (Target)listViewTargets.SelectedItems[0].Tag;
-		Telvotec.LDDLL.TargetFunctionInfo info = m_pTmpTargetFunctionInfo ?? m_pTargetFunctionInfo;
-		if (info == null || !Target.Compare(info.BaseTarget, target))
+		if (m_pTargetFunctionInfo != null && Target.Compare(m_pTargetFunctionInfo.BaseTarget, target))
+		{
+			m_pTmpTargetFunctionInfo = null;
+		}
+		else if (m_pTmpTargetFunctionInfo == null || !Target.Compare(m_pTmpTargetFunctionInfo.BaseTarget, target))
 		{
 			IDllTarget dllTarget = Dll.FindDllType<Target, IDllTarget>(typeof(IDllTarget).GetProperty("Targets"), target, Target.Compare);
-			m_pTmpTargetFunctionInfo = dllTarget == null ? null : dllTarget.GetTargetFunctionInfo(m_pDoc, target) as Telvotec.LDDLL.TargetFunctionInfo;
+			Telvotec.LDDLL.LDData choice = new Telvotec.LDDLL.LDData { varDefList = m_pDoc.varDefList, ldObjs = m_pDoc.ldObjs };
+			m_pTmpTargetFunctionInfo = dllTarget == null ? null : dllTarget.GetTargetFunctionInfo(choice, target) as Telvotec.LDDLL.TargetFunctionInfo;
 			SetModified();
 		}
 		buttonProperties.Visible = (m_pTmpTargetFunctionInfo ?? m_pTargetFunctionInfo) != null;
@@ -74,7 +81,6 @@ public partial class ProjectSettingsForm
 	{
 		if (!UpdateVersion() || !UpdateOptions())
 		{
-			DialogResult = DialogResult.None;
 			return;
 		}
 		if (comboBoxCommsPort.SelectedItem != null)
@@ -83,17 +89,18 @@ public partial class ProjectSettingsForm
 		}
 		if (m_pTmpTargetFunctionInfo != null)
 		{
+			m_pDoc.DeviceSettings.Clear();
+			foreach (var setting in m_pTmpTargetFunctionInfo.DeviceSettings) m_pDoc.DeviceSettings.Add(setting.Key, setting.Value);
+			m_pTmpTargetFunctionInfo.LDData = m_pDoc;
 			m_pTargetFunctionInfo = m_pTmpTargetFunctionInfo;
 			m_pDoc.TargetFunctionInformation = m_pTargetFunctionInfo;
 			m_pDoc.Target = m_pTargetFunctionInfo.BaseTarget;
 			m_pProjSet.m_sTargetName = m_pDoc.Target.Name;
 		}
+		DialogResult = DialogResult.OK;
 	}
 
-	/// <summary>
-	/// Nothing to release: a target chosen but not accepted goes with the form. (Mono raises
-	/// Closed before the OK button's Click, so the choice must still be here then.)
-	/// </summary>
+	/// <summary>Nothing to release: a target chosen but not accepted goes with the form.</summary>
 	private void ProjectSettingsForm_Closed(object sender, System.EventArgs e)
 	{
 	}

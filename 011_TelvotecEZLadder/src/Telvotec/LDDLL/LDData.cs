@@ -21,7 +21,7 @@ namespace Telvotec.LDDLL
             BaseTarget = target;
         }
 
-        public Telvotec.EZLadder.Framework.LDData LDData { get; private set; }
+        public Telvotec.EZLadder.Framework.LDData LDData { get; set; }
         public Target BaseTarget { get; private set; }
         public DeviceSettings DeviceSettings { get { return LDData.DeviceSettings; } }
 
