@@ -158,6 +158,40 @@ namespace Toolkit.Tests.EZLadder
         }
 
         [Fact]
+        public void AnotherTargetChosenThenCancelledLeavesTheProjectAsItWas()
+        {
+            var project = Project(0);
+            string errors = "", before = null;
+            Func<string> devices = () => string.Join(";", project.DeviceSettings.Select(d => d.Key + ":" + string.Join(",", d.Value.OrderBy(v => v.Key))));
+            Action<Form, string> choose = (form, name) => Field<ListView>(form, "listViewTargets").Items.Cast<ListViewItem>().First(i => i.Text == name).Selected = true;
+            OnUiThread(() =>
+            {
+                Telvotec.EZLadder.Framework.CompositionContainer.Init();
+                using (var form = new ProjectSettingsForm(project))
+                {
+                    form.Show();
+                    choose(form, "PLCHIP-P13");
+                    Call(form, "buttonOK_Click", form, EventArgs.Empty);
+                    before = devices();
+                }
+                using (var form = new ProjectSettingsForm(project))
+                {
+                    form.Show();
+                    choose(form, "PLCHIP-M1");
+                    choose(form, "PLCHIP-P13");
+                }
+            }, dialog =>
+            {
+                errors += string.Join(" ", dialog.Controls.Find("labelMessage", true).Select(c => c.Text));
+                dialog.Close();
+            });
+            Assert.Equal("PLCHIP-P13", project.Target.Name);
+            Assert.Contains("GPIO:", before);
+            Assert.Equal(before, devices());
+            Assert.DoesNotContain("Device not found", errors);
+        }
+
+        [Fact]
         public void CompileWithNoTargetIsRefused()
         {
             string message = null;
@@ -211,6 +245,26 @@ namespace Toolkit.Tests.EZLadder
                 RunUserProgramForm(port, "buttonEnterBootloader", "buttonRestartTarget");
                 Assert.False(target.InBootloader);
             }
+        }
+
+        [Fact]
+        public void FirmwareUpdateIsOfferedOnlyInTheBootloader()
+        {
+            var target = new TargetStandIn.Target { ProgramRunning = true };
+            using (var server = new TargetStandIn.TargetServer(target, new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 0)).Start())
+                OnUiThread(() =>
+                {
+                    using (var packet = new Telvotec.Communications.TelvotecEZLadder.TelvotecEZLadderPacket("Eth:127.0.0.1:" + server.EndPoint.Port))
+                    using (var form = new UserProgramForm(packet))
+                    {
+                        Assert.True(packet.Open());
+                        Call(form, "buttonStopLDProgram_Click", form, EventArgs.Empty);
+                        Assert.False(Field<Button>(form, "buttonBootloader").Enabled);
+                        Call(form, "buttonRestartTarget_Click", form, EventArgs.Empty);
+                        Call(form, "buttonEnterBootloader_Click", form, EventArgs.Empty);
+                        Assert.True(Field<Button>(form, "buttonBootloader").Enabled);
+                    }
+                });
         }
 
         [Fact]
