@@ -40,8 +40,9 @@ namespace Toolkit.Tests.OptiCANTool
         }
 
         /// <summary>
-        /// Answers the next packet the tool sends with an ACK and the given replies; returns the
-        /// sent packet with its XOR coding undone: type, length, data.
+        /// Answers the next packets the tool sends, one for each reply (one when there is none),
+        /// with an ACK and that reply (none when null); adds each sent packet with its XOR coding
+        /// undone: type, length, data.
         /// </summary>
         static Thread Gateway(EZLadderPacket pkt, List<byte[]> sent, params byte[][] replies)
         {
@@ -50,16 +51,19 @@ namespace Toolkit.Tests.OptiCANTool
             Thread t = new Thread(() =>
             {
                 FieldInfo tx = typeof(EZLadderPacket).GetField("txData", Any);
-                byte[] frame;
-                while ((frame = (byte[])tx.GetValue(pkt)) == null)
-                    Thread.Sleep(1);
-                tx.SetValue(pkt, null);
-                byte x = frame[frame.Length - 1];
-                Assert.Equal(new byte[] { 1, 0x1d }, frame.Take(2));
-                Assert.Equal(pkt.CalcChecksum(new byte[] { 1 }.Concat(frame.Skip(3).Take(frame.Length - 4).Select(b => (byte)(b ^ x))).ToArray(), frame.Length - 3), x);
-                sent.Add(frame.Skip(3).Take(frame.Length - 4).Select(b => (byte)(b ^ x)).ToArray());
-                Feed(pkt, Packet(pkt, 6, new byte[0]));
-                Feed(pkt, replies);
+                for (int i = 0; i < Math.Max(1, replies.Length); i++)
+                {
+                    byte[] frame;
+                    while ((frame = (byte[])tx.GetValue(pkt)) == null)
+                        Thread.Sleep(1);
+                    tx.SetValue(pkt, null);
+                    byte x = frame[frame.Length - 1];
+                    Assert.Equal(new byte[] { 1, 0x1d }, frame.Take(2));
+                    Assert.Equal(pkt.CalcChecksum(new byte[] { 1 }.Concat(frame.Skip(3).Take(frame.Length - 4).Select(b => (byte)(b ^ x))).ToArray(), frame.Length - 3), x);
+                    sent.Add(frame.Skip(3).Take(frame.Length - 4).Select(b => (byte)(b ^ x)).ToArray());
+                    Feed(pkt, Packet(pkt, 6, new byte[0]));
+                    Feed(pkt, replies.Skip(i).Take(1).Where(r => r != null).ToArray());
+                }
             });
             t.Start();
             return t;
@@ -200,13 +204,59 @@ namespace Toolkit.Tests.OptiCANTool
         }
 
         [Fact]
-        public void NodeConfigurationShowsTheRegistersOfTheNodesDevice()
+        public void NodeConfigurationReadsAndWritesTheNodesRegistersAndSetsItsId()
         {
-            OptiCANDevice device = Util.GetDeviceDatabase(Database).Devices.Single(d => d.ID == 12289);
-            NodeConfigurationForm form = new NodeConfigurationForm(new OptiCANNode { nodeAddress = 3, name = device.Name, Registers = device.Registers });
-            ListViewItem first = form.listViewRegisters.Items[0];
-            Assert.Equal(device.Registers.Length, form.listViewRegisters.Items.Count);
-            Assert.Equal(new[] { "0", "DigitalInputs", "Read" }, first.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text));
+            // DigitalInputs (read only) and DigitalOutputs (read/write) of the node's device.
+            OptiCANRegister[] registers = Util.GetDeviceDatabase(Database).Devices.Single().Registers.Take(2).ToArray();
+            OptiCANNode node = new OptiCANNode { nodeAddress = 3, serialNumber = 1234, Registers = registers };
+            MainForm main = new MainForm();
+            EZLadderPacket pkt = new EZLadderPacket(500) { Encryption = true };
+            pkt.OnReceivePacketEvent += (EZLadderPacket.ReceivePacketEventHandler)Delegate.CreateDelegate(typeof(EZLadderPacket.ReceivePacketEventHandler), main, typeof(MainForm).GetMethod("serialPort_OnReceivePacketEvent", Any));
+            typeof(MainForm).GetField("lastMessage", Any).SetValue(main, Program.lastMessage);
+            typeof(MainForm).GetField("pktRx", Any).SetValue(main, Program.pktRx);
+            Program.serialPort = pkt;
+            // An earlier test's reply with no reader waiting leaves the signal set.
+            Program.pktRx.Reset();
+            List<byte[]> sent = new List<byte[]>();
+            Func<int, uint> id = i => BitConverter.ToUInt32(sent[i], 3);
+            List<string> captions = WithMessageBoxes(caption => DialogResult.OK, () =>
+            {
+                Thread gateway = Gateway(pkt, sent, CanReply(pkt, 3, 0, 0, 0, 5), CanReply(pkt, 3, 0, 1, 0, 6));
+                NodeConfigurationForm form = new NodeConfigurationForm(node);
+                form.Show();
+                Assert.True(gateway.Join(5000));
+                Assert.Equal(new[] { 0x19030000u, 0x19030001u }, new[] { id(0), id(1) });
+                Assert.Equal(new[] { "0", "DigitalInputs", "Read", "0x5" }, form.listViewRegisters.Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text));
+                Assert.Equal("0x6", form.listViewRegisters.Items[1].SubItems[3].Text);
+
+                // Refused without a message to the node: a read-only register, a value that is no number.
+                form.listViewRegisters.Items[0].Selected = true;
+                Field<TextBox>(form, "textBoxValue").Text = "7";
+                Call(form, "buttonWrite_Click", null, EventArgs.Empty);
+                form.listViewRegisters.Items[1].Selected = true;
+                Field<TextBox>(form, "textBoxValue").Text = "seven";
+                Call(form, "buttonWrite_Click", null, EventArgs.Empty);
+                Assert.Equal(2, sent.Count);
+
+                Field<TextBox>(form, "textBoxValue").Text = "0x1f";
+                gateway = Gateway(pkt, sent, null, CanReply(pkt, 3, 0, 1, 0, 0x1f));
+                Call(form, "buttonWrite_Click", null, EventArgs.Empty);
+                Assert.True(gateway.Join(5000));
+                Assert.Equal(0x19030101u, id(2));
+                Assert.Equal(new byte[] { 4, 0, 0x1f, 0, 0, 0 }, sent[2].Skip(9));
+                Assert.Equal("0x1F", form.listViewRegisters.Items[1].SubItems[3].Text);
+
+                // The new id goes with the node's serial number; the node answers at its new id.
+                Field<TextBox>(form, "textBoxNodeId").Text = "9";
+                gateway = Gateway(pkt, sent, null, CanReply(pkt, 9, 0, 0, 0, 5), CanReply(pkt, 9, 0, 1, 0, 0x1f));
+                Call(form, "buttonSetNodeId_Click", null, EventArgs.Empty);
+                Assert.True(gateway.Join(5000));
+                Assert.Equal(new[] { 0x19030309u, 0x19090000u, 0x19090001u }, new[] { id(4), id(5), id(6) });
+                Assert.Equal(1234u, BitConverter.ToUInt32(sent[4], 11));
+                Assert.Equal(9, node.nodeAddress);
+                Assert.Equal("0x1F", form.listViewRegisters.Items[1].SubItems[3].Text);
+            });
+            Assert.Equal(new[] { "Write Register", "Invalid value" }, captions);
         }
 
         [Fact]
