@@ -8,7 +8,8 @@ namespace DradaNo.OptiCAN
     /// Window of one emulated OptiCAN node: it hosts an OptiCAN_Device, lists its registers, and
     /// answers the 29 bit requests sent to its node id or to address 0 with 11 bit replies
     /// (announce, node type, register reads and writes, the type test, start and stop of the
-    /// network with a heartbeat once a second while it runs).
+    /// network with a heartbeat once a second while it runs). It takes a new id from SetNodeId
+    /// that carries its serial number, and ResetNode resets it to id 255.
     /// </summary>
     public class OptiCAN_DeviceForm : Form
     {
@@ -89,6 +90,17 @@ namespace DradaNo.OptiCAN
                             heartbeatTimer.Stop();
                             SetNodeStatus(0);
                             break;
+                        case OptiCANMessage.enumNetworkCommand_Commands.ResetNode:
+                            heartbeatTimer.Stop();
+                            device._SetRegisterValue(OptiCANMessage.enumRegisters.NodeId, 0xff);
+                            OptiCAN_DeviceForm_Load(this, EventArgs.Empty);
+                            break;
+                    }
+                    break;
+                case OptiCANMessage.enumCommands_29Bit.SetNodeId:
+                    if (optiCanMsg.DataLengthCode == 4 && optiCanMsg.AnnounceSerialNumber_29Bit == device.SerialNumber)
+                    {
+                        device._SetRegisterValue(OptiCANMessage.enumRegisters.NodeId, optiCanMsg.Command_29BitSpecific);
                     }
                     break;
                 case OptiCANMessage.enumCommands_29Bit.GetNodeType:

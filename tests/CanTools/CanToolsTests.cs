@@ -317,6 +317,33 @@ namespace Toolkit.Tests.CanTools
         }
 
         [Fact]
+        public void NodeTakesTheIdSentWithItsSerialNumberAndResetsTo255AndAnnounces()
+        {
+            OptiCAN_DeviceForm node = new OptiCAN_DeviceForm(Host(), 8, 10000008);
+            Run(h =>
+            {
+                int announces = 0;
+                CanEvents.ReceiveDataEventHandler onRx = (c, m) =>
+                {
+                    OptiCANMessage msg = new OptiCANMessage(m);
+                    if (!msg.ExtendedId && msg.Command_11Bit == OptiCANMessage.enumCommands_11Bit.NetworkCommand && msg.NetworkCommand_SubCommand == OptiCANMessage.enumNetworkCommand_Commands.Announce
+                        && msg.SourceDestinationAddress_11Bit == 255 && msg.Data_11Bit == 10000008) Interlocked.Increment(ref announces);
+                };
+                CanEvents.OnReceiveDataEvent += onRx;
+                // Another node's serial number: this node keeps its id.
+                h.WriteCanMessage(new OptiCANMessage(OptiCANMessage.enumCommands_29Bit.SetNodeId, 8, 20) { Data = BitConverter.GetBytes(10000007u), DataLengthCode = 4 });
+                h.WriteCanMessage(new OptiCANMessage(OptiCANMessage.enumCommands_29Bit.SetNodeId, 8, 9) { Data = BitConverter.GetBytes(10000008u), DataLengthCode = 4 });
+                Assert.True(Pump(() => node.Device.NodeId == 9));
+                h.WriteCanMessage(new OptiCANMessage(OptiCANMessage.enumNetworkCommand_Commands.ResetNode, 9));
+                Assert.True(Pump(() => node.Device.NodeId == 255 && announces == 1));
+                CanEvents.OnReceiveDataEvent -= onRx;
+                uint status = 0;
+                Assert.True(node.Device.GetRegisterValue(OptiCANMessage.enumRegisters.NodeStatus, ref status));
+                Assert.Equal((uint)OptiCANMessage.enumNodeStatus.Reset, status);
+            }, node);
+        }
+
+        [Fact]
         public void HeartbeatAndUtilizationWindowsFollowAStartedNetwork()
         {
             OptiCAN_DeviceForm node = new OptiCAN_DeviceForm(Host(), 6, 10000006);
