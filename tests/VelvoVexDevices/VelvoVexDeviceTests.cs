@@ -104,6 +104,51 @@ namespace VelvoVexDevicesTests
         }
 
         [Fact]
+        public void Compile_OptiCAN_WritesTheBuiltInRegistersTheDialogAskedFor()
+        {
+            string log;
+            string code = Compile(info =>
+            {
+                Add(info, "CAN1", null);
+                Add(info, "OptiCAN", "OptiCANPropertiesForm", "comboBoxInterfaces", "CAN1", "textBoxNodeId", "5", "comboBoxOptiCAN_189", "C");
+            }, out log);
+            Assert.True(code != null, log);
+            Assert.Contains("{189,0x44,0,0},{190,0x40,0,0},{191,0x40,0,0},", code);
+            Assert.Contains("{255,0x80,0,5},};", code);
+        }
+
+        [Fact]
+        public void Compile_I2cEeprom_OpensItOnItsI2cBus()
+        {
+            string log;
+            string code = Compile(info =>
+            {
+                Add(info, "I2C1", null);
+                Add(info, "24LC256", "I2CPropertiesForm", "comboBoxBus", "I2C1");
+            }, out log);
+            Assert.True(code != null, log);
+            Assert.Contains("fdBusDevices[0] = DrvApiOpen(\"i2c\", 0);", code);
+            Assert.Contains("DrvApi_EEpromI2cInit(fdDevices[0],fdBusDevices[0]);", code);
+        }
+
+        [Fact]
+        public void Compile_J1939_KeepsTheBracesBalanced()
+        {
+            string log;
+            string code = Compile(info =>
+            {
+                Add(info, "CAN1", null);
+                AddDevice(info, "J1939", ui => ui
+                    .On("J1939PropertiesForm", f => Dialogs.Click(f, "buttonAdd"))
+                    .On("J1939AddInterfaceForm", f => { Find<ComboBox>(f, "comboBoxCanPort").Text = "CAN1"; Dialogs.Click(f, "buttonOK"); })
+                    .On("J1939PropertiesForm", f => Dialogs.Click(f, "buttonOK")));
+            }, out log);
+            Assert.True(code != null, log);
+            Assert.Contains("J1939::EZLadder_J1939StartTask();", code);
+            Assert.Equal(code.Count(c => c == '{'), code.Count(c => c == '}'));
+        }
+
+        [Fact]
         public void Device_MissingRequiredValue_IsRefused()
         {
             LDData project;

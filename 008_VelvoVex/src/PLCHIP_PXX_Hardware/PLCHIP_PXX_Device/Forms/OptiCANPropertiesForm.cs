@@ -1,11 +1,13 @@
 using System.Linq;
 using Telvotec.LDDLL;
 using Telvotec.EZLadder.Framework.Targets;
+using VelvoVex.PLCHIP_Hardware.PLCHIP_Device;
 
 namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
 {
     /// <summary>
-    /// OptiCAN: the CAN port, the node id (required) and the heartbeat.
+    /// OptiCAN: the CAN port, the node id (required), the heartbeat and the broadcast type
+    /// (N, I, C or B) of the built-in registers that OptiCAN.WriteNodeRegisters reads.
     /// </summary>
     internal class OptiCANPropertiesForm : PlainDevicePropertiesForm
     {
@@ -18,6 +20,8 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
             textBoxNodeId = AddText("NodeId", "Node ID:", null, "Please set the Node ID");
             AddNumber("BroadcastRate", "Broadcast rate (ms):", 0, 60000, 1000);
             AddFlag("SendHeartbeat", "Send heartbeat:", true);
+            foreach (OptiCAN_Register.Registers register in new[] { OptiCAN_Register.Registers.CanRxErrors, OptiCAN_Register.Registers.CanTxErrors, OptiCAN_Register.Registers.NodeStatus })
+                AddChoice(Prefixed(((int)register).ToString()), Telvotec.Util.StringEnum.GetStringValue(register) + " broadcast:", new[] { "N", "I", "C", "B" }, "N", null);
         }
 
         protected override bool OnOk()
