@@ -203,7 +203,7 @@ namespace VelvoVexTests
                 Assert.True(info.DisplayTargetProperties());
                 Assert.True(ui.Done);
             }
-            Assert.Equal(new[] { "PLCHIP-M1", "PLCHIP-P13" }, dcpns);
+            Assert.Equal(new[] { "PLCHIP-M1", "PLCHIP-P13-5122X" }, dcpns);
             Assert.Equal(2, gpioInputs);
             VarDef in0 = LDData.VarDef_FindName(info, "IN0");
             Assert.Equal("GPIO0", in0.sIONum);
@@ -226,7 +226,7 @@ namespace VelvoVexTests
             using (refused = chooseM1(new Dialogs()).Answer(DialogResult.OK))
                 info.DisplayTargetProperties();
             Assert.Equal("ERROR CAN1 is not supported", refused.Messages.Single());
-            Assert.Equal("PLCHIP-P13", info.PlchipConfig.SelectedPlchip.Dcpn);
+            Assert.Equal("PLCHIP-P13-5122X", info.PlchipConfig.SelectedPlchip.Dcpn);
 
             Assert.True(info.PlchipConfig.RemoveSelectedDevice(info, "CAN1"));
             using (chooseM1(new Dialogs()))
