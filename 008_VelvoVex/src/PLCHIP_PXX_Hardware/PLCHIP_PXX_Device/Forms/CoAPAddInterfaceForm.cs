@@ -121,12 +121,14 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
 
         private void buttonOK_Click(object sender, EventArgs e)
         {
-            // A null device means no interface was chosen. Setting None keeps the dialog open.
+            // A null device means no interface was chosen; the dialog stays open.
             if (this.plchipDevice == null)
             {
                 DialogResult = DialogResult.None;
                 MessageBox.Show("ERROR Invalid Device");
+                return;
             }
+            DialogResult = DialogResult.OK;
         }
     }
 }

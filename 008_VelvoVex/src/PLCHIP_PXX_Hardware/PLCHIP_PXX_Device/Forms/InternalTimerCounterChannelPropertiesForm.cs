@@ -194,8 +194,6 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
             if (comboBoxMode.Text.Length == 0)
             {
                 System.Windows.Forms.MessageBox.Show("Please select a mode");
-                // buttonOK has DialogResult OK, so setting None keeps the dialog open after a
-                // failed check.
                 this.DialogResult = System.Windows.Forms.DialogResult.None;
                 return;
             }
@@ -289,6 +287,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
             }
             // Mode is stored last, so every early return above leaves the stored mode unchanged.
             Device.SetSetting(deviceSetting, this.plchipDevice, "Mode", comboBoxMode.Text);
+            this.DialogResult = System.Windows.Forms.DialogResult.OK;
         }
 
         private void comboBoxPin_SelectedIndexChanged(object sender, EventArgs e)

@@ -121,7 +121,6 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
             // 
             // buttonOK
             // 
-            this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.buttonOK.Location = new System.Drawing.Point( 113, 638 );
             this.buttonOK.Name = "buttonOK";
             this.buttonOK.Size = new System.Drawing.Size( 75, 23 );

@@ -217,8 +217,6 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
 
             if ( String.IsNullOrEmpty( comboBoxCanPort.Text ) )
             {
-                // buttonOK has DialogResult.OK in the designer. Resetting it to None keeps the
-                // dialog open after a failed check.
                 DialogResult = DialogResult.None;
                 MessageBox.Show( "Please select a CAN Port" );
                 return;
@@ -281,6 +279,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
             Device.SetSetting( deviceSetting, plchipDevice, "ManufacturersCode", numericUpDownManufacturersCode.Value.ToString() );
             Device.SetSetting( deviceSetting, plchipDevice, "IdentityNumber", numericUpDownIdentityNumber.Value.ToString() );
             Device.SetSetting( deviceSetting, plchipDevice, "UseStdJ1939Database", checkBoxUseDivJ1939Database.Checked.ToString() );
+            DialogResult = DialogResult.OK;
         }
 
         private void buttonBrowseJ1939Database_Click( object sender, EventArgs e )

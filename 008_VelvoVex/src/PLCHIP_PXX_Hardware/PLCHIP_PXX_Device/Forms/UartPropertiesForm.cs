@@ -244,9 +244,6 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
 				if(int.TryParse(this.textBoxStRxBufSize.Text, out result) == false || (result <= 0))
 				{
 					MessageBox.Show("Invalid ST Receive Buffer Size");
-					// The OK button carries DialogResult.OK, so resetting it to None is what keeps
-					// the dialog open after a failed check; without it the form closes as OK with
-					// nothing saved.
 					this.DialogResult = DialogResult.None;
 					return;
 				}
@@ -299,6 +296,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
 				this.plchipDevice.Name, 
 				this.checkBoxEnableFlowControl.Checked
 			);
+			this.DialogResult = DialogResult.OK;
 		}
 
 		private void comboBoxCommMode_SelectedIndexChanged(object sender, EventArgs e)
@@ -428,7 +426,6 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
 			// buttonOK
 			// 
 			this.buttonOK.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-			this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.buttonOK.Location = new System.Drawing.Point(42, 290);
 			this.buttonOK.Name = "buttonOK";
 			this.buttonOK.Size = new System.Drawing.Size(75, 23);

@@ -100,8 +100,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
         #region Event Handlers
 
         /// <summary>
-        /// The OK button carries DialogResult.OK. Each failed check sets None to keep the dialog
-        /// open.
+        /// The dialog closes with OK only when every check passes; a failed check keeps it open.
         /// </summary>
         private void buttonOK_Click(object sender, EventArgs e)
         {
@@ -210,6 +209,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
                     this.deviceSetting.Remove("Interfaces");
                 }
             }
+            DialogResult = DialogResult.OK;
         }
 
         #endregion
