@@ -62,5 +62,19 @@ namespace Toolkit.Tests.Base
             Assert.Equal(new[] { "speed", "current", "state" }, motorType.Members.Select(m => m.Name).ToArray());
             Assert.Equal(new uint[] { 0, 2, 4 }, motorType.Members.Select(m => m.DataMemberLocation).ToArray());
         }
+
+        /// <summary>
+        /// Data/pump-dwarf2.o: arm-none-eabi-gcc -mcpu=cortex-m3 -mthumb -gdwarf-2 -O0 -c from
+        /// struct Pump { int speed; int current; double level; long long total; } pump;
+        /// DWARF 2 writes each member offset as a location expression (DW_OP_plus_uconst).
+        /// </summary>
+        [Fact]
+        public void Dwarf2MemberOffsetsAreReadFromTheirLocationExpressions()
+        {
+            Dwarf dwarf = new Dwarf(TestData.Path("Base", "pump-dwarf2.o"));
+            Dwarf.DebugInfoCompilationUnit cu = dwarf.LoadCompilationUnit("pump.c", false);
+            Dwarf.Object pump = cu.GetVariableEntries("pump").Single().GetTypeObject(dwarf, cu, null);
+            Assert.Equal(new uint[] { 0, 4, 8, 16 }, pump.Members.Select(m => m.DataMemberLocation).ToArray());
+        }
     }
 }

@@ -1387,9 +1387,9 @@ namespace Telvotec.Elf
             }
 
             /// <summary>
-            /// A member offset is either a block or a plain constant. A 4-byte block is read as a
-            /// little-endian uint and a 2-byte block as a ushort. Any other block length uses only
-            /// its first byte. Constants of byte, ushort or uint type are widened to uint.
+            /// A member offset is either a block or a plain constant. A block (DWARF 2) is a
+            /// location expression, decoded as GetLocationData decodes one (DW_OP_plus_uconst
+            /// gives the offset). Constants of byte, ushort or uint type are widened to uint.
             /// </summary>
             public bool GetMemberLocationData(object[] data, out uint value)
             {
@@ -1397,16 +1397,7 @@ namespace Telvotec.Elf
                 {
                     byte[] loc;
                     if ((loc = data[0] as byte[]) != null)
-                    {
-                        if (loc.Length == 4)
-                            value = BitConverter.ToUInt32(loc, 0);
-                        else if (loc.Length == 2)
-                            value = BitConverter.ToUInt16(loc, 0);
-                        else
-                            value = loc[0];
-
-                        return true;
-                    }
+                        return GetLocationData(new object[] { loc, null }, out value);
                     else if (data[0].GetType() == typeof(byte))
                     {
                         value = (byte)data[0];
