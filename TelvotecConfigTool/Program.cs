@@ -21,6 +21,8 @@ namespace TelvotecConfigTool
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            // As on Windows, an error in a screen is shown and the program goes on (Mono would end it).
+            Application.ThreadException += (s, e) => Telvotec.Controls.ErrorMessageBox.ShowDialog(e.Exception);
             Application.Run(new MainForm(new Program()));
         }
 
