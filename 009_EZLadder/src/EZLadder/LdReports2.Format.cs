@@ -82,23 +82,5 @@ namespace EZLadder
                 }
             }
         }
-
-        /// <summary>The target, its part numbers and the project's device settings.</summary>
-        private void FormatTargetInformation()
-        {
-            float y = FormatHeader("Target Information");
-            if (m_pDoc.Target != null)
-            {
-                y = AddText(m_fLeftMargin, y + 4, 10, "Part numbers: " + string.Join(", ", m_pDoc.Target.PartNumbers ?? new string[0]));
-            }
-            foreach (var device in m_pDoc.DeviceSettings)
-            {
-                y = AddText(m_fLeftMargin, y + 6, FontStyle.Bold, 10, device.Key);
-                foreach (var setting in device.Value)
-                {
-                    y = AddText(m_fLeftMargin + 20, y, 9, setting.Key + " = " + setting.Value);
-                }
-            }
-        }
     }
 }

@@ -45,7 +45,7 @@ namespace EZLadder
             // printer.
             var myRect = printDocument.DefaultPageSettings.Bounds;
             this.pageBounds = myRect;
-            // LadderDiagram has no case here, so this constructor formats nothing for it.
+            // LadderDiagram and TargetInformation have no case here, so this constructor formats nothing for them.
             switch (reportType)
             {
                 case ReportType.CrossReferenceReport:
@@ -60,11 +60,6 @@ namespace EZLadder
                 case ReportType.VariableDefinitions:
                     {
                         this.FormatVariableDefinitions();
-                        break;
-                    }
-                case ReportType.TargetInformation:
-                    {
-                        this.FormatTargetInformation();
                         break;
                     }
             }

@@ -25,13 +25,23 @@ namespace EZLadder
             ClientSize = new System.Drawing.Size(760, 480);
             foreach (string column in new[] { "Name", "I/O", "Type", "Data Type", "Description" })
                 listViewVariables.Columns.Add(column, column == "Description" ? 250 : 110);
-            Menu = new MainMenu(new[] {
-                new MenuItem("&File", new[] { new MenuItem("&New Project...", (s, e) => NewProject()), new MenuItem("E&xit", (s, e) => Close()) }),
-                new MenuItem("&Project", new[] { new MenuItem("&Settings...", (s, e) => ShowProjectSettings()), new MenuItem("&Target Properties...", (s, e) => ShowTargetProperties()), new MenuItem("&Compile", (s, e) => Compile()) }),
-                new MenuItem("&Reports", new[] { new MenuItem("&Cross Reference...", (s, e) => ShowReport(LdReports2.ReportType.CrossReferenceReport)), new MenuItem("&Variable Definitions...", (s, e) => ShowReport(LdReports2.ReportType.VariableDefinitions)), new MenuItem("&Object Information...", (s, e) => new ObjectInformationForm(ldData).ShowDialog(this)), new MenuItem("Print &Setup...", (s, e) => ShowPrintSetup()) }),
-                new MenuItem("&Target", new[] { new MenuItem("&User Program Control...", (s, e) => WithTarget(p => { using (var form = new UserProgramForm(p)) form.ShowDialog(this); })) }),
-                new MenuItem("&Help", new[] { new MenuItem("&About...", (s, e) => { using (var about = new AboutForm()) about.ShowDialog(this); }) }),
-            });
+            Menu = new MainMenu();
+            MenuItem menuFile = Menu.MenuItems.Add("&File");
+            menuFile.MenuItems.Add("&New Project...", (s, e) => NewProject());
+            menuFile.MenuItems.Add("E&xit", (s, e) => Close());
+            MenuItem menuProject = Menu.MenuItems.Add("&Project");
+            menuProject.MenuItems.Add("&Settings...", (s, e) => ShowProjectSettings());
+            menuProject.MenuItems.Add("&Target Properties...", (s, e) => ShowTargetProperties());
+            menuProject.MenuItems.Add("&Compile", (s, e) => Compile());
+            MenuItem menuReports = Menu.MenuItems.Add("&Reports");
+            menuReports.MenuItems.Add("&Cross Reference...", (s, e) => ShowReport(LdReports2.ReportType.CrossReferenceReport));
+            menuReports.MenuItems.Add("&Variable Definitions...", (s, e) => ShowReport(LdReports2.ReportType.VariableDefinitions));
+            menuReports.MenuItems.Add("&Object Information...", (s, e) => new ObjectInformationForm(ldData).ShowDialog(this));
+            menuReports.MenuItems.Add("Print &Setup...", (s, e) => ShowPrintSetup());
+            MenuItem menuTarget = Menu.MenuItems.Add("&Target");
+            menuTarget.MenuItems.Add("&User Program Control...", (s, e) => WithTarget(p => { using (var form = new UserProgramForm(p)) form.ShowDialog(this); }));
+            MenuItem menuHelp = Menu.MenuItems.Add("&Help");
+            menuHelp.MenuItems.Add("&About...", (s, e) => { using (var about = new AboutForm()) about.ShowDialog(this); });
             Controls.Add(listViewVariables);
             Controls.Add(statusBar);
             CompositionContainer.Init();

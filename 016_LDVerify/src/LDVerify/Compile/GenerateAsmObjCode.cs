@@ -7,14 +7,6 @@ namespace LDVerify.Compile
 	{
 		public GenerateAsmObjCode(Telvotec.EZLadder.Framework.LDData ldData) : base(ldData)
 		{
-			try
-			{
-			}
-			catch
-			{
-				base.Dispose(true);
-				throw;
-			}
 		}
 
 		/// <summary>

@@ -129,12 +129,6 @@ namespace LDVerify.Compile
 			return false;
 		}
 
-		protected override bool Process(LDObj pObj)
-		{
-			sbCodeLine.Append(pObj.sVarName);
-			return true;
-		}
-
 		protected override bool ProcessObject(string name, string member, uint varType, int p1, int p2, int p3)
 		{
 			// Bit 0x8 gives a possibly indexed struct reference; p1 of -1 means no index, so p1 3
