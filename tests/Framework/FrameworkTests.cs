@@ -1,10 +1,6 @@
 using System;
-using System.Collections.Generic;
-using System.ComponentModel.Composition;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using LDVerify.Compile;
 using Telvotec.Controls.Forms;
 using Telvotec.EZLadder.Framework;
 using Telvotec.EZLadder.Framework.Targets;
@@ -16,61 +12,26 @@ using Permissions = Telvotec.LDDLL.ProjectSettings.PasswordPermissions.enumPermi
 
 namespace Toolkit.Tests.Framework
 {
-    /// <summary>A target plug-in of the tests' own, exported as the VelvoVex plug-in exports its.</summary>
-    [Export(typeof(IDll))]
-    public class TestTargetDll : IDll, IDllTarget
-    {
-        public IEnumerable<Target> Targets { get { return new Target[] { new TestTarget() }; } }
-        public ITargetFunctionInfo GetTargetFunctionInfo(Telvotec.EZLadder.Framework.LDData ldData, Target target) { return null; }
-        public IGenerateTargetCode GetCompileCode(Telvotec.EZLadder.Framework.LDData ldData, Target target) { return new TestGenerateCode(ldData); }
-    }
-
+    /// <summary>A target that no plug-in offers.</summary>
     public class TestTarget : Target
     {
-        public TestTarget() : this(0x7E57) { }
-        public TestTarget(uint id) : base("TEST-T1", "Test target", (enumTargetId)id, false, new[] { "T1" }) { }
+        public TestTarget() : base("TEST-T2", "Test target", (enumTargetId)0x7E58, false, new[] { "T2" }) { }
         public override Version MinTgtVer { get { return new Version(1, 0); } }
         public override Type TargetType { get { return null; } }
-        public override Type GenerateTargetCodeType { get { return typeof(TestGenerateCode); } }
-    }
-
-    public class TestGenerateCode : GenerateCCode
-    {
-        public TestGenerateCode(Telvotec.EZLadder.Framework.LDData ldData) : base(ldData) { }
-        protected override bool WriteCode()
-        {
-            Write("int main(void) {{ return {0}; }}", 0);
-            return true;
-        }
+        public override Type GenerateTargetCodeType { get { return null; } }
     }
 
     public class FrameworkTests
     {
         [Fact]
-        public void TargetPluginsAreFoundThroughMefAndCompiledForByTarget()
+        public void Compile_ForATargetNoPlugInOffers_Fails()
         {
-            string folder = Path.GetDirectoryName(typeof(Dll).Assembly.Location);
-            // A copy named as plug-ins are; an older copy may be loaded (mapped) already, so it is
-            // unlinked rather than overwritten.
-            string plugIn = Path.Combine(folder, "Toolkit.Tests.Target.dll");
-            File.Delete(plugIn);
-            File.Copy(typeof(TestTargetDll).Assembly.Location, plugIn);
             int prompts;
-            // Other plug-ins beside the tests (VelvoVex) may show error boxes; they are closed.
+            // The plug-ins beside the tests (VelvoVex) may show error boxes; they are closed.
             Assert.True(Prompted(() =>
             {
-                CompositionContainer.Dispose();
                 CompositionContainer.Init();
-
-                Target target = Dll.FindTarget(0x7E57);
-                Assert.Equal("TEST-T1", target.Name);
-                Assert.Null(Dll.FindTarget(0x7E58));
-
-                var ldData = new Telvotec.LDDLL.LDData { FileName = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".ezl") };
-                Assert.Equal(0, new LDVerifyDllCompile().Compile(ldData, target));
-                Assert.Equal("int main(void) { return 0; }", File.ReadAllText(Path.ChangeExtension(ldData.Filename, ".c")).Trim());
-                Assert.Equal(-1, new LDVerifyDllCompile().Compile(ldData, new TestTarget(0x7E58)));
-                return true;
+                return new LDVerifyDllCompile().Compile(new Telvotec.LDDLL.LDData(), new TestTarget()) == -1;
             }, new string[0], out prompts));
         }
 

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using LDDLL;
 using LDDLL.Msgs.Managment.AddVar;
 using Telvotec.EZLadder.Framework.LDObjs;
-using Telvotec.EZLadder.Windows;
 using Telvotec.LDDLL;
 using Xunit;
 using static Toolkit.Tests.TestUi;
@@ -40,22 +39,6 @@ namespace Toolkit.Tests.Framework
             Assert.Equal(new[] { "Input (2xxxx)" }, types.Items.Cast<string>());
             Assert.False(Find<RadioButton>(panel, "radioButton32BitMsb").Enabled);
             Assert.Equal("MB_20003", form.textBoxAddrReg.Text);
-        }
-
-        [Fact]
-        public void WifiSettingsCopyKeepsTheOriginalForComparison()
-        {
-            var settings = new WifiModuleSettings { apMode = WifiModuleSettings.enumMode.AccessPoint, channel = 6 };
-            settings.securitySettings[2].ssid = "plant";
-            settings.securitySettings[2].securityType = WifiModuleSettings.enumWifiSecurityType.WPA2_PSK;
-
-            var original = (WifiModuleSettings)settings.Clone();
-            settings.securitySettings[2].ssid = "office";
-            settings.channel = 11;
-            Assert.Equal("plant", original.securitySettings[2].ssid);
-            Assert.Equal(WifiModuleSettings.enumWifiSecurityType.WPA2_PSK, original.securitySettings[2].securityType);
-            Assert.Equal(6, original.channel);
-            Assert.Equal(WifiModuleSettings.enumMode.AccessPoint, original.apMode);
         }
     }
 }

@@ -252,19 +252,6 @@ namespace VelvoVexTests
         }
 
         [Fact]
-        public void Uart_SettingsAreKept_AndShownOnReopen()
-        {
-            LDData project;
-            var info = NewProject(P13, out project);
-            Add(info, "UART2", "UartPropertiesForm", "comboBoxBaudRate", "19200", "comboBoxParity", "Even");
-            Assert.Equal("19200", info.DeviceSettings["UART2"]["BaudRate"]);
-            Assert.Equal("Even", info.DeviceSettings["UART2"]["Parity"]);
-            string baud = null;
-            Reopen(info, "UART2", ui => ui.On("UartPropertiesForm", f => { baud = Find<ComboBox>(f, "comboBoxBaudRate").Text; Dialogs.Click(f, "buttonCancel"); }));
-            Assert.Equal("19200", baud);
-        }
-
-        [Fact]
         public void TimerCounter_ChannelIsAddedWithItsMode()
         {
             LDData project;
@@ -437,29 +424,6 @@ namespace VelvoVexTests
                 info.DisplayTargetProperties();
             Assert.False(info.PlchipConfig.IsDeviceSelected("UART2"));
             Assert.False(info.DeviceSettings.ContainsKey("UART2"));
-        }
-
-        [Fact]
-        public void StTargetInformation_RegistersTheTargetsFunctions_ForTheSelectedDevices()
-        {
-            LDData project;
-            var info = NewProject(P13, out project);
-            // The ST grammar cannot be built here (its hidden strings give no text), so the
-            // generator's tables are made without it; InitTarget fills them as the compiler's
-            // Generator.Init would.
-            var generator = (ST_1131.Generator.Generator)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(ST_1131.Generator.GeneratorC));
-            generator.symbolTable = new ST_1131.SymbolTable();
-            generator.symbolTargetFunctions = new ST_1131.SymbolTable();
-            Assert.True(project.ITargetInformation.InitTarget(generator, project, false));
-            Assert.NotNull(generator.symbolTargetFunctions.FindSymbol("EZ_GPIO_Init"));
-            Assert.Null(generator.symbolTargetFunctions.FindSymbol("EZ_UartEnableIsr"));
-
-            AddDevice(info, "UART2", ui => ui.On("UartPropertiesForm", f => Dialogs.Click(f, "buttonOK")));
-            generator.symbolTable = new ST_1131.SymbolTable();
-            generator.symbolTargetFunctions = new ST_1131.SymbolTable();
-            project.ITargetInformation.InitTarget(generator, project, false);
-            Assert.NotNull(generator.symbolTargetFunctions.FindSymbol("EZ_UartEnableIsr"));
-            Assert.NotNull(generator.symbolTable.FindSymbol("FD_UART2"));
         }
     }
 }

@@ -156,6 +156,7 @@ namespace VelvoVexDevicesTests
         public static IEnumerable<object[]> Devices()
         {
             // device, dialog, control → value pairs, then the setting key and value expected.
+            yield return new object[] { "UART1", "UartPropertiesForm", new[] { "comboBoxParity", "Even", "comboBoxBaudRate", "19200" }, "BaudRate", "19200" };
             yield return new object[] { "LCD", "LcdPropertiesForm", new[] { "comboBoxLcdController", "HD44780", "numericUpDownRows", "2" }, "Rows", "2" };
             yield return new object[] { "Serial Print", "SerialPrintPropertiesForm", new[] { "checkedListBoxUarts", "UART2", "numericUpDownUART2_BufferSize", "512" }, "UART2_BufferSize", "512" };
             yield return new object[] { "QEI", "PLCHIP_Pxx_qeiPropertiesForm", new[] { "checkBoxQEI_InvertDir", "True", "textBoxQEI_MaxPos", "1000" }, "QEI_MaxPos", "1000" };

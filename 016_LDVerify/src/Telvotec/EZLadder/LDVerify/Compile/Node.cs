@@ -700,7 +700,7 @@ namespace Telvotec.EZLadder.LDVerify.Compile
     public sealed class LDObjNode : Node
     {
         Telvotec.LDDLL.LDObj ldObj;
-        public LDObjNode(Telvotec.LDDLL.LDObj ldObj) : base(ldObj.sVarName)
+        private LDObjNode(Telvotec.LDDLL.LDObj ldObj) : base(ldObj.sVarName)
         {
             this.ldObj = ldObj;
         }
