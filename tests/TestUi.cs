@@ -45,7 +45,7 @@ namespace Toolkit.Tests
                 timer.Start();
                 try { job(); } catch (Exception ex) { error = ex; }
                 timer.Stop();
-            });
+            }) { IsBackground = true };
             ui.SetApartmentState(ApartmentState.STA);
             ui.Start();
             Assert.True(ui.Join(ms));

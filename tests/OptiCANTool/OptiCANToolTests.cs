@@ -64,7 +64,7 @@ namespace Toolkit.Tests.OptiCANTool
                     Feed(pkt, Packet(pkt, 6, new byte[0]));
                     Feed(pkt, replies.Skip(i).Take(1).Where(r => r != null).ToArray());
                 }
-            });
+            }) { IsBackground = true };
             t.Start();
             return t;
         }
