@@ -40,14 +40,22 @@ namespace Toolkit.Tests.OptiCANTool
         }
 
         /// <summary>
+        /// The gateway link with a fresh reply signal, as EZLadderPacket.Open makes: it is static, and a
+        /// reply nobody waits for leaves it set, as in the program.
+        /// </summary>
+        static EZLadderPacket Link()
+        {
+            typeof(EZLadderPacket).GetField("PacketRx", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new AutoResetEvent(false));
+            return new EZLadderPacket(500) { Encryption = true };
+        }
+
+        /// <summary>
         /// Answers the next packets the tool sends, one for each reply (one when there is none),
         /// with an ACK and that reply (none when null); adds each sent packet with its XOR coding
         /// undone: type, length, data.
         /// </summary>
         static Thread Gateway(EZLadderPacket pkt, List<byte[]> sent, params byte[][] replies)
         {
-            // A fresh reply signal, as EZLadderPacket.Open makes: it is static and an earlier reply leaves it set.
-            typeof(EZLadderPacket).GetField("PacketRx", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new AutoResetEvent(false));
             Thread t = new Thread(() =>
             {
                 FieldInfo tx = typeof(EZLadderPacket).GetField("txData", Any);
@@ -129,7 +137,7 @@ namespace Toolkit.Tests.OptiCANTool
         [Fact]
         public void SendMessageFramesTheToolsCommandsForTheGateway()
         {
-            EZLadderPacket pkt = new EZLadderPacket(500) { Encryption = true };
+            EZLadderPacket pkt = Link();
             Program.serialPort = pkt;
             OptiCANMessage connect = new OptiCANMessage(OptiCANMessage.enumCommands_29Bit.GetNodeType, 0, 0) { Data = BitConverter.GetBytes(1234u) };
             var cases = new[]
@@ -161,7 +169,7 @@ namespace Toolkit.Tests.OptiCANTool
             OptiCANNode node = new OptiCANNode { nodeAddress = 5 };
             ListViewItem item = new ListViewItem(new[] { "5", "", "" }) { Tag = node };
             Field<ListView>(form, "listViewNodes").Items.Add(item);
-            EZLadderPacket pkt = new EZLadderPacket(500) { Encryption = true };
+            EZLadderPacket pkt = Link();
             pkt.OnReceivePacketEvent += (EZLadderPacket.ReceivePacketEventHandler)Delegate.CreateDelegate(typeof(EZLadderPacket.ReceivePacketEventHandler), form, typeof(MainForm).GetMethod("serialPort_OnReceivePacketEvent", Any));
             Program.serialPort = pkt;
 
@@ -210,7 +218,7 @@ namespace Toolkit.Tests.OptiCANTool
             OptiCANRegister[] registers = Util.GetDeviceDatabase(Database).Devices.Single().Registers.Take(2).ToArray();
             OptiCANNode node = new OptiCANNode { nodeAddress = 3, serialNumber = 1234, Registers = registers };
             MainForm main = new MainForm();
-            EZLadderPacket pkt = new EZLadderPacket(500) { Encryption = true };
+            EZLadderPacket pkt = Link();
             pkt.OnReceivePacketEvent += (EZLadderPacket.ReceivePacketEventHandler)Delegate.CreateDelegate(typeof(EZLadderPacket.ReceivePacketEventHandler), main, typeof(MainForm).GetMethod("serialPort_OnReceivePacketEvent", Any));
             typeof(MainForm).GetField("lastMessage", Any).SetValue(main, Program.lastMessage);
             typeof(MainForm).GetField("pktRx", Any).SetValue(main, Program.pktRx);

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace EZLadder
 {
-    /// <summary>The program's name, version and copyright, with OK.</summary>
+    /// <summary>The program's name and version, with OK.</summary>
     public class AboutForm : Form
     {
         public AboutForm()
