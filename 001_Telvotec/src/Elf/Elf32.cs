@@ -394,9 +394,9 @@ namespace Telvotec.Elf
         {
             public enum Symbol_Binding : byte
             {
-                Local = 1,
-                Global = 2,
-                Weak = 3,
+                Local = 0,
+                Global = 1,
+                Weak = 2,
                 LoProcessorSpecific = 13,
                 HiProcessorSpecific = 15,
             }
