@@ -24,6 +24,10 @@ namespace Telvotec.Util {
 		public override System.Text.Encoding Encoding { get { return System.Text.Encoding.Default; } }
 		#endregion
 		#region Methods
+		public override void Write( char value ) {
+			this.Write( value.ToString() );
+		}
+
 		public override void Write( string value ) {
 			// Invoke blocks until the UI thread has appended the text, so each write is ordered
 			// and complete before returning; it throws if the box has no window handle yet.
