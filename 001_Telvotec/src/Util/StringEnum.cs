@@ -60,7 +60,7 @@ namespace Telvotec.Util {
                             // A zero-valued member never matches here, and a composite member is
                             // listed along with its parts. Example: Read=1, Write=2 and value 3
                             // give "Read | Write" or their attribute strings.
-                            if ((numericValue & innerValue) != 0)
+                            if (innerValue != 0 && (numericValue & innerValue) == innerValue)
                             {
                                 if (builder.Length > 0)
                                     builder.Append(" | ");
@@ -69,7 +69,7 @@ namespace Telvotec.Util {
                                 builder.Append(StringEnum.GetStringValue(innerEnum));
                             }
                         }
-                        // An empty builder means no set bit matched any member, so the raw
+                        // An empty builder means no member had all its bits set, so the raw
                         // ToString result is used instead.
                         if (builder.Length > 0)
                             return builder.ToString();
