@@ -54,6 +54,7 @@ namespace Telvotec.Communications.NxpLpc2xxxIsp
         private SerialPort serialPort;
         private StringBuilder stringBuilder;
         private ManualResetEvent serialNewLineReceived;
+        private readonly object bufferLock = new object();
         internal NxpLpc2xxxIspFlash flash;
 
         #endregion  Private Field Variables
@@ -271,7 +272,10 @@ namespace Telvotec.Communications.NxpLpc2xxxIsp
                 char[] chars = new char[bytesAvailable];
                 this.serialPort.Read(chars, 0, chars.Length);
                 string data = new string(chars);
-                this.stringBuilder.Append(data);
+                lock (this.bufferLock)
+                {
+                    this.stringBuilder.Append(data);
+                }
                 if (data.Contains("\n"))
                 {
                     this.serialNewLineReceived.Set();
@@ -304,7 +308,10 @@ namespace Telvotec.Communications.NxpLpc2xxxIsp
                         success = true;
                     }
                 }
-                str = this.stringBuilder.ToString();
+                lock (this.bufferLock)
+                {
+                    str = this.stringBuilder.ToString();
+                }
                 // A chunk can end in the middle of a line, so the code waits again for the newline
                 // event before splitting the text.
                 if (!str.EndsWith("\r\n"))
@@ -314,12 +321,19 @@ namespace Telvotec.Communications.NxpLpc2xxxIsp
                     {
                         success = true;
                     }
+                    lock (this.bufferLock)
+                    {
+                        str = this.stringBuilder.ToString();
+                    }
                 }
                 int index = str.IndexOf("\r\n");
                 if (index != -1)
                 {
                     str = str.Substring(0, index + 2);
-                    this.stringBuilder.Remove(0, str.Length);
+                    lock (this.bufferLock)
+                    {
+                        this.stringBuilder.Remove(0, str.Length);
+                    }
                     success = true;
                     // Echoed commands can leave an embedded '\r' inside the line. That is why
                     // callers compare against strings like "A 0\rOK".
@@ -339,7 +353,10 @@ namespace Telvotec.Communications.NxpLpc2xxxIsp
         {
             // Clearing the buffer before each write drops any stale unread input, so the next
             // ReadLine sees only the reply to this command.
-            this.stringBuilder.Length = 0;
+            lock (this.bufferLock)
+            {
+                this.stringBuilder.Length = 0;
+            }
             OnIspDataTransfer(false, str, function);
             this.serialPort.Write(str + "\r\n");
         }
@@ -445,6 +462,7 @@ namespace Telvotec.Communications.NxpLpc2xxxIsp
                     }
                     catch (Exception)
                     {
+                        return IspReturnCodes.UndefinedProcessorCore;
                     }
                 }
 
@@ -470,24 +488,24 @@ namespace Telvotec.Communications.NxpLpc2xxxIsp
                     if (flash.GetSector(j, out addr, out buf) && buf != null)
                     {
                         #region update cortex crp checksum
-                        // This always uses the word 5 (offset 0x14) layout and does not check the
-                        // processor core, unlike ProgramFlash(ref string).
+                        // ARM7 parts use word 5 (offset 0x14) and other cores use word 7
+                        // (offset 0x1C).
                         if (j == 0)
                         {
                             uint crcTable = 0;
+                            int crcWord = (ProcessorCoreEnum.GetValue(flash.PartId) == ProcessorCore.Arm7TMDI_S) ? 5 : 7;
                             for (int i = 0; i < 8; ++i)
                             {
-                                if (i != 5)
+                                if (i != crcWord)
                                 {
                                     crcTable += BitConverter.ToUInt32(buf, i * 4);
                                 }
                             }
-                            BitConverter.GetBytes((uint)(0 - crcTable)).CopyTo(buf, 0x14);
+                            BitConverter.GetBytes((uint)(0 - crcTable)).CopyTo(buf, crcWord * 4);
                         }
                         #endregion update cortex crp checksum
                         // This assumes buf.Length is a multiple of 256; otherwise buf[m] runs past
-                        // the end. A failed line breaks only out of the inner loop, and the copy
-                        // to flash still runs afterwards.
+                        // the end. A failed line stops programming.
                         for (int i = 0; i < buf.Length; i += (256))
                         {
                             writeAddr = flash.ramWriteAddr;
@@ -515,7 +533,7 @@ namespace Telvotec.Communications.NxpLpc2xxxIsp
                                     {
                                         progressForm.Destroy();
                                         MessageBox.Show(StringEnum.GetStringValue(retCode));
-                                        break;
+                                        return IspReturnCodes.UndefinedProcessorCore;
                                     }
                                     WriteLine(uuString, ReadWriteFunction.ProgramFlash);
                                     WriteLine(lineCheckSum.ToString(), ReadWriteFunction.ProgramFlash);
@@ -523,7 +541,7 @@ namespace Telvotec.Communications.NxpLpc2xxxIsp
                                     {
                                         progressForm.Destroy();
                                         MessageBox.Show(string.Format("ERROR: {0}", str));
-                                        break;
+                                        return IspReturnCodes.UndefinedProcessorCore;
                                     }
                                     writeAddr += 32;
                                 }
@@ -836,7 +854,7 @@ namespace Telvotec.Communications.NxpLpc2xxxIsp
         {
             IspReturnCodes retCode;
             // This unlock code must be sent before any erase, write or go command.
-            WriteCommand(ReadWriteFunction.Unlock, IspCmds.Unlock, 0x5A41);
+            WriteCommand(ReadWriteFunction.Unlock, IspCmds.Unlock, 23130);
             ReadReturnCode(out retCode, ReadWriteFunction.Unlock);
             return retCode;
         }
@@ -1279,6 +1297,7 @@ namespace Telvotec.Communications.NxpLpc2xxxIsp
             }
             uint rxLen = 0;
             uint checkSum = 0;
+            int lineCount = 0;
             //Read string and decode until length is correct
             while(rxLen != len && ReadLine(out str, ReadWriteFunction.ReadMemory))
             {
@@ -1297,6 +1316,15 @@ namespace Telvotec.Communications.NxpLpc2xxxIsp
                 }
                 Buffer.BlockCopy(decodedBytes, 0, data, data.Length - decodedBytes.Length,decodedBytes.Length);
                 rxLen += (uint)decodedBytes.Length;
+                if (++lineCount % 20 == 0 && rxLen != len)
+                {
+                    if (!ReadLine(out str, ReadWriteFunction.ReadMemory) || str != checkSum.ToString())
+                    {
+                        return IspReturnCodes.UndefinedProcessorCore;
+                    }
+                    WriteLine("OK", ReadWriteFunction.ReadMemory);
+                    checkSum = 0;
+                }
             }   
             //Read checkSum
             if (ReadLine(out str, ReadWriteFunction.ReadMemory) && uint.Parse(str) == checkSum)
