@@ -212,10 +212,10 @@ namespace Telvotec.Communications.Serial
                     Win32.DCB dcb = new Win32.DCB();
                     if (GetDcb(ref dcb))
                     {
-                        // 0x00002304 clears fOutxCtsFlow (bit 2), fOutX (bit 8), fInX (bit 9) and
-                        // the upper bit of fRtsControl (bit 13). The new handshake bits are then
+                        // 0x00003304 clears fOutxCtsFlow (bit 2), fOutX (bit 8), fInX (bit 9) and
+                        // both bits of fRtsControl (bits 12 and 13). The new handshake bits are then
                         // ORed in.
-                        dcb.fBitFields &= ~(UInt32)0x00002304;
+                        dcb.fBitFields &= ~(UInt32)0x00003304;
                         dcb.fBitFields |= DcbHandshakeBits(handShake);
                         if (SetDcb(ref dcb))
                             return;
@@ -588,15 +588,15 @@ namespace Telvotec.Communications.Serial
             {
                 while (true)
                 {
-                    // An immediate success means an event was already waiting; it is shown in a
-                    // dialog rather than processed.
-                    if (Win32.Kernel.WaitCommEvent(hComPort, comEvents, eventOverlap))
+                    // An immediate success means an event was already waiting; it is handled the
+                    // same way as a completed pending wait.
+                    bool waitCompleted = Win32.Kernel.WaitCommEvent(hComPort, comEvents, eventOverlap);
+                    if (waitCompleted)
                     {
-                        ErrorMessageBox.ShowDialog(String.Format("WaitCommEvent Events: 0x{0:X}", Marshal.ReadInt32(comEvents)));
+                        eventReadOverlapped.Set();
                     }
-                    else
                     {
-                        uint errNum = Win32.Kernel.GetLastError();
+                        uint errNum = waitCompleted ? 997u : Win32.Kernel.GetLastError();
                         if (errNum == 997)       // ERROR_IO_PENDING
                         {
                             // Index 0 is the exit request and index 1 is the port event, because
@@ -604,6 +604,10 @@ namespace Telvotec.Communications.Serial
                             int objectIndex = WaitHandle.WaitAny(new WaitHandle[] { eventSerialThreadExit, eventReadOverlapped });
                             if (objectIndex == 0)
                             {
+                                // Clearing the mask completes the pending WaitCommEvent; it must
+                                // finish before its buffers are released in the finally block.
+                                Win32.Kernel.SetCommMask(hComPort, (UInt32)0);
+                                Win32.Kernel.GetOverlappedResult(hComPort, eventOverlap, out dwBytesTransferred, true);
                                 break;
                             }
                             else if (objectIndex == 1)
@@ -691,6 +695,7 @@ namespace Telvotec.Communications.Serial
                 }
 
                 eventSerialThreadExit.Close();
+                eventSerialThreadExit = null;
                 eventReadOverlapped.Close();
             }
         }
@@ -733,7 +738,7 @@ namespace Telvotec.Communications.Serial
         /// Returns the DCB flag bits for handshake
         /// </summary>
         /// <param name="handShake"></param>
-        /// <returns>bits to set in DCB structure &= ~0x00002304
+        /// <returns>bits to set in DCB structure &= ~0x00003304
         ///   and  |=fBitFields and return value</returns>
         protected UInt32 DcbHandshakeBits(Handshake handShake)
         {
@@ -798,7 +803,7 @@ namespace Telvotec.Communications.Serial
                 overlap.EventHandleIntPtr = eventWriteOverlapped.SafeWaitHandle.DangerousGetHandle();
                 overlap.OffsetHigh = 0;
                 overlap.OffsetLow = 0;
-                NativeOverlapped* nativeOverlapped = overlap.Pack(WriteIOCompletionCallback, writeIoCompData);
+                NativeOverlapped* nativeOverlapped = overlap.Pack(WriteIOCompletionCallback, data);
 
                 try
                 {
