@@ -122,9 +122,10 @@ namespace Telvotec.Communications.TelvotecBootloader
 					if (currentMac <= lastMac)
 					{
 						// increment the current mac
-						sc.CommandText = "UPDATE OuiList SET CurrentMac = @CurrentMac WHERE Oui = @Oui";
+						sc.CommandText = "UPDATE OuiList SET CurrentMac = @CurrentMac WHERE Oui = @Oui AND CurrentMac = @PrevMac";
 						sc.Parameters.Clear();
 						sc.Parameters.AddWithValue("@CurrentMac", currentMac + 1);
+						sc.Parameters.AddWithValue("@PrevMac", currentMac);
 						sc.Parameters.AddWithValue("@Oui", OuiNum);
 						// The counter moves before the unit row is written, so a failed insert
 						// below still uses up that address.
