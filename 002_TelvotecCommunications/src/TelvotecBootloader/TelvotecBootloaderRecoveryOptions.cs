@@ -172,6 +172,7 @@ namespace Telvotec.Communications.TelvotecBootloader
 			// The target id is queried first, and a failed query stops before any erase is sent.
 			if ((enumPacketError=telvotecBootloaderPacket.GetTargetId(out targetId))!=TargetCommunications.enumPacketError.NoError)
 			{
+				telvotecBootloaderPacket.Close();
 				MessageBox.Show(this,"ERROR Erasing User Program");
 				return;
 			}
@@ -196,6 +197,7 @@ namespace Telvotec.Communications.TelvotecBootloader
 			
 			if ((enumPacketError=telvotecBootloaderPacket.GetTargetId(out targetId))!=TargetCommunications.enumPacketError.NoError)
 			{
+				telvotecBootloaderPacket.Close();
 				MessageBox.Show(this,"ERROR Restarting Target");
 				return;
 			}
