@@ -147,7 +147,7 @@ namespace Telvotec.Communications.TelvotecEZLadder
                 param = binaryReader.ReadUInt32();
                 // Position is read before the length field is consumed, so +4 steps over that
                 // field. Data starts the stored number of bytes after it.
-                offset = (uint)binaryReader.BaseStream.Position + 4 + binaryReader.ReadUInt32();
+                offset = (uint)binaryReader.BaseStream.Position - fileOffset + 4 + binaryReader.ReadUInt32();
 
                 // Header version 1 has no extra fields. Version 2 adds endianness and the ladder
                 // info struct location. Any other version is rejected.
@@ -194,7 +194,7 @@ namespace Telvotec.Communications.TelvotecEZLadder
             if (len <= 0)
                 return false;
 
-            binaryReader.BaseStream.Seek(offset, SeekOrigin.Begin);
+            binaryReader.BaseStream.Seek(fileOffset + offset, SeekOrigin.Begin);
             fileData = binaryReader.ReadBytes((int)len - 8);
 
             binaryReader.ReadUInt32();
