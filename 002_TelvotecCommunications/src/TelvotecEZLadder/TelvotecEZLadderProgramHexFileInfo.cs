@@ -118,10 +118,10 @@ namespace Telvotec.Communications.TelvotecEZLadder
                         }
                         catch (Exception ex)
                         {
+                            progressFormThread.Destroy();
                             MessageBox.Show(ex.Message);
-                            // Breaking here still falls through to return true, so an exception on
-                            // a record is not reported as failure.
-                            break;
+                            // An exception on a record ends the upload and is reported as failure.
+                            return false;
                         }
 
                         if (status != TargetCommunications.enumPacketError.NoError)
