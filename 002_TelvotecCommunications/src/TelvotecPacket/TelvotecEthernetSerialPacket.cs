@@ -78,6 +78,7 @@ namespace Telvotec.Communications.TelvotecPacket
         /// </summary>
         protected Queue<ITelvotecPacket> queuePackets;   // Stores any packet that's received. All can operate in the state machine.
         protected AutoResetEvent rxEvent;                 // Used to pulse the rx event and trigger the unit to wait for a single packet
+        private readonly object queueLock = new object(); // Guards queuePackets between the receive and sending threads
 
         #region Class Constructors
         public TelvotecEthernetSerialPacket(EthernetCommunications etherComms)
@@ -197,9 +198,26 @@ namespace Telvotec.Communications.TelvotecPacket
             // a waiter wakes on any receive.
             if (packet != null && packet.GetType().GetInterface(typeof(ITelvotecPacket).Name) != null)
             {
-                queuePackets.Enqueue((ITelvotecPacket)packet);
+                lock (queueLock)
+                {
+                    queuePackets.Enqueue((ITelvotecPacket)packet);
+                }
             }
             rxEvent.Set();
+        }
+
+        private bool TryDequeuePacket(out ITelvotecPacket packet)
+        {
+            lock (queueLock)
+            {
+                if (queuePackets.Count > 0)
+                {
+                    packet = queuePackets.Dequeue();
+                    return true;
+                }
+            }
+            packet = null;
+            return false;
         }
 
         #endregion
@@ -236,7 +254,10 @@ namespace Telvotec.Communications.TelvotecPacket
             rxPacket = null;
 
             // Earlier packets are dropped so that only replies to this request are matched.
-            queuePackets.Clear();
+            lock (queueLock)
+            {
+                queuePackets.Clear();
+            }
             rxEvent.Reset();    // Cause the next WaitOne to sleep until another packet is received
 
             TargetCommunications.enumPacketError error;
@@ -257,12 +278,14 @@ namespace Telvotec.Communications.TelvotecPacket
             ///      forever. Add a 500ms fudge factor to combat this. This fudge factor
             ///      is used to ensure that we're not waiting for the target to respond
             ///      to a rx->tx (command) response.
-            if (rxEvent.WaitOne(etherComms.LastRxTimeout * etherComms.NumRetries + 500, false))
+            int rxWaitEnd = Environment.TickCount + etherComms.LastRxTimeout * etherComms.NumRetries + 500;
+            int rxWaitLeft;
+            while ((rxWaitLeft = rxWaitEnd - Environment.TickCount) > 0 && rxEvent.WaitOne(rxWaitLeft, false))
             {
                 // Drains everything queued; unrelated packets such as events are skipped and lost.
-                while (queuePackets.Count > 0)
+                ITelvotecPacket packet;
+                while (TryDequeuePacket(out packet))
                 {
-                    ITelvotecPacket packet = queuePackets.Dequeue();
 
                     /// <summary>
                     /// Single packet - Only send one command, waiting for a response
