@@ -42,6 +42,7 @@ namespace Telvotec.Communications.Wireless
         private Queue<ITelvotecPacket> queuePackets;
         private AutoResetEvent rxEvent;
         private AutoResetEvent rxEventSendDataComplete;
+        private bool ownsSendDataComplete;
         public byte[] dest;
         public byte[] source;
         private static byte server_rx_rssi;
@@ -72,7 +73,7 @@ namespace Telvotec.Communications.Wireless
         public TelvotecAerocommApiPacket(SerialCommunications targetComms, int bufferSize, bool createQueueEvent)
             : base(targetComms, bufferSize)
         {
-            Init(false);
+            Init(createQueueEvent);
         }
 
         public void SetHandshake()
@@ -117,6 +118,7 @@ namespace Telvotec.Communications.Wireless
                         if (createQueueEvent)
                         {
                             rxEventSendDataComplete = new AutoResetEvent(false);
+                            ownsSendDataComplete = true;
                         }
                     }
                 }
@@ -137,7 +139,11 @@ namespace Telvotec.Communications.Wireless
 
             if (rxEventSendDataComplete != null)
             {
-                rxEventSendDataComplete.Close();
+                if (ownsSendDataComplete)
+                {
+                    rxEventSendDataComplete.Close();
+                    ownsSendDataComplete = false;
+                }
                 rxEventSendDataComplete = null;
             }
         }
@@ -457,12 +463,12 @@ namespace Telvotec.Communications.Wireless
         {
             if (data[offset] == TelvotecAerocommApiPacket.SOH)
             {
-                if (len < 0 || len > this.buffer.Length || offset + len > data.Length)
+                if (len < 0 || len > this.buffer.Length - (int)enumPacketPosition.SOH || offset + len > data.Length)
                 {
                     return TargetCommunications.enumPacketError.RxPacketErr;
                 }
 
-                Buffer.BlockCopy(data, offset, this.buffer, 0, len);
+                Buffer.BlockCopy(data, offset, this.buffer, (int)enumPacketPosition.SOH, len);
 
                 TargetCommunications.enumPacketError err = ProcessPacket();
 
