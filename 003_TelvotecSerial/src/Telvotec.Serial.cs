@@ -237,6 +237,10 @@ namespace Telvotec.Serial
             this.dataBits = dataBits;
             _abort = false;
             PacketRx = new AutoResetEvent(false);
+			port = new Telvotec.Serial.SerialPort();
+            port.serialEvents.OnReceiveByteEvent += new Telvotec.Serial.SerialEvents.ReceiveByteEventHandler(serialEvents_OnReceiveByteEvent);
+            if (!port.Open(ComPort, BaudRate, parity, stopBits, dataBits))
+                return false;
 
             try
             {
@@ -261,7 +265,7 @@ namespace Telvotec.Serial
         {
             _abort = true;  // tell thread to exit
 
-            while (SerialThread.IsAlive)
+            while (SerialThread != null && SerialThread.IsAlive)
             {
                 Thread.Sleep(1);
             }
@@ -271,11 +275,6 @@ namespace Telvotec.Serial
 
         public void ThreadProc()
         {
-			port = new Telvotec.Serial.SerialPort();
-            port.serialEvents.OnReceiveByteEvent += new Telvotec.Serial.SerialEvents.ReceiveByteEventHandler(serialEvents_OnReceiveByteEvent);
-
-           port.Open(ComPort, BaudRate, parity, stopBits, dataBits);
-            
             while (!_abort)    // if true exit thread
             {
                 if (transmit)   // do we have a request to transmit?
@@ -451,6 +450,8 @@ namespace Telvotec.Serial
         public bool BuildTxRxPacket(enumPKT_POS_TYPE pktType, byte[] data, int nCommTimeout)
         {
             int nRetry = 2;
+            PacketRx.Reset();
+            rxPkt = null;
 
             while (nRetry-- > 0)
             {
@@ -772,9 +773,8 @@ namespace Telvotec.Serial
                                 // Check to see that we are a known Class type.
                                 if (types[i].IsClass)
                                 {
-                                    System.Type onIface = types[i].GetInterface(typeInterface.FullName);
                                     // if this thing has the requested interface, add it to the list.
-                                    if (onIface != null) list.Add(System.Activator.CreateInstance(types[i]));
+                                    if (typeInterface.IsAssignableFrom(types[i])) list.Add(System.Activator.CreateInstance(types[i]));
                                 }
                             }
                         }

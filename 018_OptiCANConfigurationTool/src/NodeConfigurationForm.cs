@@ -134,9 +134,6 @@ namespace OptiCAN.ConfigurationTool
             }
             if (Send(OptiCANMessage.enumCommands_29Bit.WriteRegister, register.Number, BitConverter.GetBytes(value)))
             {
-                // The node gives no reply: the wait ends at its timeout, after the gateway has sent the
-                // frame, which the next message would otherwise replace.
-                Program.pktRx.WaitOne(100, true);
                 ReadRegister(item);
             }
         }
@@ -160,7 +157,6 @@ namespace OptiCAN.ConfigurationTool
             }
             if (Send(OptiCANMessage.enumCommands_29Bit.SetNodeId, id, BitConverter.GetBytes(node.serialNumber)))
             {
-                Program.pktRx.WaitOne(100, true);
                 node.nodeAddress = id;
                 ShowNode();
             }

@@ -90,7 +90,7 @@ namespace Toolkit.Tests.OptiCANTool
         static List<string> WithMessageBoxes(Func<string, DialogResult> answer, Action job)
         {
             List<string> captions = new List<string>();
-            // Every thread's: the serial port's thread shows its own error box.
+            // Every thread's: the serial port shows its own error box.
             OnUiThread(job, () =>
             {
                 foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
