@@ -307,9 +307,17 @@ namespace DradaNo.Interfaces
             // No DTD is processed and no external resource is fetched while reading the log.
             readerSettings.DtdProcessing = DtdProcessing.Ignore;
             readerSettings.XmlResolver = null;
-            using (XmlReader reader = XmlReader.Create(textBoxLogFile.Text, readerSettings))
+            try
             {
-                ds.ReadXml(reader);
+                using (XmlReader reader = XmlReader.Create(textBoxLogFile.Text, readerSettings))
+                {
+                    ds.ReadXml(reader);
+                }
+            }
+            catch (Exception)
+            {
+                MessageBox.Show(string.Format("ERROR Reading {0}", textBoxLogFile.Text));
+                return;
             }
 
             int delay = 0;
