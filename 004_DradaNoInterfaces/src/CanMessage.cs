@@ -166,9 +166,8 @@ namespace DradaNo.Interfaces
         }
         public bool SetData(int offset, short iData)
         {
-            // The short is widened to int and written as four bytes, not two, so it needs four
-            // bytes of room.
-            return this.SetData(offset, (int)iData);
+            // Reinterprets the bits and writes two bytes, so -1 writes FF FF.
+            return this.SetData(offset, (ushort)iData);
         }
         #endregion
         #endregion
