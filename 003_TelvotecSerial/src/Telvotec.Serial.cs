@@ -771,10 +771,17 @@ namespace Telvotec.Serial
                             for (int i = 0; i < types.Length; i++)
                             {
                                 // Check to see that we are a known Class type.
-                                if (types[i].IsClass)
+                                if (types[i].IsClass && !types[i].IsAbstract)
                                 {
                                     // if this thing has the requested interface, add it to the list.
-                                    if (typeInterface.IsAssignableFrom(types[i])) list.Add(System.Activator.CreateInstance(types[i]));
+                                    try
+                                    {
+                                        if (typeInterface.IsAssignableFrom(types[i])) list.Add(System.Activator.CreateInstance(types[i]));
+                                    }
+                                    catch (Exception e)
+                                    {
+                                        System.Console.WriteLine(e.Message);
+                                    }
                                 }
                             }
                         }

@@ -37,7 +37,7 @@ namespace DradaNo.Interfaces
 			for (int j=0; j<assemblyFiles.Length; j++)
 			{
 				// A file that fails to load, or a class whose constructor throws, is reported on
-				// the console; the remaining files are still scanned.
+				// the console; the remaining classes and files are still scanned.
 				try
 				{
 					// load the assembly file
@@ -50,14 +50,22 @@ namespace DradaNo.Interfaces
 							for (int i=0; i<types.Length; i++)
 							{
 								// only a class can implement the interface
-								if (types[i].IsClass)
+								if (types[i].IsClass && !types[i].IsAbstract)
 								{
 									// finds the requested interface
 									Type iface = types[i].GetInterface(typeInterface.FullName);
 									if (iface != null)
 									{
 										// adds the object to the list
-										list.Add(Activator.CreateInstance(types[i]));
+										try
+										{
+											list.Add(Activator.CreateInstance(types[i]));
+										}
+										catch (Exception ex)
+										{
+											Console.WriteLine("ERROR with type {0} in assembly file: {1}", types[i].FullName, assemblyFiles[j]);
+											Console.WriteLine(ex.Message);
+										}
 									}								
 								}
 							}

@@ -32,12 +32,18 @@ namespace Telvotec.LDDLL
         {
             try
             {
-                foreach (var type in System.Reflection.Assembly.LoadFile(fileName).GetTypes().Where((Type t) => t.GetInterface(typeof(ILdObjInterface).Name) != null))
+                foreach (var type in System.Reflection.Assembly.LoadFile(fileName).GetTypes().Where((Type t) => t.IsClass && !t.IsAbstract && t.GetInterface(typeof(ILdObjInterface).Name) != null))
                 {
-                    ILdObjInterface lo = type.GetConstructor(new Type[0]).Invoke(new object[0]) as ILdObjInterface;
-                    if (lo != null)
+                    try
                     {
-                        ldObjInterface.Add(lo);
+                        ILdObjInterface lo = type.GetConstructor(new Type[0]).Invoke(new object[0]) as ILdObjInterface;
+                        if (lo != null)
+                        {
+                            ldObjInterface.Add(lo);
+                        }
+                    }
+                    catch (Exception)
+                    {
                     }
                 }
             }
