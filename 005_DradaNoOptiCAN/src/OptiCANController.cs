@@ -14,8 +14,7 @@ namespace DradaNo.OptiCAN
 
         public OptiCANController( ICanController canController )
         {
-            // Static event: the handler ignores which controller raised it, so frames from any
-            // controller are forwarded.
+            // Static event: the handler forwards only frames raised by this wrapper's controller.
             CanEvents.OnReceiveDataEvent += new CanEvents.ReceiveDataEventHandler( CanEvents_OnReceiveDataEvent );
 
             this.canController = canController;
@@ -47,6 +46,7 @@ namespace DradaNo.OptiCAN
             // The disposed flag makes Close run at most once.
             if (!disposed)
             {
+                CanEvents.OnReceiveDataEvent -= new CanEvents.ReceiveDataEventHandler( CanEvents_OnReceiveDataEvent );
                 if (disposing)
                 {
                     //Dispose managed resources
@@ -58,6 +58,8 @@ namespace DradaNo.OptiCAN
 
         void CanEvents_OnReceiveDataEvent( ICanController canController, ICanMessage canMsg )
         {
+            if (!ReferenceEquals( canController, this.canController ))
+                return;
             OptiCANMessage optiCanMsg = new OptiCANMessage( canMsg );
 
             OptiCANEvents.Raise_ReceiveOptiCANMessageEvent( this, optiCanMsg );
