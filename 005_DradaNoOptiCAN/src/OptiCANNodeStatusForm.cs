@@ -43,12 +43,17 @@ namespace DradaNo.OptiCAN
         /// </summary>
         void checkIncoming_Tick(object sender, EventArgs e)
         {
-            if (incoming.Count > 0)
+            List<OptiCANMessage> pending;
+            lock (incoming)
             {
-                for (int i = 0; i < incoming.Count; i++)
+                pending = new List<OptiCANMessage>(incoming);
+                incoming.Clear();
+            }
+            if (pending.Count > 0)
+            {
+                for (int i = 0; i < pending.Count; i++)
                 {
-                    ProcessCanMsg(incoming[i]);
-                    incoming.RemoveAt(i);
+                    ProcessCanMsg(pending[i]);
                 }
             }
         }
@@ -174,7 +179,10 @@ namespace DradaNo.OptiCAN
         /// </summary>
         void OptiCANEvents_OnReceiveOptiCANMessageEvent(OptiCANController canController, OptiCANMessage optiCanMsg)
         {
-            incoming.Add(optiCanMsg);
+            lock (incoming)
+            {
+                incoming.Add(optiCanMsg);
+            }
         }
 
         private void buttonAnnounce_Click(object sender, EventArgs e)
