@@ -658,6 +658,15 @@ namespace GalmeFen
 			{
 				int.TryParse(textBoxWriteStartAddr.Text, out nextWrReg);
 			}
+			unsafe
+			{
+				if ((*(int*)masterData == 5 || *(int*)masterData == 6) && listViewWriteRegisters.Items.Count != 0)
+				{
+					System.Windows.Forms.MessageBox.Show("Only one register allowed");
+					GC.KeepAlive(this);
+					return;
+				}
+			}
 			InsertVariable(listViewWriteRegisters, ref nextWrReg, isWrite: true);
 			textBoxWriteStartAddr.Enabled = listViewWriteRegisters.Items.Count == 0;
 			buttonChgWriteAddr.Visible = listViewWriteRegisters.Items.Count > 0;
