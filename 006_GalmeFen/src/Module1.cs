@@ -1348,8 +1348,18 @@ internal partial class Module1
 
 	internal static unsafe void SerializePwm(CPWM* e, CArchive* ar, CVarDefList* pVarDefList, uint dwFileVersion)
 	{
-		// Only a zero is written here, and nothing is read back when loading.
-		aps(ar, 0u);
+		SerializeLdObj((CLDObj*)e, ar, pVarDefList, dwFileVersion);
+		// After the base object, a zero is written when storing and the matching value is read
+		// back and discarded when loading.
+		if ((*(int*)((nint)ar + 24) & 1) == 0)
+		{
+			aps(ar, 0u);
+		}
+		else
+		{
+			int unused = 0;
+			apr(ar, &unused);
+		}
 	}
 
 	internal static unsafe int ShowQuadCounterProperties(CQuadCntrLS7366R* e, CLDData* pLdData, uint dwSupVarTypes, int bSelect)
@@ -2155,7 +2165,7 @@ internal partial class Module1
 							// If the doubling request runs out of memory, a second reallocation
 							// with a much smaller increase is tried. A further out-of-memory falls
 							// to the outer catch, and the function returns -1 without registering.
-							IntPtr block = Marshal.ReAllocHGlobal(new IntPtr(begin), new IntPtr((int)(*__pexit_list_size * 4 + 8)));
+							IntPtr block = Marshal.ReAllocHGlobal(new IntPtr(begin), new IntPtr((int)((*__pexit_list_size + 4) * 4)));
 							end = (delegate*<void>*)((nint)block.ToPointer() - (nint)begin + (nint)end);
 							begin = (delegate*<void>*)block.ToPointer();
 							*__pexit_list_size = *__pexit_list_size + 4;
