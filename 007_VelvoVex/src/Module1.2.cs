@@ -209,16 +209,17 @@ unsafe partial class Module1
         int nOffset;
         ushort wInstruction = pOpcode->wInst;
         nOffset = (int)dwData - d->OutputSection.dwInsAddr - 2;
+        bool bWordDisp = nOffset > 0x7F || nOffset < -128;
         // A target outside the signed 8-bit range needs a 16-bit extension word. The 2 is added
         // back here, so 0x100 at dwInsAddr 0x10 first gives 238, which becomes 240 and is written
         // as the extension word 0x00F0.
-        if (nOffset > 0x7F || nOffset < -128)
+        if (bWordDisp)
         {
             nOffset += 2;
         }
         // Only a displacement from -128 to 127 is merged into the opcode's low byte. A negative
         // value keeps just its low byte, so -2 becomes 0xFE.
-        if (nOffset >= -128 && nOffset <= 0x7F)
+        if (!bWordDisp)
         {
             wInstruction |= (byte)nOffset;
         }
@@ -229,7 +230,7 @@ unsafe partial class Module1
         // This test must match the one above: exactly the displacements that were not merged into
         // the opcode get the two extra bytes. Otherwise the instruction length and dwInsAddr fall
         // out of step with the code.
-        if (nOffset < -128 || nOffset > 0x7F)
+        if (bWordDisp)
         {
             csm(&d->OutputSection.OutputBuffer, (byte)(nOffset >> 8));
             d->OutputSection.dwInsAddr += 1;
