@@ -175,7 +175,7 @@ namespace VelvoVex.PLCHIP_Hardware.PLCHIP_Device
 				}
 				else
 				{
-					return true;
+					return false;
 				}
 			}
 			else
