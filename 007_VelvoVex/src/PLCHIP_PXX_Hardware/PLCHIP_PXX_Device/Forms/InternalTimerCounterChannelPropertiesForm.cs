@@ -135,6 +135,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
 					if (!this.plchipConfig.AddSelectedDevice(this.targetFunctionInfo, plchipDevice, LDDLL.enumVariableType.Internal))
 					{
 						MessageBox.Show(String.Format("ERROR Selecting {0}", plchipDevice.Name));
+						Device.SetSetting(this.deviceSetting, this.plchipDevice, "Pin", null);
 						this.DialogResult = DialogResult.None;
 						return;
 					}

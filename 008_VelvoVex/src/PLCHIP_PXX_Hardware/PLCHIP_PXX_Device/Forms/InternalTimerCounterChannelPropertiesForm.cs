@@ -259,6 +259,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
                         if (plchipConfig.RemoveGpioDevice(this.targetFunctionInfo, newDevice.plchipPins.Values.First().Pin1) == false)
                         {
                             Telvotec.Controls.ErrorMessageBox.ShowDialog(string.Format("ERROR Adding device: {0}", newDevice.Name));
+                            Device.SetSetting(deviceSetting, this.plchipDevice, "Pin", (string)null);
                             return;
                         }
                     }
@@ -266,6 +267,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
                     if (plchipConfig.AddSelectedDevice(this.targetFunctionInfo, newDevice, Telvotec.EZLadder.Framework.LDObjs.enumVariableTypes.None) == false)
                     {
                         System.Windows.Forms.MessageBox.Show(string.Format("ERROR Selecting {0}", newDevice.Name));
+                        Device.SetSetting(deviceSetting, this.plchipDevice, "Pin", (string)null);
                         this.DialogResult = System.Windows.Forms.DialogResult.None;
                         return;
                     }
