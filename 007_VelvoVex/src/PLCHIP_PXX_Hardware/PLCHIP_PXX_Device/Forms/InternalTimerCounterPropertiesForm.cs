@@ -138,7 +138,10 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
 		private void buttonOK_Click(object sender, EventArgs e)
 		{
 			// The channel list is written back to the settings only when OK is pressed.
-			deviceSetting["Channels"] = channels.ToString();
+			if( deviceSetting != null)
+			{
+				deviceSetting["Channels"] = channels.ToString();
+			}
 		}
 #endregion
     }
