@@ -96,7 +96,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
                 PlchipDevice plchipDev = plchipDevices.Values[i];
 
                 // The prefix test ignores case, so "UART1" and "Uart1" both qualify. The stop
-                // code, by contrast, matches "UART" case-sensitively.
+                // code likewise matches "UART" without regard to case.
                 if (plchipDev.Name.StartsWith("Uart", StringComparison.OrdinalIgnoreCase))
                 {
                     DeviceSetting uartSettings = generateTargetCode.DeviceSettings.GetProperties(plchipDev.Name);
@@ -197,9 +197,9 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
                 String[] vals = strInterfaces.Split(',');
                 for (int i = 0; i < vals.Length; i++)
                 {
-                    // Case-sensitive: an interface named "Uart1" does not match "UART", so no
-                    // serial close is emitted for it.
-                    if (vals[i].Contains("UART"))
+                    // Case-insensitive, matching the init code: "Uart1" and "UART1" both get a
+                    // serial close.
+                    if (vals[i].IndexOf("UART", StringComparison.OrdinalIgnoreCase) >= 0)
                     {
                         generateTargetCode.Write(string.Format("modbusSerialCloseClient(modbusMasterTransport_{0});", vals[i]));
                     }
