@@ -167,9 +167,9 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
 
             if (strInterfaces != null)
             {
-                // Case-sensitive match on the whole list, so "Uart1" entries do not trigger the
-                // serial close.
-                if (strInterfaces.Contains("UART"))
+                // Case-insensitive match on the whole list, so "Uart1" and "UART1" entries both
+                // trigger the serial close.
+                if (strInterfaces.IndexOf("Uart", StringComparison.OrdinalIgnoreCase) >= 0)
                 {
                     generateTargetCode.Write(string.Format("modbusSerialCloseServer();"));
                 }
