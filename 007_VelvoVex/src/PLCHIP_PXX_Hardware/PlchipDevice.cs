@@ -172,12 +172,17 @@ namespace VelvoVex.PLCHIP_PXX_Hardware
           {
             // Steps into the Class element; a Class element read to its end leaves the reader on a
             // non-element and ends the inner loop.
+            if (xml.IsEmptyElement)
+            {
+              break;
+            }
+
             if (!xml.Read())
             {
               continue;
             }
 
-            while (
+            while (!xml.EOF &&
               (!(xml.NodeType == XmlNodeType.EndElement &&
                  xml.Name == "Class")))
             {

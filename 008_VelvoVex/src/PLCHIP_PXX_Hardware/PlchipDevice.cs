@@ -126,9 +126,11 @@ namespace VelvoVex.PLCHIP_PXX_Hardware
                     {
                         // Class children are read until the closing Class tag; unknown children
                         // and non-element nodes are stepped over one node at a time.
+                        if (xml.IsEmptyElement)
+                            break;
                         if (xml.Read())
                         {
-                            while (!((xml.NodeType == XmlNodeType.EndElement) && (xml.Name == "Class")))
+                            while (!xml.EOF && !((xml.NodeType == XmlNodeType.EndElement) && (xml.Name == "Class")))
                             {
                                 if (xml.NodeType == XmlNodeType.Element)
                                 {
