@@ -410,9 +410,8 @@ namespace VelvoVex.PLCHIP_PXX_Hardware
         {
           PlchipDevice plchipDevice = selectedPlchipDevices[varDef.sIONum];
 
-          // Indexes by key 0, not position, so a device whose first pin number is not 0 throws and
-          // the method returns false.
-          plchipUsedPins.Remove(plchipDevice.plchipPins[0].Pin1);
+          // Takes the first pin by position and removes it by its first pin number.
+          plchipUsedPins.Remove(plchipDevice.plchipPins.Values[0].Pin1);
 
           selectedPlchipDevices.Remove(varDef.sIONum);
         }
