@@ -121,7 +121,7 @@ namespace VelvoVex.PLCHIP_Hardware.PLCHIP_Device
 						{
 							broadcastType = '\0';
 						}
-						else if (array.Length != num + 1)
+						else if (array.Length != num + 1 || array[num].Length == 0)
 						{
 							if (array.Length > num)
 							{

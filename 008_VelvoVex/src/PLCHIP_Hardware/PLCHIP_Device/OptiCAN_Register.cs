@@ -81,7 +81,7 @@ namespace VelvoVex.PLCHIP_Hardware.PLCHIP_Device
 
             if (splits.Length == iSplit)
                 broadcastType = '\0';
-            else if (splits.Length == iSplit + 1)
+            else if (splits.Length == iSplit + 1 && splits[iSplit].Length > 0)
             {
                 // Only the first character of the broadcast part is checked, so "NONE" and "N"
                 // both give 'N'.
