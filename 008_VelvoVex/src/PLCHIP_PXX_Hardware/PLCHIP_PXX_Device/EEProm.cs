@@ -51,7 +51,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
             {
                 return true;
             }
-            generateTargetCode.Write(string.Format("const uint32_t EZLadder_RetentiveNumBytes = {0};", GetRetentiveSize(generateTargetCode.DeviceSettings)));
+            generateTargetCode.Write(string.Format("const uint32_t EZLadder_RetentiveNumBytes = {0};", GetRetentiveSize(generateTargetCode.DeviceSettings) ?? 0));
             return true;
         }
         /// <summary>
