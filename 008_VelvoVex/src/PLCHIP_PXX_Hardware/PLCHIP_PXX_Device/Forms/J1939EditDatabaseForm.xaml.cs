@@ -9,6 +9,7 @@ using System.Xml.Linq;
 using VelvoVex.EZLadder.J1939;
 using System.Xml.Schema;
 using System.Windows.Markup;
+using System.Globalization;
 using WForms = System.Windows.Forms;
 
 namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
@@ -173,8 +174,8 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
                                 startBit = Convert.ToInt32(parameter.Element(ns + "StartBit").Value),
                                 bitLength = Convert.ToInt32(parameter.Element(ns + "BitLength").Value),
                                 dataType = parameter.Element(ns + "DataType").Value,
-                                gain = (float)Convert.ToDecimal(parameter.Element(ns + "Gain").Value),
-                                offset = (float)Convert.ToDecimal(parameter.Element(ns + "Offset").Value),
+                                gain = (float)Convert.ToDecimal(parameter.Element(ns + "Gain").Value, CultureInfo.InvariantCulture),
+                                offset = (float)Convert.ToDecimal(parameter.Element(ns + "Offset").Value, CultureInfo.InvariantCulture),
                             });
                 foreach (SPN spn in spns)
                 {
@@ -265,7 +266,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
         private void buttonSave_Click(object sender, RoutedEventArgs e)
         {
             // A new or rejected database has no file yet, so Save turns into Save As.
-            if (databaseFile == null)
+            if (string.IsNullOrEmpty(databaseFile))
             {
                 buttonSaveAs_Click(sender, e);
             }
