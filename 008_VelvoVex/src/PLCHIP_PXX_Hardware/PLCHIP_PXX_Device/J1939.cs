@@ -45,14 +45,14 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
       static bool includeTransmitPGNs = true;
       static bool enableListenOnlyMode = false;
       /// <summary>
-      /// One row per interface in the parsed "Interfaces" list. Column 0 is the interface name,
-      /// column 1 is its index in the "Bus" device list, and column 2 is the bit rate with the
-      /// trailing K removed.
+      /// One row per "can" interface in the parsed "Interfaces" list, in order. Column 0 is the
+      /// interface name, column 1 is its index in the "Bus" device list, and column 2 is the bit
+      /// rate with the trailing K removed.
       /// </summary>
       string[,] canInitializationInfo = null;
       /// <summary>
-      /// Interface count as text. WriteGlobalVarDefs sets it, and WriteLdMainStartInit then reads
-      /// it.
+      /// Count of "can" interfaces as text. WriteGlobalVarDefs sets it, and WriteLdMainStartInit
+      /// then reads it.
       /// </summary>
       string settingMaxCanPorts = null;
       /// <summary>
@@ -191,9 +191,8 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
          canInterfaces.Parse(generateTargetCode, setting["Interfaces"], deviceTypeList.plchipConfig.selectedPlchipDevices);
 
          int busIndex = -1;
-         // The count includes every parsed interface, including any skipped below because its name
-         // does not start with "can".
-         settingMaxCanPorts = canInterfaces.Count.ToString();
+         // Counts only the interfaces whose names start with "can"; the others are skipped below.
+         int canPort = 0;
          StringBuilder CAN_PORT_TYPE = new StringBuilder("extern const U_8 CAN_PORT_TYPE[] = {");
          StringBuilder CAN_PORT_NUMBER = new StringBuilder("extern const U_8 CAN_PORT_NUMBER[] = {");
          StringBuilder PREFERRED_ADDRESS = new StringBuilder("extern const U_8 PREFERRED_ADDRESS[] = {");
@@ -229,8 +228,8 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
          for (int i = 0; i < canInterfaces.Count; i++)
          {
             PlchipDevice plchipDevice = canInterfaces.Values[i];
-            // Interfaces whose names do not start with "can" add nothing to any table and leave
-            // their canInitializationInfo row null.
+            // Interfaces whose names do not start with "can" add nothing to any table and take
+            // no canInitializationInfo row.
             if (plchipDevice.Name.StartsWith("can", StringComparison.OrdinalIgnoreCase))
             {
                busIndex = deviceTypeList["Bus"].IndexOfKey(plchipDevice.Name);
@@ -249,9 +248,9 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
                   ((GenerateTargetCode)generateTargetCode).WriteLogOut(String.Format("Invalid Bitrate for J1939 Interface {0}", plchipDevice.Name));
                   return false;
                }
-               canInitializationInfo[i, 0] = plchipDevice.Name;
-               canInitializationInfo[i, 1] = busIndex.ToString();
-               canInitializationInfo[i, 2] = bitRate;
+               canInitializationInfo[canPort, 0] = plchipDevice.Name;
+               canInitializationInfo[canPort, 1] = busIndex.ToString();
+               canInitializationInfo[canPort, 2] = bitRate;
 
                string canTypeDevice;
                if (!GetSetting(setting, plchipDevice, "J1939Device", out canTypeDevice))
@@ -268,9 +267,10 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
                else
                   CAN_PORT_TYPE.Append("NMEA_PORT,");
 
-               // The port number is the interface's position in the parsed list, not its CAN
-               // number.
-               CAN_PORT_NUMBER.Append(i.ToString() + ",");
+               // The port number is the interface's position among the "can" interfaces, not its
+               // CAN number.
+               CAN_PORT_NUMBER.Append(canPort.ToString() + ",");
+               canPort++;
                // The setting key is spelled "PreferredAddresss", with three s's. It has to match
                // the key the settings store uses.
                if (!GetSetting(setting, plchipDevice, "PreferredAddresss", out canTypeDevice))
@@ -375,6 +375,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
                UNIQUE_NUMBER.Append(canTypeDevice + ",");
             }
          }
+         settingMaxCanPorts = canPort.ToString();
          CAN_PORT_TYPE.Append("};");
          CAN_PORT_NUMBER.Append("};");
          PREFERRED_ADDRESS.Append("};");
