@@ -181,9 +181,8 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
                 String[] ifNames = interfaces.Split(',');
                 for (int i = 0; i < ifNames.Length; i++)
                 {
-                    // The match is case-sensitive "UART", while start-up matches "Uart" ignoring
-                    // case. A name like "Uart1" emits no close call here.
-                    if (ifNames[i].Contains("UART"))
+                    // The "UART" match ignores case, as start-up does when it matches "Uart".
+                    if (ifNames[i].IndexOf("UART", StringComparison.OrdinalIgnoreCase) >= 0)
                         generateTargetCode.Write(string.Format("modbusSerialCloseClient(modbusMasterTransport_{0});", ifNames[i]));
                     if (ifNames[i].Contains("Ethernet"))
                         generateTargetCode.Write(string.Format("modbusTcpCloseClient(modbusMasterTransport_{0});", ifNames[i]));
@@ -333,9 +332,9 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
             if (interfaces != null)
             {
                 // The server close calls take no arguments, so at most one close per transport
-                // type is emitted, however many interfaces are listed. "UART" is case-sensitive,
-                // as in the master.
-                if(interfaces.Contains("UART"))
+                // type is emitted, however many interfaces are listed. "UART" is matched ignoring
+                // case, as in the master.
+                if(interfaces.IndexOf("UART", StringComparison.OrdinalIgnoreCase) >= 0)
                     generateTargetCode.Write(string.Format("modbusSerialCloseServer();"));
                 if(interfaces.Contains("Ethernet"))
                     generateTargetCode.Write(string.Format("modbusTcpCloseServer();"));
