@@ -93,7 +93,8 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
             int nodeTotal = nodeRegisters.Count;
             if (nodeRegisters.ContainsKey(255))
                 nodeTotal--;
-            WriteNodeRegisters(generateTargetCode, devSet, 255, nodeTotal > 0);
+            if (!WriteNodeRegisters(generateTargetCode, devSet, 255, nodeTotal > 0))
+                return false;
             for (int i = 0; i < nodeRegisters.Count; i++)
                 if (nodeRegisters.Keys[i] != 255)
                     WriteNodeRegisters(generateTargetCode, devSet, nodeRegisters.Keys[i], (i == nodeTotal - 1));

@@ -110,7 +110,8 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device
             if (nodeRegisters.ContainsKey(255)) count--; // Don't count Node 255 as removed from list
             // The flag passed here says whether other nodes will follow node 255. The per-node
             // writer does not read it, because the end marker is set in the block list below.
-            WriteNodeRegisters(generateTargetCode, devSet, 255, count>0); // Always dedfine Node 255 for the built in registers <0-239> and 241-255>
+            if (!WriteNodeRegisters(generateTargetCode, devSet, 255, count>0)) // Always dedfine Node 255 for the built in registers <0-239> and 241-255>
+                return false;
             for (int i = 0; i < nodeRegisters.Count; i++)
             {
                 if (nodeRegisters.Keys[i] != 255)
