@@ -352,7 +352,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Targets
             // the connector or the board itself excludes it, and resets the connector to "None".
             // The first call skips this because PartNumber is still null, so supportedExpansion is
             // not read before it exists.
-            if (PartNumber != null && PartNumber != partNumber)
+            if (PartNumber != null && PartNumber != partNumber && supportedExpansion != null)
             {
                 foreach (var exp in supportedExpansion.Values)
                 {
@@ -416,7 +416,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Targets
             // Runs the same checks as Update but changes nothing, so the caller can list the
             // losses before changing part number. It returns true when the part number is
             // unchanged or not set yet.
-            if (PartNumber != null && PartNumber != partNumber)
+            if (PartNumber != null && PartNumber != partNumber && supportedExpansion != null)
             {
                 foreach (var exp in supportedExpansion.Values)
                 {
