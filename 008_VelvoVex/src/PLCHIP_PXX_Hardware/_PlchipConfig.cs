@@ -669,7 +669,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware
 					PlchipDevice plchipDevice = this.selectedPlchipDevices[varDef.sIONum];
 					// This frees only the first pin's Pin1. Any exception, such as a device with
 					// no pins, is turned into a false result.
-					this.plchipUsedPins.Remove(plchipDevice.plchipPins[0].Pin1);
+					this.plchipUsedPins.Remove(plchipDevice.plchipPins.Values[0].Pin1);
 					this.selectedPlchipDevices.Remove(varDef.sIONum);
 				}
 				catch (Exception )
