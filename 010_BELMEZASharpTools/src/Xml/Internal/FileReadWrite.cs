@@ -16,9 +16,9 @@ namespace BELMEZA.SharpTools.Xml.Internal
 
     public Stream OpenWrite(string path)
     {
-      // If the file already exists, OpenWrite writes over it from the start without truncating it.
-      // Bytes past the new end remain.
-      return File.OpenWrite(path);
+      // If the file already exists, it is truncated before writing.
+      // No bytes from the previous content remain.
+      return new FileStream(path, FileMode.Create, FileAccess.Write, FileShare.None);
     }
 
     public void Close(Stream stream)
