@@ -157,7 +157,7 @@ namespace Telvotec.EZLadder.Framework
         public static Target FindTarget(uint id)
         {
             // The target's Id is cast to uint before comparing.
-            return GetDlls<Target, IDllTarget>(typeof(IDllTarget).GetProperty("Targets")).Where(t => (uint)t.Id == id).FirstOrDefault();
+            return GetDlls<Target, IDllTarget>(typeof(IDllTarget).GetProperty("Targets"))?.Where(t => (uint)t.Id == id).FirstOrDefault();
         }
 
         public static string SerializeObject(object obj)
