@@ -169,7 +169,7 @@ namespace Telvotec.EZLadder.Framework.WatchList
 
             // Debug data is loaded at most once per LDData; cu and ldNamespace are set by
             // LoadDebugInfo.
-            if (ldData.dbgInfo == null && !LoadDebugInfo())
+            if ((ldData.dbgInfo == null || cu == null) && !LoadDebugInfo())
                 return false;
 
             if (cu == null)
