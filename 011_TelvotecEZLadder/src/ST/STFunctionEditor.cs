@@ -618,6 +618,21 @@ namespace Telvotec.EZLadder.ST
             }
         }
 
+        private bool _CheckPassword(string password)
+        {
+            if (password == null)
+                return true;
+            Telvotec.WPF.Windows.PasswordInputWindow pw = new Telvotec.WPF.Windows.PasswordInputWindow();
+            pw.Title = "Enter Password";
+            bool? dr = pw.ShowDialog(this);
+            if (dr != true || pw.Value != password)
+            {
+                Telvotec.Controls.ErrorMessageBox.ShowDialog("Invalid Password");
+                return false;
+            }
+            return true;
+        }
+
         private void Load(string title)
         {
             DocumentContent doc = FindDocument(title);
@@ -633,6 +648,8 @@ namespace Telvotec.EZLadder.ST
                                   where f.FunctionName == title
                                   select f).FirstOrDefault()) != null)
             {
+                if (!_CheckPassword(foundFunction.stringText.Password))
+                    return;
                 CreateEditor(null, foundFunction);
                 return;
             }
@@ -640,6 +657,8 @@ namespace Telvotec.EZLadder.ST
                                        where f.FunctionName == title
                                        select f).FirstOrDefault()) != null)
             {
+                if (!_CheckPassword(foundFunction.stringText.Password))
+                    return;
                 CreateEditor(null, foundFunction);
                 return;
             }
