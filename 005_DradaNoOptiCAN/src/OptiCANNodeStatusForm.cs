@@ -30,7 +30,7 @@ namespace DradaNo.OptiCAN
             if (System.IO.File.Exists(path))
             {
                 System.Xml.Serialization.XmlSerializer xmlSerializer = new System.Xml.Serialization.XmlSerializer(typeof(global::OptiCAN.OptiCANDevices));
-                System.IO.FileStream fileStream = new System.IO.FileStream(path, System.IO.FileMode.Open);
+                System.IO.FileStream fileStream = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
                 deviceDatabase = (global::OptiCAN.OptiCANDevices)xmlSerializer.Deserialize(fileStream);
                 fileStream.Close();
             }

@@ -501,7 +501,7 @@ namespace Telvotec.EZLadder.ST
                     // Registers the in-memory package under this pack URI so the XPS document can
                     // resolve its parts. ShowDialog blocks, so the package and stream stay alive
                     // while the preview is open.
-                    var uri = new Uri($"pack://{Title}.xps");
+                    var uri = new Uri($"pack://{Title.Replace(" ", "_")}.xps");
                     PackageStore.AddPackage(uri, package);
 
                     using (var xpsDoc = new System.Windows.Xps.Packaging.XpsDocument(package, System.IO.Packaging.CompressionOption.NotCompressed, uri.AbsoluteUri))
@@ -540,7 +540,7 @@ namespace Telvotec.EZLadder.ST
             {
                 // Disposing the StreamReader also closes this FileStream. The whole editor text is
                 // replaced.
-                System.IO.FileStream fs = new System.IO.FileStream(dlg.FileName, System.IO.FileMode.Open);
+                System.IO.FileStream fs = new System.IO.FileStream(dlg.FileName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
                 using (StreamReader sr = new StreamReader(fs))
                 {
                     Text = sr.ReadToEnd();
