@@ -52,7 +52,8 @@ namespace Telvotec.LDDLL
 
             uint targetReceivedPassword = 0;
             string userPassword = null;
-            return CheckUserPermissions(ref targetReceivedPassword, ref userPassword, "Enter Master Password");
+            return CheckUserPermissions(ref targetReceivedPassword, ref userPassword, "Enter Master Password")
+                && userPassword == passwords.MasterPassword;
         }
 
         public bool CheckUserPermissions(Telvotec.EZLadder.Framework.LDData ldData)
