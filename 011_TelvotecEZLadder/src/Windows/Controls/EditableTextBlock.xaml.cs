@@ -83,9 +83,10 @@ namespace Telvotec.EZLadder.Windows.Controls
                 if (IsEditable)
                 {
                     // Entering edit mode on the "+" placeholder clears it so the user starts
-                    // typing into an empty box. In that case oldText is not updated.
+                    // typing into an empty box. In that case oldText keeps the placeholder.
                     if (value && (Text == "+"))
                     {
+                        oldText = Text;
                         Text = "";
                     }
                     else if (value)
