@@ -54,14 +54,14 @@ namespace Telvotec.EZLadder.Windows
             if (textBoxFindWhat.Text.Length <= 0 || textEditor == null)
                 return;
 
-            Regex reg = new Regex(textBoxFindWhat.Text, RegexOptions.IgnoreCase | (forward ? 0 : RegexOptions.RightToLeft));
+            Regex reg = new Regex(Regex.Escape(textBoxFindWhat.Text), RegexOptions.IgnoreCase | (forward ? 0 : RegexOptions.RightToLeft));
             Match m = reg.Match(textEditor.Text, forward ? textEditor.SelectionStart + textEditor.SelectionLength : textEditor.SelectionStart);
 
             if (m.Success)
             {
                 textEditor.SelectText(m.Index, m.Length);
             }
-            else if (textEditor.SelectionStart != 0)
+            else if (!forward || textEditor.SelectionStart != 0)
             {
                 m = reg.Match(textEditor.Text, forward ? 0 : textEditor.Text.Length);
                 if (m.Success)
