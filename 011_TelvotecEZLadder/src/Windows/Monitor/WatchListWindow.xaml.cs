@@ -325,8 +325,8 @@ namespace Telvotec.EZLadder.Windows.Monitor
 				{
 					if (data != null)
 					{
-						// Address_Offset is used as the index into data here.
-						variable.Value = watchListInfo.GetVariableValue(data, (int)variable.Address_Offset, variable.TypeName);
+						// The block was read starting at the row's own address, so its value starts at index 0.
+						variable.Value = watchListInfo.GetVariableValue(data, 0, variable.TypeName);
 					}
 				}
 			}
@@ -509,7 +509,7 @@ namespace Telvotec.EZLadder.Windows.Monitor
 						{
 							// Nested structs share the parent's byte block, moving the base
 							// address and the data offset by the member offset.
-							UpdateMemberVariables(ezPacket, v.MemberVariables, v.TypeInfo, null, (uint)(dataAddress + v.Address_Offset), data, (int)v.Address_Offset);
+							UpdateMemberVariables(ezPacket, v.MemberVariables, v.TypeInfo, null, (uint)(dataAddress + v.Address_Offset), data, dataOff + (int)v.Address_Offset);
 						}
 					}
 					else
