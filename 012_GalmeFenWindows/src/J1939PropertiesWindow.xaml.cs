@@ -119,30 +119,6 @@ namespace GalmeFen.Windows
             }
             
 
-            // A rename happens only when the name differs. It is refused if another variable
-            // already has the name, and the block takes the name that RenameVarDef returned.
-            if (ldObj.pVarDef.sName != variableNameBox.Text)
-            {
-                if (ldData.varDefList.FindName(variableNameBox.Text) != null)
-                {
-                    System.Windows.Forms.MessageBox.Show("Variable name already exists, please enter a different variable name.");
-                    return;
-                }
-                else
-                {
-                    IVarDef tempVarDef = ldData.varDefList.RenameVarDef(ldObj.pVarDef, variableNameBox.Text);
-                    if (tempVarDef != null)
-                    {
-                        ldObj.pVarDef.sName = tempVarDef.sName;
-                        ldObj.SetVarName(ldObj.pVarDef.sName);
-                    }
-                    else
-                    {
-                        System.Windows.Forms.MessageBox.Show("Error renaming variable!");
-                        return;
-                    }
-                }
-            }
             switch (type)
             {
                 case enumJ1939BlockType.J1939_Receive:
@@ -154,7 +130,15 @@ namespace GalmeFen.Windows
                     }
                     // The identifier and mask are read from the checkboxes and boxes as they are
                     // now, so this must run after the user finishes editing.
-                    UpdateDataRegisterIdentity();
+                    try
+                    {
+                        UpdateDataRegisterIdentity();
+                    }
+                    catch (FormatException)
+                    {
+                        System.Windows.Forms.MessageBox.Show("Destination and source addresses must be numeric!");
+                        return;
+                    }
                     newSettings.destinationAddress = destinationAddressBox.Text;
                     break;
                 case enumJ1939BlockType.J1939_Send:
@@ -163,8 +147,8 @@ namespace GalmeFen.Windows
                         System.Windows.Forms.MessageBox.Show("No data to Send has been set!");
                         return;
                     }
-                    // A broadcast PGN needs no destination and always passes. Otherwise only a
-                    // null box text fails.
+                    // A broadcast PGN needs no destination and always passes. Otherwise an empty
+                    // box or the placeholder text fails.
                     if (!TryApplyDestinationAddress())
                     {
                         System.Windows.Forms.MessageBox.Show("No destination address has been selected!");
@@ -193,6 +177,31 @@ namespace GalmeFen.Windows
             newSettings.receiveFromAll = (bool)receiveAllCheckBox.IsChecked;
             newSettings.receiveOnlyAddressedToThisDevice = (bool)receiveOnlyThisDeviceCheckBox.IsChecked;
             newSettings.receiveAddressedToAnyDevice = receiveAnyDeviceCheckBox.IsChecked == true;
+
+            // A rename happens only when the name differs. It is refused if another variable
+            // already has the name, and the block takes the name that RenameVarDef returned.
+            if (ldObj.pVarDef.sName != variableNameBox.Text)
+            {
+                if (ldData.varDefList.FindName(variableNameBox.Text) != null)
+                {
+                    System.Windows.Forms.MessageBox.Show("Variable name already exists, please enter a different variable name.");
+                    return;
+                }
+                else
+                {
+                    IVarDef tempVarDef = ldData.varDefList.RenameVarDef(ldObj.pVarDef, variableNameBox.Text);
+                    if (tempVarDef != null)
+                    {
+                        ldObj.pVarDef.sName = tempVarDef.sName;
+                        ldObj.SetVarName(ldObj.pVarDef.sName);
+                    }
+                    else
+                    {
+                        System.Windows.Forms.MessageBox.Show("Error renaming variable!");
+                        return;
+                    }
+                }
+            }
 
             CommitSettings();
             DialogResult = true;
@@ -509,6 +518,7 @@ namespace GalmeFen.Windows
                                 description = records.Element(ns + "Description").Value
 
                             };
+                uniquePGNs.Clear();
                 foreach (var pgn in query)
                 {
                     // SPNs are tied to their PGN by comparing the element text with the decimal
@@ -532,8 +542,8 @@ namespace GalmeFen.Windows
                     {
                         pgn.spns.Add(spn);
                     }
-                    // uniquePGNs is never cleared, so switching interfaces adds more entries. Find
-                    // then returns the first PGN with a given number.
+                    // uniquePGNs is cleared before this loop, so Find returns the PGN from the
+                    // current definition file.
                     uniquePGNs.Add(pgn);
                 }
 
@@ -586,6 +596,11 @@ namespace GalmeFen.Windows
             // If the selected SPN is already mapped, the register's SPN instance is shown, so
             // edits to the data type reach the saved register.
             selectedSPN = spnListView.SelectedItem as SPN;
+            if (selectedSPN == null)
+            {
+                BindPgnEditors();
+                return;
+            }
             if (type == enumJ1939BlockType.J1939_Receive)
             {
                 foreach (J1939DataRegister dataReg in newSettings.receiveData)
@@ -853,7 +868,7 @@ namespace GalmeFen.Windows
         {
             if (newSettings.blockPGN.number < 0xF000)
             {
-                if (sendDestinationAddressBox.Text == null)
+                if (String.IsNullOrWhiteSpace(sendDestinationAddressBox.Text) || sendDestinationAddressBox.Text == "No data")
                     return false;
                 newSettings.destinationAddress = sendDestinationAddressBox.Text;
             }
