@@ -36,8 +36,7 @@ internal sealed class DollarEscapedStringLiteral : StringLiteral
       bool haveEscapedFragment = false;
       for (int index = 1; index < fragments.Length; ++index)
       {
-        // The fragment after a doubled '$' or a byte escape is kept as written rather than read as
-        // a new escape.
+        // The fragment after a doubled '$' is kept as written rather than read as a new escape.
         if (haveEscapedFragment)
         {
           haveEscapedFragment = false;
@@ -70,7 +69,7 @@ internal sealed class DollarEscapedStringLiteral : StringLiteral
                     && byte.TryParse(fragments[index], NumberStyles.HexNumber, (IFormatProvider) null, out byte num2))
             {
               fragments[index] = ResourceStrings2.GetString(-340385620) + fragments[index];
-              haveEscapedFragment = true;
+              haveEscapedFragment = false;
             }
             else
             {
