@@ -261,6 +261,7 @@ internal sealed class DerivedTypeNameTerminal : DataTypeNameTerminal
         string spelling = TryMatch_ReadIdentifier(context, source);
         if (spelling == null)
             return (Token)null;
+        string upperSpelling = spelling.ToUpper();
         Token previous = context.PreviousToken;
         if (previous == null
             || (previous.Text != ResourceStrings2.GetString(-340375884)
@@ -268,9 +269,9 @@ internal sealed class DerivedTypeNameTerminal : DataTypeNameTerminal
         {
             // A name that is already generic, elementary, derived or a key term is never learned,
             // so the list keeps no duplicates and shadows no built-in.
-            if (genericTypeNames.Contains(spelling))
+            if (genericTypeNames.Contains(upperSpelling))
                 return (Token)null;
-            if (TryMatch_respectName(spelling))
+            if (TryMatch_respectName(upperSpelling))
                 return (Token)null;
             if (this.derivedNames.Contains(spelling))
                 return (Token)null;
