@@ -83,7 +83,7 @@ namespace ST_1131.Generator
                 symTbl.AddSymbol(new SymbolTable.SymbolStandardFunction(ResourceStrings2.GetString(-340367560), GenerateCode1VarC, ResourceStrings2.GetString(-340367515), new SymbolTable.FunctionParamater(ResourceStrings2.GetString(-340367515), ResourceStrings2.GetString(-340367529)), new SymbolTable.FunctionParamater(ResourceStrings2.GetString(-340367705), ResourceStrings2.GetString(-340367524))));
 
                 // These entries use callbacks that write the function name followed by the
-                // argument list. GenerateCodeConvC requires exactly two arguments.
+                // argument list. GenerateCodeConvC requires exactly three arguments.
                 // GenerateCodeNVarCinH requires at least two.
                 symTbl.AddSymbol(new SymbolTable.SymbolStandardFunction(ResourceStrings2.GetString(-340367578), GenerateCodeConvC, ResourceStrings2.GetString(-340367572), new SymbolTable.FunctionParamater(ResourceStrings2.GetString(-340367590), ResourceStrings2.GetString(-340367615)), new SymbolTable.FunctionParamater(ResourceStrings2.GetString(-340367572), ResourceStrings2.GetString(-340367607)), new SymbolTable.FunctionParamater(ResourceStrings2.GetString(-340367572), ResourceStrings2.GetString(-340367477))));
                 symTbl.AddSymbol(new SymbolTable.SymbolStandardFunction(ResourceStrings2.GetString(-340369161), GenerateCodeNVarCinH, ResourceStrings2.GetString(-340369155), new SymbolTable.FunctionParamater(ResourceStrings2.GetString(-340369155), ResourceStrings2.GetString(-340367607)), new SymbolTable.FunctionParamater(ResourceStrings2.GetString(-340369155), ResourceStrings2.GetString(-340367477))));
@@ -295,12 +295,12 @@ namespace ST_1131.Generator
         }
         /// <summary>
         /// This writes the prefix, the symbol name and then every argument, comma-separated. The
-        /// count check allows exactly two arguments, so the loop always runs twice.
+        /// count check allows exactly three arguments, so the loop always runs three times.
         /// </summary>
         private bool GenerateCodeConvC(ST_1131.Visitor.CodeGeneration v, SymbolTable.SymbolStandardFunction symbol, SourceLocation loc, AstNodeList Vars)
         {
-            if (Vars == null || Vars.Count != 2)
-                throw new Exception(string.Format("Error generating code for [{0}]. Expected 2 variables. Function / FB declared as [{1}].", v.CurrentProgOrgUnit.Name, loc.ToUiString()));
+            if (Vars == null || Vars.Count != 3)
+                throw new Exception(string.Format("Error generating code for [{0}]. Expected 3 variables. Function / FB declared as [{1}].", v.CurrentProgOrgUnit.Name, loc.ToUiString()));
 
             // Add function name
             v.Append(ResourceStrings2.GetString(-340364071) + symbol.Name + "(");
