@@ -33,7 +33,7 @@ namespace ST_1131.Generator {
 
             // The call target is the symbol's registered name as is, with no mapping to a .NET
             // method.
-            codeGeneration.Append(@" " + symbolStandardFunction.Name + @"(");
+            codeGeneration.Append(@" (" + symbolStandardFunction.Name + @"(");
             astNodeList[0].AcceptVisitor(codeGeneration);
             codeGeneration.Append(@", ");
             astNodeList[1].AcceptVisitor(codeGeneration);
@@ -74,7 +74,7 @@ namespace ST_1131.Generator {
                 else if(symbolStandardFunction.Name == "MIN")
                     codeGeneration.Append(@"(Math.Min(");
                 else if(symbolStandardFunction.Name == "MUX")
-                    codeGeneration.Append(@" MUX(");
+                    codeGeneration.Append(@" (MUX(");
 
                 astNodeList[0].AcceptVisitor(codeGeneration);
                 codeGeneration.Append(@", ");
@@ -100,7 +100,7 @@ namespace ST_1131.Generator {
                 astNodeList[0].AcceptVisitor(codeGeneration);
                 codeGeneration.Append(@", ");
                 astNodeList[1].AcceptVisitor(codeGeneration);
-                codeGeneration.Append(@", ");
+                codeGeneration.Append(symbolStandardFunction.Name == "LIMIT" ? @"), " : @", ");
                 astNodeList[2].AcceptVisitor(codeGeneration);
                 codeGeneration.Append(ResourceStrings2.GetString(-340366565));
                 return true;
@@ -115,7 +115,7 @@ namespace ST_1131.Generator {
                 }
 
                 codeGeneration.Append(@"(CONCAT");
-                codeGeneration.Append(string.Format("{0}", astNodeList.Count));
+                codeGeneration.Append(string.Format("{0}(", astNodeList.Count));
                 for(int i=0; i<astNodeList.Count; i++) {
                     // The separator goes before every argument except the first, so N arguments
                     // get N - 1 commas.
