@@ -118,7 +118,7 @@ namespace ST_1131.Nodes
 				{
 					c.Append("", true);
 
-					// String targets take a plain assignment followed by a fixed LTS line, and
+					// String targets take a plain assignment followed by an LTS call on the target, and
 					// they skip the __return rewrite.
 					if (
 						 target.Symbol != null
@@ -135,7 +135,9 @@ namespace ST_1131.Nodes
 						expression.AcceptVisitor(visitor);
 						c.Append("; " + Environment.NewLine);
 
-						c.Append("LTS(&);" + Environment.NewLine, true);
+						c.Append("LTS(&", true);
+						target.AcceptVisitor(visitor);
+						c.Append(");" + Environment.NewLine);
 						return;
 					}
 
