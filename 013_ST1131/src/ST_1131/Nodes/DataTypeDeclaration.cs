@@ -57,7 +57,7 @@ namespace ST_1131.Nodes
 					{
 						if (twoNodes.FirstChild.Term.Name == "plc_addr_ident" && twoNodes.FirstChild.ChildNodes.Count >= 1 && twoNodes.FirstChild.FirstChild.AstNode != null)
 						{
-							AddChild(String.Empty, twoNodes.FirstChild);
+							AddChild(String.Empty, twoNodes.FirstChild.FirstChild);
 						}
 					}
 				}
