@@ -99,7 +99,7 @@ namespace ST_1131.Nodes
 				Visitor.CodeGenerationC c = visitor as Visitor.CodeGenerationC;
 				if (c != null)
 				{
-					c.Append(String.Format("typedef enum {0}{1}", descriminatorString, Environment.NewLine), true);
+					c.Append(String.Format("typedef enum {0}{1}{{{1}", descriminatorString, Environment.NewLine), true);
 
 					c.AddTab();
 
@@ -111,7 +111,7 @@ namespace ST_1131.Nodes
 
 					c.RemoveTab();
 
-					c.Append("};" + Environment.NewLine);
+					c.Append("} " + descriminatorString + ";" + Environment.NewLine);
 				}
 			}
 		}

@@ -296,7 +296,7 @@ namespace ST_1131.Nodes
 
 		void Write_EnumeratedDeclarations(CodeGenerationC generator)
 		{
-			generator.Append(String.Format("typedef enum {0} {1}", name, Environment.NewLine), true);
+			generator.Append(String.Format("typedef enum {0} {{{1}", name, Environment.NewLine), true);
 			generator.AddTab();
 
 			// The enumeration must already be in the generator's table, which Init does when a
@@ -309,7 +309,7 @@ namespace ST_1131.Nodes
 
 
 			generator.RemoveTab();
-			generator.Append("}" + Environment.NewLine);
+			generator.Append("} " + name + ";" + Environment.NewLine);
 		}
 
 		void Write_ArrayDeclarations (CodeGenerationC generator)
