@@ -51,8 +51,8 @@ namespace ST_1131.Nodes
 
 		/// <summary>
 		/// The loop runs while the variable is &lt;= the end value, stepping by one or by the BY
-		/// expression, so FOR i := 1 TO 3 writes for(i = 1; i &lt;= 3; i++). A negative step counts
-		/// down but still tests &lt;=.
+		/// expression, so FOR i := 1 TO 3 writes for(i = 1; i &lt;= 3; i++). With a BY expression a
+		/// negative step counts down and tests &gt;= instead.
 		/// </summary>
 		internal override void AcceptVisitor(Visitor.CodeGeneration visitor)
 		{
@@ -64,6 +64,16 @@ namespace ST_1131.Nodes
 			this.forListExp1.AcceptVisitor(visitor);
 			visitor.Append("; ");
 
+			if (this.forListByExp != null)
+			{
+				visitor.Append("(");
+				this.forListByExp.AcceptVisitor(visitor);
+				visitor.Append(") < 0 ? ");
+				visitor.Append(this.controlVariable.AsString);
+				visitor.Append(" >= ");
+				this.forListExp2.AcceptVisitor(visitor);
+				visitor.Append(" : ");
+			}
 			visitor.Append(this.controlVariable.AsString);
 
 
