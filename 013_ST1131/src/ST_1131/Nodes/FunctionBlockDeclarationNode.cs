@@ -177,7 +177,7 @@ namespace ST_1131.Nodes
                 }
             }
             
-            cs.Append(string.Format("const {0}_RTC_DATA* const rtc_data", functionNameNode.AsString) + Environment.NewLine, true);
+            cs.Append(string.Format("const {0}_RTC_DATA* const rtc_data,", functionNameNode.AsString) + Environment.NewLine, true);
             
             if (returnVarName != null)
                 cs.Append("float value", true);
@@ -209,8 +209,8 @@ namespace ST_1131.Nodes
                 foreach (SymbolTable.SymbolVariable entry in visitor.CurrentProgOrgUnit.SymbolVariables)
                 {
                     // IN_OUT entries are left out here and in the matching list in
-                    // AcceptVisitorCode. The forwarding call in AcceptVisitorCode does include
-                    // IN_OUT, so the three lists must be kept in step.
+                    // AcceptVisitorCode. The forwarding call in AcceptVisitorCode leaves out
+                    // IN_OUT too, so the three lists must be kept in step.
                     if ((entry.ioDeclType == "OUTPUT") || (entry.ioDeclType == "INPUT" && entry.symbolName != returnVarName))
                     {
                         if (face.Length != 0)
@@ -230,7 +230,6 @@ namespace ST_1131.Nodes
             }
 
             cs.RemoveTab();
-            cs.AppendLine("}");
         }
 
         private void AcceptVisitorCode(CodeGeneration visitor)
@@ -310,7 +309,7 @@ namespace ST_1131.Nodes
                     {
                         // The order of the forwarded names follows the symbol table's variable
                         // order. It must line up with the parameter order of the second function.
-                        if ((entry.ioDeclType == "OUTPUT") || (entry.ioDeclType == "IN_OUT") ||
+                        if ((entry.ioDeclType == "OUTPUT") ||
                             (entry.ioDeclType == "INPUT" && entry.symbolName != returnVarName))
                         {
                             if (!isFirst)
