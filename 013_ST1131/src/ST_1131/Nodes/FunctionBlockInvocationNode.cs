@@ -80,12 +80,12 @@ namespace ST_1131.Nodes
                     int i1 = 0;
                     AstNodeList x86params = ChildNodes[1].ChildNodes;
 
-                    // Parameters are matched by position to the callee's OUTPUT and IN_OUT
+                    // Parameters are matched by position to the callee's INPUT and IN_OUT
                     // variables, in symbol order. Missing trailing arguments are reported once for
                     // each variable, and extra arguments are never checked here.
                     foreach (SymbolTable.SymbolVariable sv in found_sym.SymbolVariables)
                     {
-                        if (sv.ioDeclType == "OUTPUT" || sv.ioDeclType == "IN_OUT")
+                        if (sv.ioDeclType == "INPUT" || sv.ioDeclType == "IN_OUT")
                         {
                             string t1 = sv.GetTypeName();
 
