@@ -39,7 +39,7 @@ namespace ST_1131.Nodes
 
                 if (cs != null)
                 {
-                    cs.Append(string.Format("{0}", functionBlockName));
+                    cs.Append(string.Format("{0}(", functionBlockName));
 
                     if ((ChildNodes.Count == 1) && (ChildNodes[0].Term.Name == "ParamAssignmentList"))
                     {
@@ -56,7 +56,7 @@ namespace ST_1131.Nodes
                 if (cc != null)
                 {
                     // For C, the name is written with the FB_ prefix.
-                    cc.Append(string.Format("FB_{0}", functionBlockName));
+                    cc.Append(string.Format("FB_{0}(", functionBlockName));
 
                     if ((ChildNodes.Count == 1) && (ChildNodes[0].Term.Name == "ParamAssignmentList"))
                     {
