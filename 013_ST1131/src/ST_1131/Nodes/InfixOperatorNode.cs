@@ -32,7 +32,7 @@ namespace ST_1131.Nodes {
                         AsString = "-";
                         break;
                     case "=":
-                        AsString = "=";
+                        AsString = "==";
                         break;
                     case "<>":
                         AsString = "!=";
