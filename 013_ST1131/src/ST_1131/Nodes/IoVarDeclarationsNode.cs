@@ -40,7 +40,7 @@ namespace ST_1131.Nodes
             } 
             varDeclNode = new List<VariableDeclarationNode>();
             // Declarations without attribute.
-            if (treeNode.FirstChild.ChildNodes.Count >= 1 && treeNode.FirstChild.ChildNodes[1].ChildNodes.Count>=1 &&
+            if (treeNode.FirstChild.ChildNodes.Count >= 2 && treeNode.FirstChild.ChildNodes[1].ChildNodes.Count>=1 &&
                 (treeNode.FirstChild.ChildNodes[1].FirstChild.Term.Name == "varDeclarationL" ||
                 treeNode.FirstChild.ChildNodes[1].FirstChild.Term.Name == "varDeclarationInL" ||
                 treeNode.FirstChild.ChildNodes[1].FirstChild.Term.Name == "varDeclarationExL"))
@@ -50,7 +50,7 @@ namespace ST_1131.Nodes
                     varDeclNode.Add(this.AddChild(string.Empty, varDeclNodeChildI) as VariableDeclarationNode);
                 }
             } // Declarations after an attribute.
-            else if (treeNode.FirstChild.ChildNodes.Count >= 2 && treeNode.FirstChild.ChildNodes[2].ChildNodes.Count >= 1 &&
+            else if (treeNode.FirstChild.ChildNodes.Count >= 3 && treeNode.FirstChild.ChildNodes[2].ChildNodes.Count >= 1 &&
                 (treeNode.FirstChild.ChildNodes[2].FirstChild.Term.Name == "varDeclarationL" ||
                 treeNode.FirstChild.ChildNodes[2].FirstChild.Term.Name == "varDeclarationInL" ||
                 treeNode.FirstChild.ChildNodes[2].FirstChild.Term.Name == "varDeclarationExL"))
