@@ -270,9 +270,8 @@ namespace ST_1131.Nodes
 
             if (ChildNodes[0].Term.Name == "MULTI_ELEMENT_VAR_DEREF")
             {
-                // The result of the dereferenced check is negated here, so a failed inner check is
-                // reported as success to the caller.
-                return ! this.ValidateDereferencedVariable( checker, parent, parentType );
+                // The result of the dereferenced check is passed straight back to the caller.
+                return this.ValidateDereferencedVariable( checker, parent, parentType );
             }
 
             // #35 - search the local variable table first then the global one, do NOT search the constant table(s)
@@ -304,7 +303,7 @@ namespace ST_1131.Nodes
                     return false;
                 }
             }
-            else
+            else if (memberNode != null)
             {
                 // check for symbol variable with variable type (node)
 
@@ -402,13 +401,13 @@ namespace ST_1131.Nodes
                         else
                         {
                             // Row-major flattening: for bounds [1..3, 0..4] and indices i, j this
-                            // gives "[(i-1) * 5 + j-0)]".
+                            // gives "[((i-1) * 5 + j-0)]".
                             for (var x = 0; x < indexNodes.Count; x++)
                             {
                                 if (x < indexNodes.Count - 1)
                                 {
                                     // not last
-                                    as1.Append("(");
+                                    as1.Append(x > 0 ? " + (" : "((");
                                     indexNodes[x].AcceptVisitor( as1);
                                     if (vd != null)
                                     {
@@ -490,7 +489,7 @@ namespace ST_1131.Nodes
                                 if (x < indexNodes.Count - 1)
                                 {
                                     // not last
-                                    as1.Append("(");
+                                    as1.Append(x > 0 ? " + (" : "((");
                                     indexNodes[x].AcceptVisitor( as1);
                                     if (vd != null)
                                     {
