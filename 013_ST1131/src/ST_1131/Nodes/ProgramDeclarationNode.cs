@@ -99,6 +99,7 @@ namespace ST_1131.Nodes
 
                 cs.RemoveTab();
                 cs.AppendLine("}");
+                cs.AppendLine("init_program();");
 
                 cs.RemoveTab();
                 cs.AppendLine("}");
