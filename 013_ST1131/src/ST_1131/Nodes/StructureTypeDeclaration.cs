@@ -72,7 +72,7 @@ namespace ST_1131.Nodes
 				CodeGenerationC generator = visitor as CodeGenerationC;
 				if (generator != null) {
 					bool hasArrays = false;
-					generator.Append(String.Format("typedef struct {0} {1}",name, Environment.NewLine), true);
+					generator.Append(String.Format("typedef struct {0} {{{1}",name, Environment.NewLine), true);
 					generator.AddTab ();
 
 					foreach (VariableDeclarationNode variableDeclaration in ChildNodes) {

@@ -251,7 +251,7 @@ namespace ST_1131.Nodes
 		void Write_SingleDeclarations(CodeGenerationC generator)
 		{
 			bool hasArrays = false;
-			generator.Append(String.Format("typedef struct {0} {1}", name, Environment.NewLine), true);
+			generator.Append(String.Format("typedef struct {0} {{{1}", name, Environment.NewLine), true);
 			generator.AddTab ();
 
 			foreach (VariableDeclarationNode variableDeclaration in ChildNodes) {
