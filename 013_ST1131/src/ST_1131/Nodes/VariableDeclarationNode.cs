@@ -455,7 +455,7 @@ namespace ST_1131.Nodes
                         if (Generator.Generator.generator != null)
                         {
                             // only symbols for global variables
-                            if (Term.Name == "QualifiedVariable")
+                            if (varDeclNode.Term.Name == "QualifiedVariable")
                             {
                                 foreach (var varName in varNames.Keys)
                                 {
@@ -759,7 +759,7 @@ namespace ST_1131.Nodes
                         // context initializes the array.
                         if (isArray && initialize)
                         {
-                            codeGenerationCs.Append("[" + typeName + dimensions);
+                            codeGenerationCs.Append(" = new " + typeName + dimensions);
                         }
 
                         if (arrayInitValues != null)
