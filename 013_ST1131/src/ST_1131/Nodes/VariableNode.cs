@@ -170,7 +170,7 @@ namespace ST_1131.Nodes
             {
                 // AsString is set only in this branch; the plain identifier branches leave it as
                 // base.Init set it.
-                fieldInstance = AddChild(string.Empty, treeNode.FirstChild.FirstChild);
+                fieldInstance = AddChild(string.Empty, treeNode.FirstChild);
                 AsString = ("(") + fieldInstance.AsString + (")");
             }
             else
@@ -314,7 +314,7 @@ namespace ST_1131.Nodes
                 if (arrayIndexExpression.Count > 1)
                 {
                     // Several indices are combined into one flat index: each is shifted by its
-                    // lower bound, followed by the subrange values of the later dimensions, then
+                    // lower bound, multiplied by the lengths of the later dimensions, then
                     // joined with "+".
                     for (int ix = 0; ix < arrayIndexExpression.Count; ix++)
                     {
@@ -328,11 +328,23 @@ namespace ST_1131.Nodes
                                 script.Append("-" + variableDeclarationNode.subranges[ix][0].ToString());
 
                             script.Append(")");
-                            for (int ixa = ix + 1; ixa < arrayIndexExpression.Count; ixa++)
-                            {
-                                script.Append(string.Format("{0}", variableDeclarationNode.subranges[ix][0]));
-                            }
+                            if (variableDeclarationNode != null)
+                                for (int ixa = ix + 1; ixa < arrayIndexExpression.Count; ixa++)
+                                {
+                                    script.Append(string.Format("*({1}-{0}+1)", variableDeclarationNode.subranges[ixa][0], variableDeclarationNode.subranges[ixa][1]));
+                                }
                             script.Append("+");
+                        }
+                        else
+                        {
+                            script.Append("(");
+
+                            arrayIndexExpression[ix].AcceptVisitor(script);
+
+                            if (variableDeclarationNode != null)
+                                script.Append("-" + variableDeclarationNode.subranges[ix][0].ToString());
+
+                            script.Append(")");
                         }
                     }
                 }
