@@ -1058,9 +1058,9 @@ namespace ST_1131
         /// <returns>The standard functions.</returns>
         public IEnumerable<SymbolFunction> GetStandardFunctions()
         {
-            // Every stored value is cast to SymbolFunction, so this throws if the table holds any
-            // other kind of symbol.
-            IEnumerable<SymbolFunction> functions = symbolHashTable.Values.Cast<SymbolFunction>().OrderBy(func => func.Name);
+            // Only stored values that are SymbolFunction are returned; other kinds of symbol are
+            // skipped.
+            IEnumerable<SymbolFunction> functions = symbolHashTable.Values.OfType<SymbolFunction>().OrderBy(func => func.Name);
             return functions;
         } // GetStandardFunctions
 
