@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Irony.Parsing;
 
@@ -171,7 +172,7 @@ namespace ST_1131
         divideCount *= divide4Part[i];
 
       double dblValue;
-      if (!Double.TryParse(text, out dblValue)) return false;
+      if (!Double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out dblValue)) return false;
 
       return tv.AssignValue(TimeIntervalState.Milliseconds, dblValue * divideCount); // fractional values are stored as milliseconds
     }

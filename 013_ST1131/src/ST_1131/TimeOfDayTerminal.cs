@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Irony.Parsing;
 using Irony.Ast;
@@ -113,7 +114,7 @@ namespace ST_1131
             if (!Int32.TryParse(textMinute, out minute)) return false;
 
             double seconds;
-            if (!Double.TryParse(textSecond, out seconds)) return false;
+            if (!Double.TryParse(textSecond, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) return false;
 
             tod = new ST_TimeSpan(hour, minute, seconds);
             return true;
