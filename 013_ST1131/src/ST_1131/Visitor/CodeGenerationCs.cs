@@ -42,6 +42,10 @@ namespace ST_1131.Visitor
             // needed for accessing PLC variables and symbols
             AppendLine("using Telvotec;");
           
+            // opens the PLC default namespace, closed by FinalizeNamespace
+            AppendLine("namespace PLCProj");
+            AppendLine("{");
+
             // Indents everything after the using lines; FinalizeNamespace undoes this and closes
             // the namespace.
             AddTab();
@@ -54,8 +58,7 @@ namespace ST_1131.Visitor
         {
           
             RemoveTab();
-            // This closing brace requires an opening namespace line written elsewhere, since
-            // InitNamespace does not write one.
+            // This closing brace matches the opening namespace line written by InitNamespace.
             AppendLine("}//namespace PLCProj");
         }
         /// <summary>
