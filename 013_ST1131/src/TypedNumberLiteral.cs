@@ -24,9 +24,9 @@ internal sealed class TypedNumberLiteral : NumberLiteral
         base.AddPrefix("LWORD#", Irony.Parsing.NumberOptions.IntOnly);
         this.AddTypeCodes("LWORD#", new TypeCode[] { TypeCode.Int64 });
         base.AddPrefix("SINT#", Irony.Parsing.NumberOptions.IntOnly);
-        this.AddTypeCodes("SINT#", new TypeCode[] { TypeCode.Byte });
+        this.AddTypeCodes("SINT#", new TypeCode[] { TypeCode.SByte });
         base.AddPrefix("INT#", Irony.Parsing.NumberOptions.IntOnly);
-        this.AddTypeCodes("INT#", new TypeCode[] { TypeCode.Byte });
+        this.AddTypeCodes("INT#", new TypeCode[] { TypeCode.Int16 });
         base.AddPrefix("USINT#", Irony.Parsing.NumberOptions.IntOnly);
         this.AddTypeCodes("USINT#", new TypeCode[] { TypeCode.UInt16 });
         base.AddPrefix("UINT#", Irony.Parsing.NumberOptions.IntOnly);
@@ -34,11 +34,11 @@ internal sealed class TypedNumberLiteral : NumberLiteral
         base.AddPrefix("UDINT#", Irony.Parsing.NumberOptions.IntOnly);
         this.AddTypeCodes("UDINT#", new TypeCode[] { TypeCode.UInt32 });
         base.AddPrefix("DINT#", Irony.Parsing.NumberOptions.IntOnly);
-        this.AddTypeCodes("DINT#", new TypeCode[] { TypeCode.UInt32 });
+        this.AddTypeCodes("DINT#", new TypeCode[] { TypeCode.Int32 });
         base.AddPrefix("ULINT#", Irony.Parsing.NumberOptions.IntOnly);
         this.AddTypeCodes("ULINT#", new TypeCode[] { TypeCode.UInt64 });
         base.AddPrefix("LINT#", Irony.Parsing.NumberOptions.IntOnly);
-        this.AddTypeCodes("LINT#", new TypeCode[] { TypeCode.UInt64 });
+        this.AddTypeCodes("LINT#", new TypeCode[] { TypeCode.Int64 });
 
         base.AddPrefix("2#", Irony.Parsing.NumberOptions.Binary | Irony.Parsing.NumberOptions.IntOnly);
         base.AddPrefix("8#", Irony.Parsing.NumberOptions.Octal | Irony.Parsing.NumberOptions.IntOnly);
