@@ -2865,7 +2865,7 @@ internal partial class Module1
 						{
 							// If the first reallocation runs out of memory, this retry asks for a
 							// much smaller block. The list size is then raised by 4 entries.
-							System.IntPtr newSize = new System.IntPtr((int)(*__pexit_list_size * 4 + 8));
+							System.IntPtr newSize = new System.IntPtr((int)(*__pexit_list_size * 4 + 16));
 							System.IntPtr oldBlock = new System.IntPtr((void*)begin);
 							System.IntPtr newBlock = Marshal.ReAllocHGlobal(oldBlock, newSize);
 							// The end pointer is rebased by the distance the block moved, so it
