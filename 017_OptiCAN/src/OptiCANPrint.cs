@@ -107,7 +107,7 @@ namespace OptiCAN
             RowCollection rows = (RowCollection)this.data;
 
             //now each item
-            while ((line < 80) && (this.index < rows.Count))
+            while ((line == 5 || rect.Bottom + printFont.Height <= marginBounds.Bottom) && (this.index < rows.Count))
             {
                 Row row = rows[this.index++];
                 printString = row.Cells[0].Text.PadRight(10);

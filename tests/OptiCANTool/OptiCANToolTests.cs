@@ -296,9 +296,10 @@ namespace Toolkit.Tests.OptiCANTool
             {
                 var e = new System.Drawing.Printing.PrintPageEventArgs(g, new System.Drawing.Rectangle(50, 50, 750, 1000), new System.Drawing.Rectangle(0, 0, 850, 1100), null);
                 Call(print, "TABLE_PrintPage", null, e);
-                // 80 lines a page, 5 for the heading and 2 for each row without notes.
+                // As many lines of the font as fit between the margins, 5 for the heading and 2 for each row without notes.
+                int lines = 1000 / new System.Drawing.Font("Courier New", 10).Height;
                 Assert.True(e.HasMorePages);
-                Assert.Equal(38, Field<int>(print, "index"));
+                Assert.Equal((lines - 5) / 2, Field<int>(print, "index"));
                 Call(print, "TABLE_PrintPage", null, e);
                 Assert.False(e.HasMorePages);
                 Assert.Equal(0, Field<int>(print, "index"));
