@@ -25,6 +25,7 @@ namespace Toolkit.Tests.Communications
     {
         private readonly UdpClient unit = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
         private int requests;
+        private byte[] late;   // when set, sent 200 ms ahead of each answer: a slow unit's late reply to an earlier request
 
         public void Dispose()
         {
@@ -47,6 +48,11 @@ namespace Toolkit.Tests.Communications
                         TelvotecSerialPacket rx = new TelvotecSerialPacket(null, 300);
                         rx.ReceiveData(request, header, request.Length - header);
                         byte[] serial = reply(rx);
+                        if (late != null)
+                        {
+                            unit.Send(request.Take(header).Concat(late).ToArray(), header + late.Length, remote);
+                            Thread.Sleep(200);
+                        }
                         if (serial != null)
                         {
                             byte[] frame = request.Take(header).Concat(serial).ToArray();
@@ -109,6 +115,16 @@ namespace Toolkit.Tests.Communications
             uint id;
             using (TelvotecCommonRequestPacket packet = Serve(rx => Build(6, BitConverter.GetBytes(5u), true)))
                 Assert.Equal(Error.RxPacketErr, packet.GetTargetId(out id, false));
+        }
+
+        [Fact]
+        public void LateReplyToAnEarlierRequestIsPassedOver()
+        {
+            uint id;
+            late = Build(30, new byte[] { 65, 0 }, true);
+            using (TelvotecCommonRequestPacket packet = Serve(rx => Build(rx.PacketType, BitConverter.GetBytes(5u), true)))
+                Assert.Equal(Error.NoError, packet.GetTargetId(out id, false));
+            Assert.Equal(5u, id);
         }
     }
 
