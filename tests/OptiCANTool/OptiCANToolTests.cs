@@ -160,6 +160,21 @@ namespace Toolkit.Tests.OptiCANTool
         }
 
         [Fact]
+        public void SendAfterAReplyNobodyWaitedForWaitsForItsOwnAnswer()
+        {
+            EZLadderPacket pkt = Link();
+            Program.serialPort = pkt;
+            Feed(pkt, CanReply(pkt, 5, 0, 191, 0, 2));
+            OptiCANMessage msg = new OptiCANMessage(OptiCANMessage.enumNetworkCommand_Commands.StopNetwork, 0) { SerialPort_29Bit = true };
+            List<byte[]> sent = new List<byte[]>();
+            Thread gateway = Gateway(pkt, sent);
+            // The send ends on the gateway's answer to its frame, not on the node's earlier reply.
+            Assert.True(Global.SendMessage(msg));
+            Assert.Single(sent);
+            Assert.True(gateway.Join(5000));
+        }
+
+        [Fact]
         public void StatusPollReadsEachNodesStatusFromTheReply()
         {
             MainForm form = new MainForm();
