@@ -291,6 +291,31 @@ namespace VelvoVexTests
         }
 
         [Fact]
+        public void TimerCapture_OnAPinThatCannotBeFreed_IsNotKeptByASecondOk()
+        {
+            LDData project;
+            var info = NewProject(P13, out project);
+            // GPIO1 keeps its pin but is on no GPIO list, as when it serves as a chip select.
+            info.DeviceSettings["GPIO"]["Inputs"] = "GPIO0";
+            AddDevice(info, "TimerCounter", ui => ui
+                .On("InternalTimerCounterPropertiesForm", f => Dialogs.Click(f, "buttonAdd"))
+                .On("DeviceListForm", f => { Select(Find<ListView>(f, "listViewDevices"), "TMR0"); Dialogs.Click(f, "buttonOK"); })
+                .On("InternalTimerCounterChannelPropertiesForm", f =>
+                {
+                    Find<ComboBox>(f, "comboBoxMode").Text = "Counter";
+                    Find<ComboBox>(f, "comboBoxCounterCountMode").Text = "Rising Edge";
+                    Find<ComboBox>(f, "comboBoxPin").Text = "TMR_CAP0.GPIO1";
+                    Dialogs.Click(f, "buttonOK");
+                })
+                .On("ErrorMessageBoxForm", f => f.Close())
+                .On("InternalTimerCounterChannelPropertiesForm", f => Dialogs.Click(f, "buttonOK"))
+                .On("ErrorMessageBoxForm", f => f.Close())
+                .On("InternalTimerCounterChannelPropertiesForm", f => Dialogs.Click(f, "buttonCancel"))
+                .On("InternalTimerCounterPropertiesForm", f => Dialogs.Click(f, "buttonOK")));
+            Assert.False(info.DeviceSettings["TimerCounter"].ContainsKey("TMR0_Pin"));
+        }
+
+        [Fact]
         public void AnalogIo_InputAndSpiChannel_AreKeptWithTheirVariables()
         {
             LDData project;
