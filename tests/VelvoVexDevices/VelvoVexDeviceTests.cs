@@ -118,6 +118,19 @@ namespace VelvoVexDevicesTests
         }
 
         [Fact]
+        public void Compile_OptiCAN_WithoutABuiltInRegisterSetting_Fails()
+        {
+            string log;
+            Assert.Null(Compile(info =>
+            {
+                Add(info, "CAN1", null);
+                Add(info, "OptiCAN", "OptiCANPropertiesForm", "comboBoxInterfaces", "CAN1", "textBoxNodeId", "5");
+                info.DeviceSettings["OptiCAN"].Remove("OptiCAN_189");
+            }, out log));
+            Assert.Contains("OptiCAN Register 189 not found for this node", log);
+        }
+
+        [Fact]
         public void Compile_I2cEeprom_OpensItOnItsI2cBus()
         {
             string log;
