@@ -71,6 +71,8 @@ namespace Toolkit.Tests.Framework
             Assert.Equal((uint)(Permissions.Monitor | Permissions.MonitorViewEEProm), ldData.PasswordPermissions);
             Assert.False(settings.CheckUserPermissions(ldData, false, Permissions.MonitorDownload));
             Assert.True(settings.CheckUserPermissions(ldData, false, Permissions.MonitorDownload, Permissions.MonitorViewEEProm));
+            // A user's own password at the master prompt does not open the password setup.
+            Assert.False(Prompted(() => settings.CheckUserPermissions_IsMaster(ldData), new[] { "op" }, out prompts));
 
             var other = new Telvotec.LDDLL.LDData();
             other.ProjectSettings.passwords = settings.passwords;
