@@ -62,6 +62,8 @@ namespace Toolkit.Tests.Framework
             Assert.Equal(0x9030u, counter.Address_Offset);
             Assert.Equal(4, counter.Size);
             Assert.False(info.FindVariableInfo(new WatchListVariable(null, "missing") { IsStFunctionBlock = true }));
+            // A second watch list on the same program finds it through the debug data already loaded.
+            Assert.True(new WatchListInfo2(ldData.FileName, ldData).FindVariableInfo(new WatchListVariable(null, "counter") { IsStFunctionBlock = true }));
 
             Dwarf.Object intType = counter.DiEntry.GetTypeObject(info.dwarf, info.cu, info.ldNamespace);
             Assert.Equal(7, info.GetVariableValue(new byte[] { 7, 0, 0, 0 }, 0, intType));
