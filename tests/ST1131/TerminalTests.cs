@@ -40,6 +40,15 @@ namespace Toolkit.Tests.ST1131
         }
 
         [Fact]
+        public void SignedTypedLiteralsTakeNegativeValues()
+        {
+            Assert.Equal(-5, Convert.ToInt32(Scan(TypedNumber(), "SINT#-5").Value));
+            Assert.Equal(-300, Convert.ToInt32(Scan(TypedNumber(), "INT#-300").Value));
+            Assert.Equal(-70000, Convert.ToInt32(Scan(TypedNumber(), "DINT#-70000").Value));
+            Assert.Equal(-5L, Convert.ToInt64(Scan(TypedNumber(), "LINT#-5").Value));
+        }
+
+        [Fact]
         public void IntervalUnitsMustComeLargestFirst()
         {
             Assert.NotNull(Scan(new TimeIntervalTerminal(), "1d2h3m4s5ms"));
