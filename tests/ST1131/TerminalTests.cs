@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Threading;
 using Irony.Parsing;
 using ST_1131;
 using Xunit;
@@ -46,6 +48,22 @@ namespace Toolkit.Tests.ST1131
             Assert.Equal(-300, Convert.ToInt32(Scan(TypedNumber(), "INT#-300").Value));
             Assert.Equal(-70000, Convert.ToInt32(Scan(TypedNumber(), "DINT#-70000").Value));
             Assert.Equal(-5L, Convert.ToInt64(Scan(TypedNumber(), "LINT#-5").Value));
+        }
+
+        [Fact]
+        public void FractionsReadTheSameInAGermanCulture()
+        {
+            CultureInfo saved = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(new ST_TimeSpan(12, 34, 56.5), Scan(new TimeOfDayTerminal(), "12:34:56.5").Value);
+                Assert.Equal(new ST_TimeSpan(0, 0, 1, 30, 0), Scan(new TimeIntervalTerminal(), "1.5m").Value);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = saved;
+            }
         }
 
         [Fact]
