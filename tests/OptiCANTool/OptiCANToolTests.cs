@@ -90,7 +90,7 @@ namespace Toolkit.Tests.OptiCANTool
         static List<string> WithMessageBoxes(Func<string, DialogResult> answer, Action job)
         {
             List<string> captions = new List<string>();
-            // Every thread's: the serial port's thread shows its own error box.
+            // Every thread's: the serial port shows its own error box.
             OnUiThread(job, () =>
             {
                 foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
@@ -157,6 +157,21 @@ namespace Toolkit.Tests.OptiCANTool
                     .Concat(new byte[] { 1, 0, (byte)data.Length, 0 }).Concat(data).ToArray();
                 Assert.Equal(expected, sent.Single());
             }
+        }
+
+        [Fact]
+        public void SendAfterAReplyNobodyWaitedForWaitsForItsOwnAnswer()
+        {
+            EZLadderPacket pkt = Link();
+            Program.serialPort = pkt;
+            Feed(pkt, CanReply(pkt, 5, 0, 191, 0, 2));
+            OptiCANMessage msg = new OptiCANMessage(OptiCANMessage.enumNetworkCommand_Commands.StopNetwork, 0) { SerialPort_29Bit = true };
+            List<byte[]> sent = new List<byte[]>();
+            Thread gateway = Gateway(pkt, sent);
+            // The send ends on the gateway's answer to its frame, not on the node's earlier reply.
+            Assert.True(Global.SendMessage(msg));
+            Assert.Single(sent);
+            Assert.True(gateway.Join(5000));
         }
 
         [Fact]
@@ -296,9 +311,10 @@ namespace Toolkit.Tests.OptiCANTool
             {
                 var e = new System.Drawing.Printing.PrintPageEventArgs(g, new System.Drawing.Rectangle(50, 50, 750, 1000), new System.Drawing.Rectangle(0, 0, 850, 1100), null);
                 Call(print, "TABLE_PrintPage", null, e);
-                // 80 lines a page, 5 for the heading and 2 for each row without notes.
+                // As many lines of the font as fit between the margins, 5 for the heading and 2 for each row without notes.
+                int lines = 1000 / new System.Drawing.Font("Courier New", 10).Height;
                 Assert.True(e.HasMorePages);
-                Assert.Equal(38, Field<int>(print, "index"));
+                Assert.Equal((lines - 5) / 2, Field<int>(print, "index"));
                 Call(print, "TABLE_PrintPage", null, e);
                 Assert.False(e.HasMorePages);
                 Assert.Equal(0, Field<int>(print, "index"));
