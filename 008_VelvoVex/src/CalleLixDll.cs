@@ -51,7 +51,7 @@ namespace VelvoVex
                 XmlSchemaSet schemas = null;
                 try
                 {
-                    using (Stream schemaStream = assembly.GetManifestResourceStream(StringLookup.ahy(-1742121000)))
+                    using (Stream schemaStream = assembly.GetManifestResourceStream(StringLookup.GetString(-1742121000)))
                     {
                         if (schemaStream != null)
                         {
@@ -64,13 +64,13 @@ namespace VelvoVex
                 {
                     // A schema load failure is reported, but listing goes on, so targets are still
                     // returned.
-                    Telvotec.Controls.ErrorMessageBox.ShowDialog(StringLookup.ahy(-1742121081), ex);
+                    Telvotec.Controls.ErrorMessageBox.ShowDialog(StringLookup.GetString(-1742121081), ex);
                 }
                 foreach (string name in assembly.GetManifestResourceNames())
                 {
                     // A resource is read only when its name matches both the prefix and the
                     // suffix.
-                    if (name.StartsWith(StringLookup.ahy(-1742121046)) && name.EndsWith(StringLookup.ahy(-1742121118)))
+                    if (name.StartsWith(StringLookup.GetString(-1742121046)) && name.EndsWith(StringLookup.GetString(-1742121118)))
                     {
                         PLCHIP_PXX_Target target = PLCHIP_PXX_Target.Load(schemas, name);
                         // The cast to object forces a reference comparison, so any == overload on

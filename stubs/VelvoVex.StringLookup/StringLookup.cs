@@ -4,7 +4,7 @@ namespace VelvoVex
 {
     public static class StringLookup
     {
-        public static string ahy(int id)
+        public static string GetString(int id)
         {
             return string.Empty;
         }
