@@ -1,4 +1,4 @@
-using b;
+using ModuleSupport;
 using ATL;
 using std;
 using System;

@@ -2415,25 +2415,25 @@ internal partial class Module1
 	{
 		// Both exceptions are kept, so the primary failure is not hidden by the one raised while
 		// handling it.
-		b.ModuleLoadExceptionHandlerException exception = new b.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
+		ModuleSupport.ModuleLoadExceptionHandlerException exception = new ModuleSupport.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
 		throw exception;
 	}
 
 	internal static void ThrowModuleLoadError(string errorMessage)
 	{
-		b.ModuleLoadException exception = new b.ModuleLoadException(errorMessage);
+		ModuleSupport.ModuleLoadException exception = new ModuleSupport.ModuleLoadException(errorMessage);
 		throw exception;
 	}
 
 	internal static void ThrowModuleLoadErrorWithInner(string errorMessage, System.Exception innerException)
 	{
-		b.ModuleLoadException exception = new b.ModuleLoadException(errorMessage, innerException);
+		ModuleSupport.ModuleLoadException exception = new ModuleSupport.ModuleLoadException(errorMessage, innerException);
 		throw exception;
 	}
 
 	internal static void RegisterUninitializer(System.EventHandler handler)
 	{
-		b.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
+		ModuleSupport.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
 	}
 
 	[SecuritySafeCritical]

@@ -10,7 +10,7 @@ using System.Threading;
 // of this code is designed to make sure the handlers are properly prepared in case the appdomain is unloaded
 // unexpectedly.
 
-namespace b
+namespace ModuleSupport
 {
     /// <summary>
     /// Handlers live on the base Stack, so enumeration runs them last-registered first, undoing

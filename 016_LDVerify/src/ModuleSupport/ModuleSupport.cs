@@ -5,7 +5,7 @@ using System.Runtime.Serialization;
 using System.Security;
 using System.Threading;
 
-namespace b
+namespace ModuleSupport
 {
     /// <summary>
     /// The exception that is thrown when an error occurs loading a C++ module.
