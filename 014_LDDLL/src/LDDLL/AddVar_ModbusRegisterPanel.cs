@@ -257,7 +257,7 @@ namespace LDDLL
 					else
 					{
 						// Without a valid index only the type digit is written, e.g. "MB_4".
-						nRegAddr=(int)(nModbusRegRange/10000);
+						nRegAddr=nModbusRegRange/10000;
 						sNetworkAddress=sNetworkAddress + nRegAddr.ToString();
 					}
 				}
