@@ -14,7 +14,7 @@ namespace Telvotec.EZLadder.Windows
         public WifiModuleSettings()
         {
             securitySettings = new List<WifiSecuritySettings>();
-            channel = (int)0;
+            channel = 0;
             // A new instance always holds exactly MAX_SECURITY_SETTINGS profiles, numbered 0 to 9,
             // each with empty name and passcode.
             for (int iCnt = 0; iCnt < MAX_SECURITY_SETTINGS; iCnt++)
