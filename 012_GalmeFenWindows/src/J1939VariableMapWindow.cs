@@ -124,7 +124,7 @@ namespace GalmeFen.Windows {
         internal string SelectVariable(string sType) {
             // Stays zero when the block type is neither receive nor send, or when sType is neither
             // "DATA" nor "STATUS".
-            enumVariableAttributes supVarAttribs = ((enumVariableAttributes)(0));
+            enumVariableAttributes supVarAttribs = enumVariableAttributes.Undefined;
             switch (this.m_nBlockType) {
                 case enumJ1939BlockType.J1939_Receive:
                     if (sType.Equals("DATA")) {
@@ -134,7 +134,7 @@ namespace GalmeFen.Windows {
                         supVarAttribs = ((enumVariableAttributes)(78));
                     }
                     else if (sType.Equals("STATUS")) {
-                        supVarAttribs = ((enumVariableAttributes)(4));
+                        supVarAttribs = enumVariableAttributes.Integer;
                     }
                     break;
                 case enumJ1939BlockType.J1939_Send:
