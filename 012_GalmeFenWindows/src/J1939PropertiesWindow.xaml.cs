@@ -300,9 +300,9 @@ namespace GalmeFen.Windows
         
         private void InterfaceComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            String obj = interfaceComboBox.SelectedValue as String;
-            newSettings.interfaceName = obj;
-            InterfaceComboBox_SelectionChanged(obj);
+            String interfaceName = interfaceComboBox.SelectedValue as String;
+            newSettings.interfaceName = interfaceName;
+            InterfaceComboBox_SelectionChanged(interfaceName);
         }
 
         private void MapData_MouseDoubleClick(object sender, MouseButtonEventArgs e)
