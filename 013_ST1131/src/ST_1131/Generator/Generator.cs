@@ -271,24 +271,24 @@ namespace ST_1131.Generator
 			if (listParseNodes == null)
 				return null;
 
-			var obj = new DependencyChecker();
+			var dependencyChecker = new DependencyChecker();
 
 			try
 			{
 				foreach (var node in listParseNodes.Values)
 				{
-					if (obj.Analyze(node))
+					if (dependencyChecker.Analyze(node))
 						continue;
 
 					if (verifications == null)
 						verifications = new DiagnosticList();
 
-					verifications.AddRange(obj.GetMessages());
+					verifications.AddRange(dependencyChecker.GetMessages());
 				}
 
 				// The sort runs even when some nodes failed analysis, so verificationPous can be
 				// set while messages are returned. Code generation later walks POUs in this order.
-				verificationPous = obj.SortDependencies();
+				verificationPous = dependencyChecker.SortDependencies();
 				if (verifications == null)
 					return null;
 			}
@@ -311,7 +311,7 @@ namespace ST_1131.Generator
          {                
             // The target subclass decides which generator is used. Only the C generator needs
             // prototypes, so the C# generator goes straight to code generation.
-            CodeGeneration obj = GetCodeGeneration(sb);
+            CodeGeneration codeGeneration = GetCodeGeneration(sb);
 
             //-----------------------------------------------
             // This needs to be generated first since all 
@@ -319,16 +319,16 @@ namespace ST_1131.Generator
             //    generated first.
             //-----------------------------------------------
 
-            var objC = obj as CodeGenerationC;
+            var codeGenerationC = codeGeneration as CodeGenerationC;
 
             //-----------------------------------------------
 
-            var objCs = obj as CodeGenerationCs;
+            var codeGenerationCs = codeGeneration as CodeGenerationCs;
 
             //-----------------------------------------------
             // Enerate prototypes
             //-----------------------------------------------
-            if (objC != null  &&  verificationPous != null)
+            if (codeGenerationC != null  &&  verificationPous != null)
             {
                foreach(var pou in verificationPous)
                {
@@ -342,12 +342,12 @@ namespace ST_1131.Generator
                         // Global sections may be stored as a bare name or as name_index. Matching
                         // by prefix generates prototypes for all of them when the sorted order
                         // reaches the globals entry.
-                        if (key.StartsWith(globalsPou) && obj.GeneratePrototypes(listParseNodes[key]) == false)
+                        if (key.StartsWith(globalsPou) && codeGeneration.GeneratePrototypes(listParseNodes[key]) == false)
                         {
                            if (verifications == null)
                               verifications = new DiagnosticList();
 
-                           verifications.AddRange(obj.GetErrors());
+                           verifications.AddRange(codeGeneration.GetErrors());
                         }
                      }
                      continue;
@@ -359,12 +359,12 @@ namespace ST_1131.Generator
                   if (parseNode == null)
                      return string.Format("The pou '{0}' not found in the parse tree", pou);
 
-                  if (obj.GeneratePrototypes(parseNode) == false)
+                  if (codeGeneration.GeneratePrototypes(parseNode) == false)
                   {
                      if (verifications == null)
                         verifications = new DiagnosticList();
 
-                     verifications.AddRange(obj.GetErrors());
+                     verifications.AddRange(codeGeneration.GetErrors());
                   }
                }
             }
@@ -380,8 +380,8 @@ namespace ST_1131.Generator
 
 				   // The C# target wraps all generated code in one namespace, which is opened here
 				   // and closed after every node has been emitted.
-				   if (objCs != null)
-					   objCs.InitNamespace();
+				   if (codeGenerationCs != null)
+					   codeGenerationCs.InitNamespace();
 
 				   // A library root is generated as one node. Otherwise each stored node is
 				   // generated on its own, in key order.
@@ -389,28 +389,28 @@ namespace ST_1131.Generator
 				   {
 					   foreach (var parseNode in listParseNodes.Values)
 					   {
-						   if (obj.GenerateCode(parseNode) == false)
+						   if (codeGeneration.GenerateCode(parseNode) == false)
 						   {
 							   if (verifications == null)
 								   verifications = new DiagnosticList();
 
-							   verifications.AddRange(obj.GetErrors());
+							   verifications.AddRange(codeGeneration.GetErrors());
 						   }
 					   }
 				   }
 				   else
 				   {
-					   if (obj.GenerateCode(libraryNode) == false)
+					   if (codeGeneration.GenerateCode(libraryNode) == false)
 					   {
 						   if (verifications == null)
 							   verifications = new DiagnosticList();
 
-						   verifications.AddRange(obj.GetErrors());
+						   verifications.AddRange(codeGeneration.GetErrors());
 					   }
 				   }
 
-				   if (objCs != null)
-					   objCs.FinalizeNamespace();
+				   if (codeGenerationCs != null)
+					   codeGenerationCs.FinalizeNamespace();
 				
 				   if (verifications == null)
 					   return null;
