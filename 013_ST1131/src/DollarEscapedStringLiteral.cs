@@ -25,9 +25,9 @@ internal sealed class DollarEscapedStringLiteral : StringLiteral
   protected override bool ConvertValue(Irony.Parsing.CompoundTerminalBase.CompoundTokenDetails details)
   {
     string strToConvert = details.Body;
-    bool no_escapes = !details.IsSet((short) StringOptions.NoEscapes);
+    bool escapesEnabled = !details.IsSet((short) StringOptions.NoEscapes);
     //Process escapes unless they are disabled
-    if (no_escapes && strToConvert.IndexOf(this.EscapeChar) >= 0)
+    if (escapesEnabled && strToConvert.IndexOf(this.EscapeChar) >= 0)
     {
       details.Flags |= HasEscapesFlag;
       // Splitting on '$' puts the text after each escape at the start of a fragment; an empty
@@ -43,8 +43,8 @@ internal sealed class DollarEscapedStringLiteral : StringLiteral
         }
         else
         {
-          string s1 = fragments[index];
-          if (string.IsNullOrEmpty(s1))
+          string fragment = fragments[index];
+          if (string.IsNullOrEmpty(fragment))
           {
             if (this.EscapeChar == '\\')
             {
@@ -59,14 +59,14 @@ internal sealed class DollarEscapedStringLiteral : StringLiteral
           else
           {
             //If it is a simple escape, replace it with char.
-            char ch = s1[0];
-            char ch2;
-            if (this.Escapes.TryGetValue(ch, out ch2))
+            char ch = fragment[0];
+            char replacement;
+            if (this.Escapes.TryGetValue(ch, out replacement))
             {
-              fragments[index] = ch2 + s1.Substring(1);
+              fragments[index] = replacement + fragment.Substring(1);
             }
             else if (fragments[index].Length <= 2
-                    && byte.TryParse(fragments[index], NumberStyles.HexNumber, (IFormatProvider) null, out byte num2))
+                    && byte.TryParse(fragments[index], NumberStyles.HexNumber, (IFormatProvider) null, out byte hexValue))
             {
               fragments[index] = ResourceStrings2.GetString(-340385620) + fragments[index];
               haveEscapedFragment = false;
@@ -74,7 +74,7 @@ internal sealed class DollarEscapedStringLiteral : StringLiteral
             else
             {
               //Handle special escape types
-              fragments[index] = this.HandleSpecialEscape(fragments[index], details) + s1.Substring(1);
+              fragments[index] = this.HandleSpecialEscape(fragments[index], details) + fragment.Substring(1);
             }
           }
         }
