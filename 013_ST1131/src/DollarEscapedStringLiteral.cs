@@ -66,7 +66,7 @@ internal sealed class DollarEscapedStringLiteral : StringLiteral
               fragments[index] = replacement + fragment.Substring(1);
             }
             else if (fragments[index].Length <= 2
-                    && byte.TryParse(fragments[index], NumberStyles.HexNumber, (IFormatProvider) null, out byte hexValue))
+                    && byte.TryParse(fragments[index], NumberStyles.HexNumber, null, out byte hexValue))
             {
               fragments[index] = ResourceStrings2.GetString(-340385620) + fragments[index];
               haveEscapedFragment = false;
@@ -96,12 +96,12 @@ internal sealed class DollarEscapedStringLiteral : StringLiteral
         details.Error = Irony.Resources.ErrBadChar;
         return false;
       }
-      details.Value = (object) strToConvert[0];
+      details.Value = strToConvert[0];
     }
     else
     {
       details.TypeCodes = new TypeCode[1] { TypeCode.String };
-      details.Value = (object) strToConvert;
+      details.Value = strToConvert;
     }
     return true;
   }
@@ -132,7 +132,7 @@ internal sealed class DollarEscapedStringLiteral : StringLiteral
       case 't':
         return ResourceStrings2.GetString(-340385674);
       default:
-        details.Error = string.Format(Irony.Resources.ErrInvEscape, (object) segment);
+        details.Error = string.Format(Irony.Resources.ErrInvEscape, segment);
         return segment;
     }
   }
