@@ -24,7 +24,7 @@ internal sealed class IdentifierNameTerminal : IdentifierTerminal
         if (context.CurrentToken.Text.Contains(ResourceStrings2.GetString(-340383773)))
         {
             context.AddParserError(string.Format(ResourceStrings2.GetString(-340383768), (object)context.CurrentToken.Text), new object[0]);
-            context.CurrentToken = (Token)null;
+            context.CurrentToken = null;
             return;
         }
         //A program may not use native standard function names as identifiers
@@ -32,7 +32,7 @@ internal sealed class IdentifierNameTerminal : IdentifierTerminal
             && ST_1131.Generator.Generator.generator.IsStandardFunction(context.CurrentToken.Text))
         {
             context.AddParserError(string.Format(ResourceStrings2.GetString(-340383768), (object)context.CurrentToken.Text), new object[0]);
-            context.CurrentToken = (Token)null;
+            context.CurrentToken = null;
         }
     }
 
@@ -43,9 +43,7 @@ internal sealed class IdentifierNameTerminal : IdentifierTerminal
 
     protected override Token CreateToken(ParsingContext context, ISourceStream source, CompoundTerminalBase.CompoundTokenDetails details)
     {
-        Token output = base.CreateToken(context, source, details);
-
-        return output;
+        return base.CreateToken(context, source, details);
     }
 
 } //IdentifierNameTerminal class

@@ -34,14 +34,14 @@ internal sealed class NumberBeforeParenTerminal : Terminal
         // Reaching end of input also leaves previewChar not equal to '(', so text with no
         // parenthesis is rejected.
         if (charList.Count == 0 || previewChar != '(')
-            return (Token)null;
+            return null;
         string s_id = new string(charList.ToArray());
         int result;
         // Only spaces are trimmed; a tab or other character in the text makes the parse fail, e.g.
         // " 12 (" gives 12.
         if (int.TryParse(s_id.Trim(' '), out result))
-            return source.CreateToken(this.OutputTerminal, (object)result);
-        return (Token)null;
+            return source.CreateToken(this.OutputTerminal, result);
+        return null;
     }
 }
 
