@@ -5,10 +5,10 @@ internal static class SubstringCounter
     public static int CountOccurrences(string source, string occurring)
     {
         int result = 0;
-        int temp = 0;
-        while ((temp = source.IndexOf(occurring, temp)) != -1)
+        int index = 0;
+        while ((index = source.IndexOf(occurring, index)) != -1)
         {
-            temp += occurring.Length;
+            index += occurring.Length;
             result += 1;
         }
 
