@@ -106,7 +106,7 @@ internal partial class DataTypeNameTerminal : Terminal
     {
         string spelling = TryMatch_ReadIdentifier(context, source);
         if (spelling == null)
-            return (Token)null;
+            return null;
         // Lookups against the name lists are done on the upper-case spelling.
         spelling = spelling.ToUpper();
         bool matched = false;
@@ -141,7 +141,7 @@ internal partial class DataTypeNameTerminal : Terminal
             }
             else
             {
-                return (Token)null;
+                return null;
             }
         }
 
@@ -164,18 +164,18 @@ internal partial class DataTypeNameTerminal : Terminal
                     continue;
 
                 case '(':
-                    return source.CreateToken(this.OutputTerminal, (object)spelling);
+                    return source.CreateToken(this.OutputTerminal, spelling);
 
                 default:
-                    return (Token)null;
+                    return null;
                 }
             }
             // Blanks running to end of input give no match.
-            return (Token)null;
+            return null;
         }
         else
         {
-            return source.CreateToken(this.OutputTerminal, (object)spelling);
+            return source.CreateToken(this.OutputTerminal, spelling);
         }
     }
 
@@ -221,7 +221,7 @@ internal sealed class EdgeTypeTerminal : DataTypeNameTerminal
     {
         string typeName = TryMatch_ReadIdentifier(context, source);
         if (typeName != ResourceStrings2.GetString(-340367590))
-            return (Token)null;
+            return null;
         base.Grammar.SkipWhitespace(source);
         CharList charList = new CharList();
         while (!source.EOF())
@@ -233,13 +233,13 @@ internal sealed class EdgeTypeTerminal : DataTypeNameTerminal
             source.PreviewPosition++;
         }
         if (charList.Count == 0)
-            return (Token)null;
+            return null;
         string edge = new string(charList.ToArray());
         // The edge word is compared in upper case, but the type name before it is compared as
         // written.
         edge = edge.ToUpper();
         if (edge != ResourceStrings2.GetString(-340361249) && edge != ResourceStrings2.GetString(-340361291))
-            return (Token)null;
+            return null;
         return source.CreateToken(this.OutputTerminal, (object)(typeName + ResourceStrings2.GetString(-340364884) + edge));
     }
 }
@@ -260,7 +260,7 @@ internal sealed class DerivedTypeNameTerminal : DataTypeNameTerminal
     {
         string spelling = TryMatch_ReadIdentifier(context, source);
         if (spelling == null)
-            return (Token)null;
+            return null;
         string upperSpelling = spelling.ToUpper();
         Token previous = context.PreviousToken;
         if (previous == null
@@ -270,20 +270,20 @@ internal sealed class DerivedTypeNameTerminal : DataTypeNameTerminal
             // A name that is already generic, elementary, derived or a key term is never learned,
             // so the list keeps no duplicates and shadows no built-in.
             if (genericTypeNames.Contains(upperSpelling))
-                return (Token)null;
+                return null;
             if (TryMatch_respectName(upperSpelling))
-                return (Token)null;
+                return null;
             if (this.derivedNames.Contains(spelling))
-                return (Token)null;
+                return null;
             if (base.Grammar.KeyTerms.ContainsKey(spelling))
-                return (Token)null;
+                return null;
             this.derivedNames.Add(spelling);
         }
         else if (!this.derivedNames.Contains(spelling))
         {
-            return (Token)null;
+            return null;
         }
-        return source.CreateToken(this.OutputTerminal, (object)spelling);
+        return source.CreateToken(this.OutputTerminal, spelling);
     }
 }
 
@@ -309,7 +309,7 @@ internal sealed partial class EnumeratedTypeNameTerminal : Terminal
     {
         string name = ReadIdentifier(context, source);
         if (name == null)
-            return (Token)null;
+            return null;
         bool colonFound = false;
         bool parenFound = false;
         bool done = false;
@@ -343,11 +343,11 @@ internal sealed partial class EnumeratedTypeNameTerminal : Terminal
         {
             this.enumTable.AddType(name);
             this.typeNames.Add(name);
-            return source.CreateToken(this.OutputTerminal, (object)name);
+            return source.CreateToken(this.OutputTerminal, name);
         }
         if (this.enumTable.ContainsType(name))
-            return source.CreateToken(this.OutputTerminal, (object)name);
-        return (Token)null;
+            return source.CreateToken(this.OutputTerminal, name);
+        return null;
     }
 
     public sealed partial class EnumValueTable : SortedList<string, StringList>
@@ -377,15 +377,15 @@ internal sealed partial class EnumeratedValueTerminal : Terminal
         EnumValueCandidate candidate = new EnumValueCandidate();
         candidate.candidateValue = ReadIdentifier(context, source);
         if (candidate.candidateValue == null)
-            return (Token)null;
+            return null;
         IEnumerable<KeyValuePair<string, StringList>> owners =
             this.enumTable.Where(new Func<KeyValuePair<string, StringList>, bool>(candidate.HasValue));
         // A value in several enumerations (count above one) or in none falls through to the
         // backward search.
         if (owners.Count() == 1)
-            return source.CreateToken(this.OutputTerminal, (object)candidate.candidateValue);
+            return source.CreateToken(this.OutputTerminal, candidate.candidateValue);
         if (context.PreviousToken != null && context.PreviousToken.Terminal.Name == ResourceStrings2.GetString(-340374143))
-            return (Token)null;
+            return null;
         TokenList tokens = context.CurrentParseTree.Tokens;
         for (int index = tokens.Count - 1; index >= 0; index--)
         {
@@ -401,16 +401,16 @@ internal sealed partial class EnumeratedValueTerminal : Terminal
                     StringList values = this.enumTable[typeName];
                     if (!values.Contains(candidate.candidateValue))
                         values.Add(candidate.candidateValue);
-                    return source.CreateToken(this.OutputTerminal, (object)candidate.candidateValue);
+                    return source.CreateToken(this.OutputTerminal, candidate.candidateValue);
                 }
             }
             else if (tokens[index].Text == ResourceStrings2.GetString(-340361245)
                      || tokens[index].Terminal.Name == ResourceStrings2.GetString(-340363015))
             {
-                return (Token)null;
+                return null;
             }
         }
-        return (Token)null;
+        return null;
     }
 
     private sealed partial class EnumValueCandidate
@@ -484,18 +484,18 @@ internal sealed class CodeKeywordTerminal : Terminal
         string spelling = ReadUpperToken(context, source);
         // Words the grammar already defines as key terms are left to those terms.
         if (spelling == null || base.Grammar.KeyTerms.ContainsKey(spelling))
-            return (Token)null;
+            return null;
         if (context.PreviousToken != null && context.PreviousToken.Text.ToLower() == ResourceStrings2.GetString(-340371779))
         {
             if (standardKeywords.Contains(spelling))
-                return (Token)null;
+                return null;
             // Without a derived list nothing can be learned, and a word already in it is not added
             // twice.
             if (this.derivedKeywords == null || this.derivedKeywords.Contains(spelling))
-                return (Token)null;
+                return null;
             KeyTerm keyTerm;
             if (base.Grammar.KeyTerms.TryGetValue(spelling, out keyTerm))
-                return (Token)null;
+                return null;
             this.derivedKeywords.Add(spelling);
         }
         else if ((this.m_scope == KeywordScope.None || this.m_scope == KeywordScope.Standard)
@@ -512,13 +512,13 @@ internal sealed class CodeKeywordTerminal : Terminal
             else if (source.PreviewChar == ';')
                 this.m_scope = KeywordScope.None;
             else
-                return (Token)null;
+                return null;
         }
         else
         {
-            return (Token)null;
+            return null;
         }
-        return source.CreateToken(this.OutputTerminal, (object)spelling);
+        return source.CreateToken(this.OutputTerminal, spelling);
     }
 
     /// <summary>
@@ -704,17 +704,17 @@ internal sealed class StandardFunctionTerminal : Terminal
     {
         string spelling = ReadFunctionToken(context, source);
         if (spelling == null)
-            return (Token)null;
+            return null;
         if (context.PreviousToken != null && context.PreviousToken.Text.ToLower() == ResourceStrings2.GetString(-340372746))
         {
             // A standard name may be redeclared only by a terminal whose scope is not Standard.
             if (functionNames.Contains(spelling) && this.m_scope == FunctionScope.Standard)
-                return (Token)null;
+                return null;
             if (this.derivedFunctionNames.Contains(spelling))
-                return (Token)null;
+                return null;
             KeyTerm keyTerm;
             if (base.Grammar.KeyTerms.TryGetValue(spelling, out keyTerm))
-                return (Token)null;
+                return null;
             this.derivedFunctionNames.Add(spelling);
         }
         else if ((this.m_scope == FunctionScope.None || this.m_scope == FunctionScope.Standard)
@@ -746,14 +746,14 @@ internal sealed class StandardFunctionTerminal : Terminal
             }
             source.PreviewPosition = startPosition;
             if (!parenFound)
-                return (Token)null;
+                return null;
             this.m_scope = FunctionScope.Derived;
         }
         else
         {
-            return (Token)null;
+            return null;
         }
-        return source.CreateToken(this.OutputTerminal, (object)spelling);
+        return source.CreateToken(this.OutputTerminal, spelling);
     }
 
     /// <summary>
