@@ -152,8 +152,7 @@ internal partial class DataTypeNameTerminal : Terminal
             while (!source.EOF())
             {
                 char previewChar = source.PreviewChar;
-                char ch = previewChar;
-                switch (ch)
+                switch (previewChar)
                 {
                 case '\t':
                 case '\n':
