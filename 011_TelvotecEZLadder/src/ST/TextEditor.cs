@@ -423,29 +423,29 @@ namespace Telvotec.EZLadder.ST
             // A column width equal to the page width keeps the flow document in a single column.
             doc.ColumnWidth = printTicket.PageMediaSize.Width.Value;
             var pageDef = new PageDefinition { Margin = new Size(25, 25) };
-            pageDef.GetHeaderFooterSize += (object obj1, PageDefinitionEventArgs args3) =>
+            pageDef.GetHeaderFooterSize += (object sender, PageDefinitionEventArgs e) =>
             {
                 // The first page's taller header holds the five-row project block; later pages
                 // have a single title and date row.
-                if (args3.PageOf <= 1)
+                if (e.PageOf <= 1)
                 {
-                    args3.HeaderHeight = 73;
+                    e.HeaderHeight = 73;
                 }
                 else
                 {
-                    args3.HeaderHeight = 28L;
+                    e.HeaderHeight = 28L;
                 }
-                args3.FooterHeight = 25L;
+                e.FooterHeight = 25L;
             };
 
-            pageDef.FormatHeader += (object obj1, PageDefinitionEventArgs args1) =>
+            pageDef.FormatHeader += (object sender, PageDefinitionEventArgs e) =>
             {
                 var section = new Section()
                 {
                     FontFamily = doc.FontFamily,
                     FontSize = doc.FontSize,
                 };
-                if (args1.PageOf == 1)
+                if (e.PageOf == 1)
                 {
                     var stackPanel = new StackPanel();
                     stackPanel.Orientation = Orientation.Vertical;
@@ -474,10 +474,10 @@ namespace Telvotec.EZLadder.ST
                     grid.Children.Add(new TextBlock(new Run(DateTime.Now.ToString())) { HorizontalAlignment = HorizontalAlignment.Right });
                     section.Blocks.Add(new BlockUIContainer(grid));
                 }
-                args1.Block = section;
+                e.Block = section;
             };
 
-            pageDef.FormatFooter += (object obj2, PageDefinitionEventArgs args2) =>
+            pageDef.FormatFooter += (object sender, PageDefinitionEventArgs e) =>
             {
                 var paragraph = new Paragraph()
                 {
@@ -485,8 +485,8 @@ namespace Telvotec.EZLadder.ST
                     FontSize = doc.FontSize,
                     TextAlignment = TextAlignment.Center,
                 };
-                paragraph.Inlines.Add(new Run($"Page {args2.PageOf} of {args2.PageCount}"));
-                args2.Block = paragraph;
+                paragraph.Inlines.Add(new Run($"Page {e.PageOf} of {e.PageCount}"));
+                e.Block = paragraph;
             };
 
             var paginator = new STDocumentPaginator((doc as IDocumentPaginatorSource).DocumentPaginator,
@@ -519,13 +519,13 @@ namespace Telvotec.EZLadder.ST
             }
             else
             {
-                var dlg1 = new System.Windows.Controls.PrintDialog();
+                var printDialog = new System.Windows.Controls.PrintDialog();
                 {
-                    bool? res = dlg1.ShowDialog();
+                    bool? res = printDialog.ShowDialog();
                     // ShowDialog returns false or null when the user cancels.
                     if (res.HasValue && res.Value)
                     {
-                        dlg1.PrintDocument(paginator, Title);
+                        printDialog.PrintDocument(paginator, Title);
                     }
                 }
             }
