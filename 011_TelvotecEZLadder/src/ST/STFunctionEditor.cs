@@ -89,22 +89,22 @@ namespace Telvotec.EZLadder.ST
                     keyValue = (string)registryKey.GetValue("Left");
                     if (keyValue != null)
                     {
-                        this.Left = (double)int.Parse(keyValue);
+                        this.Left = int.Parse(keyValue);
                     }
                     keyValue = (string)registryKey.GetValue("Top");
                     if (keyValue != null)
                     {
-                        this.Top = (double)int.Parse(keyValue);
+                        this.Top = int.Parse(keyValue);
                     }
                     keyValue = (string)registryKey.GetValue("Height");
                     if (keyValue != null)
                     {
-                        this.Height = (double)int.Parse(keyValue);
+                        this.Height = int.Parse(keyValue);
                     }
                     keyValue = (string)registryKey.GetValue("Width");
                     if (keyValue != null)
                     {
-                        this.Width = (double)int.Parse(keyValue);
+                        this.Width = int.Parse(keyValue);
                     }
                     // This runs after all the values are applied, so a saved position on a display
                     // that is no longer attached gets pulled back into view.
@@ -1015,11 +1015,11 @@ namespace Telvotec.EZLadder.ST
                                 // default position.
                                 keyValue = (string)key.GetValue("Find_Left");
                                 if (keyValue != null)
-                                    findWindow.Left = (double)int.Parse(keyValue);
+                                    findWindow.Left = int.Parse(keyValue);
 
                                 keyValue = (string)key.GetValue("Find_Top");
                                 if (keyValue != null)
-                                    findWindow.Top = (double)int.Parse(keyValue);
+                                    findWindow.Top = int.Parse(keyValue);
                             }
                             catch (Exception ex)
                             { }
