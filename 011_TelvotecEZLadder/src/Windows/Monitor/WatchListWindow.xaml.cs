@@ -177,25 +177,25 @@ namespace Telvotec.EZLadder.Windows.Monitor
 						switch (v.VarDef.VarAttrib)
 						{
 							case enumVariableAttributes.Boolean:
-								if (ezPacket.ReadVariable(17u, v.VarDef.dwVarOffset, ref value) != enumPacketError.NoError)
+								if (ezPacket.ReadVariable((uint)TelvotecEZLadderPacket.enumPacketType.ReadBool, v.VarDef.dwVarOffset, ref value) != enumPacketError.NoError)
 									continue;
 								break;
 
 							case enumVariableAttributes.Integer:
-								if (ezPacket.ReadVariable(18u, v.VarDef.dwVarOffset, ref value) != enumPacketError.NoError)
+								if (ezPacket.ReadVariable((uint)TelvotecEZLadderPacket.enumPacketType.ReadInt, v.VarDef.dwVarOffset, ref value) != enumPacketError.NoError)
 									continue;
 								if (watchListInfo.IsDisplayHexEnabled == true)
 									value = string.Format("0x{0:X}", value);
 								break;
 
 							case enumVariableAttributes.Timer:
-								if (ezPacket.ReadVariable(18u, v.VarDef.dwVarOffset, ref value) != enumPacketError.NoError)
+								if (ezPacket.ReadVariable((uint)TelvotecEZLadderPacket.enumPacketType.ReadInt, v.VarDef.dwVarOffset, ref value) != enumPacketError.NoError)
 									continue;
 								value = watchListInfo.LdData.CvtTimeToString((int)value, true);
 								break;
 
 							case enumVariableAttributes.Real:
-								if (ezPacket.ReadVariable(19u, v.VarDef.dwVarOffset, ref value) != enumPacketError.NoError)
+								if (ezPacket.ReadVariable((uint)TelvotecEZLadderPacket.enumPacketType.ReadReal, v.VarDef.dwVarOffset, ref value) != enumPacketError.NoError)
 									continue;
 								break;
 						}
