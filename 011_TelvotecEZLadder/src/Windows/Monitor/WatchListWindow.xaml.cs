@@ -218,11 +218,11 @@ namespace Telvotec.EZLadder.Windows.Monitor
 							continue;
 						// A row needs a nonzero address and a positive size; invalid rows have
 						// Address_Offset 0 and are skipped.
-						if (v.Address_Offset != 0 && v.Size > 0 && ezPacket.ReadMemory((uint)v.Address_Offset, out data, (int)v.Size) == enumPacketError.NoError)
+						if (v.Address_Offset != 0 && v.Size > 0 && ezPacket.ReadMemory(v.Address_Offset, out data, v.Size) == enumPacketError.NoError)
 						{
 							if ((v.IsStFunctionBlock == true || v.IsStruct == true) && v.Address_Offset != 0 && v.Size != 0)
 							{
-								UpdateMemberVariables(ezPacket, v, (uint)v.Address_Offset, data);
+								UpdateMemberVariables(ezPacket, v, v.Address_Offset, data);
 							}
 							else if (v.IsArray == false && v.IsString == false)
 							{
