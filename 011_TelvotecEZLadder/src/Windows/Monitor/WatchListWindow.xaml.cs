@@ -202,9 +202,9 @@ namespace Telvotec.EZLadder.Windows.Monitor
 						if (value != null)
 							v.Value = value;
 					}
-					catch (Exception a)
+					catch (Exception ex)
 					{
-						ErrorMessageBox.ShowDialog("ERROR Updating WatchList variables (1)", a);
+						ErrorMessageBox.ShowDialog("ERROR Updating WatchList variables (1)", ex);
 					}
 				}
 				else
