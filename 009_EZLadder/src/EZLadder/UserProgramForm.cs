@@ -46,62 +46,62 @@ public partial class UserProgramForm : Form
 		this.buttonEnterBootloader = new System.Windows.Forms.Button();
 		this.buttonRestartTarget = new System.Windows.Forms.Button();
 		this.buttonBootloader = new System.Windows.Forms.Button();
-		((System.Windows.Forms.Control)this).SuspendLayout();
+		this.SuspendLayout();
 		this.buttonClose.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-		((System.Windows.Forms.Control)this.buttonClose).Location = new System.Drawing.Point(70, 168);
-		((System.Windows.Forms.Control)this.buttonClose).Name = "buttonClose";
-		((System.Windows.Forms.Control)this.buttonClose).Size = new System.Drawing.Size(152, 23);
-		((System.Windows.Forms.Control)this.buttonClose).TabIndex = 1;
-		((System.Windows.Forms.Control)this.buttonClose).Text = "Close";
-		((System.Windows.Forms.Control)this.buttonStopLDProgram).Location = new System.Drawing.Point(70, 8);
-		((System.Windows.Forms.Control)this.buttonStopLDProgram).Name = "buttonStopLDProgram";
-		((System.Windows.Forms.Control)this.buttonStopLDProgram).Size = new System.Drawing.Size(152, 23);
-		((System.Windows.Forms.Control)this.buttonStopLDProgram).TabIndex = 2;
-		((System.Windows.Forms.Control)this.buttonStopLDProgram).Text = "Stop LD Program";
-		((System.Windows.Forms.Control)this.buttonStopLDProgram).Click += new System.EventHandler(buttonStopLDProgram_Click);
-		((System.Windows.Forms.Control)this.buttonEraseLDProrgram).Enabled = false;
-		((System.Windows.Forms.Control)this.buttonEraseLDProrgram).Location = new System.Drawing.Point(70, 104);
-		((System.Windows.Forms.Control)this.buttonEraseLDProrgram).Name = "buttonEraseLDProrgram";
-		((System.Windows.Forms.Control)this.buttonEraseLDProrgram).Size = new System.Drawing.Size(152, 23);
-		((System.Windows.Forms.Control)this.buttonEraseLDProrgram).TabIndex = 3;
-		((System.Windows.Forms.Control)this.buttonEraseLDProrgram).Text = "Erase LD Program";
-		((System.Windows.Forms.Control)this.buttonEraseLDProrgram).Click += new System.EventHandler(buttonEraseLDProrgram_Click);
-		((System.Windows.Forms.Control)this.buttonEnterBootloader).Location = new System.Drawing.Point(70, 40);
-		((System.Windows.Forms.Control)this.buttonEnterBootloader).Name = "buttonEnterBootloader";
-		((System.Windows.Forms.Control)this.buttonEnterBootloader).Size = new System.Drawing.Size(152, 23);
-		((System.Windows.Forms.Control)this.buttonEnterBootloader).TabIndex = 4;
-		((System.Windows.Forms.Control)this.buttonEnterBootloader).Text = "Enter Bootloader";
-		((System.Windows.Forms.Control)this.buttonEnterBootloader).Click += new System.EventHandler(buttonEnterBootloader_Click);
-		((System.Windows.Forms.Control)this.buttonRestartTarget).Enabled = false;
-		((System.Windows.Forms.Control)this.buttonRestartTarget).Location = new System.Drawing.Point(70, 136);
-		((System.Windows.Forms.Control)this.buttonRestartTarget).Name = "buttonRestartTarget";
-		((System.Windows.Forms.Control)this.buttonRestartTarget).Size = new System.Drawing.Size(152, 23);
-		((System.Windows.Forms.Control)this.buttonRestartTarget).TabIndex = 5;
-		((System.Windows.Forms.Control)this.buttonRestartTarget).Text = "Restart Target";
-		((System.Windows.Forms.Control)this.buttonRestartTarget).Click += new System.EventHandler(buttonRestartTarget_Click);
-		((System.Windows.Forms.Control)this.buttonBootloader).Enabled = false;
-		((System.Windows.Forms.Control)this.buttonBootloader).Location = new System.Drawing.Point(70, 72);
-		((System.Windows.Forms.Control)this.buttonBootloader).Name = "buttonBootloader";
-		((System.Windows.Forms.Control)this.buttonBootloader).Size = new System.Drawing.Size(152, 23);
-		((System.Windows.Forms.Control)this.buttonBootloader).TabIndex = 6;
-		((System.Windows.Forms.Control)this.buttonBootloader).Text = "Bootloader";
-		((System.Windows.Forms.Control)this.buttonBootloader).Click += new System.EventHandler(buttonBootloader_Click);
-		((System.Windows.Forms.Form)this).AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-		((System.Windows.Forms.Form)this).CancelButton = (System.Windows.Forms.IButtonControl)this.buttonClose;
+		this.buttonClose.Location = new System.Drawing.Point(70, 168);
+		this.buttonClose.Name = "buttonClose";
+		this.buttonClose.Size = new System.Drawing.Size(152, 23);
+		this.buttonClose.TabIndex = 1;
+		this.buttonClose.Text = "Close";
+		this.buttonStopLDProgram.Location = new System.Drawing.Point(70, 8);
+		this.buttonStopLDProgram.Name = "buttonStopLDProgram";
+		this.buttonStopLDProgram.Size = new System.Drawing.Size(152, 23);
+		this.buttonStopLDProgram.TabIndex = 2;
+		this.buttonStopLDProgram.Text = "Stop LD Program";
+		this.buttonStopLDProgram.Click += new System.EventHandler(buttonStopLDProgram_Click);
+		this.buttonEraseLDProrgram.Enabled = false;
+		this.buttonEraseLDProrgram.Location = new System.Drawing.Point(70, 104);
+		this.buttonEraseLDProrgram.Name = "buttonEraseLDProrgram";
+		this.buttonEraseLDProrgram.Size = new System.Drawing.Size(152, 23);
+		this.buttonEraseLDProrgram.TabIndex = 3;
+		this.buttonEraseLDProrgram.Text = "Erase LD Program";
+		this.buttonEraseLDProrgram.Click += new System.EventHandler(buttonEraseLDProrgram_Click);
+		this.buttonEnterBootloader.Location = new System.Drawing.Point(70, 40);
+		this.buttonEnterBootloader.Name = "buttonEnterBootloader";
+		this.buttonEnterBootloader.Size = new System.Drawing.Size(152, 23);
+		this.buttonEnterBootloader.TabIndex = 4;
+		this.buttonEnterBootloader.Text = "Enter Bootloader";
+		this.buttonEnterBootloader.Click += new System.EventHandler(buttonEnterBootloader_Click);
+		this.buttonRestartTarget.Enabled = false;
+		this.buttonRestartTarget.Location = new System.Drawing.Point(70, 136);
+		this.buttonRestartTarget.Name = "buttonRestartTarget";
+		this.buttonRestartTarget.Size = new System.Drawing.Size(152, 23);
+		this.buttonRestartTarget.TabIndex = 5;
+		this.buttonRestartTarget.Text = "Restart Target";
+		this.buttonRestartTarget.Click += new System.EventHandler(buttonRestartTarget_Click);
+		this.buttonBootloader.Enabled = false;
+		this.buttonBootloader.Location = new System.Drawing.Point(70, 72);
+		this.buttonBootloader.Name = "buttonBootloader";
+		this.buttonBootloader.Size = new System.Drawing.Size(152, 23);
+		this.buttonBootloader.TabIndex = 6;
+		this.buttonBootloader.Text = "Bootloader";
+		this.buttonBootloader.Click += new System.EventHandler(buttonBootloader_Click);
+		this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+		this.CancelButton = this.buttonClose;
 		((System.Windows.Forms.Control)this).ClientSize = new System.Drawing.Size(292, 197);
-		((System.Windows.Forms.Control)this).Controls.Add((System.Windows.Forms.Control)(object)this.buttonBootloader);
-		((System.Windows.Forms.Control)this).Controls.Add((System.Windows.Forms.Control)(object)this.buttonRestartTarget);
-		((System.Windows.Forms.Control)this).Controls.Add((System.Windows.Forms.Control)(object)this.buttonEnterBootloader);
-		((System.Windows.Forms.Control)this).Controls.Add((System.Windows.Forms.Control)(object)this.buttonEraseLDProrgram);
-		((System.Windows.Forms.Control)this).Controls.Add((System.Windows.Forms.Control)(object)this.buttonStopLDProgram);
-		((System.Windows.Forms.Control)this).Controls.Add((System.Windows.Forms.Control)(object)this.buttonClose);
+		this.Controls.Add(this.buttonBootloader);
+		this.Controls.Add(this.buttonRestartTarget);
+		this.Controls.Add(this.buttonEnterBootloader);
+		this.Controls.Add(this.buttonEraseLDProrgram);
+		this.Controls.Add(this.buttonStopLDProgram);
+		this.Controls.Add(this.buttonClose);
 		((System.Windows.Forms.Control)this).Location = new System.Drawing.Point(70, 40);
-		((System.Windows.Forms.Form)this).Name = "UserProgramForm";
-		((System.Windows.Forms.Form)this).ShowInTaskbar = false;
-		((System.Windows.Forms.Form)this).StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-		((System.Windows.Forms.Form)this).Text = "EZ Ladder";
+		this.Name = "UserProgramForm";
+		this.ShowInTaskbar = false;
+		this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+		this.Text = "EZ Ladder";
 		this.Closing += new System.ComponentModel.CancelEventHandler(UserProgramForm_Closing);
-		((System.Windows.Forms.Control)this).ResumeLayout(false);
+		this.ResumeLayout(false);
 	}
 
 	private void buttonEraseLDProrgram_Click(object sender, EventArgs e)
@@ -133,11 +133,11 @@ public partial class UserProgramForm : Form
             }
             else
 			{
-				((System.Windows.Forms.Control)(object)this.buttonEraseLDProrgram).Enabled = false;
-				((System.Windows.Forms.Control)(object)this.buttonBootloader).Enabled = false;
-				((System.Windows.Forms.Control)(object)this.buttonRestartTarget).Enabled = false;
-				((System.Windows.Forms.Control)(object)this.buttonEnterBootloader).Enabled = true;
-				((System.Windows.Forms.Control)(object)this.buttonStopLDProgram).Enabled = true;
+				this.buttonEraseLDProrgram.Enabled = false;
+				this.buttonBootloader.Enabled = false;
+				this.buttonRestartTarget.Enabled = false;
+				this.buttonEnterBootloader.Enabled = true;
+				this.buttonStopLDProgram.Enabled = true;
 			}
 		}
 		System.GC.KeepAlive(this);
@@ -150,13 +150,13 @@ public partial class UserProgramForm : Form
 		bootloaderForm.Init(this.pSerial);
 		// On OK, reset the buttons as after a successful restart: only Enter Bootloader and Stop
 		// LD Program stay enabled.
-		if (((Form)bootloaderForm).ShowDialog() == DialogResult.OK)
+		if (bootloaderForm.ShowDialog() == DialogResult.OK)
 		{
-			((System.Windows.Forms.Control)(object)this.buttonEraseLDProrgram).Enabled = false;
-			((System.Windows.Forms.Control)(object)this.buttonBootloader).Enabled = false;
-			((System.Windows.Forms.Control)(object)this.buttonRestartTarget).Enabled = false;
-			((System.Windows.Forms.Control)(object)this.buttonEnterBootloader).Enabled = true;
-			((System.Windows.Forms.Control)(object)this.buttonStopLDProgram).Enabled = true;
+			this.buttonEraseLDProrgram.Enabled = false;
+			this.buttonBootloader.Enabled = false;
+			this.buttonRestartTarget.Enabled = false;
+			this.buttonEnterBootloader.Enabled = true;
+			this.buttonStopLDProgram.Enabled = true;
 		}
 		System.GC.KeepAlive(this);
 	}
