@@ -59,7 +59,7 @@ namespace EZLadder
 			}
 		}
 
-		private void _Dispose()
+		private void ReleaseComponents()
 		{
 			if (components != null)
 			{
@@ -69,24 +69,24 @@ namespace EZLadder
 		}
 
 		[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-		protected override void Dispose(bool _Explicit)
+		protected override void Dispose(bool disposing)
 		{
 			// Components are disposed only on explicit disposal. The base class is always
 			// disposed, even if that step throws.
-			if (_Explicit)
+			if (disposing)
 			{
 				try
 				{
-					_Dispose();
+					ReleaseComponents();
 				}
 				finally
 				{
-					base.Dispose(_Explicit);
+					base.Dispose(disposing);
 				}
 			}
 			else
 			{
-				base.Dispose(_Explicit);
+				base.Dispose(disposing);
 			}
 		}
 
