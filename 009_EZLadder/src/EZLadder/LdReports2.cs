@@ -43,8 +43,7 @@ namespace EZLadder
             }
             // Read after the printer settings are applied, so the bounds belong to the chosen
             // printer.
-            var myRect = printDocument.DefaultPageSettings.Bounds;
-            this.pageBounds = myRect;
+            this.pageBounds = printDocument.DefaultPageSettings.Bounds;
             // LadderDiagram and TargetInformation have no case here, so this constructor formats nothing for them.
             switch (reportType)
             {

@@ -39,8 +39,7 @@ namespace EZLadder
             string requestAssemblyPath = Path.Combine(dir, requestAssemblyName + ".dll");
             if (File.Exists(requestAssemblyPath))
             {
-                Assembly libraryAssembly = Assembly.LoadFile(requestAssemblyPath);
-                return libraryAssembly;
+                return Assembly.LoadFile(requestAssemblyPath);
             }
             else
             {

@@ -91,8 +91,6 @@ namespace EZLadder {
     /// replace its own printer settings when present.
     /// </summary>
     public unsafe void ShowReport(){
-      Telvotec.LdHelper.PrintPreviewDialog2 printPreviewDlg2;
-
       PrinterSettings printerSets = GetPrinterSettings();
       if( printerSets != null ){
         printDocument.PrinterSettings = printerSets;
@@ -105,21 +103,14 @@ namespace EZLadder {
       // Zero margins with OriginAtMargins put the drawing origin at the page corner. Layout
       // margins are kept in the m_f*Margin fields instead.
       printDocument.OriginAtMargins = true;
-      System.Drawing.Printing.PageSettings pageSettings1 = printDocument.DefaultPageSettings;
-      System.Drawing.Printing.Margins margins1 = new System.Drawing.Printing.Margins(0,0,0 ,0);
-      pageSettings1.Margins = margins1;
+      printDocument.DefaultPageSettings.Margins = new System.Drawing.Printing.Margins(0,0,0 ,0);
       // The selectable page range is 1 to m_lNumPages.
       printDocument.PrinterSettings.MinimumPage = 1;
       printDocument.PrinterSettings.FromPage = 1;
-      System.Drawing.Printing.PrinterSettings printerSettings1 = printDocument.PrinterSettings;
-      int temp0 = m_lNumPages;
-      printerSettings1.MaximumPage = temp0;
-      System.Drawing.Printing.PrinterSettings printerSettings2 = printDocument.PrinterSettings;
-      int temp1 = m_lNumPages;
-      printerSettings2.ToPage = temp1;
-      printPreviewDlg2 = new Telvotec.LdHelper.PrintPreviewDialog2();
-      printPreviewDlg = printPreviewDlg2;
-      printPreviewDlg2.Document = printDocument;
+      printDocument.PrinterSettings.MaximumPage = m_lNumPages;
+      printDocument.PrinterSettings.ToPage = m_lNumPages;
+      printPreviewDlg = new Telvotec.LdHelper.PrintPreviewDialog2();
+      printPreviewDlg.Document = printDocument;
       printPreviewDlg.WindowState = System.Windows.Forms.FormWindowState.Maximized;
       printPreviewDlg.OnSetupPrintDialog += new Telvotec.LdHelper.PrintPreviewDialog2.SetupPrintDialog( OnSetupPrintDialog);
       // The report saves its text when the preview closes through Export.
@@ -132,8 +123,7 @@ namespace EZLadder {
           // A file name is suggested only when the document has a non-empty filename. For example,
           // "Pump.ld" becomes "Pump.txt".
           if( (m_pLdData != null) && (m_pLdData.Filename != null) && (m_pLdData.Filename.Length > 0) ){
-            System.String strExtension = ".txt";
-            saveFileDlg.FileName = System.IO.Path.ChangeExtension( System.IO.Path.GetFileName( m_pLdData.Filename) ,strExtension);
+            saveFileDlg.FileName = System.IO.Path.ChangeExtension( System.IO.Path.GetFileName( m_pLdData.Filename) ,".txt");
           }
           // The extension check ignores case. A name with any other extension is not exported and
           // gives no message.
@@ -228,10 +218,9 @@ namespace EZLadder {
       k = 0;
       // The font is rebuilt only when the size differs or the style is not regular. The old font
       // is disposed first.
-      if( ((double)(font.Size) != ((double)(fPointSize))) || (font.Style != 0) ){
-        Font temp0 = font;
-        if( temp0 != null ){
-          temp0.Dispose();
+      if( (font.Size != fPointSize) || (font.Style != FontStyle.Regular) ){
+        if( font != null ){
+          font.Dispose();
         }
         font = new Font(m_strFontName ,fPointSize ,FontStyle.Regular);
       }
