@@ -488,31 +488,17 @@ public partial class ProjectSettingsForm : Form
 	private void InitVersion()
 	{
 		{
-			string tmpNotes;
-			string tmpPhoneNumber;
-			string tmpCompanyName;
-			uint dwVers = m_pProjSet.dwVersionNumber;
-			textBoxVersion.SetAddress(dwVers);
-			uint dwBuild = m_pProjSet.dwBuildNumber;
-			textBoxBuild.Text = dwBuild.ToString();
-			tmpCompanyName = m_pProjSet.m_sCompanyName;
-			textBoxCompanyName.Text = tmpCompanyName;
-			tmpPhoneNumber = m_pProjSet.m_sPhoneNumber;
-			textBoxPhoneNumber.Text = tmpPhoneNumber;
-			tmpNotes = m_pProjSet.m_sNotes;
-			richTextBoxNotes.Text = tmpNotes;
+			textBoxVersion.SetAddress(m_pProjSet.dwVersionNumber);
+			textBoxBuild.Text = m_pProjSet.dwBuildNumber.ToString();
+			textBoxCompanyName.Text = m_pProjSet.m_sCompanyName;
+			textBoxPhoneNumber.Text = m_pProjSet.m_sPhoneNumber;
+			richTextBoxNotes.Text = m_pProjSet.m_sNotes;
 		}
 		System.GC.KeepAlive(this);
 	}
 	private bool UpdateVersion()
 	{
 		uint dwBuild;
-		System.Windows.Forms.RichTextBox rtb;
-		string tmpNotes;
-		TextBox tbPhone;
-		string tmpPhone;
-		TextBox tbComp;
-		string tmpComp;
 		try
 		{
 			dwBuild = uint.Parse(textBoxBuild.Text, System.Globalization.NumberFormatInfo.CurrentInfo);
@@ -530,8 +516,7 @@ public partial class ProjectSettingsForm : Form
 		try
 		{
 			dwBuild = textBoxVersion.GetAddress();
-			var tmpVers = m_pProjSet.dwVersionNumber;
-			if (tmpVers != dwBuild)
+			if (m_pProjSet.dwVersionNumber != dwBuild)
 			{
 				SetModified();
 			}
@@ -543,29 +528,20 @@ public partial class ProjectSettingsForm : Form
 			System.GC.KeepAlive(this);
 			return false;
 		}
-		tmpComp = m_pProjSet.m_sCompanyName;
-		if (textBoxCompanyName.Text != tmpComp)
+		if (textBoxCompanyName.Text != m_pProjSet.m_sCompanyName)
 		{
 			SetModified();
-			tbComp = textBoxCompanyName;
-			ref string tmpCN = ref m_pProjSet.m_sCompanyName;
-			tmpCN = tbComp.Text;
+			m_pProjSet.m_sCompanyName = textBoxCompanyName.Text;
 		}
-		tmpPhone = m_pProjSet.m_sPhoneNumber;
-		if (textBoxPhoneNumber.Text != tmpPhone)
+		if (textBoxPhoneNumber.Text != m_pProjSet.m_sPhoneNumber)
 		{
 			SetModified();
-			tbPhone = textBoxPhoneNumber;
-			ref string tmpPhoneNum = ref m_pProjSet.m_sPhoneNumber;
-			tmpPhoneNum = tbPhone.Text;
+			m_pProjSet.m_sPhoneNumber = textBoxPhoneNumber.Text;
 		}
-		tmpNotes = m_pProjSet.m_sNotes;
-		if (richTextBoxNotes.Text != tmpNotes)
+		if (richTextBoxNotes.Text != m_pProjSet.m_sNotes)
 		{
 			SetModified();
-			rtb = richTextBoxNotes;
-			ref string tmpNote = ref m_pProjSet.m_sNotes;
-			tmpNote = rtb.Text;
+			m_pProjSet.m_sNotes = richTextBoxNotes.Text;
 		}
 		System.GC.KeepAlive(this);
 		return true;
@@ -573,36 +549,29 @@ public partial class ProjectSettingsForm : Form
 	private void InitOptions()
 	{
 		{
-			bool fTmp;
-			int tmp = m_pProjSet.lNumRungs;
-			textBoxNumRungs.Text = tmp.ToString();
-			fTmp = m_pProjSet.m_fEraseEEPromOnDownload;
-			checkBoxEraseEEProm.Checked = fTmp;
+			textBoxNumRungs.Text = m_pProjSet.lNumRungs.ToString();
+			checkBoxEraseEEProm.Checked = m_pProjSet.m_fEraseEEPromOnDownload;
 		}
 		System.GC.KeepAlive(this);
 	}
 	private bool UpdateOptions()
 	{
-		int tmp;
-		tmp = int.Parse(textBoxNumRungs.Text, System.Globalization.NumberFormatInfo.CurrentInfo);
-		if (tmp != m_pProjSet.lNumRungs)
+		int numRungs;
+		numRungs = int.Parse(textBoxNumRungs.Text, System.Globalization.NumberFormatInfo.CurrentInfo);
+		if (numRungs != m_pProjSet.lNumRungs)
 		{
 			SetModified();
 		}
-		m_pProjSet.lNumRungs = tmp;
-		bool fTmp;
-		fTmp = m_pProjSet.m_fEraseEEPromOnDownload;
-		if (fTmp != checkBoxEraseEEProm.Checked)
+		m_pProjSet.lNumRungs = numRungs;
+		if (m_pProjSet.m_fEraseEEPromOnDownload != checkBoxEraseEEProm.Checked)
 		{
 			SetModified();
 		}
-		fTmp = checkBoxEraseEEProm.Checked;
-		m_pProjSet.m_fEraseEEPromOnDownload = fTmp;
+		m_pProjSet.m_fEraseEEPromOnDownload = checkBoxEraseEEProm.Checked;
 		if (m_pProjSet.lNumRungs < GetNumRungs())
 		{
 			System.Windows.Forms.MessageBox.Show("ERROR Objects must be deleted from \nrungs before they can be removed.");
-			tmp = GetNumRungs();
-			textBoxNumRungs.Text = tmp.ToString();
+			textBoxNumRungs.Text = GetNumRungs().ToString();
 			System.GC.KeepAlive(this);
 			return false;
 		}
