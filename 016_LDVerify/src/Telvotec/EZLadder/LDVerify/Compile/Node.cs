@@ -69,7 +69,6 @@ namespace Telvotec.EZLadder.LDVerify.Compile
                                 {
                                     return;
                                 }
-                                Node oldNode = children[idx];
                                 children[idx] = value;
                             });
         }
@@ -653,9 +652,8 @@ namespace Telvotec.EZLadder.LDVerify.Compile
             VerticalLink ver = Find(verLink, node);
             if (ver == null)
             {
-                VerticalLink newVer = new VerticalLink(equalNode, horLink, verLink, node);
-                ver = newVer;
-                Add(newVer);
+                ver = new VerticalLink(equalNode, horLink, verLink, node);
+                Add(ver);
             }
             else
             {
