@@ -227,23 +227,23 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
             return true;
         }
 
-        private void checkBoxEnabled_CheckChanged(int num)
+        private void checkBoxEnabled_CheckChanged(int channel)
         {
             // The name box is editable only while its channel is enabled.
-            this.variables[num].Enabled = enable[num].Checked;
-            if(enable[num].Checked)
+            this.variables[channel].Enabled = enable[channel].Checked;
+            if(enable[channel].Checked)
             {
                 // A default name is filled in only when the box is empty, so a name the user typed
                 // earlier is kept when the channel is toggled again.
-                if(variables[num].Text.Length == 0)
+                if(variables[channel].Text.Length == 0)
                 {
                     if (analogInput)
                     {
-                        variables[num].Text = String.Format("AD_SPI_{0}_{1}_{2}", comboBoxSpiPort.Text.Substring(3), comboBoxCsOutput.Text.Substring(4), num);
+                        variables[channel].Text = String.Format("AD_SPI_{0}_{1}_{2}", comboBoxSpiPort.Text.Substring(3), comboBoxCsOutput.Text.Substring(4), channel);
                     }
                     else
                     {
-                        variables[num].Text = String.Format("DA_SPI_{0}_{1}_{2}", comboBoxSpiPort.Text.Substring(3), comboBoxCsOutput.Text.Substring(4), num);
+                        variables[channel].Text = String.Format("DA_SPI_{0}_{1}_{2}", comboBoxSpiPort.Text.Substring(3), comboBoxCsOutput.Text.Substring(4), channel);
                     }
                 }
             }
