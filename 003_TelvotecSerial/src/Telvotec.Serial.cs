@@ -340,10 +340,10 @@ namespace Telvotec.Serial
             }
 
             // decrypt
-            if (packet[1] == 0x1d)  // if encrypted
+            if (packet[(int)enumPKT_POS.PKT_POS_TYPE] == (int)enumPKT_POS_TYPE.PKT_TYPE_ENCRYPT_XOR)  // if encrypted
             {
                 byte xorchar = packet[packetIndex];
-                byte len = packet[2];
+                byte len = packet[(int)enumPKT_POS.PKT_POS_LEN];
                 int i;
                 {
                     for (i = 0; i < len; i++)
@@ -428,7 +428,7 @@ namespace Telvotec.Serial
                     byte temp = (byte)(transmitData[j] ^ xorchar);
                     transmitData[j + 2] = temp;
                 }
-                transmitData[(int)enumPKT_POS.PKT_POS_TYPE] = 0x1d;
+                transmitData[(int)enumPKT_POS.PKT_POS_TYPE] = (byte)enumPKT_POS_TYPE.PKT_TYPE_ENCRYPT_XOR;
                 transmitData[(int)enumPKT_POS.PKT_POS_LEN] += 2;
                 transmitData[i + 1] = xorchar;
                 i += 2;
@@ -464,7 +464,7 @@ namespace Telvotec.Serial
                         {
                             if (rxPkt[(int)EZLadderPacket.enumPKT_POS.PKT_POS_TYPE] == (int)EZLadderPacket.enumPKT_POS_TYPE.PKT_TYPE_NACK)
                             {
-                                int val = (int)rxPkt[3];
+                                int val = rxPkt[(int)EZLadderPacket.enumPKT_POS.PKT_POS_DATA];
                                 if ((val & 0x80) > 0)
                                 {
                                     val -= 0x100;
