@@ -191,8 +191,7 @@ namespace Telvotec.Elf
             /// </summary>
             internal static ProgramHeader Load(Elf32 elf)
             {
-                ProgramHeader hdr = (ProgramHeader)elf.ReadStruct( typeof( ProgramHeader ) );
-                return hdr;
+                return (ProgramHeader)elf.ReadStruct( typeof( ProgramHeader ) );
             }
         }
 
