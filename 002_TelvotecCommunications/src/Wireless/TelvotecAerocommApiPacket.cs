@@ -597,8 +597,7 @@ namespace Telvotec.Communications.Wireless
         {
             get
             {
-                byte ret = (byte)(((0xFF - server_rx_rssi) / 255f) * 100);
-                return ret;
+                return (byte)(((0xFF - server_rx_rssi) / 255f) * 100);
             }
         }
 
