@@ -606,7 +606,7 @@ namespace Telvotec.Elf
             {
                 while (true)
                 {
-                    uint o = off;
+                    uint declarationOffset = off;
                     uint lCode = GetULEB128(data, ref off);
 
                     if (lCode == 0)
@@ -615,7 +615,7 @@ namespace Telvotec.Elf
                     DebugAbbrev newAbbrev = new DebugAbbrev();
 
                     newAbbrev.code = lCode;
-                    newAbbrev.offset = o;
+                    newAbbrev.offset = declarationOffset;
                     newAbbrev.tag = (DW_TAG)GetULEB128(data, ref off);
                     // The children flag is a single byte, not a LEB128 value.
                     newAbbrev.children = (DW_CHILDREN)data[off++];
@@ -1194,9 +1194,9 @@ namespace Telvotec.Elf
 
                     if (ContainsKey(DW_AT.DW_AT_type))
                     {
-                        object[] obj = this[DW_AT.DW_AT_type];
-                        if (obj != null && obj[1] != null)
-                            return ((Dwarf.Object)(obj[1])).ByteSize;
+                        object[] typeAttribute = this[DW_AT.DW_AT_type];
+                        if (typeAttribute != null && typeAttribute[1] != null)
+                            return ((Dwarf.Object)(typeAttribute[1])).ByteSize;
                     }
                     return -1;
                 }
@@ -1439,7 +1439,7 @@ namespace Telvotec.Elf
             /// The object's class is chosen by tag: class and struct entries get ObjectClass,
             /// members get ObjectMember, and every other tag gets Object.
             /// </summary>
-            internal static Object Load(Dwarf dwarf, DebugInfoCompilationUnit cu, DebugInfoEntry infoEntry, object[] obj, DebugInfoEntry diEntryParent)
+            internal static Object Load(Dwarf dwarf, DebugInfoCompilationUnit cu, DebugInfoEntry infoEntry, object[] attribute, DebugInfoEntry diEntryParent)
             {
                 Object o = null;
                 if (infoEntry.Tag == Dwarf.DW_TAG.DW_TAG_class_type || infoEntry.Tag == Dwarf.DW_TAG.DW_TAG_structure_type)
@@ -1456,8 +1456,8 @@ namespace Telvotec.Elf
                     // The new object is stored in the reference's cache slot before LoadObject
                     // runs. A type that refers back to itself, directly or through other types,
                     // then finds this object instead of loading it again without end.
-                    if (obj != null)// store it here so we don't need to recreat it each time we call it, loops and circular dependencies are a pain.
-                        obj[1] = o;
+                    if (attribute != null)// store it here so we don't need to recreat it each time we call it, loops and circular dependencies are a pain.
+                        attribute[1] = o;
 
                     o.debugInfoEntry = infoEntry;
                     // Loading may recurse into member and type objects, so the object has to be
@@ -1474,14 +1474,14 @@ namespace Telvotec.Elf
             /// children of top-level namespace entries. The first match is returned, and null is
             /// returned when the offset is in none of them.
             /// </summary>
-            internal static Object Load(Dwarf dwarf, DebugInfoCompilationUnit cu, DebugInfoEntry debugInfoEntry, uint offset, object[] obj, DebugInfoEntry diEntryParent)
+            internal static Object Load(Dwarf dwarf, DebugInfoCompilationUnit cu, DebugInfoEntry debugInfoEntry, uint offset, object[] attribute, DebugInfoEntry diEntryParent)
             {
                 DebugInfoEntry di2Entry;
 
                 if (debugInfoEntry.children.Count > 0 && debugInfoEntry.children.ContainsKey(offset))
                 {
                     di2Entry = debugInfoEntry.children[offset];
-                    return Dwarf.Object.Load(dwarf, cu, di2Entry, obj, diEntryParent);
+                    return Dwarf.Object.Load(dwarf, cu, di2Entry, attribute, diEntryParent);
                 }
 
                 var nSpaces = debugInfoEntry.children.Values.Where(e => e.Tag == Dwarf.DW_TAG.DW_TAG_namespace);
@@ -1490,14 +1490,14 @@ namespace Telvotec.Elf
                     if (ns.children != null && ns.children.ContainsKey(offset))
                     {
                         var di3Entry = ns.children[offset];
-                        return Dwarf.Object.Load(dwarf, cu, di3Entry, obj, diEntryParent);
+                        return Dwarf.Object.Load(dwarf, cu, di3Entry, attribute, diEntryParent);
                     }
                 }
 
                 if (cu.ContainsKey(offset))
                 {
                     var di4Entry = cu[offset];
-                    return Dwarf.Object.Load(dwarf, cu, di4Entry, obj, diEntryParent);
+                    return Dwarf.Object.Load(dwarf, cu, di4Entry, attribute, diEntryParent);
                 }
 
                 var nSpaces2 = cu.Values.Where(e => e.Tag == Dwarf.DW_TAG.DW_TAG_namespace);
@@ -1506,7 +1506,7 @@ namespace Telvotec.Elf
                     if (ns.children != null && ns.children.ContainsKey(offset))
                     {
                         var di5Entry = ns.children[offset];
-                        return Dwarf.Object.Load(dwarf, cu, di5Entry, obj, diEntryParent);
+                        return Dwarf.Object.Load(dwarf, cu, di5Entry, attribute, diEntryParent);
                     }
                 }
 
@@ -1518,13 +1518,13 @@ namespace Telvotec.Elf
             /// by their absolute offset in .debug_info. Adding cu.Offset converts one to the other.
             /// For example, a reference of 0x2A in a unit starting at 0x1000 looks up key 0x102A.
             /// </summary>
-            internal static Object Load(Dwarf dwarf, DebugInfoCompilationUnit cu, UInt32 offset, object[] obj, DebugInfoEntry diEntryParent)
+            internal static Object Load(Dwarf dwarf, DebugInfoCompilationUnit cu, UInt32 offset, object[] attribute, DebugInfoEntry diEntryParent)
             {
                 offset += cu.Offset;
                 // The unit's first entry is its compile-unit entry, and that entry's children hold
                 // the top-level declarations. With no entries loaded, nothing can be resolved.
                 if(cu.Values.Count > 0)
-                    return Load(dwarf, cu, cu.Values[0], offset, obj, diEntryParent);
+                    return Load(dwarf, cu, cu.Values[0], offset, attribute, diEntryParent);
 
                 return null;
             }
