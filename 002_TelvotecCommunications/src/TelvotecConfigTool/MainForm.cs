@@ -89,9 +89,9 @@ namespace Telvotec.Communications.TelvotecConfigTool
         {
             if (this.InvokeRequired)
             {
-                var o = this.Invoke(new delegateConnect(_Connect), fConnect);
+                var connected = this.Invoke(new delegateConnect(_Connect), fConnect);
                 // Invoke returns object. Anything other than a boxed true counts as failure.
-                return (o.GetType() == typeof(bool) && (bool)o);
+                return (connected.GetType() == typeof(bool) && (bool)connected);
             }
             return _Connect(fConnect);
         }
@@ -126,17 +126,17 @@ namespace Telvotec.Communications.TelvotecConfigTool
 
         public ToolStripMenuItem GetMainMenuItem(string txt, bool fCreate)
         {
-            var o = FindMenuItem(txt, menuStrip_MainMenu);
-            if (o != null)
+            var menuItem = FindMenuItem(txt, menuStrip_MainMenu);
+            if (menuItem != null)
             {
-                return (ToolStripMenuItem)o;
+                return (ToolStripMenuItem)menuItem;
             }
             
             if (fCreate)
             {
-                o = new ToolStripMenuItem(txt);
-                menuStrip_MainMenu.Items.Add(o);
-                return (ToolStripMenuItem)o;
+                menuItem = new ToolStripMenuItem(txt);
+                menuStrip_MainMenu.Items.Add(menuItem);
+                return (ToolStripMenuItem)menuItem;
             }
             return null;
         }
