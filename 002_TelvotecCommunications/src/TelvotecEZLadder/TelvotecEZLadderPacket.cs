@@ -214,7 +214,7 @@ namespace Telvotec.Communications.TelvotecEZLadder
                 {
                     ldInfo = new LdInfo();
                     ldInfo.name = null;
-                    byte[] data = (byte[])lastRxPacket.PacketData;
+                    byte[] data = lastRxPacket.PacketData;
                     ldInfo.version = new Version( data[11], data[10],  data[9],
                                 data[8]);
                     ldInfo.buildNumber = BitConverter.ToUInt32(data, 3 * 4);
@@ -235,7 +235,7 @@ namespace Telvotec.Communications.TelvotecEZLadder
                 {
                     ldInfo = new LdInfo();
                     ldInfo.name = null;
-                    byte[] data = (byte[])lastRxPacket.PacketData;
+                    byte[] data = lastRxPacket.PacketData;
                     ldInfo.version = new Version(data[7], data[6], data[5], data[4]);
                     ldInfo.buildNumber = BitConverter.ToUInt32(data, 4 * 2);
                     ldInfo.boolStart = BitConverter.ToUInt32(data, 4 * 3);
@@ -273,7 +273,7 @@ namespace Telvotec.Communications.TelvotecEZLadder
                 else if (lastRxPacket.PacketDataLength > 0)
                 {
                     length = lastRxPacket.PacketDataLength;
-                    data = (byte[])lastRxPacket.PacketData;
+                    data = lastRxPacket.PacketData;
                 }
                 else
                 {
@@ -294,7 +294,7 @@ namespace Telvotec.Communications.TelvotecEZLadder
                 {
                     FileName = "";
                 }
-                FileName = FileName + Encoding.ASCII.GetString((byte[])lastRxPacket.PacketData, 4, lastRxPacket.PacketDataLength - 4);
+                FileName = FileName + Encoding.ASCII.GetString(lastRxPacket.PacketData, 4, lastRxPacket.PacketDataLength - 4);
             }
             return ret;
         }
