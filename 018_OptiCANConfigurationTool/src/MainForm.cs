@@ -136,7 +136,7 @@ namespace OptiCAN.ConfigurationTool
                         return;
                     }
                     pktRx.WaitOne(100, true);
-                    if ((lastMessage.Command == 0x0000) && (lastMessage.RegisterNumber == (byte)OptiCANMessage.enumRegisters.NodeStatus) && (lastMessage.Node == node.nodeAddress))
+                    if ((lastMessage.Command == (int)OptiCANMessage.enumCommands_11Bit.RegisterValue) && (lastMessage.RegisterNumber == (byte)OptiCANMessage.enumRegisters.NodeStatus) && (lastMessage.Node == node.nodeAddress))
                     {
                         // The low 16 bits are shown as the status name; all 32 bits are stored on
                         // the node.
@@ -360,7 +360,7 @@ namespace OptiCAN.ConfigurationTool
                     // a sub-command and a 32-bit value in bytes 14-19; any other command carries a
                     // register, a frame number and the value.
                     lastMessage.Command = BitConverter.ToUInt16(data, 12);
-                    if ((lastMessage.Command == 0x02))
+                    if ((lastMessage.Command == (int)OptiCANMessage.enumCommands_11Bit.NetworkCommand))
                     {//node lookup
                         lastMessage.Device = data[14];
                         lastMessage.SubCommand = data[15];
@@ -368,7 +368,7 @@ namespace OptiCAN.ConfigurationTool
                         // Each 0x04 answer to the request-ID broadcast from Connect appends one
                         // node, with its serial number taken from the 32-bit value. No check is
                         // made against entries already in the list.
-                        if(lastMessage.SubCommand == 0x04)
+                        if(lastMessage.SubCommand == (int)OptiCANMessage.enumNetworkCommand_Commands.Announce)
                         {//this is a response to a connect command
                           Array.Resize<OptiCANNode>(ref nodes, nodes.Length + 1);
                           nodes[nodes.Length - 1] = new OptiCANNode();

@@ -95,7 +95,7 @@ namespace OptiCAN.ConfigurationTool
                 return false;
             }
             Program.pktRx.WaitOne(100, true);
-            bool reply = (Program.lastMessage.Command == 0x0000) && (Program.lastMessage.RegisterNumber == number) && (Program.lastMessage.Node == node.nodeAddress);
+            bool reply = (Program.lastMessage.Command == (int)OptiCANMessage.enumCommands_11Bit.RegisterValue) && (Program.lastMessage.RegisterNumber == number) && (Program.lastMessage.Node == node.nodeAddress);
             item.SubItems[3].Text = reply ? String.Format("0x{0:X}", Program.lastMessage.Data) : "";
             return true;
         }
