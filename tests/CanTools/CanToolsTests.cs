@@ -160,9 +160,10 @@ namespace Toolkit.Tests.CanTools
             {
                 int received = 0;
                 CanEvents.ReceiveDataEventHandler onRx = (c, m) => Interlocked.Increment(ref received);
-                CanEvents.OnReceiveDataEvent += onRx;
                 form.textBoxLogFile.Text = file;
                 Find<Button>(form, "buttonStartLogging").PerformClick();
+                // After the form's handler, which the bus thread calls first, has logged the frame.
+                CanEvents.OnReceiveDataEvent += onRx;
                 h.WriteCanMessage(Frame(0x100, false, 0xAB));
                 Assert.True(Pump(() => received == 1));
                 Thread.Sleep(150);
