@@ -504,6 +504,11 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern CStringList* GetStringListAt(CStringList* p0, int p1);
 
+	[DllImport("", SetLastError = true, CallingConvention = CallingConvention.ThisCall, EntryPoint = "")]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe static extern __POSITION* AppendListElement(ListHead* p0, void* p1);
+
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern int InternalDllMain(HINSTANCE__* p0, uint p1, void* p2);
@@ -581,7 +586,7 @@ internal partial class Module1
 		{
 			AfxThrowInvalidArgException();
 		}
-		// Each node's next link is read before the node's nested list is merged, following the
+		// Each node's next link is read before the node's element is appended, following the
 		// list's own order.
 		__POSITION* position = (__POSITION*)(*(int*)((nint)pNewList + 4));
 		if (position != null)
@@ -590,7 +595,7 @@ internal partial class Module1
 			{
 				ListHead.CNode* node = (ListHead.CNode*)position;
 				position = (__POSITION*)(*(int*)position);
-				MergeLinkedList(p, (ListHead*)(*(int*)((nint)node + 8)));
+				AppendListElement(p, (void*)(*(int*)((nint)node + 8)));
 			}
 			while (position != null);
 		}
