@@ -46,7 +46,7 @@ namespace ST_1131.Generator
 
       SortedList<string, ST_1131AstNode> listParseNodes = null;
       DiagnosticList verifications = null;
-      LibraryNode libraryNode = null;
+      List<LibraryNode> libraryNodes = null;
       string[] verificationPous = null;
 
       enumGeneratorPass generatorPass;
@@ -155,6 +155,7 @@ namespace ST_1131.Generator
 			{
 				Console.WriteLine("Init listParseNodes");
 				listParseNodes = new SortedList<string, ST_1131AstNode>();
+				libraryNodes = new List<LibraryNode>();
 			}
 
          Pass = enumGeneratorPass.Parse;
@@ -165,7 +166,8 @@ namespace ST_1131.Generator
 			{
 				if (parseTree.Root.AstNode.GetType() == typeof(ST_1131.Nodes.LibraryNode))
 				{
-					libraryNode = parseTree.Root.AstNode as ST_1131.Nodes.LibraryNode;
+					var libraryNode = parseTree.Root.AstNode as ST_1131.Nodes.LibraryNode;
+					libraryNodes.Add(libraryNode);
 
 					if (libraryNode.GlobalVariableDeclarations != null)
 					{
@@ -383,9 +385,9 @@ namespace ST_1131.Generator
 				   if (codeGenerationCs != null)
 					   codeGenerationCs.InitNamespace();
 
-				   // A library root is generated as one node. Otherwise each stored node is
-				   // generated on its own, in key order.
-				   if (libraryNode == null)
+				   // Each library root parsed since Init or Reset is generated as one node.
+				   // Otherwise each stored node is generated on its own, in key order.
+				   if (libraryNodes.Count == 0)
 				   {
 					   foreach (var parseNode in listParseNodes.Values)
 					   {
@@ -400,12 +402,15 @@ namespace ST_1131.Generator
 				   }
 				   else
 				   {
-					   if (codeGeneration.GenerateCode(libraryNode) == false)
+					   foreach (var libraryNode in libraryNodes)
 					   {
-						   if (verifications == null)
-							   verifications = new DiagnosticList();
+						   if (codeGeneration.GenerateCode(libraryNode) == false)
+						   {
+							   if (verifications == null)
+								   verifications = new DiagnosticList();
 
-						   verifications.AddRange(codeGeneration.GetErrors());
+							   verifications.AddRange(codeGeneration.GetErrors());
+						   }
 					   }
 				   }
 
