@@ -174,7 +174,11 @@ namespace ST_1131.Generator
                   if (libraryNode.GlobalVariableDeclarations.Count == 1)
                   {
                      // With exactly one section the key is the plain name, so a later type or POU
-                     // with the same name is rejected as a duplicate.
+                     // with the same name is rejected as a duplicate. A section already stored
+                     // under that name, from an earlier Parse call, fails the parse.
+                     if (listParseNodes.ContainsKey(libraryNode.GlobalVariableDeclarations[0].Name))
+                        return false;
+
                      listParseNodes.Add(libraryNode.GlobalVariableDeclarations[0].Name, libraryNode.GlobalVariableDeclarations[0]);
                   }
                   else
@@ -184,7 +188,11 @@ namespace ST_1131.Generator
                         // Several global declaration sections would share one Name, so
                         // each key gets its index appended, e.g. two sections named G become G_0
                         // and G_1. A single section keeps its bare name.
-                        listParseNodes.Add(string.Format("{0}_{1}", libraryNode.GlobalVariableDeclarations[i].Name, i), libraryNode.GlobalVariableDeclarations[i]);
+                        string key = string.Format("{0}_{1}", libraryNode.GlobalVariableDeclarations[i].Name, i);
+                        if (listParseNodes.ContainsKey(key))
+                           return false;
+
+                        listParseNodes.Add(key, libraryNode.GlobalVariableDeclarations[i]);
                      }
                   }
 					}
