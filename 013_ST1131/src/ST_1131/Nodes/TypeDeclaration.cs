@@ -324,7 +324,7 @@ namespace ST_1131.Nodes
 				generator.Append(subranges[0][1].ToString() + "-" + subranges[0][0].ToString());
 				generator.Append("+1]");
 			}
-			generator.Append(String.Format(";{0}", Name, Environment.NewLine));
+			generator.Append(String.Format(";{0}", Environment.NewLine));
 		}
 
 		void Write_StringDeclarations (CodeGenerationC generator)
