@@ -332,7 +332,7 @@ namespace ST_1131.Nodes
 			// A STRING with no child nodes is written with its own init helpers; an alias with one
 			// child becomes a plain typedef of the resolved C type.
 			if (this.ChildNodes.Count() == 0 && this.varType == "STRING") {
-				generator.AppendLine("\ttypedef {0}u_int8 STR_{1}}};", stringSize, name);
+				generator.AppendLine("\ttypedef u_int8 STR_{1}[{0}];", stringSize, name);
 				generator.AppendLine("{");
 				generator.AppendLine("\tvoid *(u_int8 numChars);");
 				generator.AppendLine("\tvoid _init_STR_{0}(STR_{0} *ptr);", name);
