@@ -42,8 +42,6 @@ namespace ST_1131.Nodes
 
             statementList.AcceptVisitor(as1);
 
-            as1.RemoveTab();
-            as1.Append( "}" + Environment.NewLine, true);
             as1.Append( "if ( ( ", true);
 
             // The exit test compares the condition with OK rather than using it directly as a
@@ -51,6 +49,8 @@ namespace ST_1131.Nodes
             expression.AcceptVisitor(as1);
 
             as1.Append( " ) == ( OK ) )  break;" + Environment.NewLine);
+            as1.RemoveTab();
+            as1.Append( "}" + Environment.NewLine, true);
         }
 
         #endregion
