@@ -508,8 +508,6 @@ internal sealed class CodeKeywordTerminal : Terminal
         {
             if (this.derivedKeywords.Contains(spelling))
                 this.m_scope = KeywordScope.Derived;
-            else if (source.PreviewChar == ';')
-                this.m_scope = KeywordScope.None;
             else
                 return null;
         }

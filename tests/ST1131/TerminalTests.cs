@@ -7,22 +7,22 @@ using Xunit;
 
 namespace Toolkit.Tests.ST1131
 {
-    /// <summary>The literal terminals of the ST compiler, each scanned on its own by Irony.</summary>
+    /// <summary>The terminals of the ST compiler, each scanned on its own by Irony.</summary>
     public class TerminalTests
     {
         private sealed class OneTerminalGrammar : Grammar
         {
-            public OneTerminalGrammar(Terminal terminal) : base(false)
+            public OneTerminalGrammar(Terminal terminal, string follower) : base(false)
             {
                 var root = new NonTerminal("root");
-                root.Rule = terminal;
+                root.Rule = follower == null ? terminal : terminal + ToTerm(follower);
                 Root = root;
             }
         }
 
-        private static Token Scan(Terminal terminal, string text)
+        private static Token Scan(Terminal terminal, string text, string follower = null)
         {
-            ParseTree tree = new Parser(new OneTerminalGrammar(terminal)).Parse(text);
+            ParseTree tree = new Parser(new OneTerminalGrammar(terminal, follower)).Parse(text);
             return tree.HasErrors() ? null : tree.Root.ChildNodes[0].Token;
         }
 
@@ -72,6 +72,19 @@ namespace Toolkit.Tests.ST1131
             Assert.NotNull(Scan(new TimeIntervalTerminal(), "1d2h3m4s5ms"));
             Assert.Null(Scan(new TimeIntervalTerminal(), "3s1h"));
             Assert.Null(Scan(new TimeIntervalTerminal(), "1h1h"));
+        }
+
+        [Fact]
+        public void AFunctionBlockTypeIsTakenOnlyOnceLearned()
+        {
+            // The terminal of derived function block names, as in "timer : MyBlock;".
+            Type terminalType = Type.GetType("CodeKeywordTerminal, ST_1131", true);
+            Func<Terminal> derivedNames = () => (Terminal)Activator.CreateInstance(terminalType,
+                Enum.ToObject(terminalType.GetNestedType("KeywordScope"), 2),
+                Activator.CreateInstance(terminalType.GetNestedType("KeywordList"), new object[] { new[] { "MYBLOCK" } }));
+
+            Assert.Equal("MYBLOCK", Scan(derivedNames(), "MyBlock;", ";").Value);
+            Assert.Null(Scan(derivedNames(), "Unknown;", ";"));
         }
 
         [Fact]
