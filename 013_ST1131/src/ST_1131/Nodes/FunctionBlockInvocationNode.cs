@@ -249,7 +249,7 @@ namespace ST_1131.Nodes
                             // only after the count check.
                             if (pou.SymbolVariables[i].ioDeclType == "INPUT")
                             {
-                                cs.Append("&");
+                                cs.Append("ref ");
                             }
                         }
 
