@@ -54,6 +54,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Targets
                 // Stops the timer before disposing it.
                 timer.Change(-1, -1);
                 timer.Dispose();
+                timer = null;
             }
         }
 
@@ -64,13 +65,15 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Targets
 
             if (ezPacket.GetDateTime(out date, out time) == enumPacketError.NoError)
             {
-                // Timer callbacks run on a pool thread, so the text blocks are updated on the UI
-                // thread.
+                // Timer callbacks run on a pool thread, so the text blocks are updated, and the next
+                // read scheduled, on the UI thread, where Window_Closing runs: once it has
+                // disposed the timer, no new one is made.
                 Dispatcher.Invoke(new Action(() =>
                     {
                         UpdateDateTime(date, time, DateTime.Now);
+                        if (timer != null)
+                            timer = new Timer(GetDateTime, null, 1000, 0);
                     }));
-                timer = new Timer(GetDateTime, null, 1000, 0);
             }
             else
             {
