@@ -260,8 +260,6 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Targets
             get
             {
                 // This filters on the expansion's current part number.
-                // CurrentSupportedExpansionBoardNames, by contrast, lists every board, including
-                // unsupported ones.
                 return supportedExpansionBoards.Where(e => e.Value.PartNumbers == null || e.Value.PartNumbers.Contains(e.Value.Parent.Parent.PartNumber)).ToDictionary(e => e.Key, e => e.Value);
             }
         }
@@ -270,7 +268,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Targets
         {
             get
             {
-                return supportedExpansionBoards.Keys.ToList();
+                return CurrentSupportedExpansionBoards.Keys.ToList();
             }
         }
 
