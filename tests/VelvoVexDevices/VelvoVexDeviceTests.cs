@@ -183,10 +183,14 @@ namespace VelvoVexDevicesTests
             var info = NewProject(P13, out project);
             Add(info, "UART2", "UartPropertiesForm");
             Add(info, "Cellular", "CellularPropertiesForm", "comboBoxInterfaces", "UART2", "comboBoxCellPowerGpioPin", "GPIO9");
-            AddDevice(info, "VersaCloud", ui => ui
+            Dialogs steps = AddDevice(info, "VersaCloud", ui => ui
                 .On("CoAPPropertiesForm", f => Dialogs.Click(f, "buttonAddInterface"))
+                .On("CoAPAddInterfaceForm", f => Dialogs.Click(f, "buttonOK"))
+                .Answer(DialogResult.OK)
                 .On("CoAPAddInterfaceForm", f => { Find<ComboBox>(f, "comboBoxInterface").Text = "Cellular"; Dialogs.Click(f, "buttonOK"); })
                 .On("CoAPPropertiesForm", f => { Set(f, "checkBoxVersaCloud_CoapUseDefaultServer", "False"); Set(f, "textBoxVersaCloud_CoapServer", "coap.example"); Dialogs.Click(f, "buttonOK"); }));
+            // OK with no interface chosen is refused, and the dialog stays open.
+            Assert.Equal("ERROR Invalid Device", steps.Messages.Single());
             DeviceSetting cloud = info.DeviceSettings["VersaCloud"];
             Assert.Equal("Cellular", cloud["Interfaces"]);
             Assert.Equal("coap.example", cloud["VersaCloud_CoapServer"]);
