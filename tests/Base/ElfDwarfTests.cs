@@ -61,6 +61,14 @@ namespace Toolkit.Tests.Base
             Assert.Equal(8, motorType.ByteSize);
             Assert.Equal(new[] { "speed", "current", "state" }, motorType.Members.Select(m => m.Name).ToArray());
             Assert.Equal(new uint[] { 0, 2, 4 }, motorType.Members.Select(m => m.DataMemberLocation).ToArray());
+
+            // Data/mode-enum.o: gcc -m32 -gdwarf-3 -O0 -c from enum Mode { Reverse = -2, Stop = 0, Forward = 1 } mode;
+            // gcc writes the negative enumerator in the signed LEB128 form (DW_FORM_sdata).
+            Dwarf modeDwarf = new Dwarf(TestData.Path("Base", "mode-enum.o"));
+            Dwarf.DebugInfoCompilationUnit modeCu = modeDwarf.LoadCompilationUnit("mode.c", false);
+            Dwarf.Object modeType = modeCu.GetVariableEntries("mode").Single().GetTypeObject(modeDwarf, modeCu, null);
+            Assert.Equal("Reverse", modeType.GetEnumerationValue(unchecked((uint)-2)));
+            Assert.Equal("Forward", modeType.GetEnumerationValue(1u));
         }
 
         /// <summary>

@@ -806,7 +806,7 @@ namespace Telvotec.Elf
                             attrData = dwarf.debugStr.GetString(stringOff);
                             break;
                         case DW_FORM.DW_FORM_sdata:
-                            attrData = GetULEB128(data, ref offset);
+                            attrData = (uint)GetSLEB128(data, ref offset);
                             break;
                         // Any form not listed here throws. This stops loading of the compilation
                         // unit currently being read.
