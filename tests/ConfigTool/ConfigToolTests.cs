@@ -47,12 +47,14 @@ namespace Toolkit.Tests.ConfigTool
         }
 
         /// <summary>Runs the test against the tool, opened on the port of a target stand-in, then closes both.</summary>
-        private static void WithTool(Action<Target, MainForm> test)
+        private static void WithTool(Action<Target, MainForm> test, Action<TargetServer, Target> serve = null)
         {
             Target target;
             string port;
-            using (StandIn(out target, out port))
+            using (TargetServer server = StandIn(out target, out port))
             {
+                if (serve != null)
+                    serve(server, target);
                 MainForm main = Start(port);
                 try
                 {
@@ -180,6 +182,19 @@ namespace Toolkit.Tests.ConfigTool
 
                 Assert.Empty(Run(() => Click(main, "&File", "&Update Firmware"), form => Find<Button>(form, "buttonRestartTarget").PerformClick()));
                 Assert.False(target.InBootloader);
+            }, (server, target) => server.Log = line =>
+            {
+                // As a device does, the target acknowledges Enter Bootloader (0x1A) and restarts into its bootloader a moment later.
+                if (line.StartsWith("0x1A [] ") && target.InBootloader)
+                {
+                    target.InBootloader = false;
+                    new System.Threading.Thread(() =>
+                    {
+                        System.Threading.Thread.Sleep(50);
+                        lock (target)
+                            target.InBootloader = true;
+                    }).Start();
+                }
             });
         }
 

@@ -388,12 +388,12 @@ namespace Telvotec.Communications.TelvotecConfigTool
             if (id != 4098u)
             {
                 packet.EnterBootloader(0);
+                Thread.Sleep(250);
                 if (packet.GetTargetId(out id) != StatusCodes.SUCCESS)
                 {
                     ErrorMessageBox.ShowDialog(string.Format("ERROR connecting to target: {0}", packet.PacketErrorDescription));
                     return;
                 }
-                Thread.Sleep(250);
                 if (id != 4098u)
                 {
                     ErrorMessageBox.ShowDialog("ERROR Entering Bootloader");
