@@ -166,9 +166,10 @@ namespace Telvotec.Communications.USB {
                             Buffer.BlockCopy(buffer, 1, rxPktBuffer, 0, rxPktBufferLength);
                             rxPktBufferOffset = rxPktBufferLength;
                         }
-                    } else {
+                    } else if (rxPktBuffer != null) {
                         // Continuation reports are appended up to the length still missing. The
-                        // extra bytes in the last report are ignored.
+                        // extra bytes in the last report are ignored. A report that arrives while
+                        // no packet is being assembled is dropped.
                         if (rxPktBufferLength - rxPktBufferOffset > hidDevice.InputReportByteLength - 1) {
                             Buffer.BlockCopy(buffer, 1, rxPktBuffer, rxPktBufferOffset, (int) hidDevice.InputReportByteLength - 1);
                             rxPktBufferOffset += (int) hidDevice.InputReportByteLength - 1;
