@@ -251,8 +251,8 @@ namespace DradaNo.OptiCAN
                 {
                     TestRunning = true;
                     this.buttonStartTest.Text = "Stop";
-                    // Timer.Interval rejects values below 1, so the interval control must hold at
-                    // least 1.
+                    // Timer.Interval rejects values below 1, so the interval control's minimum
+                    // is 1.
                     TestTimer.Interval = (int)numericUpDownTestInterval.Value;
                     labelTestStartTime.Text = "Test Started: " +  DateTime.Now.ToShortDateString() + " " + DateTime.Now.ToLongTimeString();
                     labelEndTestTime.Text = "";
@@ -532,6 +532,11 @@ namespace DradaNo.OptiCAN
                 this.numericUpDownTestInterval.Location = new System.Drawing.Point(284, 15);
                 this.numericUpDownTestInterval.Maximum = new decimal(new int[] {
             99999,
+            0,
+            0,
+            0});
+                this.numericUpDownTestInterval.Minimum = new decimal(new int[] {
+            1,
             0,
             0,
             0});

@@ -267,8 +267,15 @@ namespace Toolkit.Tests.CanTools
                 ListView nodes = Find<ListView>(form, "listViewNodes");
                 Find<Button>(form, "buttonScan").PerformClick();
                 Assert.True(Pump(() => nodes.Items.Count == 1));
-                Find<NumericUpDown>(form, "numericUpDownTestInterval").Value = 200;
+                // A user who types 0 as the interval and presses Start gets the least interval the timer takes.
+                NumericUpDown interval = Find<NumericUpDown>(form, "numericUpDownTestInterval");
+                interval.Text = "0";
                 Button start = Find<Button>(form, "buttonStartTest");
+                start.PerformClick();
+                Assert.Equal("Stop", start.Text);
+                Assert.Equal(1, interval.Value);
+                start.PerformClick();
+                interval.Value = 200;
                 start.PerformClick();
                 // Stop between two ticks, once every request sent so far has its answer.
                 Assert.True(Pump(() => nodes.Items[0].SubItems[3].Text.Length > 0 && int.Parse(nodes.Items[0].SubItems[3].Text) > 3 && nodes.Items[0].SubItems[3].Text == nodes.Items[0].SubItems[4].Text, 8000));
