@@ -286,7 +286,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
             }
             else
             {
-                return false;
+                return true;
             }
 
             // No Errors
