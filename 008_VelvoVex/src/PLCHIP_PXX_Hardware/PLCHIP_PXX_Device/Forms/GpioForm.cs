@@ -134,7 +134,7 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
                         
                         // Inputs are tested before outputs, so a device that matches both is
                         // listed only as an input.
-                        if (isInput || (gpioInputs.ContainsKey(plchipDevice.Name) && !ignoreDevice) || (varDef != null && (varDef.VarType == enumVariableTypes.Input)))
+                        if (isInput || (gpioInputs.ContainsKey(plchipDevice.Name) && !ignoreDevice) || (varDef != null && !ignoreDevice && (varDef.VarType == enumVariableTypes.Input)))
                         {
                             // With a base target the form is read-only. It shows only pins that
                             // the base target's GPIO map lists, under the base target's names.
