@@ -212,6 +212,59 @@ namespace VelvoVexTests
         }
 
         [Fact]
+        public void Gpio_WithoutABaseTarget_APinMovesFromInputsToOutputs_OnEitherChip()
+        {
+            LDData project;
+            var info = NewProject(P13, out project);
+            bool mixedUsbPins = true;
+            using (new Dialogs()
+                .On("TargetPropertiesForm", f => Dialogs.Click(f, "buttonAddGpio"))
+                .On("GpioForm", f =>
+                {
+                    // GPIO29 listed as the dialog lists an assigned pin: under its variable's name.
+                    Find<ListView>(f, "listViewInputs").Items.Add("IN29").SubItems.Add("GPIO29");
+                    mixedUsbPins = (bool)Call(f, "VerifyUsbGpioPins", "GPIO30", 2);
+                    Dialogs.Click(f, "buttonCancel");
+                })
+                .On("ErrorMessageBoxForm", f => f.Close())
+                .On("TargetPropertiesForm", f => Dialogs.Click(f, "buttonOK")))
+                info.DisplayTargetProperties();
+            Assert.False(mixedUsbPins);
+
+            // A target with no base target leaves the GPIO dialog open for edits; here on the
+            // PLCHIP-M1 part number.
+            typeof(Telvotec.LDDLL.TargetFunctionInfo).GetProperty("BaseTarget").SetValue(info, null);
+            string[] inputs = null, outputs = null;
+            using (var ui = new Dialogs()
+                .On("TargetPropertiesForm", f =>
+                {
+                    Find<ComboBox>(f, "comboBoxDcpn").Text = "PLCHIP-M1";
+                    Dialogs.Click(f, "buttonAddGpio");
+                })
+                .On("GpioForm", f =>
+                {
+                    // IN0, saved on GPIO0, leaves the inputs and GPIO0 is added to the outputs.
+                    Select(Find<ListView>(f, "listViewInputs"), "IN0");
+                    Find<Button>(f, "buttonRemoveInputs").PerformClick();
+                    Select(Find<ListView>(f, "listViewGpio"), "GPIO0");
+                    Find<Button>(f, "buttonAddToOutputs").PerformClick();
+                    inputs = Find<ListView>(f, "listViewInputs").Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).ToArray();
+                    outputs = Find<ListView>(f, "listViewOutputs").Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).ToArray();
+                    Dialogs.Click(f, "buttonOK");
+                })
+                .On("TargetPropertiesForm", f => Dialogs.Click(f, "buttonOK")))
+            {
+                Assert.True(info.DisplayTargetProperties());
+                Assert.True(ui.Done);
+            }
+            Assert.Equal("PLCHIP-M1", info.PlchipConfig.SelectedPlchip.Dcpn);
+            Assert.Equal(new[] { "GPIO1" }, inputs);
+            Assert.Equal(new[] { "GPIO0", "GPIO8" }, outputs);
+            Assert.Equal("GPIO1", info.DeviceSettings["GPIO"]["Inputs"]);
+            Assert.Equal("GPIO0,GPIO8", info.DeviceSettings["GPIO"]["Outputs"]);
+        }
+
+        [Fact]
         public void PartNumber_ChangesChip_UnlessASelectedDeviceIsMissingOnIt()
         {
             LDData project;

@@ -218,12 +218,12 @@ namespace VelvoVex.PLCHIP_PXX_Hardware.PLCHIP_PXX_Device.Forms
         }
 
         /// <summary>
-        /// Matches on the item Text, which is the first column (the variable name or the device
-        /// name).
+        /// Matches on the second column, the GPIO device name; the first column may show the
+        /// variable name instead.
         /// </summary>
         private bool FindGpio(ListView listView, string name)
         {
-            IEnumerable<ListViewItem> results = listView.Items.Cast<ListViewItem>().Where(i => i.Text == name);
+            IEnumerable<ListViewItem> results = listView.Items.Cast<ListViewItem>().Where(i => i.SubItems[1].Text == name);
             return results.Count() > 0;
         }
 
