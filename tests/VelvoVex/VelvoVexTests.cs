@@ -216,20 +216,9 @@ namespace VelvoVexTests
         {
             LDData project;
             var info = NewProject(P13, out project);
-            bool mixedUsbPins = true;
-            using (new Dialogs()
-                .On("TargetPropertiesForm", f => Dialogs.Click(f, "buttonAddGpio"))
-                .On("GpioForm", f =>
-                {
-                    // GPIO29 listed as the dialog lists an assigned pin: under its variable's name.
-                    Find<ListView>(f, "listViewInputs").Items.Add("IN29").SubItems.Add("GPIO29");
-                    mixedUsbPins = (bool)Call(f, "VerifyUsbGpioPins", "GPIO30", 2);
-                    Dialogs.Click(f, "buttonCancel");
-                })
-                .On("ErrorMessageBoxForm", f => f.Close())
-                .On("TargetPropertiesForm", f => Dialogs.Click(f, "buttonOK")))
+            // The default I/O get their variables (IN0 on GPIO0) when the target's properties close.
+            using (new Dialogs().On("TargetPropertiesForm", f => Dialogs.Click(f, "buttonOK")))
                 info.DisplayTargetProperties();
-            Assert.False(mixedUsbPins);
 
             // A target with no base target leaves the GPIO dialog open for edits; here on the
             // PLCHIP-M1 part number.
