@@ -212,7 +212,7 @@ namespace VelvoVexTests
         }
 
         [Fact]
-        public void Gpio_WithoutABaseTarget_APinMovesFromInputsToOutputs_OnEitherChip()
+        public void Gpio_WithoutABaseTarget_APinMovesFromInputsToOutputs_OnPlchipM1()
         {
             LDData project;
             var info = NewProject(P13, out project);
