@@ -53,6 +53,8 @@ namespace Toolkit.Tests.Base
             Assert.Equal(4, intType.ByteSize);
             Assert.True(counter.GetLocationData(out uint address));
             Assert.Equal(0x9040u, address);
+            // A variable has no child entries, so a search under it finds nothing.
+            Assert.Null(cu.GetEntries_ByTypeName(counter, "counter"));
 
             Dwarf.DebugInfoEntry motor = cu.GetVariableEntries("motor1").Single();
             Dwarf.Object motorType = motor.GetTypeObject(dwarf, cu, null);

@@ -1098,7 +1098,7 @@ namespace Telvotec.Elf
 
             public DebugInfoEntry[] GetEntries_ByTypeName(DebugInfoEntry infoEntry, string name, params DW_TAG[] tag)
             {
-                if (infoEntry.children.Count > 0)
+                if (infoEntry.children != null && infoEntry.children.Count > 0)
                 {
                     var dbiEntries = infoEntry.children.Values.Where(v => tag.Contains(v.Tag) && v.Keys.Contains(DW_AT.DW_AT_name) && v[DW_AT.DW_AT_name][0] as string == name);
                     return dbiEntries.ToArray();
