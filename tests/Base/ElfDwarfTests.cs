@@ -55,6 +55,9 @@ namespace Toolkit.Tests.Base
             Assert.Equal(0x9040u, address);
             // A variable has no child entries, so a search under it finds nothing.
             Assert.Null(cu.GetEntries_ByTypeName(counter, "counter"));
+            // The unit's globals are listed by name and found by their location.
+            Assert.Contains("counter", cu.VariableNames);
+            Assert.Same(counter, cu.GetEntryWithLocation("counter"));
 
             Dwarf.DebugInfoEntry motor = cu.GetVariableEntries("motor1").Single();
             Dwarf.Object motorType = motor.GetTypeObject(dwarf, cu, null);

@@ -1051,9 +1051,8 @@ namespace Telvotec.Elf
             {
                 get
                 {
-                    // Only entries directly in this unit's list are searched, not the children of
-                    // the compile-unit entry.
-                    var varNames = Values.Where(v => v.Tag == DW_TAG.DW_TAG_variable && v.Keys.Contains(DW_AT.DW_AT_name)).Select(v => v[DW_AT.DW_AT_name][0] as string);
+                    // The unit's variables are the children of its compile-unit entry.
+                    var varNames = Values.Where(cu => cu.children != null).SelectMany(cu => cu.children.Values).Where(v => v.Tag == DW_TAG.DW_TAG_variable && v.Keys.Contains(DW_AT.DW_AT_name)).Select(v => v[DW_AT.DW_AT_name][0] as string);
 
                     return varNames.ToArray();
                 }
@@ -1061,7 +1060,7 @@ namespace Telvotec.Elf
 
             public DebugInfoEntry GetEntry(string name, DW_AT attrib)
             {
-                var e = Values.Where(v => v.Tag == DW_TAG.DW_TAG_variable && v.Keys.Contains(DW_AT.DW_AT_name) && v[DW_AT.DW_AT_name][0].ToString() == name && v.Keys.Contains(attrib));
+                var e = Values.Where(cu => cu.children != null).SelectMany(cu => cu.children.Values).Where(v => v.Tag == DW_TAG.DW_TAG_variable && v.Keys.Contains(DW_AT.DW_AT_name) && v[DW_AT.DW_AT_name][0].ToString() == name && v.Keys.Contains(attrib));
                 return e.FirstOrDefault();
             }
 
