@@ -153,14 +153,14 @@ namespace ST_1131.Nodes
 
 
         /// <summary>
-        /// Unlike GenerateVariables, null entries are not skipped here, so a null entry in the list
-        /// throws.
+        /// Null entries are skipped here too, as in GenerateVariables.
         /// </summary>
         internal void WriteVariables(Visitor.CodeGeneration visitor, AstNode currentAstNode, StringBuilder str)
         {
             foreach (VariableDeclarationNode Node in this.varDeclNode)
             {
-                Node.EmitInitializer(visitor, currentAstNode, str);
+                if (Node != null)
+                    Node.EmitInitializer(visitor, currentAstNode, str);
             }
         }
 
@@ -168,7 +168,8 @@ namespace ST_1131.Nodes
         {
             foreach (VariableDeclarationNode Node in this.varDeclNode)
             {
-                Node.EmitStringInitializer(visitor, currentAstNode, str);
+                if (Node != null)
+                    Node.EmitStringInitializer(visitor, currentAstNode, str);
             }
         }
 
