@@ -1309,14 +1309,14 @@ namespace ST_1131.Nodes
                         if (parentIoVarDeclarations.ioVarDeclType == "varDecl" || parentIoVarDeclarations.ioVarDeclType == "constantDecl")
                         {
                             // Only constant strings with a literal are written here. Each
-                            // assignment goes on its own line, not separated by ';'.
+                            // assignment ends with ';' and goes on its own line.
                             if (stringInit != null && isConstant)
                             {
                                 for (int i = 0; i < varNames.Count; i++)
                                 {
                                     c.Append(initCode, string.Format("*{0} = ", varNames.Keys[i]), false);
                                     stringInit.VisitWithOutput(codeGeneration, initCode);
-                                    c.Append(initCode, "" + Environment.NewLine, false);
+                                    c.Append(initCode, ";" + Environment.NewLine, false);
                                 }
                             }
                         }
