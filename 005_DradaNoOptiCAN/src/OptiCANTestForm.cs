@@ -389,6 +389,8 @@ namespace DradaNo.OptiCAN
                 // A new delegate with the same target and method compares equal, so this removes
                 // the handler added in the constructor.
                 OptiCANEvents.OnReceiveOptiCANMessageEvent -= new OptiCANEvents.ReceiveOptiCANMessageEventHandler(this.OptiCANEvents_OnReceiveOptiCANMessageEvent);
+                // A test still running ends with the window.
+                TestTimer.Enabled = false;
                 settings.OptiCANTestForm_Location = this.Location;
                 settings.Save();
             }

@@ -286,6 +286,17 @@ namespace Toolkit.Tests.CanTools
                 uint value = 0;
                 Assert.True(node.Device.GetRegisterValue(OptiCANMessage.enumRegisters.TestResponse, ref value));
                 Assert.Equal(uint.Parse(nodes.Items[0].SubItems[3].Text) + 1, value);
+                // Closing the window while a test runs ends the test: the node gets no more requests.
+                uint stoppedAt = value;
+                start.PerformClick();
+                Assert.True(Pump(() => node.Device.GetRegisterValue(OptiCANMessage.enumRegisters.TestResponse, ref value) && value > stoppedAt, 2000));
+                form.Close();
+                Pump(() => false, 100);
+                Assert.True(node.Device.GetRegisterValue(OptiCANMessage.enumRegisters.TestResponse, ref value));
+                uint closedAt = value;
+                Pump(() => false, 600);
+                Assert.True(node.Device.GetRegisterValue(OptiCANMessage.enumRegisters.TestResponse, ref value));
+                Assert.Equal(closedAt, value);
             }, node, form);
         }
 
