@@ -132,7 +132,8 @@ namespace Telvotec.Communications.USB {
         }
 
         /// <summary>
-        /// Runs on a thread-pool thread. Any exception is only logged and stops the read chain.
+        /// Runs on a thread-pool thread. A failed read is only logged and ends the read chain; a
+        /// report or packet that fails is dropped, and reading goes on.
         /// </summary>
         private void AsyncReadCompleted(System.IAsyncResult iResult) {
             byte[] buffer;
@@ -146,53 +147,61 @@ namespace Telvotec.Communications.USB {
                 bytesRead = fileStream.EndRead(iResult);
 
                 lock (rxLock) {
-                    if (bytesRead > 0) {
-                        if (iPacket == null) {
-                            if (lastTxPacket != null)
-                                iPacket = Activator.CreateInstance(packetClass.GetType(), this, lastTxPacket.PacketBufferLength) as Packet.IPacket;
-                            else
-                                iPacket = Activator.CreateInstance(packetClass.GetType(), this) as Packet.IPacket;
-                        }
-
-                        // A report whose first payload byte is 0x01, arriving while no packet is being
-                        // assembled, starts a new packet. Its total length is the byte at index 3 plus
-                        // 4. For example, 10 there gives 14 bytes, which fit in one 65-byte report.
-                        if (buffer[1] == 0x01 && rxPktBuffer == null) {
-                            rxPktBufferOffset = 0;
-                            rxPktBufferLength = buffer[3] + 4;
-                            rxPktBuffer = new byte[rxPktBufferLength];
-
-                            if (rxPktBufferLength > hidDevice.InputReportByteLength - 1) {
-                                Buffer.BlockCopy(buffer, 1, rxPktBuffer, 0, (int) hidDevice.InputReportByteLength - 1);
-                                rxPktBufferOffset += (int) hidDevice.InputReportByteLength - 1;
-                            } else {
-                                Buffer.BlockCopy(buffer, 1, rxPktBuffer, 0, rxPktBufferLength);
-                                rxPktBufferOffset = rxPktBufferLength;
+                    try {
+                        if (bytesRead > 0) {
+                            if (iPacket == null) {
+                                if (lastTxPacket != null)
+                                    iPacket = Activator.CreateInstance(packetClass.GetType(), this, lastTxPacket.PacketBufferLength) as Packet.IPacket;
+                                else
+                                    iPacket = Activator.CreateInstance(packetClass.GetType(), this) as Packet.IPacket;
                             }
-                        } else if (rxPktBuffer != null) {
-                            // Continuation reports are appended up to the length still missing. The
-                            // extra bytes in the last report are ignored. A report that arrives while
-                            // no packet is being assembled is dropped.
-                            if (rxPktBufferLength - rxPktBufferOffset > hidDevice.InputReportByteLength - 1) {
-                                Buffer.BlockCopy(buffer, 1, rxPktBuffer, rxPktBufferOffset, (int) hidDevice.InputReportByteLength - 1);
-                                rxPktBufferOffset += (int) hidDevice.InputReportByteLength - 1;
-                            } else {
-                                Buffer.BlockCopy(buffer, 1, rxPktBuffer, rxPktBufferOffset, rxPktBufferLength - rxPktBufferOffset);
-                                rxPktBufferOffset += rxPktBufferLength - rxPktBufferOffset;
-                            }
-                        }
 
-                        if (rxPktBuffer != null) {
-                            // Once the packet is complete the state is reset whether or not parsing
-                            // succeeds, so the next start report begins a new packet.
-                            if (rxPktBufferOffset == rxPktBufferLength) {
-                                if (iPacket.ReceiveData(rxPktBuffer, 0, rxPktBufferLength) == enumPacketError.NoError)
-                                    OnPacketReceived(this, iPacket);
-                                fReceivingPkt = false;
-                                iPacket = null;
-                                rxPktBuffer = null;
+                            // A report whose first payload byte is 0x01, arriving while no packet is being
+                            // assembled, starts a new packet. Its total length is the byte at index 3 plus
+                            // 4. For example, 10 there gives 14 bytes, which fit in one 65-byte report.
+                            if (buffer[1] == 0x01 && rxPktBuffer == null) {
+                                rxPktBufferOffset = 0;
+                                rxPktBufferLength = buffer[3] + 4;
+                                rxPktBuffer = new byte[rxPktBufferLength];
+
+                                if (rxPktBufferLength > hidDevice.InputReportByteLength - 1) {
+                                    Buffer.BlockCopy(buffer, 1, rxPktBuffer, 0, (int) hidDevice.InputReportByteLength - 1);
+                                    rxPktBufferOffset += (int) hidDevice.InputReportByteLength - 1;
+                                } else {
+                                    Buffer.BlockCopy(buffer, 1, rxPktBuffer, 0, rxPktBufferLength);
+                                    rxPktBufferOffset = rxPktBufferLength;
+                                }
+                            } else if (rxPktBuffer != null) {
+                                // Continuation reports are appended up to the length still missing. The
+                                // extra bytes in the last report are ignored. A report that arrives while
+                                // no packet is being assembled is dropped.
+                                if (rxPktBufferLength - rxPktBufferOffset > hidDevice.InputReportByteLength - 1) {
+                                    Buffer.BlockCopy(buffer, 1, rxPktBuffer, rxPktBufferOffset, (int) hidDevice.InputReportByteLength - 1);
+                                    rxPktBufferOffset += (int) hidDevice.InputReportByteLength - 1;
+                                } else {
+                                    Buffer.BlockCopy(buffer, 1, rxPktBuffer, rxPktBufferOffset, rxPktBufferLength - rxPktBufferOffset);
+                                    rxPktBufferOffset += rxPktBufferLength - rxPktBufferOffset;
+                                }
+                            }
+
+                            if (rxPktBuffer != null) {
+                                // Once the packet is complete the state is reset whether or not parsing
+                                // succeeds, so the next start report begins a new packet.
+                                if (rxPktBufferOffset == rxPktBufferLength) {
+                                    if (iPacket.ReceiveData(rxPktBuffer, 0, rxPktBufferLength) == enumPacketError.NoError)
+                                        OnPacketReceived(this, iPacket);
+                                    fReceivingPkt = false;
+                                    iPacket = null;
+                                    rxPktBuffer = null;
+                                }
                             }
                         }
+                    } catch (Exception ex) {
+                        // The report or packet that failed is dropped, and reading goes on.
+                        Console.WriteLine(ex.Message);
+                        fReceivingPkt = false;
+                        iPacket = null;
+                        rxPktBuffer = null;
                     }
                 }
                 BeginAsyncRead();
